@@ -1,0 +1,866 @@
+using System;
+using UnityEngine;
+using DTcms.DTO;
+using DBDomian;
+using SAEA.Commom;
+using System.Collections.Generic;
+using System.Linq;
+using CDesignerProductionLibrary;
+using DataInfo;
+using BimServiceInterfaces;
+using Welrevio.HomeDesigner.Utils;
+using cn.sharesdk.unity3d;
+using Logic.Utility;
+using UserCenter.Utilities;
+using Welrevio.HomeDesigner.Http;
+using LitJson;
+using NewFlatDll;
+using gaia;
+using Gaia.Draw;
+using Assets.Scripts.ShareToolManager;
+using DScript.DrawWall;
+using Newtonsoft.Json;
+using ReadHouseDataByJson;
+using DestMath;
+
+public partial class CHouse3D : MonoBehaviour
+{
+    /// <summary>
+    /// 返回2D操作
+    /// </summary>
+    /// <param name="isClearCurClickRoom">是否清除选中的房间</param>
+    public void Back2D(bool isClearCurClickRoom, bool clear3DUndoRedo = true)
+    {
+        #region
+        // The steps below undo the 3D editing state before the 2D scripts are reopened. The
+        // cabinet is closed and the current tap selection ends first, so no 3D selection carries
+        // over into 2D.
+        CheckCabinetCollider.closeCabinet(true);
+
+        if (DrawWallSizeInfo.current != null)
+        {
+            DrawWallSizeInfo.current.OnTapChooseEnd();
+        }
+
+        if (ShareMethods.shareMethods != null && ShareMethods.shareMethods.my3DDragArrow != null)
+        {
+            ShareMethods.shareMethods.my3DDragArrow.openOrCloseDragArrow(false);
+        }
+
+        // The 3D product counters reset so the next entry into 3D starts its load count from zero.
+        ShareMethods.my3DProductAmount = 0;
+        ShareMethods.my3DProductTheCurrentLoad = 0;
+        // Undo and redo are reported as unavailable to the UI, because the 3D history is cleared
+        // further down.
+        UndoRedoDisplayStatusData undoRedoDisplayStatusData = new UndoRedoDisplayStatusData();
+        undoRedoDisplayStatusData.canUndo = false;
+        undoRedoDisplayStatusData.canRedo = false;
+        string undoRedoDisplayStatusDataStr = JsonMapper.ToJson(undoRedoDisplayStatusData);
+        CSencesController.Instance.fnUndoOrRedoDisplayStatus(undoRedoDisplayStatusDataStr);
+        if (DrawWallSizeInfo.current != null && DrawWallSizeInfo.current.currentXNT != null)
+        {
+            DrawWallSizeInfo.current.setCurrentXNTNull();
+        }
+        if (AccurateDrawCreateGObj.current != null)
+        {
+            AccurateDrawCreateGObj.current.clearCurMarkData();
+            AccurateDrawCreateGObj.current.my3DfloorMarkWallDisplay();
+        }
+
+        // Keeping the room: the 2D view is told to render the room with the current GUID. An empty
+        // GUID is passed straight to the lookup, and its result goes unchecked.
+        if (isClearCurClickRoom)
+        {
+            if (DrawRoomScript.drawRoomScript != null)
+            {
+                DrawRoomScript.drawRoomScript.UnselectedRoom();
+                DrawRoomScript.drawRoomScript.currentChooseFloor = null;
+            }
+            ShareMethods.currentClickRoomGUID = string.Empty;
+        }
+        else
+        {
+            RoomDto room = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+            if (ShareMethods.shareMethods != null)
+            {
+                ShareMethods.shareMethods.setRender2DRoom(room);
+            }
+        }
+        if (DrawLineTo2D.current != null)
+        {
+            DrawLineTo2D.current.isGroupAndShowDeleteBtn = true;
+        }
+        // The 3D scripts close before the 2D scripts open, and is3D is set false only after that.
+        ShareMethods.close3DScript();
+        CHouse2D_API.open2DScript();
+
+        if (GlobalObject.camera2D != null)
+        {
+            // The 2D camera is drawn to the screen again instead of a render texture.
+            GlobalObject.camera2D.targetTexture = null;
+            if (GlobalObject.camera2D.GetComponent<Camera>() != null)
+            {
+                GlobalObject.camera2D.GetComponent<Camera>().enabled = true;
+            }
+        }
+
+        if (GlobalObject.cameraRoam != null)
+        {
+            GlobalObject.cameraRoam.SetActive(false);
+        }
+        ShareMethods.is3D = false;
+        if (GlobalObject.mapPanelObj2D != null)
+        {
+            GlobalObject.mapPanelObj2D.SetActive(true);
+        }
+        if (DrawRoomScript.drawRoomScript != null)
+        {
+            DrawRoomScript.drawRoomScript.ReloadWallMarkingLine();
+            DrawRoomScript.drawRoomScript.beginLoad = false;
+        }
+        CancelDragEnabled_True();
+        // Callers pass false to keep the 3D undo history, for example when they come back to 3D.
+        // The 2D undo history below is always cleared.
+        if (CHous3D_UndoAndRedo.Instance != null && clear3DUndoRedo)
+        {
+            CHous3D_UndoAndRedo.Instance.fnDestroyListAll();
+        }
+        if (ShareMethods.shareMethods != null)
+        {
+            ShareMethods.shareMethods.set3DCameraTBOrbitEnabled(false);
+        }
+        if (GlobalObject.camera3D != null && GlobalObject.camera3D.gameObject != null && GlobalObject.camera3D.gameObject.GetComponent<TBOrbit>() != null)
+        {
+            GlobalObject.camera3D.gameObject.GetComponent<TBOrbit>().isrotate = false;
+        }
+        if (CHouse2D_UndoAndRedo.cHouse2D_UndoAndRedo != null)
+        {
+            CHouse2D_UndoAndRedo.cHouse2D_UndoAndRedo.ClearUndoAndRedo();
+        }
+        // 2D gestures live on houseAnchor and 3D gestures on the "CHouse3D" object. The 2D ones
+        // are enabled and the 3D ones disabled, so only one view responds to input.
+        if (GlobalObject.houseAnchor != null)
+        {
+            DragRecognizer[] dragRec = GlobalObject.houseAnchor.GetComponents<DragRecognizer>();
+            for (int i = 0; i < dragRec.Length; i++)
+            {
+                if (dragRec[i] != null)
+                {
+                    dragRec[i].enabled = true;
+                }
+            }
+            TapRecognizer[] tapRec = GlobalObject.houseAnchor.GetComponents<TapRecognizer>();
+            for (int i = 0; i < tapRec.Length; i++)
+            {
+                if (tapRec[i] != null)
+                {
+                    tapRec[i].enabled = true;
+                }
+            }
+            LongPressRecognizer[] longPressRec = GlobalObject.houseAnchor.GetComponents<LongPressRecognizer>();
+            for (int i = 0; i < longPressRec.Length; i++)
+            {
+                if (longPressRec[i] != null)
+                {
+                    longPressRec[i].enabled = true;
+                }
+            }
+            if (GlobalObject.houseAnchor.GetComponent<PinchRecognizer>() != null)
+            {
+                GlobalObject.houseAnchor.GetComponent<PinchRecognizer>().enabled = true;
+            }
+        }
+        GameObject CHouse3DObj = GameObject.Find("CHouse3D");
+        if (CHouse3DObj != null)
+        {
+            TapRecognizer[] tapRec = CHouse3DObj.GetComponents<TapRecognizer>();
+            for (int i = 0; i < tapRec.Length; i++)
+            {
+                if (tapRec[i] != null)
+                {
+                    tapRec[i].enabled = false;
+                }
+            }
+            DragRecognizer[] dragRec = CHouse3DObj.GetComponents<DragRecognizer>();
+            for (int i = 0; i < dragRec.Length; i++)
+            {
+                if (dragRec[i] != null)
+                {
+                    dragRec[i].enabled = false;
+                }
+            }
+            LongPressRecognizer[] longPressRec = CHouse3DObj.GetComponents<LongPressRecognizer>();
+            for (int i = 0; i < longPressRec.Length; i++)
+            {
+                if (longPressRec[i] != null)
+                {
+                    longPressRec[i].enabled = false;
+                }
+            }
+
+            PinchRecognizer[] pinchRec = CHouse3DObj.GetComponents<PinchRecognizer>();
+
+            for (int i = 0; i < pinchRec.Length; i++)
+            {
+                if (pinchRec[i] != null)
+                {
+                    pinchRec[i].enabled = false;
+                }
+            }
+        }
+        // Usage counts of 3D products are zeroed so they are counted again on the next entry into
+        // 3D.
+        if (ShareMethods.shareMethods != null && ShareMethods.shareMethods._3DUsedPro != null)
+        {
+            Dictionary<ulong, UsedProDto>.ValueCollection _3DUsedProValue = ShareMethods.shareMethods._3DUsedPro.Values;
+            foreach (UsedProDto curPro in _3DUsedProValue)
+            {
+                if (curPro != null)
+                {
+                    curPro.usedNum = 0;
+                }
+            }
+        }
+        if (GlobalObject.camera3D != null && GlobalObject.camera3D.gameObject != null)
+        {
+            GlobalObject.camera3D.gameObject.SetActive(false);
+        }
+        ShareMethods.CheckZuHeBtnShowOrHidden();
+        // Unlike the checks above, shareMethods is not null-checked here.
+        ShareMethods.shareMethods.SetBatchChangeTexturesBtnStatus();
+
+        #endregion
+    }
+
+    /// <summary>
+    /// 修改3D门窗
+    /// </summary>
+    /// <param name="jsonvalue">String JSON</param>        
+    public void Modification3DHouseWinDoor(string jsonvalue, string name, bool isUndoRedo = false)
+    {
+        // Without the element name no door, window or hole can be resolved, so nothing is recorded
+        // or changed.
+        if (string.IsNullOrEmpty(name))
+        {
+            return;
+        }
+        #region
+        ShareMethods.shareMethods.AddLogStrMessage("Modification3DHouseWinDoor  start + json =" + jsonvalue);
+        ChangeType ct = LitJson.JsonMapper.ToObject<ChangeType>(jsonvalue);
+
+        // All three lookups run on the same name. Whichever matches is stored in the undo record
+        // together with the raw JSON.
+        RoomWallDoorDto rwd = ShareMethods.searchDoorFromData(name);
+        RoomWallWindowDto rww = ShareMethods.searchWindowFromData(name);
+        RoomWallHoleDto rwh = ShareMethods.searchHoleFromData(name);
+
+        // Undo or redo replays pass true, so the replay is not pushed onto the history again.
+        if (!isUndoRedo)
+        {
+            CHous3D_UndoAndRedo.Instance.InsertOperation(ThreeDUndoOrRedoType.ChangeDoorWinHole, null, rwd, rww, rwh, jsonvalue);
+        }
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("Modification3DHouseWinDoor json=" + jsonvalue);
+        switch (ct.methodType)
+        {
+            //复制
+            case "copy_3DDoorAndWindow":
+                // Copy is accepted but does nothing here.
+                break;
+
+            //镜像
+            case "mirror_3DDoorAndWindow":
+                cChangeDoorWin.mirror_DoorAndWindow(ct.paramsAry.MirrorValue, name, false);
+                break;
+
+            //删除
+            case "delete_3DDoorAndWindow":
+                                cChangeDoorWin.delete_DoorAndWindow(name, true);
+                break;
+
+            //确认（包括坐标、长、宽、高、距地距、立面位置等）
+            case "sure_3DDoorAndWindow":
+
+                                cChangeDoorWin.sure_doorAndWindow(ct.paramsAry, name);
+                break;
+
+            //窗洞
+                                case "sure_3DWallHole":
+                cChangeDoorWin.sure_doorAndWindow(ct.paramsAry, name);
+                break;
+            case "delete_3DWallHole":
+
+                                cChangeDoorWin.delete_DoorAndWindow(name, true);
+                break;
+
+            //改变灯光强度
+            case "ChangeLightValue":
+                // The light intensity command arrives through the door and window entry point and
+                // changes the environment light.
+                ChangeNvironmentLight((float)ct.paramsAry.LightValue);
+                break;
+        }
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("Modification3DHouseWinDoor  end ");
+
+        #endregion
+    }
+
+    /// <summary>
+    /// 修改产品
+    /// </summary>
+    /// <param name="jsonvalue">json</param>
+    public void Modification3DHouseParams(string jsonvalue)
+    {
+        #region
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("Modification3DHouseParams  start + json =" + jsonvalue);
+        ChangeType ct = new ChangeType();
+        ct = LitJson.JsonMapper.ToObject<ChangeType>(jsonvalue);
+        switch (ct.methodType)
+        {
+            //产品复位旋转
+            case "rotation_3DProduct":
+                ChangeProduct.Instance.fnRotateProduct(currentChooseProduct, ct.paramsAry.angle);
+                break;
+
+            //产品微调
+            case "finetuning_3DProduct":
+                ChangeProduct.Instance.FurnitureFineTuning(ct.paramsAry.changeType, currentChooseProduct);
+                break;
+
+            //删除产品 吊棚
+            case "delete_3DWallShi":
+            case "delete_3DZaoxingding":
+            case "delete_3DProduct":
+            case "delete_3DZaoxingQiang":
+            case "delete_3DLight_DJ":
+            case "delete_3DLight_JY":
+
+                // A shared delete command: the tag of the selected object chooses the handler.
+                // Untagged or other objects, and a null selection, fall through to
+                // DeleteFurniture.
+                if (currentChooseProduct != null && currentChooseProduct.CompareTag("boDaXianFenQu"))
+                {
+                    ChangeProduct.Instance.modifyDeleteBoDaXian(ct.paramsAry, currentChooseProduct, false);
+                }
+                else if (currentChooseProduct != null && currentChooseProduct.CompareTag("yaoxianfenqu"))
+                {
+                    ChangeProduct.Instance.ModifyDeleteYaoXian(ct.paramsAry, currentChooseProduct);
+                }
+                else if (currentChooseProduct != null && currentChooseProduct.CompareTag("Wall"))
+                {
+                    ChangeProduct.Instance.DeleteWallPaperTexture(currentChooseProduct);
+                }
+                else if (currentChooseProduct != null && currentChooseProduct.CompareTag("Floor"))
+                {
+                    ChangeProduct.Instance.DeleteFloorTexture(currentChooseProduct);
+                }
+                else if (currentChooseProduct != null && currentChooseProduct.CompareTag("SGXFloor"))
+                {
+                    ChangeProduct.Instance.DeleteSGXFenQuTexture(currentChooseProduct);
+                }
+                else
+                {
+                    ChangeProduct.Instance.DeleteFurniture(currentChooseProduct);
+                }
+                break;
+
+            //复制产品到其他墙或地面
+            case "copy_3DProduct":
+                StartCoroutine(ChangeProduct.Instance.FurnitureCopyTo(currentChooseProduct));
+                break;
+
+            //镜像
+            case "mirror_3DProduct":
+                ChangeProduct.Instance.FurnitureMirrorImage(ct.paramsAry.MirrorValue, currentChooseProduct);
+                break;
+
+            //修改吊顶的长、宽度、高度,Full表示全屋吊顶
+            case "sure_3DZaoxingding":
+            case "Full_3DZaoxingding":
+                ChangeProduct.Instance.ModificationFurredCeilingWidthAndLength(ct.paramsAry, currentChooseProduct, true, false);
+                break;
+
+            //修改吊顶的角度
+            case "Angle_3DZaoxingding":
+                ChangeProduct.Instance.ModificationFurredCeilingAngle(ct.paramsAry, currentChooseProduct);
+                break;
+            //造型吊顶的微调
+            case "finetuning_3DZaoXingDing":
+                ChangeProduct.Instance.ThreeDZaoXingDingFineTuning(ct.paramsAry.changeType, currentChooseProduct);
+                break;
+
+            //镜像 墙饰 造型墙 吊顶
+            case "mirror_3DWallShi":
+            case "mirror_3DZaoxingding":
+            case "mirror_3DZaoxingQiang":
+                ChangeProduct.Instance.FurnitureMirrorImage(ct.paramsAry.MirrorValue, currentChooseProduct);
+                break;
+
+            //素材的微调
+            case "finetuning_3DWallShi":
+                // In the sculpture ceiling edit view the command applies to the material being
+                // edited, not to the selected product.
+                if (EditSculptureFurredCeiling.Instance.GetCurIsEditView())
+                {
+                    EditSculptureFurredCeiling.Instance.moveGuiZaoNiSuCai(ct);
+                }
+                else
+                {
+                    ChangeProduct.Instance.FurnitureFineTuning(ct.paramsAry.changeType, currentChooseProduct);
+                }
+                break;
+
+            //修改光源的范围
+            case "change_RangeLight_JY":
+                ChangeProduct.Instance.ChangeShadowLightRange((float)ct.paramsAry.rangeValue, currentChooseProduct);
+                break;
+
+            //修改光源的亮度
+            case "change_IintensityLight_JY":
+                ChangeProduct.Instance.ChangeShadowLightBright((float)ct.paramsAry.intensityValue, currentChooseProduct);
+                break;
+
+            //修改灯的范围
+            case "change_RangeLight_DJ":
+                ChangeProduct.Instance.ChangeCeilingLightRange((float)ct.paramsAry.rangeValue, currentChooseProduct);
+                break;
+
+            //修改灯的亮度
+            case "change_IintensityLight_DJ":
+                ChangeProduct.Instance.ChangeCeilingLightBright((float)ct.paramsAry.intensityValue, currentChooseProduct);
+                break;
+
+            //修改灯光高度
+            case "sure_ChangeLightScale":
+                ChangeProduct.Instance.ChangeCeilingLightScale(ct.paramsAry, currentChooseProduct);
+                break;
+
+            //微调灯光位置或角度
+            case "finetuning_Light":
+                ChangeProduct.Instance.ChangCeilingLightFineTuning(ct.paramsAry.changeType, currentChooseProduct);
+                break;
+
+            //灯光类型冷，暖，自然
+            case "LengLight_DJ":
+            case "NuanLight_DJ":
+            case "ZiranLight_DJ":
+                ChangeProduct.Instance.ChangeCeilingLightType(ct.methodType, currentChooseProduct);
+                break;
+
+            //射灯类型冷，暖，自然
+            case "LengLight_JY":
+            case "NuanLight_JY":
+            case "ZiranLight_JY":
+                ChangeProduct.Instance.ChangeShadowLightType(ct.methodType, currentChooseProduct);
+                break;
+
+            //素材墙的长、宽度....或素材吊顶高度、造型墙，造型吊顶、墙饰Y坐标
+            case "sure_3DZaoxingqiang":
+                ChangeProduct.Instance.ModificationSculptureWidthAndLength(ct.paramsAry, currentChooseProduct);
+                break;
+
+            //素材缩放值
+            case "sure_3DProductSucai":
+                ChangeProduct.Instance.ModificationSucaiScale(ct.paramsAry, currentChooseProduct, false);
+                break;
+
+            //组合高宽等
+            case "sure_3DGroup":
+                ChangeProduct.Instance.Modification3DGroup(ct.paramsAry, currentChooseProduct);
+                break;
+
+            //修改腰线
+            case "modifyYaoXian":
+                ChangeProduct.Instance.ModifyYaoXian(ct.paramsAry, currentChooseProduct);
+                break;
+
+            //删除拉伸线
+            case "deleteBoDaXian":
+                ChangeProduct.Instance.modifyDeleteBoDaXian(ct.paramsAry, currentChooseProduct, false);
+                break;
+
+            //删除腰线
+            case "deleteYaoXian":
+                ChangeProduct.Instance.ModifyDeleteYaoXian(ct.paramsAry, currentChooseProduct);
+                break;
+            //柜造凹凸体缩放
+            case "sure_GuiZaoNi":
+                if (EditSculptureFurredCeiling.Instance.GetCurIsEditView())
+                {
+                    EditSculptureFurredCeiling.Instance.changeGuiZaoNiSuCaiSize(ct);
+                }
+                else
+                {
+                    ChangeProduct.Instance.ModificationGuiZaoNiScale(ct.paramsAry, currentChooseProduct);
+                }
+                break;
+            //柜造素材更换模型
+            case "ChangeModel_3DProduct":
+                if (EditSculptureFurredCeiling.Instance.GetCurIsEditView())
+                {
+                    EditSculptureFurredCeiling.Instance.changeGuiZaoNiPrice(ct);
+                }
+                else if (ct.paramsAry.ChildProductID > 0)
+                {
+                    if (!string.IsNullOrEmpty(ct.paramsAry.roomProductGUID))
+                        currentChooseProduct = ShareMethods.GetProduct3DGObj(ct.paramsAry.roomProductGUID);
+                    ChangeProduct.Instance.replaceProduct(ct.paramsAry.ChildProductID, currentChooseProduct, ct.paramsAry.PriceID);
+                }
+                else
+                {
+                    StartCoroutine(ChangeProduct.Instance.ChangeProductModelAndMakeUp(ct.paramsAry.ModelID.ToString(), ct.paramsAry.MakeupID.ToString(), ct.paramsAry.PriceID, currentChooseProduct));
+                }
+                break;
+            //柜造旋转
+            case "rotation_GuiZaoNi":
+                ChangeProduct.Instance.RotateGuiZaoNi(ct.paramsAry.angle);
+                break;
+            //奇才延伸
+            case "full_3DZaoXingQiang":
+            // Both spellings of the command are accepted.
+            case "full_3DZaoxingQiang":
+                ChangeProduct.Instance.chongMan3DZaoXingQiang(currentChooseProduct);
+                break;
+        }
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("Modification3DHouseParams  end ");
+
+        #endregion
+    }
+
+    /// <summary>
+    /// 修改自定义贴图的过渡属性
+    /// </summary>
+    /// <param name="jsonvalue">json</param>
+    public void ModificationCustomImageTransitionData(string jsonvalue)
+    {
+        #region
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("ModificationCustomImageTransitionData  start ");
+        ChangeType ct = new ChangeType();
+        ct = LitJson.JsonMapper.ToObject<ChangeType>(jsonvalue);
+        ModificationCustomImageData(ct.paramsAry, currentChooseProduct, true);
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("ModificationCustomImageTransitionData  end ");
+
+        #endregion
+    }
+
+    private void Update()
+    {
+        // This runs every frame while cloud render status is on, so the raycasts below repeat
+        // every frame.
+        if (cloudRenderStatus)
+            reloadCloudRenderCameraStatus();
+    }
+
+    /// <summary>
+    /// 3D中方向键微调产品
+    /// </summary>
+    /// <returns></returns>
+    private void CheckMoveFurniture()
+    {
+        if (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W))
+        {
+            FineTurning("up");
+        }
+        else if (Input.GetKeyDown(KeyCode.DownArrow) || Input.GetKeyDown(KeyCode.S))
+        {
+            FineTurning("down");
+        }
+        else if (Input.GetKeyDown(KeyCode.LeftArrow) || Input.GetKeyDown(KeyCode.A))
+        {
+            FineTurning("left");
+        }
+        else if (Input.GetKeyDown(KeyCode.RightArrow) || Input.GetKeyDown(KeyCode.D))
+        {
+            FineTurning("right");
+        }
+    }
+
+    private void FineTurning(string dir)
+    {
+        ChangeType ct = new ChangeType();
+        ct.paramsAry.changeType = dir;
+        // Arrow or WASD keys send the same JSON command as the UI fine-tuning path. This happens
+        // only when the tap selection matches currentChooseProduct and its name prefix before '_'
+        // resolves to product data.
+        if (currentChooseProduct
+                    != null && DrawWallSizeInfo.current.currentObj != null
+                    && currentChooseProduct == DrawWallSizeInfo.current.currentObj)
+        {
+            string[] productInfos = currentChooseProduct.name.Split('_');
+            RoomProductDto curRoomProductDto = ShareMethods.GetProductDataByGUID(productInfos[0]);
+            if (curRoomProductDto != null)
+            {
+                ct.methodType = "finetuning_3DProduct";
+                string json = JsonMapper.ToJson(ct);
+                CUserInterface.userInterface.fnModifyProduce3D(json);
+            }
+        }
+        else if (DrawWallSizeInfo.current.currentObj != null
+                 && DrawWallSizeInfo.current.currentObj.tag.Contains("CeilingPartitionFloor"))
+        {
+            DrawCeilingPartition.current.currentChooseCeilingObj = DrawWallSizeInfo.current.currentObj;
+            CUserInterface.userInterface.fnFineTuningDrawCeilingPartition(dir);
+        }
+    }
+
+    /// <summary>
+    /// 根据摄像机可视角度，
+    /// 刷新 摄像机渲染器 的状态
+    /// 3D中，0/不能，1/可以
+    /// </summary>
+    private void reloadCloudRenderCameraStatus()
+    {
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("reloadCloudRenderCameraStatus  start ");
+        // With cloud lighting set, the button is always enabled and no position checks run.
+        if (isSetCloudLight)
+        {
+            CSencesController.Instance.fnSetCloudRenderBtnStatus(true);
+        }
+        else
+        {
+            RoomDto cur = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+            bool isCannotFindFloor = false;
+            // A camera above the room's height is outside the room, so the floor check is skipped
+            // and the camera is treated as not standing over the selected room's floor.
+            if (_3DCamera.transform.localPosition.y > ShareMethods.returnRoomHeight(cur))
+            {
+                ShareMethods.shareMethods.AddDiagnosisLogStrMessage("reloadCloudRenderCameraStatus  1 ");
+                isCannotFindFloor = true;
+            }
+            else
+            {
+                ShareMethods.shareMethods.AddDiagnosisLogStrMessage("reloadCloudRenderCameraStatus  2 ");
+                // Only runs when the camera is no higher than the room. Any hit counts, so a cast
+                // of 10000 units down reaches the floor from any camera height the room allows.
+                RaycastHit[] results = Physics.RaycastAll(_3DCamera.transform.localPosition, Vector3.down, 10000);
+                if (results.Length > 0)
+                {
+                    bool isFindFloor = false;
+                    foreach (var result in results)
+                    {
+                        // A hit counts only if it is a floor mesh of the currently selected room:
+                        // the name must hold both "_3DFloor" and that room's GUID. A floor of any
+                        // other room leaves the flag unset.
+                        if (result.transform.name.Contains("_3DFloor") && result.transform.name.Contains(ShareMethods.currentClickRoomGUID))
+                        {
+                            isFindFloor = true;
+                            break;
+                        }
+                    }
+                    if (!isFindFloor)
+                    {
+                        isCannotFindFloor = true;
+                    }
+                }
+                else
+                {
+                    isCannotFindFloor = true;
+                }
+            }
+            // The camera is not over this room's floor, so the cloud render button depends on how
+            // close the nearest wall, ceiling or wall-mounted furniture is along the view
+            // direction.
+            if (isCannotFindFloor)
+            {
+                ShareMethods.shareMethods.AddDiagnosisLogStrMessage("reloadCloudRenderCameraStatus  3 ");
+                // The forward vector is scaled by 50, but RaycastAll without a distance casts to
+                // infinity, so the 50 only sets the length of the debug line.
+                Vector3 forward = _3DCamera.transform.TransformDirection(Vector3.forward) * 50;
+                Debug.DrawRay(_3DCamera.transform.localPosition, forward, Color.green);
+                RaycastHit[] results = Physics.RaycastAll(_3DCamera.transform.localPosition, forward);
+                // When the forward ray hits nothing at all, the button status is left as it was.
+                if (results.Length > 0)
+                {
+                    ShareMethods.shareMethods.AddDiagnosisLogStrMessage("reloadCloudRenderCameraStatus  4 ");
+                    Camera curCameraObj = _3DCamera.GetComponent<Camera>();
+                    // curMinDis stays 0 when no hit is a wall, ceiling or wall-mounted furniture.
+                    // Then it is never greater than the near clip plane, so that case enables the
+                    // button.
+                    float curMinDis = 0;
+                    bool isInitMinDis = true;
+                    foreach (var result in results)
+                    {
+                        if (result.transform.CompareTag("Wall") || result.transform.CompareTag("Celling"))
+                        {
+                            if (isInitMinDis)
+                            {
+                                isInitMinDis = false;
+                                curMinDis = Vector3.Distance(result.point, _3DCamera.transform.position);
+                            }
+                            else
+                            {
+                                if (Vector3.Distance(result.point, _3DCamera.transform.position) < curMinDis)
+                                {
+                                    curMinDis = Vector3.Distance(result.point, _3DCamera.transform.position);
+                                }
+                            }
+                        }
+                        else if (result.transform.CompareTag("Furniture") && result.transform.parent != null && result.transform.parent.parent != null && result.transform.parent.parent.parent != null && result.transform.parent.parent.parent.CompareTag("WallParent"))
+                        {
+                            if (isInitMinDis)
+                            {
+                                isInitMinDis = false;
+                                curMinDis = Vector3.Distance(result.point, _3DCamera.transform.position);
+                            }
+                            else
+                            {
+                                if (Vector3.Distance(result.point, _3DCamera.transform.position) < curMinDis)
+                                {
+                                    curMinDis = Vector3.Distance(result.point, _3DCamera.transform.position);
+                                }
+                            }
+                        }
+                    }
+                    // If the nearest blocker is farther than the near clip plane, the camera sits
+                    // outside the room looking at it, so rendering is disabled. If the blocker is
+                    // inside the clip distance, it would be clipped away, so rendering is allowed.
+                    // With a near plane of 0.3, a wall 2 units away disables the button and one
+                    // 0.1 away enables it.
+                    if (curMinDis > curCameraObj.nearClipPlane)
+                    {
+                        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("reloadCloudRenderCameraStatus  5 ");
+                        CSencesController.Instance.fnSetCloudRenderBtnStatus(false);
+                    }
+                    else
+                    {
+                        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("reloadCloudRenderCameraStatus  6 ");
+                        CSencesController.Instance.fnSetCloudRenderBtnStatus(true);
+                    }
+                }
+            }
+            else
+            {
+                ShareMethods.shareMethods.AddDiagnosisLogStrMessage("reloadCloudRenderCameraStatus  7 ");
+                CSencesController.Instance.fnSetCloudRenderBtnStatus(true);
+            }
+        }
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("reloadCloudRenderCameraStatus  end ");
+    }
+
+    /// <summary>
+    /// 开始拖动，记录一下手指最开始的位置
+    /// </summary>
+    private void MyDragBegin(int fingerIndex, Vector2 fingerPos)
+    {
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyDragBegin  start ");
+        // Only finger index 2 sets the starting point of the camera drag.
+        if (fingerIndex == 2)
+        {
+            mouseLastPoint = new Vector3(fingerPos.x, 0, fingerPos.y) / ShareMethods.exceptNum;
+        }
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyDragBegin  end ");
+    }
+
+    /// <summary>
+    /// 拖动移动，根据手指位置与上个位置的偏移量，修改摄像机的位置
+    /// </summary>
+    private void MyDragMove(int fingerIndex, Vector2 fingerPos, Vector2 delta)
+    {
+        // A drag over the open 3D drag arrow belongs to the arrow, so the camera stays still.
+        if (ShareMethods.shareMethods.my3DDragArrow !=
+               null && ShareMethods.shareMethods.my3DDragArrow.isOpen
+                    && ShareMethods.shareMethods.my3DDragArrow.isOverArrow)
+        {
+            return;
+        }
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyDragMove  start ");
+        // Screen x and y map to world x and z, divided by exceptNum. The camera moves opposite to
+        // the finger, so content follows the drag. For example, with exceptNum 100 a 50 px move to
+        // the right shifts the camera 0.5 to the left.
+        Vector3 screenPos = new Vector3(fingerPos.x, 0, fingerPos.y) / ShareMethods.exceptNum;
+        // 计算行走偏移量
+        Vector3 changeVector3 = (screenPos) - mouseLastPoint;
+        _3DCamera.transform.localPosition -= changeVector3;
+        mouseLastPoint = new Vector3(fingerPos.x, 0, fingerPos.y) / ShareMethods.exceptNum;
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyDragMove  end ");
+    }
+
+    /// <summary>
+    /// 监控捏合手势，判断当前的捏合操作是否捏大还是缩小
+    /// 
+    /// 对于捏大与缩小都有限定区域
+    /// 1.模糊阶段（捏开），放大此时摄像机离模式最远的距离，缩小是3
+    /// 2.模糊阶段（捏闭），模糊时若离模式的距离小于3，提示误差过大，不可继续缩小。
+    /// 3.清晰阶段（捏开），3D的情况下，只要隐藏检测点都是阶段1的情景
+    /// 4.清晰阶段（捏闭），HouseMapCenterPos.width+HouseMapCenterPos.width*0.5结果中的三个距离
+    /// 对比取最合适的，最小的。
+    /// </summary>
+    /// <param name="gesture"></param>
+    private void OnPinch(PinchGesture gesture)
+    {
+        // A pinch is ignored over UI, in 3D wall mark editing, and during fast loading.
+        if (PanelManger.IsClickOnUGUI)
+        {
+            return;
+        }
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyDragMove  start ");
+        if (AccurateDrawShareMathods.current.showEditWallMark3D)
+        {
+            return;
+        }
+        if (FastLoadShowRoom.current.isFastLoad)
+        {
+            return;
+        }
+        if (gesture.Phase == ContinuousGesturePhase.Started)
+        {
+            ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyDragMove  1 ");
+            curScaleSize = _3DCamera.GetComponent<Camera>().orthographicSize;
+            isPinch = true;
+        }
+        else if (gesture.Phase == ContinuousGesturePhase.Updated)
+        {
+            ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyDragMove  2 ");
+            MyOnPinchMove(gesture);
+        }
+        else if (gesture.Phase == ContinuousGesturePhase.Ended)
+        {
+            ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyDragMove  3 ");
+            isPinch = false;
+            CSencesController.Instance.fnfinishScaleRoom();
+            if (EditSculptureFurredCeiling.Instance.isEditMiniModelMaterial)
+            {
+                if (ShareMethods.curDeviceType == MyDeviceType.Android || ShareMethods.curDeviceType == MyDeviceType.None)
+                {
+                    MobileMiniPanel.Instance.ShowMenu();
+                }
+            }
+        }
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyDragMove  end ");
+    }
+
+    private void MyOnPinchMove(PinchGesture gesture)
+    {
+        // The value is read from the TBOrbit ideal distance but is written to orthographicSize. A
+        // delta below 0 (pinching in) increases it up to the max, and a pinch out decreases it
+        // down to the min.
+        curScaleSize = GlobalObject.camera3D.gameObject.GetComponent<TBOrbit>().IdealDistance;
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyOnPinchMove  start ");
+        if (gesture.Delta < 0)
+        {
+            ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyOnPinchMove  1 ");
+            if (curScaleSize + scaleChangeNum >= camera3DmaxScaleSize)
+            {
+                curScaleSize = camera3DmaxScaleSize;
+            }
+            else
+            {
+                curScaleSize += scaleChangeNum;
+            }
+        }
+        else
+        {
+            ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyOnPinchMove  2 ");
+            if (curScaleSize - scaleChangeNum <= camera3DminScaleSize)
+            {
+                curScaleSize = camera3DminScaleSize;
+            }
+            else
+            {
+                curScaleSize -= scaleChangeNum;
+            }
+        }
+        // The size written is never below 1, whatever the minimum is.
+        _3DCamera.GetComponent<Camera>().orthographicSize = curScaleSize > 1 ? curScaleSize : 1;
+        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyOnPinchMove  end ");
+    }
+}

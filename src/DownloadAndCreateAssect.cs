@@ -1,0 +1,520 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Networking;
+using System;
+using Newtonsoft.Json;
+public partial class DownloadAndCreateAssect : MonoBehaviour
+{
+    /// <summary>
+    /// Coroutine that traces a built-in wardrobe's outline with 360 rays, builds a fan mask mesh
+    /// from the hits, and gives the wall, skirting, crown and waist lines a shared stencil value
+    /// and render queue so the wall shows a matching hole. GetMeshPar under the parent marks the
+    /// work as done, so a second call for the same parent does nothing.
+    /// </summary>
+    IEnumerator MakeWallHoleMeshCreateGObj(GameObject SetFurnture, GameObject XNTGObj, bool isDefModel)
+    {
+        // Only the default-layout path waits a frame here, so that child setup triggered while the
+        // model group is instantiated has finished before the children are read.
+        if (isDefModel)//因为套户型的在实例化模型组的时候是有等到子物体挂载了Mash脚本才会执行的逻辑，所以就在这儿稍作等待等到回调至少都删掉了
+        {
+            yield return new WaitForEndOfFrame();
+        }
+
+        ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 11 ");
+        // Non-default models keep the meshes under the first child of SetFurnture; default models
+        // use SetFurnture itself, which is reassigned below.
+        Transform Parent = SetFurnture.transform.GetChild(0);
+        if (isDefModel)
+        {
+            if (XNTGObj != null)
+            {
+                // XNTGObj is switched on for the trace so its collider can be hit, and is switched
+                // off again at the end for default models.
+                XNTGObj.SetActive(true);
+            }
+
+            if (SetFurnture != null)
+            {
+                Parent = SetFurnture.transform;
+            }
+            yield return new WaitForEndOfFrame();
+            ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 22 ");
+        }
+
+        if (Parent != null && XNTGObj != null)
+        {
+            BoxCollider _box = XNTGObj.GetComponent<BoxCollider>();
+            // Only default models get a BoxCollider added when none exists; for other models a
+            // missing collider fails on the next line.
+            if (isDefModel && _box == null)//为了怕某些模型没有设置碰撞体所以加了一下
+            {
+                _box = XNTGObj.AddComponent<BoxCollider>();
+            }
+            // The box size drives everything below: z/2 lifts the ray centre, the larger of x and
+            // z places the rotator, and x/2 with z/2 gives the ray circle radius.
+            Vector3 BoundsSize = _box.size;
+
+            if (Parent.Find("GetMeshPar") == null)//GetMeshPar存储了套户型家具模型副本和射线击中点生成的Mesh
+            {
+                for (int i = 0; i < Parent.childCount; i++)
+                {
+                    if (Parent.GetChild(i) != null && Parent.GetChild(i).name == "Furniture_XNT")
+                    {
+                        continue;
+                    }
+                    // Children with a single triangle (three indices or fewer) are skipped because
+                    // they need no collider.
+                    if (Parent.GetChild(i).GetComponent<MeshFilter>().mesh != null && Parent.GetChild(i).GetComponent<MeshFilter>().mesh.triangles.Length <= 3)//只有单个三角面的结构是不需要加碰撞的
+                    {
+                        continue;
+                    }
+                    // Convex colliders are added so the rays have something to hit; they are
+                    // removed again after the ray loop.
+                    MeshCollider BJMesh = Parent.GetChild(i).gameObject.AddComponent<MeshCollider>();//这行不去判断是否为空，不管有没有碰撞强行加碰撞
+                    BJMesh.inflateMesh = true;
+                    BJMesh.convex = true;
+                }
+                // One frame is waited so the new colliders take part in the raycasts that follow.
+                yield return new WaitForEndOfFrame();//等待一帧，让加上的碰撞体生效
+                ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 33 ");
+                GameObject CenterToRay = new GameObject("CenterToRay");//创建坐标物体
+                //如果不是默认模型的话是在3DDisplayForArea实例化3d模型组的OnAssetFinsish回调里面去调用的，是在Clone上的子物体下运行的属性得到的坐标也会不对，这里SetFurnture传进来的是父
+                //亲类
+                if (SetFurnture != null)
+                {
+                    CenterToRay.transform.position = SetFurnture.transform.position;
+                }
+                ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 00 ");
+                CenterToRay.transform.parent = Parent;
+                ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 11 ");
+                // The fan centre is raised by half the box z size inside Parent, so for a box 2
+                // high on z the centre sits 1 unit up.
+                CenterToRay.transform.localPosition = new Vector3(CenterToRay.transform.localPosition.x, CenterToRay.transform.localPosition.y + BoundsSize.z / 2, CenterToRay.transform.localPosition.z);//把射线起点和原点设为Z轴的中心
+
+                ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 33 aa ");
+                Vector3 CenterToRayPos = CenterToRay.transform.position;
+                GameObject RotationToRay = new GameObject("RotationToRay");//移动射线转圈
+                RotationToRay.transform.position = SetFurnture.transform.position;
+                RotationToRay.transform.parent = Parent;
+                float fixNum = BoundsSize.z;
+                if (BoundsSize.x > fixNum)
+                {
+                    fixNum = BoundsSize.x;
+                }
+                // This position is only a start value; the loop below sets the local position
+                // again on every step.
+                RotationToRay.transform.localPosition = new Vector3(RotationToRay.transform.localPosition.x, RotationToRay.transform.localPosition.y + fixNum, RotationToRay.transform.localPosition.z);
+                ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 33 bb ");
+                List<Vector3> RecordVertices = new List<Vector3>();
+                // Index 0 must stay the fan centre, because every triangle below starts from
+                // vertex 0.
+                RecordVertices.Add(CenterToRayPos); //索引0为扇形三角面的中心点
+                                              //对于n边形，n个顶点，显示为三角形的边数为n-2
+                if (!isDefModel)//非套户型下Parent的Z向前挪0.05米
+                {
+                    // While tracing, a non-default Parent is pushed 0.05 forward on z and then put
+                    // back at zero after the loop.
+                    Parent.transform.localPosition = new Vector3(0, 0, 0.05f);
+                }
+
+                //衣柜宽除以2的平方加高除以2 的平方 开平方
+                float R = Mathf.Sqrt(Mathf.Pow(XNTGObj.GetComponent<BoxCollider>().size.x / 2, 2) + Mathf.Pow(XNTGObj.GetComponent<BoxCollider>().size.z / 2, 2));
+                ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 33 cc ");
+                // One ray is cast per degree, giving at most 360 outline points, one per ray that
+                // hits.
+                for (int i = 0; i < 360; i++)
+                {
+                    //根据夹角求出圆上的点：x=r*cosa  y=r*sina  (a为偏转的角度)                
+                    float RotNumX = (R + 1) * Mathf.Cos(i * Mathf.PI / 180);
+                    float RotNumY = (R + 1) * Mathf.Sin(i * Mathf.PI / 180);
+                    // The circle is centred at the same z/2 height as the fan centre, in the XY
+                    // plane of Parent.
+                    RotationToRay.transform.localPosition = new Vector3(RotNumX, RotNumY + XNTGObj.GetComponent<BoxCollider>().size.z / 2, 0);
+                    Vector3 RayDir = CenterToRayPos - RotationToRay.transform.position;//计算方向
+                    RayDir = RayDir.normalized;
+                    Ray rayOrigin = new Ray(RotationToRay.transform.position, RayDir);
+                    RaycastHit[] hits = Physics.RaycastAll(rayOrigin, 10000);
+                    // MinDis is measured from a world position to CenterToRay's local position, so
+                    // it mixes two spaces and acts only as a distance cap.
+                    float MinDis = Vector3.Distance(RotationToRay.transform.position, CenterToRay.transform.localPosition);
+                    float nowMaxDis = Vector3.Distance(RotationToRay.transform.position, CenterToRay.transform.localPosition);
+                    Vector3 HitCameraPoint = Vector3.zero;
+                    if (hits.Length > 0)
+                    {
+                        bool isSet = true;
+                        RaycastHit hitMessage;
+                        string ssss = null;
+                        // First pass: the nearest hit on a Parent child other than Furniture_XNT
+                        // is kept. The later Vector2.Distance calls drop the z difference.
+                        foreach (var item in hits)//判断击中点是否有任何挨着窗户的家具
+                        {
+                            if (item.transform.parent == Parent && item.transform.name != "Furniture_XNT")
+                            {
+                                if (Vector2.Distance(RotationToRay.transform.position, item.point) <= MinDis)
+                                {
+                                    if (isSet)
+                                    {
+                                        nowMaxDis = Vector2.Distance(RotationToRay.transform.position, item.point);
+                                        HitCameraPoint = item.point;
+                                        hitMessage = item;
+                                        isSet = false;
+                                        ssss = hitMessage.transform.name;
+                                    }
+                                    else if (Vector2.Distance(RotationToRay.transform.position, item.point) < nowMaxDis)
+                                    {
+                                        nowMaxDis = Vector2.Distance(RotationToRay.transform.position, item.point);
+                                        HitCameraPoint = item.point;
+                                        hitMessage = item;
+                                        ssss = hitMessage.transform.name;
+                                    }
+                                }
+                            }
+                        }
+                        // The Furniture_XNT box is used only when this ray hit no other furniture,
+                        // so the furniture outline wins over its bounding box.
+                        if (isSet)//判断击中点是否有任何挨着窗户的嵌入式衣柜家
+                        {
+                            foreach (var item in hits)
+                            {
+
+                                if (((item.transform.parent == null || item.transform.parent == Parent) && item.transform.name == "Furniture_XNT"))
+                                {
+                                    if (Vector2.Distance(RotationToRay.transform.position, item.point) <= MinDis)
+                                    {
+                                        if (isSet)
+                                        {
+                                            nowMaxDis = Vector2.Distance(RotationToRay.transform.position, item.point);
+                                            HitCameraPoint = item.point;
+                                            hitMessage = item;
+                                            isSet = false;
+                                            ssss = hitMessage.transform.name;
+                                        }
+                                        else if (Vector2.Distance(RotationToRay.transform.position, item.point) < nowMaxDis)
+                                        {
+                                            nowMaxDis = Vector2.Distance(RotationToRay.transform.position, item.point);
+                                            HitCameraPoint = item.point;
+                                            hitMessage = item;
+                                            ssss = hitMessage.transform.name;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        // A ray with no usable hit adds no vertex, so the fan can have fewer than
+                        // 360 points and gaps between angles.
+                        if (!isSet)//将遍历到的击中点添加到顶点列表里
+                        {
+                            RecordVertices.Add(HitCameraPoint);
+                        }
+                    }
+                }
+                ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 44 ");
+                if (!isDefModel)
+                {
+                    Parent.transform.localPosition = Vector3.zero;
+                }
+                // The colliders added for the trace are removed; Furniture_XNT keeps its own.
+                for (int i = 0; i < Parent.childCount; i++)//把加衣柜碰撞体删掉
+                {
+                    if (Parent.GetChild(i).name == "Furniture_XNT")
+                    {
+                        continue;
+                    }
+                    if ((Parent.GetChild(i).gameObject).GetComponent<MeshCollider>() != null)
+                    {
+                        DestroyImmediate((Parent.GetChild(i).gameObject).GetComponent<MeshCollider>());
+                    }
+                }
+                List<int> tri = new List<int>();
+                // Each fan triangle is added in both windings so the mask shows from either side.
+                // With n points after the centre there are n-1 pairs.
+                for (int i = 0; i < RecordVertices.Count - 2; i++)//三角形破面索引规则
+                {
+                    tri.Add(0);
+                    tri.Add(i + 1);
+                    tri.Add(i + 2);
+                    tri.Add(0);
+                    tri.Add(i + 2);
+                    tri.Add(i + 1);
+                }
+                // The closing triangle joins the second-to-last list index back to point 1. With
+                // fewer than two points this writes indices that do not exist, which is why the
+                // mesh is filled only when there is more than one vertex.
+                tri.Add(0);//为什么Index1和索引List长度 - 2要放在循环外执行呢，是因为在根据射线检测绘制Mesh的时候是有重叠点的就是说有些地方的三角面是多余的，比如在衣柜最右侧出现了复数个三角面叠在一起，放在循环外执行的话就能减少复数个 Index == 1的三角面占位，避免出现多余的三角面
+                tri.Add(RecordVertices.Count - 2);
+                tri.Add(1);
+                tri.Add(0);
+                tri.Add(1);
+                tri.Add(RecordVertices.Count - 2);
+                int[] triangles = tri.ToArray();
+                ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 55 ");
+                Mesh MaskMesh = new Mesh();
+                // With only the centre point the mesh is left empty.
+                if (RecordVertices.Count > 1)
+                {
+                    MaskMesh.SetVertices(RecordVertices);
+                    MaskMesh.triangles = triangles;
+                    MaskMesh.RecalculateNormals();
+                    MaskMesh.RecalculateBounds();
+                }
+                ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 55 aa");
+                // GetMeshPar holds the mask mesh and the flattened furniture copies, and its
+                // presence stops a second pass.
+                GameObject GetMeshPartent = new GameObject("GetMeshPar");
+                GetMeshPartent.transform.parent = Parent;
+                GetMeshPartent.transform.localPosition = Vector3.zero;
+                GetMeshPartent.transform.localScale = Vector3.one;
+                GameObject MaskMeshObj = new GameObject("MaskMesh");
+                MaskMeshObj.AddComponent<MeshFilter>();
+                MaskMeshObj.GetComponent<MeshFilter>().mesh = MaskMesh;
+                MaskMeshObj.AddComponent<MeshRenderer>();
+                MaskMeshObj.transform.parent = GetMeshPartent.transform;
+                //将克隆的3D家具模型挂载到GetMeshPartent上处理
+                ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 55 bb");
+                int ChildCount = Parent.childCount;
+
+                // The walls are searched one level above Parent for default models and two levels
+                // above for the others, matching their different nesting.
+                GameObject WallMesh_A = null;//避免套户型中额外考虑SetFurnture层级不一样，直接取
+                GameObject WallMesh_B = null;
+                int nowStencil = 1;
+                if (isDefModel)
+                {
+                    if (Parent.parent != null && Parent.parent.Find("WallMesh_A") != null)
+                    {
+                        WallMesh_A = Parent.parent.Find("WallMesh_A").gameObject;
+                    }
+                    if (Parent.parent != null && Parent.parent.Find("WallMesh_B") != null)
+                    {
+                        WallMesh_B = Parent.parent.Find("WallMesh_B").gameObject;
+                    }
+                }
+                else
+                {
+                    if (Parent.parent != null && Parent.parent.parent != null && Parent.parent.parent.Find("WallMesh_A") != null)
+                    {
+                        WallMesh_A = Parent.parent.parent.Find("WallMesh_A").gameObject;
+                    }
+                    if (Parent.parent != null && Parent.parent.parent != null && Parent.parent.parent.Find("WallMesh_B") != null)
+                    {
+                        WallMesh_B = Parent.parent.parent.Find("WallMesh_B").gameObject;
+                    }
+                }
+
+                ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 66 ");
+                if (WallMesh_A != null)
+                {
+                    nowStencil = WallMesh_A.GetComponent<Renderer>().material.GetInt("_Stencil");
+                }
+                // A wall stencil of 1 means this wall has no hole yet, so it gets the current
+                // global Stencil and RenderQueen. Otherwise the existing hole's values are reused.
+                if (nowStencil == 1)//如果是嵌入式衣柜且第一次挖洞就进到这儿
+                {
+                    ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 66 aa");
+                    if (WallMesh_A != null)
+                    {
+                        WallMesh_A.GetComponent<Renderer>().material.SetInt("_Stencil", Stencil);
+                        WallMesh_A.GetComponent<Renderer>().material.renderQueue = RenderQueen;
+                    }
+
+                    if (WallMesh_B != null)
+                    {
+                        WallMesh_B.GetComponent<Renderer>().material.SetInt("_Stencil", Stencil);
+                        WallMesh_B.GetComponent<Renderer>().material.renderQueue = RenderQueen;
+                    }
+
+                    /*修改3D模型互换导致的腰线显示问题//查找当前墙体的腰线，将它的渲染队列都删成相同的,为了嵌入式衣柜在生成后不会互换  那个腰线过来把洞挖否则会导致箱特体隐藏异常*/
+                    GameObject ChuTiJiaoXian = null;
+                    GameObject ChuDingXian = null;
+                    if (isDefModel)
+                    {
+                        // The wall is looked up by the name of the wall object, once for side "a"
+                        // and once for side "b".
+                        ShareMethods.GetWallTiJiaoXianAndDingXian(Parent.parent.name, "a", out ChuTiJiaoXian, out ChuDingXian);
+                    }
+                    else
+                    {
+                        ShareMethods.GetWallTiJiaoXianAndDingXian(Parent.parent.parent.name, "a", out ChuTiJiaoXian, out ChuDingXian);
+                    }
+
+                    if (ChuTiJiaoXian != null && ChuTiJiaoXian.GetComponent<Renderer>() != null)
+                    {
+                        ChuTiJiaoXian.GetComponent<Renderer>().material.SetInt("_Stencil", Stencil);
+                        ChuTiJiaoXian.GetComponent<Renderer>().material.renderQueue = RenderQueen;
+                    }
+
+                    if (ChuDingXian != null && ChuDingXian.GetComponent<Renderer>() != null)
+                    {
+                        ChuDingXian.GetComponent<Renderer>().material.SetInt("_Stencil", Stencil);
+                        ChuDingXian.GetComponent<Renderer>().material.renderQueue = RenderQueen;
+                    }
+
+                    // The outs are cleared so the side "b" lookup cannot leave side "a" objects in
+                    // place.
+                    ChuTiJiaoXian = null;//设置空无用引用，否则会越收集越多会导致挖二次洞的时候与X轴相反的宽度上的腰线显示异常
+                    ChuDingXian = null;
+
+                    ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 66 aa 11");
+                    if (isDefModel)
+                    {
+                        ShareMethods.GetWallTiJiaoXianAndDingXian(Parent.parent.name, "b", out ChuTiJiaoXian, out ChuDingXian);
+                    }
+                    else
+                    {
+                        ShareMethods.GetWallTiJiaoXianAndDingXian(Parent.parent.parent.name, "b", out ChuTiJiaoXian, out ChuDingXian);
+                    }
+
+                    if (ChuTiJiaoXian != null && ChuTiJiaoXian.GetComponent<Renderer>() != null)
+                    {
+                        ChuTiJiaoXian.GetComponent<Renderer>().material.SetInt("_Stencil", Stencil);
+                        ChuTiJiaoXian.GetComponent<Renderer>().material.renderQueue = RenderQueen;
+                    }
+
+                    if (ChuDingXian != null && ChuDingXian.GetComponent<Renderer>() != null)
+                    {
+                        ChuDingXian.GetComponent<Renderer>().material.SetInt("_Stencil", Stencil);
+                        ChuDingXian.GetComponent<Renderer>().material.renderQueue = RenderQueen;
+                    }
+
+                    RoomWallDto UseData = null;
+                    if (isDefModel)
+                    {
+                        UseData = ShareMethods.GetWallDataByGUID(Parent.parent.name);
+                    }
+                    else
+                    {
+                        UseData = ShareMethods.GetWallDataByGUID(Parent.parent.parent.name);
+                    }
+
+                    if (UseData != null)
+                    {
+                        ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 66 aa 22");
+                        // Every waist line on this wall, and its texture object, gets the same
+                        // stencil and queue as the wall, so they show the hole too.
+                        foreach (var YX_Wall in UseData.YaoXianList)
+                        {
+                            GameObject SetYaoXian = ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, YX_Wall.GUID);
+                            if (SetYaoXian != null && SetYaoXian.GetComponent<Renderer>() != null)
+                            {
+                                SetYaoXian.GetComponent<Renderer>().material.SetInt("_Stencil", Stencil);
+                                SetYaoXian.GetComponent<Renderer>().material.renderQueue = RenderQueen;
+                            }
+
+                            GameObject SetYaoXianTex = ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, YX_Wall.WallTex.GUID);
+                            if (SetYaoXianTex != null && SetYaoXianTex.GetComponent<Renderer>() != null)
+                            {
+                                SetYaoXianTex.GetComponent<Renderer>().material.SetInt("_Stencil", Stencil);
+                                SetYaoXianTex.GetComponent<Renderer>().material.renderQueue = RenderQueen;
+                            }
+                        }
+                    }
+                    /*是否创建一个同样的家具模型覆盖在洞的最上层*/
+                    ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 66 aa 33");
+                    for (int i = 0; i < ChildCount; i++)
+                    {
+                        if (Parent.GetChild(i).name != "Furniture_XNT" && Parent.GetChild(i).name.Contains("Furniture"))//开始克隆
+                        {
+                            // Each furniture child takes the wall's queue before it is cloned, so
+                            // the clone starts with the same queue.
+                            foreach (var item in Parent.GetChild(i).GetComponent<Renderer>().materials)
+                            {
+                                item.renderQueue = RenderQueen;
+                            }
+
+                            GameObject CloneObj = Instantiate((Parent.GetChild(i).gameObject), Parent);
+                            CloneObj.name = "OrginMeshObj";
+                            // The clone is flattened to zero height on y, so it stays as a flat
+                            // copy in the hole.
+                            CloneObj.transform.localScale = new Vector3(1, 0, 1);
+                            CloneObj.transform.parent = GetMeshPartent.transform;
+                        }
+                    }
+
+                    MeshRenderer[] MeshArr = GetMeshPartent.GetComponentsInChildren<MeshRenderer>();
+                    foreach (var item in MeshArr)
+                    {
+                        item.enabled = true;
+                        foreach (var mat in item.materials)
+                        {
+                            mat.shader = Shader.Find("Custom/Glass");
+                            mat.SetInt("_Stencil", Stencil);
+                            // The copies draw one queue step before the wall, so their stencil
+                            // write comes first.
+                            mat.renderQueue = RenderQueen - 1;
+                        }
+                    }
+
+                    // Each new hole takes the next stencil value and moves two queues on, leaving
+                    // room for the copies at queue minus one.
+                    Stencil++;
+                    RenderQueen = RenderQueen + 2;
+
+                    ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 66 aa end");
+                }
+                else//嵌入式衣柜挖过洞了的话创建的副本模型被赋予和洞一样的渲染属性并且放到更底层显示
+                {
+                    ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 66 bb");
+                    for (int i = 0; i < ChildCount; i++)
+                    {
+                        if (Parent.GetChild(i).name != "Furniture_XNT" && Parent.GetChild(i).name.Contains("Furniture"))//开始克隆
+                        {
+                            foreach (var item in Parent.GetChild(i).GetComponent<Renderer>().materials)
+                            {
+                                if (WallMesh_A != null)
+                                {
+                                    // A wall that already has a hole gives its queue to the
+                                    // furniture; with no WallMesh_A the queues are left unchanged.
+                                    item.renderQueue = WallMesh_A.GetComponent<Renderer>().material.renderQueue;
+                                }
+
+                            }
+
+                            GameObject CloneObj = Instantiate((Parent.GetChild(i).gameObject), Parent);
+                            CloneObj.name = "OrginMeshObj";
+                            CloneObj.transform.localScale = new Vector3(1, 0, 1);
+                            CloneObj.transform.parent = GetMeshPartent.transform;
+                        }
+                    }
+                    ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 66 bb 11");
+                    MeshRenderer[] MeshArr = GetMeshPartent.GetComponentsInChildren<MeshRenderer>();
+                    foreach (var item in MeshArr)
+                    {
+                        item.enabled = true;
+                        foreach (var mat in item.materials)
+                        {
+                            mat.shader = Shader.Find("Custom/Glass");
+                            // The copies reuse the wall's existing stencil, so they match the hole
+                            // already cut.
+                            mat.SetInt("_Stencil", nowStencil);
+                            if (WallMesh_A != null)
+                            {
+                                mat.renderQueue = WallMesh_A.GetComponent<Renderer>().material.renderQueue - 1;
+                            }
+
+                        }
+                    }
+
+                    ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 66 bb end");
+                }
+                ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 77 ");
+                // The Furniture_XNT mesh collider, if present, is made convex with a 0.05 skin
+                // width.
+                if (XNTGObj != null && XNTGObj.GetComponent<MeshCollider>() != null)
+                {
+                    XNTGObj.GetComponent<MeshCollider>().inflateMesh = true;
+                    XNTGObj.GetComponent<MeshCollider>().convex = true;
+                    XNTGObj.GetComponent<MeshCollider>().skinWidth = 0.05f;
+                }
+
+                Destroy(CenterToRay);
+                Destroy(RotationToRay);
+            }
+        }
+        ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 88 ");
+        if (isDefModel && XNTGObj != null)
+        {
+            XNTGObj.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using BDO.Foundation.Contracts;
+
+/// <summary>
+/// Result is true when logging is turned on.
+/// </summary>
+public class IsLogEnabledResultData : defaultData
+{ public bool Result
+    {
+        get;
+        set;
+    }
+}
