@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BDO.Foundation.Contracts;
 
 /// <summary>
 /// Holds one result entry per price ID that was requested.

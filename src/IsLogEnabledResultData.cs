@@ -1,4 +1,3 @@
-using BDO.Foundation.Contracts;
 
 /// <summary>
 /// Result is true when logging is turned on.

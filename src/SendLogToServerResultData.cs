@@ -1,4 +1,3 @@
-using BDO.Foundation.Contracts;
 
 /// <summary>
 /// Result reports whether the server accepted the log entry.

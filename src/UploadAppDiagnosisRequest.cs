@@ -1,4 +1,3 @@
-using BDO.Transverse.Client.Helpers;
 using System;
 
 /// <summary>

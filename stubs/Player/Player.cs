@@ -1,0 +1,198 @@
+// Stand-in for the host: Unity's player and the native app around the Unity view. It builds the
+// scene, runs frames, and reads commands from standard input, one a line:
+//   <object> <method> [args]   a message to a scene object (as UnitySendMessage or a scene button);
+//                              a property's name prints its value
+//   tap X Y | drag X1 Y1 X2 Y2 | press X Y | release X Y | key NAME   touch and keys, in pixels
+//   frame [N] | dump [object] | draw | quit
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Player
+{
+    readonly TextWriter output;
+
+    /// <summary>Starts the program: an empty engine, the main scene, the first frame.</summary>
+    public Player(string dataPath, TextWriter output)
+    {
+        this.output = output;
+        EngineHost.Output = output;
+        EngineHost.Reset(dataPath);
+        Scene.Build();
+        EngineHost.RunFrame();
+    }
+
+    public static int Main(string[] args)
+    {
+        Console.OutputEncoding = Encoding.UTF8;
+        string data = Path.Combine(Path.GetTempPath(), "homedesign-player");
+        var player = new Player(data, Console.Out);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+            if (!player.Execute(line)) break;
+        return 0;
+    }
+
+    /// <summary>Runs one command and the frame after it; false after quit.</summary>
+    public bool Execute(string line)
+    {
+        line = line.Trim();
+        if (line.Length == 0 || line.StartsWith("#")) return true;
+        string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        float[] n = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0f).ToArray();
+        switch (words[0])
+        {
+            case "quit":
+                return false;
+            case "frame":
+                int count = words.Length > 1 ? int.Parse(words[1]) : 1;
+                for (int i = 0; i < count; i++) EngineHost.RunFrame();
+                return true;
+            case "dump":
+                Dump(words.Length > 1 ? line.Substring(5).Trim() : null);
+                return true;
+            case "draw":
+                return true;
+            case "press":
+                Input.Press(n[0], n[1]);
+                break;
+            case "release":
+                Input.Release(n[0], n[1]);
+                break;
+            case "tap":
+                Input.Press(n[0], n[1]);
+                EngineHost.RunFrame();
+                Input.Release(n[0], n[1]);
+                break;
+            case "drag":
+                Input.Press(n[0], n[1]);
+                EngineHost.RunFrame();
+                const int steps = 5;
+                for (int i = 1; i <= steps; i++)
+                {
+                    Input.Move(n[0] + (n[2] - n[0]) * i / steps, n[1] + (n[3] - n[1]) * i / steps);
+                    EngineHost.RunFrame();
+                }
+                Input.Release(n[2], n[3]);
+                break;
+            case "key":
+                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                break;
+            default:
+                Send(words[0], words.Length > 1 ? words[1] : null, line);
+                break;
+        }
+        EngineHost.RunFrame();
+        return true;
+    }
+
+    /// <summary>Calls the method on the first component of the named object that has it.</summary>
+    void Send(string objectName, string method, string line)
+    {
+        GameObject target = GameObject.Find(objectName);
+        if (target == null || method == null)
+        {
+            output.WriteLine("no object or method: " + line);
+            return;
+        }
+        string rest = line.Substring(line.IndexOf(method, objectName.Length, StringComparison.Ordinal) + method.Length).Trim();
+        string[] args = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        foreach (Component c in target.GetComponents<Component>())
+        {
+            var methods = new List<MethodInfo>();
+            for (Type t = c.GetType(); t != null; t = t.BaseType)
+                methods.AddRange(t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .Where(m => m.Name == method));
+            PropertyInfo property = c.GetType().GetProperty(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            if (methods.Count == 0 && property != null && property.GetIndexParameters().Length == 0)
+            {
+                output.WriteLine("return: " + Show(EngineHost.Call(c as MonoBehaviour, property.GetGetMethod(true), null)));
+                return;
+            }
+            if (methods.Count == 0) continue;
+            foreach (MethodInfo m in methods)
+            {
+                object[] values = Arguments(m.GetParameters(), rest, args);
+                if (values == null) continue;
+                object result = EngineHost.Call(c as MonoBehaviour, m, values);
+                if (m.ReturnType != typeof(void) && !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+                    output.WriteLine("return: " + Show(result));
+                return;
+            }
+            output.WriteLine("arguments do not fit " + c.GetType().Name + "." + method + ": " + rest);
+            return;
+        }
+        output.WriteLine("no method " + method + " on " + objectName);
+    }
+
+    static object[] Arguments(ParameterInfo[] ps, string rest, string[] words)
+    {
+        if (ps.Length == 1 && ps[0].ParameterType == typeof(string)) return new object[] { rest };
+        if (words.Length > ps.Length || words.Length < ps.Count(p => !p.IsOptional)) return null;
+        var values = new object[ps.Length];
+        for (int i = 0; i < ps.Length; i++)
+        {
+            if (i >= words.Length) { values[i] = ps[i].DefaultValue; continue; }
+            Type t = ps[i].ParameterType;
+            try
+            {
+                values[i] = t.IsEnum ? Enum.Parse(t, words[i], true) : Convert.ChangeType(words[i], t, CultureInfo.InvariantCulture);
+            }
+            catch (Exception) { return null; }
+        }
+        return values;
+    }
+
+    /// <summary>The scene tree, or one object's subtree with its components' public fields.</summary>
+    void Dump(string name)
+    {
+        if (name == null)
+        {
+            foreach (GameObject root in EngineHost.SceneObjects().Where(g => g.transform.parent == null))
+                DumpTree(root.transform, 0);
+            return;
+        }
+        GameObject target = GameObject.Find(name) ?? EngineHost.SceneObjects().FirstOrDefault(g => g.name == name);
+        if (target == null) { output.WriteLine("no object " + name); return; }
+        DumpTree(target.transform, 0);
+        foreach (Component c in target.GetComponents<Component>())
+        {
+            Type t = c.GetType();
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).OrderBy(f => f.Name))
+                output.WriteLine("  " + t.Name + "." + f.Name + " = " + Show(f.GetValue(f.IsStatic ? null : c)));
+        }
+    }
+
+    void DumpTree(Transform t, int depth)
+    {
+        GameObject g = t.gameObject;
+        var sb = new StringBuilder();
+        sb.Append(' ', depth * 2).Append(g.name);
+        sb.Append(g.activeSelf ? "" : " (inactive)");
+        if (g.tag != "Untagged") sb.Append(" tag=").Append(g.tag);
+        sb.Append(" pos=").Append(t.position).Append(" rot=").Append(t.eulerAngles).Append(" scale=").Append(t.lossyScale);
+        sb.Append(" [").Append(string.Join(", ", g.GetComponents<Component>().Skip(1).Select(c => c.GetType().Name))).Append("]");
+        Text text = g.GetComponent<Text>();
+        if (text != null) sb.Append(" text=\"").Append(text.text).Append('"');
+        Image image = g.GetComponent<Image>();
+        if (image != null && image.sprite != null) sb.Append(" sprite=").Append(image.sprite.name);
+        output.WriteLine(sb.ToString());
+        foreach (Transform child in t) DumpTree(child, depth + 1);
+    }
+
+    static string Show(object v)
+    {
+        if (v == null) return "null";
+        if (v is UnityEngine.Object o) return o ? o.name : "null";
+        if (v is string s) return "\"" + s + "\"";
+        if (v is IEnumerable e) return "[" + string.Join(", ", e.Cast<object>().Take(20).Select(Show)) + "]";
+        return Convert.ToString(v, CultureInfo.InvariantCulture);
+    }
+}

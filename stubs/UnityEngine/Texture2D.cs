@@ -1,0 +1,112 @@
+// Stand-in for the Unity engine: UnityEngine.Texture and Texture2D, which hold their pixels (rows
+// from the bottom, as in the engine). PNG and JPG coding hands on to StbImageSharp and
+// StbImageWriteSharp.
+using System.IO;
+using StbImageSharp;
+using StbImageWriteSharp;
+
+namespace UnityEngine
+{
+    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; protected set; }
+        public virtual int height { get; protected set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        Color32[] pixels;
+
+        public TextureFormat format { get; private set; }
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain)
+        {
+            this.format = format;
+            Resize(width, height);
+        }
+
+        void Resize(int w, int h)
+        {
+            width = w;
+            height = h;
+            pixels = new Color32[w * h];
+        }
+
+        public Color GetPixel(int x, int y)
+        {
+            x = System.Math.Min(System.Math.Max(x, 0), width - 1);
+            y = System.Math.Min(System.Math.Max(y, 0), height - 1);
+            return pixels[y * width + x];
+        }
+
+        public void SetPixel(int x, int y, Color color)
+        {
+            if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color;
+        }
+
+        public Color[] GetPixels()
+        {
+            var result = new Color[pixels.Length];
+            for (int i = 0; i < pixels.Length; i++) result[i] = pixels[i];
+            return result;
+        }
+
+        public void SetPixels(Color[] colors)
+        {
+            for (int i = 0; i < pixels.Length && i < colors.Length; i++) pixels[i] = colors[i];
+        }
+
+        public void Apply() { }
+
+        /// <summary>Reads the screen: the stand-in renders nothing, so the frame's pixels are blank.</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            for (int y = 0; y < (int)source.height; y++)
+                for (int x = 0; x < (int)source.width; x++)
+                    SetPixel(destX + x, destY + y, Color.black);
+        }
+
+        /// <summary>Decodes a PNG or JPG and takes its size and pixels.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            ImageResult img;
+            try { img = ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha); }
+            catch (System.Exception) { return false; }
+            Resize(img.Width, img.Height);
+            for (int y = 0; y < img.Height; y++)
+                for (int x = 0; x < img.Width; x++)
+                {
+                    int i = ((img.Height - 1 - y) * img.Width + x) * 4;
+                    pixels[y * width + x] = new Color32(img.Data[i], img.Data[i + 1], img.Data[i + 2], img.Data[i + 3]);
+                }
+            return true;
+        }
+
+        byte[] TopDownRgba()
+        {
+            var data = new byte[width * height * 4];
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
+                {
+                    Color32 c = pixels[y * width + x];
+                    int i = ((height - 1 - y) * width + x) * 4;
+                    data[i] = c.r; data[i + 1] = c.g; data[i + 2] = c.b; data[i + 3] = c.a;
+                }
+            return data;
+        }
+
+        public byte[] EncodeToPNG()
+        {
+            using (var ms = new MemoryStream())
+            {
+                new ImageWriter().WritePng(TopDownRgba(), width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms);
+                return ms.ToArray();
+            }
+        }
+
+    }
+}

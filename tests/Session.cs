@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A started Player with a fresh data folder; Run sends one command and returns what it printed.</summary>
+public sealed class Session
+{
+    readonly StringWriter output = new StringWriter();
+    public readonly Player Player;
+    public readonly string DataPath = Path.Combine(Path.GetTempPath(), "homedesign-test-" + Guid.NewGuid().ToString("N"));
+
+    public Session()
+    {
+        Player = new Player(DataPath, output);
+    }
+
+    public string Run(string command)
+    {
+        output.GetStringBuilder().Clear();
+        Player.Execute(command);
+        return output.ToString();
+    }
+
+    /// <summary>Runs frames until the condition holds (background downloads finish between frames).</summary>
+    public void FramesUntil(Func<bool> condition)
+    {
+        for (int i = 0; i < 500 && !condition(); i++)
+        {
+            Player.Execute("frame");
+            Thread.Sleep(2);
+        }
+        Assert.True(condition());
+    }
+
+    public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+}
