@@ -36,5 +36,8 @@ public sealed class Session
         Assert.True(condition());
     }
 
+    /// <summary>The README's example plan.</summary>
+    public static string ExamplePlan { get { return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "plan.json")); } }
+
     public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 }

@@ -24,6 +24,7 @@ public class Player
     {
         this.output = output;
         EngineHost.Output = output;
+        NativeApp.Output = output;
         EngineHost.Reset(dataPath);
         Scene.Build();
         EngineHost.RunFrame();
@@ -34,10 +35,18 @@ public class Player
         Console.OutputEncoding = Encoding.UTF8;
         string data = Path.Combine(Path.GetTempPath(), "homedesign-player");
         var player = new Player(data, Console.Out);
+        if (args.Length > 0) player.SendPlan(File.ReadAllText(args[0]));
         string line;
         while ((line = Console.ReadLine()) != null)
             if (!player.Execute(line)) break;
         return 0;
+    }
+
+    /// <summary>Sends a plan as the native app does, then runs a frame.</summary>
+    public void SendPlan(string json)
+    {
+        Send("CSencesController", "LoadHouseLayoutSolution", "CSencesController LoadHouseLayoutSolution " + json);
+        EngineHost.RunFrame();
     }
 
     /// <summary>Runs one command and the frame after it; false after quit.</summary>
@@ -104,6 +113,9 @@ public class Player
         }
         string rest = line.Substring(line.IndexOf(method, objectName.Length, StringComparison.Ordinal) + method.Length).Trim();
         string[] args = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        MeshFilter filter = target.GetComponent<MeshFilter>();
+        if (filter != null && filter.sharedMesh != null)
+            output.WriteLine("  MeshFilter.mesh.vertices = " + Show(filter.sharedMesh.vertices));
         foreach (Component c in target.GetComponents<Component>())
         {
             var methods = new List<MethodInfo>();
@@ -162,6 +174,9 @@ public class Player
         GameObject target = GameObject.Find(name) ?? EngineHost.SceneObjects().FirstOrDefault(g => g.name == name);
         if (target == null) { output.WriteLine("no object " + name); return; }
         DumpTree(target.transform, 0);
+        MeshFilter filter = target.GetComponent<MeshFilter>();
+        if (filter != null && filter.sharedMesh != null)
+            output.WriteLine("  MeshFilter.mesh.vertices = " + Show(filter.sharedMesh.vertices));
         foreach (Component c in target.GetComponents<Component>())
         {
             Type t = c.GetType();
@@ -181,6 +196,10 @@ public class Player
         sb.Append(" [").Append(string.Join(", ", g.GetComponents<Component>().Skip(1).Select(c => c.GetType().Name))).Append("]");
         Text text = g.GetComponent<Text>();
         if (text != null) sb.Append(" text=\"").Append(text.text).Append('"');
+        MeshFilter filter = g.GetComponent<MeshFilter>();
+        if (filter != null && filter.sharedMesh != null) sb.Append(" mesh=").Append(filter.sharedMesh.vertices.Length).Append(" vertices");
+        UILabel label = g.GetComponent<UILabel>();
+        if (label != null) sb.Append(" label=\"").Append(label.text).Append('"');
         Image image = g.GetComponent<Image>();
         if (image != null && image.sprite != null) sb.Append(" sprite=").Append(image.sprite.name);
         output.WriteLine(sb.ToString());

@@ -10,6 +10,7 @@ public static class Scene
     public static void Build()
     {
         new GameObject("EventSystem", typeof(EventSystem));
+        BuildPlan();
         new GameObject("PlatformDefaultValue", typeof(PlatformDefaultValue));
         new GameObject("UnityDownloadTexture", typeof(UnityDownloadTexture));
 
@@ -22,6 +23,23 @@ public static class Scene
 
         BuildLoadingImage(root);
         BuildAddressPicker(root);
+    }
+
+    /// <summary>The 2D plan: the 2D camera (orthographic, a pixel a plan unit, centred on the
+    /// plan's origin), houseAnchor with its walls' parent, and the scripts that find them.</summary>
+    static void BuildPlan()
+    {
+        GameObject camera2D = new GameObject("Camera2D", typeof(Camera));
+        camera2D.transform.position = new Vector3(0, 0, -1000);
+        Camera camera = camera2D.GetComponent<Camera>();
+        camera.orthographic = true;
+        camera.orthographicSize = Screen.height / 2f;
+
+        GameObject houseAnchor = new GameObject("houseAnchor", typeof(CHouse2D));
+        new GameObject("lines").transform.SetParent(houseAnchor.transform, false);
+        new GameObject("GlobalObject", typeof(GlobalObject));
+        new GameObject("ShareMethods", typeof(ShareMethods));
+        new GameObject("CSencesController", typeof(CSencesController));
     }
 
     static RectTransform UI(string name, Transform parent, Vector2 position, Vector2 size)

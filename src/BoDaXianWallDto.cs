@@ -1,0 +1,8 @@
+/// <summary>
+/// A segment of a skirting (波打线) path, between two of its points.
+/// </summary>
+public class BoDaXianWallDto
+{
+    public string BeginPointGUID;
+    public string EndPointGUID;
+}

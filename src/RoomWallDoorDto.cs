@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A door in a wall: its product, size, place along the wall and height above the floor.
+/// </summary>
+public class RoomWallDoorDto
+{
+    public string gUID;
+    public string doorProductID;
+    public string wallGUID;
+    public string backWallGUID;
+    public string realSize;
+    public double distanceFromStart;
+    public double backWallDistanceFromStart;
+    public float marginFloor;
+    public string FlipStatus;
+    public int DeleteStatus;
+    public bool isMiniVersion;
+    public List<string> miniModelChangeMat = new List<string>();
+    public bool ShowMatSameAs;
+    public bool RenderCanPassLight;
+}

@@ -1,0 +1,34 @@
+// Stand-in for the Unity engine: Collider, BoxCollider and MeshCollider, the shapes raycasts and
+// bounds use.
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center = Vector3.zero;
+        public Vector3 size = Vector3.one;
+
+        /// <summary>The world box around the collider's local box.</summary>
+        public override Bounds bounds { get { return new Bounds(center, size).ToWorld(transform); } }
+    }
+
+    public class MeshCollider : Collider
+    {
+        Mesh mesh;
+
+        /// <summary>The collider's mesh: the object's MeshFilter mesh unless set.</summary>
+        public Mesh sharedMesh
+        {
+            get { if (mesh == null && GetComponent<MeshFilter>() != null) mesh = GetComponent<MeshFilter>().sharedMesh; return mesh; }
+            set { mesh = value; }
+        }
+
+        public override Bounds bounds { get { return sharedMesh != null ? sharedMesh.bounds.ToWorld(transform) : base.bounds; } }
+    }
+}
