@@ -1,10 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using Mono.Data.Sqlite;
 using LitJson;
 using UnityEngine;
-using DG.Tweening;
-using UnityEngine.Video;
 
 public partial class CHouse3D : MonoBehaviour
 {

@@ -1,22 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
-using DG.Tweening;
 using System;
 using System.Data;
-using Mono.Data.Sqlite;
 using System.Linq;
 using UnityEngine.UI;
 using GaiaDrawingEnginee;
-using DilitechShare;
-using Dou;
-using Dou.Model;
-using Dou.Action;
-using Gaia;
-using Gaia.Attachment;
-using Gaia.Serializer.Json;
-using Param;
-using CBase;
 public partial class CHouse3D : MonoBehaviour
 {
     /// <summary>

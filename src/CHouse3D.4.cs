@@ -1,14 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Scripts.Common.Utils;
 using Newtonsoft.Json;
 using System;
 using LitJson;
 using UnityEngine.UI;
-using DG.Tweening;
 using UnityEngine.EventSystems;
 using System.Linq;
-using Com.Dilitech.Furnishing.Bridge;
 
 public partial class CHouse3D : MonoBehaviour
 {

@@ -1,27 +1,9 @@
 using System;
 using UnityEngine;
-using DTcms.DTO;
-using DBDomian;
-using SAEA.Commom;
 using System.Collections.Generic;
 using System.Linq;
-using CDesignerProductionLibrary;
-using DataInfo;
-using BimServiceInterfaces;
-using Welrevio.HomeDesigner.Utils;
-using cn.sharesdk.unity3d;
-using Logic.Utility;
-using UserCenter.Utilities;
-using Welrevio.HomeDesigner.Http;
 using LitJson;
-using NewFlatDll;
-using gaia;
-using Gaia.Draw;
-using Assets.Scripts.ShareToolManager;
-using DScript.DrawWall;
 using Newtonsoft.Json;
-using ReadHouseDataByJson;
-using DestMath;
 
 public partial class CHouse3D : MonoBehaviour
 {

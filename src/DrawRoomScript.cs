@@ -1,21 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GaiaVector3 = DilitechUnityShare.Vector3;
-using GaiaRectTransform = DilitechUnityShare.RectTransform;
 using LitJson;
-using GaiaWindowVal = DilitechUnityShare.WindowVal;
-using GaiaGameObject = DilitechUnityShare.GameObject;
-using GaiaEnums = DilitechUnityShare.Enums;
-using GaiaGaiaRoom = DilitechUnityShare.GaiaRoom;
-using GaiaConst = DilitechUnityShare.Const;
-using GaiaDestPoint = DilitechUnityShare.DestPoint;
-using GaiaFurnitureInfo = DilitechUnityShare.FurnitureInfo;
-using GaiaMaterialInfo = DilitechUnityShare.MaterialInfo;
-using GaiaFurnitureMaterialInfo = DilitechUnityShare.FurnitureMaterialInfo;
-using GaiaFurnitureTypeIdInfo = DilitechUnityShare.FurnitureTypeIdInfo;
-using GaiaFurnitureModInfo = DilitechUnityShare.FurnitureModInfo;
-using GaiaFurnitureMaterialModInfo = DilitechUnityShare.FurnitureMaterialModInfo;
-using GaiaQuaternion = DilitechUnityShare.Quaternion;
 
 public partial class DrawRoomScript : MonoBehaviour {	
 

@@ -5,12 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 using UnityEngine.UI;
-using zwb;
 
 using Newtonsoft.Json;
-using Dealer.Game;
 
 // 画框，需求需要显示物体的长宽高
 public class DrawWallSizeInfo : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DilitechUnityShare;
 
 public class Go3DScript : MonoBehaviour {
 	public Go3DScript () {}

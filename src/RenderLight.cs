@@ -1,11 +1,8 @@
 using Dest.Math;
-using LantaviaShare;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using static ProductionDataPackageWarehouse;
-using Random = UnityEngine.Random;
 
 public class RenderLight : MonoBehaviour
 {

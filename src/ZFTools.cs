@@ -7,7 +7,6 @@ using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
-using DiviPayRestAPI;
 using LitJson;
 using Newtonsoft.Json;
 using UnityEngine;
