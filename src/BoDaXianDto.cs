@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A skirting (波打线) path of a room.
+/// A floor border (波打线) area of a room: its outline points and the edges between them.
 /// </summary>
 public class BoDaXianDto
 {
+    public string GUID;
     public List<BoDaXianPointDto> BoDaXianPoints = new List<BoDaXianPointDto>();
+    public List<BoDaXianWallDto> BoDaXianWalls = new List<BoDaXianWallDto>();
 }

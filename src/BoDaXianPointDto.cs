@@ -3,6 +3,7 @@
 /// </summary>
 public class BoDaXianPointDto
 {
+    public string GUID;
     public double X;
     public double Y;
 }

@@ -3,6 +3,7 @@
 /// </summary>
 public class BoDaXianWallDto
 {
+    public string GUID;
     public string BeginPointGUID;
     public string EndPointGUID;
 }

@@ -9,6 +9,9 @@ using UnityEngine;
 public class CHouse2D : MonoBehaviour
 {
     ShareMathD shareMathD = new ShareMathD();
+    /// <summary>The product being rotated and its angle when the rotation began.</summary>
+    GameObject rotatingProduct;
+    float rotateBeginAngle;
 
     /// <summary>
     /// Draws the whole plan anew.
@@ -255,9 +258,42 @@ public class CHouse2D : MonoBehaviour
         if (catalogue != null)
         {
             info.myProSort = catalogue.proSort;
+            info.dtoParms = catalogue;
         }
         info.parentTag = string.IsNullOrEmpty(product.wallGUID) ? "floor" : "wall";
         info.parentWall = string.IsNullOrEmpty(product.wallGUID) ? ShareMethods.GetFloorGObj(product.RoomDtoGuid) : ShareMethods.GetWallGObj(ShareMethods.GetWallDataByGUID(product.wallGUID));
         return obj;
+    }
+
+    /// <summary>
+    /// A rotation of the product begins: its angle now is kept.
+    /// </summary>
+    public void BeginRotateProduct(GameObject product)
+    {
+        if (product == null)
+        {
+            return;
+        }
+        rotatingProduct = product;
+        rotateBeginAngle = product.transform.localEulerAngles.z;
+    }
+
+    /// <summary>
+    /// A rotation of the product ends: with isSave, a changed angle in the plan is written into
+    /// the product's data.
+    /// </summary>
+    public void EndRotateProduct(GameObject product, bool isSave)
+    {
+        if (product == null)
+        {
+            return;
+        }
+        float angle = product.transform.localEulerAngles.z;
+        RoomProductDto dto = ShareMethods.GetProductDataByGUID(product.name);
+        if (isSave && dto != null && (product != rotatingProduct || angle != rotateBeginAngle))
+        {
+            dto.angle = angle;
+        }
+        rotatingProduct = null;
     }
 }

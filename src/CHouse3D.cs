@@ -845,4 +845,424 @@ public partial class CHouse3D : MonoBehaviour
         _3DCamera.GetComponent<Camera>().orthographicSize = curScaleSize > 1 ? curScaleSize : 1;
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyOnPinchMove  end ");
     }
+
+    #region 场景对象、3D墙、吊顶、灯光与手势 (scene state, 3D walls, ceilings, lights, gestures)
+
+    /// <summary>
+    /// The scene's CHouse3D, set in Awake.
+    /// </summary>
+    public static CHouse3D cHouse3D;
+
+    /// <summary>
+    /// The 3D walls: one object per wall, named by the wall's GUID and tagged "WallParent", holding
+    /// its two faces WallMesh_A and WallMesh_B. Create3DWall fills it.
+    /// </summary>
+    public static List<GameObject> all3DWallParent = new List<GameObject>();
+
+    /// <summary>
+    /// The 3D ceilings (tag "Celling"), whose shader and collider change with the view.
+    /// </summary>
+    public static List<GameObject> all3DCeilingParent = new List<GameObject>();
+
+    /// <summary>
+    /// The 3D camera (Camera and TBOrbit) and the point it orbits, taken from the scene in Start.
+    /// </summary>
+    public GameObject _3DCamera;
+    public GameObject _3DTarget;
+
+    /// <summary>
+    /// The selected 3D object, the one the 3D edit commands act on.
+    /// </summary>
+    public GameObject currentChooseProduct;
+
+    /// <summary>
+    /// The selected skirting or crown strip, named "GUID_a|b_tijiaoxian|dingxian".
+    /// </summary>
+    public GameObject curTiJiaoXianAndDingXian;
+
+    /// <summary>
+    /// The light selected by a tap in light-layout mode; its child 0 carries the BoxCollider.
+    /// </summary>
+    public GameObject curTapOneSelectLight;
+
+    /// <summary>
+    /// The door, window and hole editor.
+    /// </summary>
+    public CChangeDoorWin cChangeDoorWin = new CChangeDoorWin();
+
+    /// <summary>
+    /// The cloud-render (or panorama) view is on.
+    /// </summary>
+    public bool cloudRenderStatus;
+
+    /// <summary>
+    /// Light-layout mode (布光) is on.
+    /// </summary>
+    public bool isSetCloudLight;
+
+    /// <summary>
+    /// The panorama camera is set.
+    /// </summary>
+    public bool isSetQuanJingCamera;
+
+    /// <summary>
+    /// With the switch on, RefulshWall hides the walls that stand between the 3D camera and the
+    /// house.
+    /// </summary>
+    public bool isShowHideWallSwitch = true;
+
+    /// <summary>
+    /// The light package SetLightGObj applies; Plywood is also the fallback of its switches.
+    /// </summary>
+    public RenderLightPackage curSelectRenderLightPackage = RenderLightPackage.Plywood;
+
+    /// <summary>
+    /// The lights and sun as they were when light-layout mode opened, restored by quitAddLight.
+    /// </summary>
+    public OriginalRoomLightData originalRoomLightData = new OriginalRoomLightData();
+
+    /// <summary>
+    /// A JSON snapshot of the lights and sun of one room (roomGUID) or of the whole home (null).
+    /// </summary>
+    public class OriginalRoomLightData
+    {
+        public string roomGUID;
+        public string originalRoomLightJson;
+        public string originalRoomSunJson;
+    }
+
+    // Pinch zoom: the orbit distance changes by scaleChangeNum per update within the limits.
+    bool isPinch;
+    float curScaleSize;
+    float scaleChangeNum = 0.5f;
+    float camera3DminScaleSize = 1f;
+    float camera3DmaxScaleSize = 30f;
+
+    // The last finger position of a camera drag, in 3D units.
+    Vector3 mouseLastPoint;
+
+    /// <summary>
+    /// Plan units per 3D unit, as ShareMethods.exceptNum.
+    /// </summary>
+    static float exceptNum { get { return ShareMethods.exceptNum; } }
+
+    void Awake()
+    {
+        cHouse3D = this;
+    }
+
+    /// <summary>
+    /// Takes the 3D camera and its orbit target, puts the 3D gesture recognizers on this object
+    /// (off until the view goes to 3D: Go3DScript.Go3DSetDefault turns them on, Back2D off) and
+    /// hands finger drags to the camera pan.
+    /// </summary>
+    void Start()
+    {
+        _3DCamera = GlobalObject.camera3D.gameObject;
+        _3DTarget = _3DCamera.GetComponent<TBOrbit>().target.gameObject;
+
+        gameObject.AddComponent<TapRecognizer>().enabled = false;
+        gameObject.AddComponent<DragRecognizer>().enabled = false;
+        gameObject.AddComponent<LongPressRecognizer>().enabled = false;
+        gameObject.AddComponent<PinchRecognizer>().enabled = false;
+
+        FingerGestures.OnFingerDragBegin += MyDragBegin;
+        FingerGestures.OnFingerDragMove += MyDragMove;
+    }
+
+    /// <summary>
+    /// A 3D tap. In light-layout mode it selects the tapped light; otherwise it selects what it hits
+    /// (DrawWallSizeInfo), which becomes the object of the 3D edit commands, and a tapped skirting
+    /// or crown strip becomes the selected strip.
+    /// </summary>
+    void OnTap(TapGesture gesture)
+    {
+        GameObject hitGObj;
+        Vector3 hitPoint;
+        OnTap3DSelectGameObject.Get3DHitGameObject(gesture.Position, out hitGObj, out hitPoint);
+        if (isSetCloudLight)
+        {
+            clearTapOneSelectLight();
+            if (hitGObj != null && hitGObj.CompareTag("MyLightTag") && hitGObj.transform.parent != null)
+            {
+                curTapOneSelectLight = hitGObj.transform.parent.gameObject;
+                DrawWallSizeInfo.current.OnTapChooseLight();
+            }
+            return;
+        }
+        // A tap is passed as finger 1: a second tap on the selected item deselects it.
+        DrawWallSizeInfo.current.onTapChooseBegin(1, gesture.Position, hitGObj);
+        currentChooseProduct = DrawWallSizeInfo.current.currentObj;
+        curTiJiaoXianAndDingXian = null;
+        if (hitGObj != null && hitGObj.transform.parent != null
+            && (hitGObj.transform.parent.gameObject == GlobalObject.tijiaoxianParent || hitGObj.transform.parent.gameObject == GlobalObject.dingxianParent))
+        {
+            curTiJiaoXianAndDingXian = hitGObj;
+        }
+    }
+
+    /// <summary>
+    /// A 3D drag: its start, moves and end go to DrawWallSizeInfo, which keeps the selection's
+    /// distance lines.
+    /// </summary>
+    void OnDrag(DragGesture gesture)
+    {
+        if (gesture.Phase == ContinuousGesturePhase.Started)
+        {
+            GameObject hitGObj;
+            Vector3 hitPoint;
+            OnTap3DSelectGameObject.Get3DHitGameObject(gesture.StartPosition, out hitGObj, out hitPoint);
+            DrawWallSizeInfo.current.OnDragMoveBegin(gesture.Fingers[0].Index, gesture.StartPosition, hitGObj);
+        }
+        else if (gesture.Phase == ContinuousGesturePhase.Updated)
+        {
+            DrawWallSizeInfo.current.OnDragMoveUpDate(gesture.Fingers[0].Index, gesture.Position, gesture.DeltaMove);
+        }
+        else
+        {
+            DrawWallSizeInfo.current.OnDragMoveEnd();
+        }
+    }
+
+    /// <summary>
+    /// Builds the 3D object of a wall from its outline (ShareMethods.GetWallVertexs, plan units:
+    /// [0] begin and [1] end on one side, [2] end and [3] begin on the other), replacing the wall's
+    /// old 3D object. The faces are WallMesh_A (side [0]-[1], running from the begin point) and
+    /// WallMesh_B (side [2]-[3], running from the end point), as high as the wall's room, tagged
+    /// "Wall", with WallMeshInfo; mesh vertices 0 and 1 are the top edge from the face's start, 2
+    /// and 3 the bottom edge back to it.
+    /// </summary>
+    /// <param name="isCreateCollider">the faces get MeshColliders (taps and rays hit them)</param>
+    public void Create3DWall(RoomWallDto wallDto, List<Vector2> vertexs, List<Vector2> wallBoundingPoint, List<Vector2> wallBoundingPointToDrawPanel, bool isCreateCollider)
+    {
+        for (int i = all3DWallParent.Count - 1; i >= 0; i--)
+        {
+            if (all3DWallParent[i] == null || all3DWallParent[i].name == wallDto.gUID)
+            {
+                if (all3DWallParent[i] != null)
+                {
+                    Destroy(all3DWallParent[i]);
+                }
+                all3DWallParent.RemoveAt(i);
+            }
+        }
+
+        RoomDto wallRoom = null;
+        foreach (RoomDto room in ShareMethods.currentProgramData.RoomList)
+        {
+            if (room != null && room.DeleteStatus == 0 && room.WallGUIDList.Contains(wallDto.gUID))
+            {
+                wallRoom = room;
+                break;
+            }
+        }
+        float height = ShareMethods.returnRoomHeight(wallRoom);
+
+        GameObject wallParent = new GameObject(wallDto.gUID);
+        wallParent.tag = "WallParent";
+        Vector2 center = (vertexs[0] + vertexs[1] + vertexs[2] + vertexs[3]) / 4f / exceptNum;
+        CreateWallFace(wallParent, "WallMesh_A", vertexs[0] / exceptNum, vertexs[1] / exceptNum, center, height, isCreateCollider);
+        CreateWallFace(wallParent, "WallMesh_B", vertexs[2] / exceptNum, vertexs[3] / exceptNum, center, height, isCreateCollider);
+        all3DWallParent.Add(wallParent);
+    }
+
+    /// <summary>
+    /// One face of a 3D wall from start to end (3D units on the floor), facing away from the wall's
+    /// centre line.
+    /// </summary>
+    void CreateWallFace(GameObject wallParent, string faceName, Vector2 start, Vector2 end, Vector2 wallCenter, float height, bool isCreateCollider)
+    {
+        GameObject face = new GameObject(faceName);
+        face.tag = "Wall";
+        face.transform.SetParent(wallParent.transform, false);
+        List<Vector3> vertices = new List<Vector3>
+        {
+            new Vector3(start.x, height, start.y),
+            new Vector3(end.x, height, end.y),
+            new Vector3(end.x, 0, end.y),
+            new Vector3(start.x, 0, start.y)
+        };
+        Vector2 faceCenter = (start + end) / 2f;
+        Vector3 outward = new Vector3(faceCenter.x - wallCenter.x, 0, faceCenter.y - wallCenter.y);
+        Vector3 normal = Vector3.Cross(vertices[1] - vertices[0], vertices[2] - vertices[0]);
+        Mesh mesh = face.AddComponent<MeshFilter>().mesh;
+        mesh.SetVertices(vertices);
+        mesh.triangles = Vector3.Dot(normal, outward) >= 0 ? new[] { 0, 1, 2, 0, 2, 3 } : new[] { 0, 2, 1, 0, 3, 2 };
+        mesh.RecalculateNormals();
+        Material material = new Material(Shader.Find("Diffuse"));
+        // Wall openings are cut with stencil masks; a wall on stencil 1 has none yet.
+        material.SetInt("_Stencil", 1);
+        face.AddComponent<MeshRenderer>().material = material;
+        if (isCreateCollider)
+        {
+            face.AddComponent<MeshCollider>();
+        }
+        face.AddComponent<WallMeshInfo>().points = vertices;
+    }
+
+    /// <summary>
+    /// Shows the 3D walls. With isShowHideWallSwitch on, the walls the camera sees from outside
+    /// the house (the camera and the house's centre on opposite sides of the wall) are hidden, or
+    /// every wall when hideAll.
+    /// </summary>
+    public void RefulshWall(bool hideAll)
+    {
+        Vector3 houseCenter = Vector3.zero;
+        int wallCount = 0;
+        foreach (GameObject wallParent in all3DWallParent)
+        {
+            if (wallParent != null)
+            {
+                houseCenter += WallFaceCenter(wallParent);
+                wallCount++;
+            }
+        }
+        if (wallCount == 0)
+        {
+            return;
+        }
+        houseCenter /= wallCount;
+        Vector3 cameraPos = _3DCamera.transform.position;
+        foreach (GameObject wallParent in all3DWallParent)
+        {
+            if (wallParent == null)
+            {
+                continue;
+            }
+            bool hide = false;
+            if (isShowHideWallSwitch)
+            {
+                Vector3[] faceA = wallParent.transform.Find("WallMesh_A").GetComponent<MeshFilter>().mesh.vertices;
+                Vector3 wallCenter = WallFaceCenter(wallParent);
+                Vector3 along = faceA[1] - faceA[0];
+                Vector3 side = new Vector3(-along.z, 0, along.x);
+                float cameraSide = Vector3.Dot(side, new Vector3(cameraPos.x - wallCenter.x, 0, cameraPos.z - wallCenter.z));
+                float houseSide = Vector3.Dot(side, new Vector3(houseCenter.x - wallCenter.x, 0, houseCenter.z - wallCenter.z));
+                hide = hideAll || cameraSide * houseSide < 0;
+            }
+            wallParent.SetActive(!hide);
+        }
+    }
+
+    /// <summary>
+    /// The middle of a 3D wall on the floor (the centre of its two faces' bottom edges).
+    /// </summary>
+    static Vector3 WallFaceCenter(GameObject wallParent)
+    {
+        Vector3 sum = Vector3.zero;
+        foreach (string faceName in new[] { "WallMesh_A", "WallMesh_B" })
+        {
+            Vector3[] v = wallParent.transform.Find(faceName).GetComponent<MeshFilter>().mesh.vertices;
+            sum += v[2] + v[3];
+        }
+        return sum / 4f;
+    }
+
+    /// <summary>
+    /// Shows or hides the 3D ceilings, and with them or not the ceiling partitions.
+    /// </summary>
+    public void showCeilingObject(bool isShowCeiling, bool isShowCeilingPartition)
+    {
+        foreach (GameObject ceiling in all3DCeilingParent)
+        {
+            if (ceiling != null)
+            {
+                ceiling.SetActive(isShowCeiling);
+            }
+        }
+        GlobalObject.CeilingPartitionParent.SetActive(isShowCeilingPartition);
+    }
+
+    /// <summary>
+    /// Sets the environment (ambient) light intensity.
+    /// </summary>
+    public void ChangeNvironmentLight(float lightValue)
+    {
+        RenderSettings.ambientIntensity = lightValue;
+    }
+
+    /// <summary>
+    /// Places the sun of a room (of the whole home in home mode) from its SunDto: "x_y" in plan
+    /// units, marginFloor in mm above the floor, angle the elevation of its rays, aimed at the
+    /// light range's centre. Without a sun, or a sun switched off, the sun object is hidden.
+    /// </summary>
+    public void SetRoomSunGObj(RoomDto roomDto)
+    {
+        SunDto sunDto = null;
+        if (DrawRoomScript.drawRoomScript.AppCurrentMode == AppMode.HomeMode)
+        {
+            sunDto = ShareMethods.currentProgramData.sunDto;
+        }
+        else if (roomDto != null)
+        {
+            sunDto = roomDto.sunDto;
+        }
+        if (sunDto == null || !sunDto.isOpen || string.IsNullOrEmpty(sunDto.coordinate))
+        {
+            GlobalObject.taiYang.SetActive(false);
+            return;
+        }
+        string[] coordinate = sunDto.coordinate.Split('_');
+        Vector3 sunPos = new Vector3(DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(coordinate[0]) / exceptNum,
+            (float)sunDto.marginFloor / ShareMethods.furnitureScale / exceptNum,
+            DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(coordinate[1]) / exceptNum);
+        Vector3 toCenter = GlobalObject.lightRange.transform.localPosition - sunPos;
+        GlobalObject.taiYang.SetActive(true);
+        GlobalObject.taiYang.transform.localPosition = sunPos;
+        GlobalObject.taiYang.transform.localEulerAngles = new Vector3((float)sunDto.angle, Mathf.Atan2(toCenter.x, toCenter.z) * Mathf.Rad2Deg, 0);
+    }
+
+    /// <summary>
+    /// Applies a custom image's edited data (size in mm, laying type) to the image object named by
+    /// the image's GUID, recording the change for undo first when isRecord.
+    /// </summary>
+    public void ModificationCustomImageData(ParamsAry paramsAry, GameObject customImageObj, bool isRecord)
+    {
+        HouseUsedCustomImage parms = ShareMethods.GetUserCustomImageDataByGUID(customImageObj.name);
+        if (isRecord)
+        {
+            CHous3D_UndoAndRedo.Instance.InsertOperation(ThreeDUndoOrRedoType.ChangeCustomerImage, parms, null, null, null, null, null);
+        }
+        parms.Width = paramsAry.width;
+        parms.Height = paramsAry.height;
+        if (paramsAry.isPingPu == 1)
+        {
+            parms.ShowType = CustomImageType.PingPu;
+        }
+        else if (paramsAry.isZhengPu == 1)
+        {
+            parms.ShowType = CustomImageType.ZhengPu;
+        }
+        else if (paramsAry.isJuZhong == 1)
+        {
+            parms.ShowType = CustomImageType.JuZhong;
+        }
+        // The image is a unit quad scaled to its size.
+        customImageObj.transform.localScale = new Vector3((float)parms.Width / ShareMethods.furnitureScale / exceptNum,
+            (float)parms.Height / ShareMethods.furnitureScale / exceptNum, customImageObj.transform.localScale.z);
+    }
+
+    /// <summary>
+    /// Leaves the lights: their objects (under GlobalObject.lightsParent) are destroyed and the
+    /// parent hidden.
+    /// </summary>
+    public void CloseLightRemoveGObj()
+    {
+        foreach (Transform light in GlobalObject.lightsParent.transform)
+        {
+            Destroy(light.gameObject);
+        }
+        GlobalObject.lightsParent.SetActive(false);
+    }
+
+    /// <summary>
+    /// Drops the tapped light's selection and its outline.
+    /// </summary>
+    public void clearTapOneSelectLight()
+    {
+        curTapOneSelectLight = null;
+        DrawWallSizeInfo.current.OnTapChooseLightEnd();
+    }
+
+    #endregion
 }

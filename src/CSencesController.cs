@@ -12,6 +12,16 @@ public class CSencesController : MonoBehaviour
 
     Dictionary<string, Products> productsDic = new Dictionary<string, Products>();
 
+    /// <summary>Locks set while the view may not be edited: 3D only, or both 2D and 3D.</summary>
+    public bool IsLock3D;
+    public bool IsLock2Dand3D;
+    /// <summary>The signed-in customer, as the native app reported it.</summary>
+    public int customerID;
+    public int companyID;
+    public string companyName;
+    /// <summary>Category IDs of feature-wall (造型墙) products, as the native app reported them.</summary>
+    List<string> zaoXingQiangCategorys = new List<string>();
+
     void Awake()
     {
         Instance = this;
@@ -54,5 +64,128 @@ public class CSencesController : MonoBehaviour
             }
         }
         return result;
+    }
+
+    /// <summary>
+    /// The native app reports the signed-in customer: {"CustomerID":1,"CompanyID":2,"CompanyName":"..."}.
+    /// </summary>
+    public void SetCustomerInfo(string json)
+    {
+        JObject info = JObject.Parse(json);
+        customerID = (int?)info["CustomerID"] ?? 0;
+        companyID = (int?)info["CompanyID"] ?? 0;
+        companyName = (string)info["CompanyName"];
+    }
+
+    /// <summary>
+    /// The native app reports the category lists of the catalogue: {"ZaoXingQiang":["1010"],
+    /// "OnlyCreateIn3D":[1020]} (feature-wall categories, categories that only exist in 3D).
+    /// </summary>
+    public void SetCategoryLists(string json)
+    {
+        JObject lists = JObject.Parse(json);
+        if (lists["ZaoXingQiang"] != null)
+        {
+            zaoXingQiangCategorys = lists["ZaoXingQiang"].ToObject<List<string>>();
+        }
+        if (lists["OnlyCreateIn3D"] != null)
+        {
+            ShareMethods.onlyCreateIn3DCategorys = lists["OnlyCreateIn3D"].ToObject<List<int>>();
+        }
+    }
+
+    /// <summary>
+    /// The native app locks or unlocks editing in both 2D and 3D.
+    /// </summary>
+    public void SetLock2Dand3D(bool isLock)
+    {
+        IsLock2Dand3D = isLock;
+    }
+
+    public void getCustomerIDAndCompanyID(out int customerID, out int companyID)
+    {
+        customerID = this.customerID;
+        companyID = this.companyID;
+    }
+
+    /// <summary>
+    /// A copy of the feature-wall category IDs.
+    /// </summary>
+    public void fnZaoXingQiangCategory(out List<string> categorys)
+    {
+        categorys = new List<string>(zaoXingQiangCategorys);
+    }
+
+    /// <summary>A short message (toast) in the native UI; type 0 is a plain notice.</summary>
+    public void fnNewAlertCommonToast3DToIOS(string message, int type = 0)
+    {
+        NativeApp.Call("fnNewAlertCommonToast3DToIOS", message, type);
+    }
+
+    /// <summary>A ruler's data (JSON) for the native distance editor.</summary>
+    public void fnSendMeasureMentData(string json)
+    {
+        NativeApp.Call("fnSendMeasureMentData", json);
+    }
+
+    /// <summary>Closes the native panels of the given kind before a double-tap panel opens.</summary>
+    public void fnTwoClickCloseIOSUI(string type)
+    {
+        NativeApp.Call("fnTwoClickCloseIOSUI", type);
+    }
+
+    public void fnSetCloudRenderBtnStatus(bool status)
+    {
+        NativeApp.Call("fnSetCloudRenderBtnStatus", status);
+    }
+
+    /// <summary>Asks the native app for the design / layout data (JSON DesignHouseLayoutInfoData).</summary>
+    public void uiSelectDesignHouseLayoutInfo(string json)
+    {
+        NativeApp.Call("uiSelectDesignHouseLayoutInfo", json);
+    }
+
+    public void fnfinishScaleRoom()
+    {
+        NativeApp.Call("fnfinishScaleRoom");
+    }
+
+    public void fnUserClickMapGoto3D()
+    {
+        NativeApp.Call("fnUserClickMapGoto3D");
+    }
+
+    /// <summary>Double-tap panels of 3D items: spot light, ceiling light, custom image, furred
+    /// ceiling (JSON of the item's values).</summary>
+    public void fnUserChickEventShadow3D(string json)
+    {
+        NativeApp.Call("fnUserChickEventShadow3D", json);
+    }
+
+    public void fnUserChickEventCeilingLight3D(string json)
+    {
+        NativeApp.Call("fnUserChickEventCeilingLight3D", json);
+    }
+
+    public void fnUserChickEventCustomImage3D(string json)
+    {
+        NativeApp.Call("fnUserChickEventCustomImage3D", json);
+    }
+
+    public void fnUserChickEventFurredCeiling3D(string json)
+    {
+        NativeApp.Call("fnUserChickEventFurredCeiling3D", json);
+    }
+
+    /// <summary>Whether undo and redo are available (JSON UndoRedoDisplayStatusData).</summary>
+    public void fnUndoOrRedoDisplayStatus(string json)
+    {
+        NativeApp.Call("fnUndoOrRedoDisplayStatus", json);
+    }
+
+    /// <summary>The viewpoint list of the given type changed: the native app reloads it.</summary>
+    public void fnGetRenderCameraListToU3D(string type)
+    {
+        NativeApp.Call("fnGetRenderCameraListToU3D", type);
     }
 }

@@ -516,4 +516,530 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             XNTGObj.SetActive(false);
         }
     }
+
+    /// <summary>
+    /// The scene's DownloadAndCreateAssect, set in Awake.
+    /// </summary>
+    public static DownloadAndCreateAssect downloadAndCreateAssect;
+
+    /// <summary>
+    /// The plan has just been opened: the next switch to 3D builds it from the start.
+    /// </summary>
+    public bool isNewAndProgram;
+
+    /// <summary>
+    /// The stencil value and render queue the next wall hole takes. A wall on stencil 1 has no
+    /// hole, so the counter starts above it.
+    /// </summary>
+    public static int Stencil = 2;
+    public static int RenderQueen = 2001;
+
+    /// <summary>
+    /// Downloads waited for: object GUID (or GUID + "_3D") to product ID.
+    /// </summary>
+    public Dictionary<string, string> waitingLoadDic = new Dictionary<string, string>();
+
+    /// <summary>
+    /// The loading boxes shown while a model downloads, by object GUID: in 2D, in 3D, and others.
+    /// </summary>
+    public Dictionary<string, GameObject> loadingBoxs = new Dictionary<string, GameObject>();
+    public Dictionary<string, GameObject> _2DLoadingBoxDic = new Dictionary<string, GameObject>();
+    public Dictionary<string, GameObject> _3DLoadingBoxDic = new Dictionary<string, GameObject>();
+
+    /// <summary>
+    /// Doors, windows and holes being placed, waiting for their model, by GUID.
+    /// </summary>
+    public Dictionary<string, RoomWallDoorDto> _doorDtoDic = new Dictionary<string, RoomWallDoorDto>();
+    public Dictionary<string, RoomWallWindowDto> _winDtoDic = new Dictionary<string, RoomWallWindowDto>();
+    public Dictionary<string, RoomWallHoleDto> _holeDtoDic = new Dictionary<string, RoomWallHoleDto>();
+
+    /// <summary>
+    /// Product IDs a group being placed still waits for.
+    /// </summary>
+    public List<string> groupDownloadProIDs = new List<string>();
+
+    void Awake()
+    {
+        downloadAndCreateAssect = this;
+    }
+
+    /// <summary>
+    /// A product of a group being placed has arrived: it is no longer waited for.
+    /// </summary>
+    public void ChangeGroupDownloadProIDs(string proID)
+    {
+        groupDownloadProIDs.Remove(proID);
+    }
+
+    /// <summary>
+    /// The download for an object is over: its waiting entries and loading boxes go.
+    /// </summary>
+    void EndWaiting(string guid)
+    {
+        waitingLoadDic.Remove(guid);
+        waitingLoadDic.Remove(guid + "_3D");
+        foreach (Dictionary<string, GameObject> boxes in new[] { _2DLoadingBoxDic, _3DLoadingBoxDic, loadingBoxs })
+        {
+            if (boxes.ContainsKey(guid))
+            {
+                DownloadBoxExtensions.Destroy(boxes, guid);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A blank model sized by realSize ("length_width_height", mm): an object named name (with
+    /// FurnitureInfo3D), its child 0 the model (named by the product ID) holding the box mesh
+    /// "Furniture" (tag "Furniture", collider); with isXNT also the box "Furniture_XNT" of a
+    /// built-in wardrobe. Length runs along x, height along y, width along z; the base is at 0.
+    /// </summary>
+    GameObject CreateModelPlaceholder(string name, Products pro, string realSize, int myType, bool isXNT, out GameObject xntGObj)
+    {
+        string[] size = realSize.Split('_');
+        float scale = ShareMethods.furnitureScale * ShareMethods.exceptNum;
+        Vector3 s = new Vector3(float.Parse(size[0]) / scale, float.Parse(size[2]) / scale, float.Parse(size[1]) / scale);
+
+        GameObject root = new GameObject(name);
+        GameObject model = new GameObject(pro.ID);
+        model.transform.SetParent(root.transform, false);
+        GameObject body = BoxObject("Furniture", model, s);
+        body.tag = "Furniture";
+        body.AddComponent<BoxCollider>().size = s;
+        body.GetComponent<BoxCollider>().center = new Vector3(0, s.y / 2, 0);
+        foreach (GameObject obj in new[] { root, body })
+        {
+            FurnitureInfo3D info = obj.AddComponent<FurnitureInfo3D>();
+            info.myType = myType;
+            info.myProGUID = name;
+            info.myProSort = pro.proSort;
+            info.dtoParms = pro;
+        }
+        xntGObj = null;
+        if (isXNT)
+        {
+            xntGObj = BoxObject("Furniture_XNT", model, s);
+            xntGObj.AddComponent<BoxCollider>().size = s;
+            xntGObj.GetComponent<BoxCollider>().center = new Vector3(0, s.y / 2, 0);
+        }
+        return root;
+    }
+
+    /// <summary>
+    /// A child of parent with a box mesh of the given size standing on its origin.
+    /// </summary>
+    static GameObject BoxObject(string name, GameObject parent, Vector3 s)
+    {
+        GameObject obj = new GameObject(name);
+        obj.transform.SetParent(parent.transform, false);
+        List<Vector3> v = new List<Vector3>();
+        for (int i = 0; i < 8; i++)
+        {
+            v.Add(new Vector3((i & 1) == 0 ? -s.x / 2 : s.x / 2, (i & 2) == 0 ? 0 : s.y, (i & 4) == 0 ? -s.z / 2 : s.z / 2));
+        }
+        Mesh mesh = obj.AddComponent<MeshFilter>().mesh;
+        mesh.SetVertices(v);
+        mesh.triangles = new int[]
+        {
+            0, 2, 1, 1, 2, 3, 4, 5, 6, 5, 7, 6,
+            0, 1, 4, 1, 5, 4, 2, 6, 3, 3, 6, 7,
+            0, 4, 2, 2, 4, 6, 1, 3, 5, 3, 7, 5
+        };
+        mesh.RecalculateNormals();
+        mesh.RecalculateBounds();
+        obj.AddComponent<MeshRenderer>();
+        return obj;
+    }
+
+    /// <summary>
+    /// A plan point ("x_y" or x, y in plan units) at a height above the floor (plan units), in 3D.
+    /// </summary>
+    static Vector3 PlanTo3D(Vector2 p, double marginFloor)
+    {
+        return new Vector3(p.x / ShareMethods.exceptNum, (float)marginFloor / ShareMethods.exceptNum, p.y / ShareMethods.exceptNum);
+    }
+
+    static Vector2 ParseV2(string coordinate)
+    {
+        string[] c = coordinate.Split('_');
+        return new Vector2(float.Parse(c[0]), float.Parse(c[1]));
+    }
+
+    /// <summary>
+    /// The 3D object of a wall (under CHouse3D.all3DWallParent), or null.
+    /// </summary>
+    static GameObject Wall3D(string wallGUID)
+    {
+        return CHouse3D.all3DWallParent.Find(w => w != null && w.name == wallGUID);
+    }
+
+    /// <summary>
+    /// A door, window or hole has arrived: its placement joins its wall's data, the 2D plan shows
+    /// it, and in 3D its model stands in its wall, distanceFromStart along it.
+    /// </summary>
+    void PlaceOpening(Products pro, string guid, string wallGUID, string realSize, double distanceFromStart, float marginFloor, int myType)
+    {
+        EndWaiting(guid);
+        RoomWallDto wall = ShareMethods.GetWallDataByGUID(wallGUID);
+        if (wall == null)
+        {
+            return;
+        }
+        if (ShareMethods.GetSubGameObjectBySubName(GlobalObject.lines, guid) == null)
+        {
+            GlobalObject.houseAnchor.GetComponent<CHouse2D>().DrawHouse();
+        }
+        GameObject wall3D = Wall3D(wallGUID);
+        if (!ShareMethods.is3D || wall3D == null)
+        {
+            return;
+        }
+        GameObject old = ShareMethods.GetProduct3DGObj(guid);
+        if (old != null)
+        {
+            DestroyImmediate(old);
+        }
+        GameObject xnt;
+        GameObject obj = CreateModelPlaceholder(guid, pro, realSize, myType, false, out xnt);
+        Vector2 b = wall.MyBPV2(), e = wall.MyEPV2();
+        obj.transform.position = PlanTo3D(Vector2.MoveTowards(b, e, (float)distanceFromStart), marginFloor);
+        obj.transform.rotation = Quaternion.Euler(0, -Mathf.Atan2(e.y - b.y, e.x - b.x) * Mathf.Rad2Deg, 0);
+        obj.transform.SetParent(wall3D.transform, true);
+    }
+
+    /// <summary>
+    /// A door model has arrived: the door waiting in _doorDtoDic (or already in the data) takes
+    /// the product and is placed in its wall.
+    /// </summary>
+    IEnumerator CreateDoorGobj(Products pro, string guid)
+    {
+        yield return null;
+        RoomWallDoorDto door;
+        if (_doorDtoDic.TryGetValue(guid, out door))
+        {
+            _doorDtoDic.Remove(guid);
+            RoomWallDto wall = ShareMethods.GetWallDataByGUID(door.wallGUID);
+            if (wall != null && !wall.WallDoorList.Contains(door))
+            {
+                wall.WallDoorList.Add(door);
+            }
+        }
+        else
+        {
+            door = ShareMethods.GetDoorDataByGUID(guid);
+        }
+        if (door != null)
+        {
+            door.doorProductID = pro.ID;
+            PlaceOpening(pro, guid, door.wallGUID, door.realSize, door.distanceFromStart, door.marginFloor, 1);
+        }
+    }
+
+    /// <summary>
+    /// A window model has arrived: as CreateDoorGobj, for the window waiting in _winDtoDic.
+    /// </summary>
+    IEnumerator CreateWinGobj(Products pro, string guid)
+    {
+        yield return null;
+        RoomWallWindowDto win;
+        if (_winDtoDic.TryGetValue(guid, out win))
+        {
+            _winDtoDic.Remove(guid);
+            RoomWallDto wall = ShareMethods.GetWallDataByGUID(win.wallGUID);
+            if (wall != null && !wall.WallWindowList.Contains(win))
+            {
+                wall.WallWindowList.Add(win);
+            }
+        }
+        else
+        {
+            win = ShareMethods.GetWindowDataByGUID(guid);
+        }
+        if (win != null)
+        {
+            win.doorProductID = pro.ID;
+            PlaceOpening(pro, guid, win.wallGUID, win.realSize, win.distanceFromStart, win.marginFloor, 2);
+        }
+    }
+
+    /// <summary>
+    /// A wall-hole model has arrived: as CreateDoorGobj, for the hole waiting in _holeDtoDic.
+    /// </summary>
+    IEnumerator CreateHoleGobj(Products pro, string guid)
+    {
+        yield return null;
+        RoomWallHoleDto hole;
+        if (_holeDtoDic.TryGetValue(guid, out hole))
+        {
+            _holeDtoDic.Remove(guid);
+            RoomWallDto wall = ShareMethods.GetWallDataByGUID(hole.wallGUID);
+            if (wall != null && !wall.WallHoleList.Contains(hole))
+            {
+                wall.WallHoleList.Add(hole);
+            }
+        }
+        else
+        {
+            hole = ShareMethods.GetHoleDataByGUID(guid);
+        }
+        if (hole != null)
+        {
+            hole.doorProductID = pro.ID;
+            PlaceOpening(pro, guid, hole.wallGUID, hole.realSize, hole.distanceFromStart, hole.marginFloor, 3);
+        }
+    }
+
+    /// <summary>
+    /// A product model has arrived: the product (data GUID guid) shows in the 2D plan, and in 3D
+    /// its model stands at its coordinate, angle and height, in its wall when it hangs on one. A
+    /// built-in cabinet on a wall gets its Furniture_XNT box and cuts its hole in the wall.
+    /// </summary>
+    IEnumerator CreateProductGobj(Products pro, string guid)
+    {
+        yield return null;
+        CreateProduct3D(pro, guid);
+    }
+
+    GameObject CreateProduct3D(Products pro, string guid)
+    {
+        EndWaiting(guid);
+        RoomProductDto dto = ShareMethods.GetProductDataByGUID(guid);
+        if (dto == null)
+        {
+            return null;
+        }
+        if (ShareMethods.GetProductGObj(guid) == null)
+        {
+            GlobalObject.houseAnchor.GetComponent<CHouse2D>().DrawHouse();
+        }
+        if (!ShareMethods.is3D)
+        {
+            return null;
+        }
+        GameObject old = ShareMethods.GetProduct3DGObj(guid);
+        if (old != null)
+        {
+            DestroyImmediate(old);
+        }
+        GameObject wall3D = string.IsNullOrEmpty(dto.wallGUID) ? null : Wall3D(dto.wallGUID);
+        bool isXNT = wall3D != null && dto.checkCustomCabinet();
+        GameObject xnt;
+        GameObject obj = CreateModelPlaceholder(guid, pro, dto.realSize, 0, isXNT, out xnt);
+        obj.transform.position = PlanTo3D(ParseV2(dto.coordinate), dto.marginFloor);
+        obj.transform.rotation = Quaternion.Euler(0, -(float)dto.angle, 0);
+        obj.transform.SetParent(wall3D != null ? wall3D.transform : CHouse3D.cHouse3D.transform, true);
+        if (isXNT)
+        {
+            StartCoroutine(MakeWallHoleMeshCreateGObj(obj, xnt, false));
+        }
+        return obj;
+    }
+
+    /// <summary>
+    /// A wall covering (paper, tiles, whole-wall) has arrived: both faces of its wall in 3D show
+    /// it (a texture named by the product ID).
+    /// </summary>
+    void ModificationWallPaper(Products pro, RoomProductDto roomPro, string guid)
+    {
+        EndWaiting(guid);
+        GameObject wall3D = roomPro == null ? null : Wall3D(roomPro.wallGUID);
+        if (wall3D == null)
+        {
+            return;
+        }
+        foreach (string face in new[] { "WallMesh_A", "WallMesh_B" })
+        {
+            Transform t = wall3D.transform.Find(face);
+            if (t != null && t.GetComponent<Renderer>() != null)
+            {
+                SetProductTexture(t.GetComponent<Renderer>(), pro);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The renderer's material shows the product's texture (a blank one named by the product ID).
+    /// </summary>
+    static void SetProductTexture(Renderer renderer, Products pro)
+    {
+        Texture2D tex = new Texture2D(1, 1);
+        tex.name = pro.ID;
+        renderer.material.mainTexture = tex;
+    }
+
+    /// <summary>
+    /// The 3D objects tagged tag named by the room (the room's floor or ceiling), outside the 2D
+    /// plan.
+    /// </summary>
+    static List<Renderer> RoomSurfaces(string roomGUID, string tag)
+    {
+        List<Renderer> result = new List<Renderer>();
+        foreach (Renderer r in FindObjectsOfType<Renderer>())
+        {
+            if (r.name == roomGUID && r.CompareTag(tag) && !r.transform.IsChildOf(GlobalObject.houseAnchor.transform))
+            {
+                result.Add(r);
+            }
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// A floor covering has arrived: the floor of its room (the product's RoomDtoGuid) in 3D shows
+    /// it.
+    /// </summary>
+    IEnumerator ModificationFloorTexture(Products pro, string guid)
+    {
+        yield return null;
+        EndWaiting(guid);
+        RoomProductDto dto = ShareMethods.GetProductDataByGUID(guid);
+        if (dto != null)
+        {
+            foreach (Renderer r in RoomSurfaces(dto.RoomDtoGuid, "Floor"))
+            {
+                SetProductTexture(r, pro);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A ceiling covering has arrived: the ceiling of its room in 3D shows it.
+    /// </summary>
+    IEnumerator ModificationCellingTexture(Products pro, string guid)
+    {
+        yield return null;
+        EndWaiting(guid);
+        RoomProductDto dto = ShareMethods.GetProductDataByGUID(guid);
+        if (dto != null)
+        {
+            foreach (Renderer r in RoomSurfaces(dto.RoomDtoGuid, "Celling"))
+            {
+                SetProductTexture(r, pro);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A diatom-mud (硅藻泥) product has arrived: its model is placed as a product's.
+    /// </summary>
+    IEnumerator CreateGuiZaoNiShangPin3DGobj(Products pro, string guid)
+    {
+        yield return null;
+        CreateProduct3D(pro, guid);
+    }
+
+    /// <summary>
+    /// A light in 3D from its data: an object named by its productGUID under
+    /// GlobalObject.lightsParent at its coordinate and height (plan units), turned by angle and
+    /// angleX, with child 0 tagged "MyLightTag" carrying a BoxCollider of its size ("l_w").
+    /// lightGObj, when given, is the object to set instead of a new one.
+    /// </summary>
+    public GameObject CreateLightByLightDto(GameObject lightGObj, LightDto lightDto)
+    {
+        if (lightGObj == null)
+        {
+            lightGObj = new GameObject(lightDto.productGUID);
+            lightGObj.transform.SetParent(GlobalObject.lightsParent.transform, false);
+            GameObject box = new GameObject("LightCollider");
+            box.tag = "MyLightTag";
+            box.transform.SetParent(lightGObj.transform, false);
+            box.AddComponent<BoxCollider>();
+        }
+        lightGObj.transform.position = PlanTo3D(ParseV2(lightDto.coordinate), lightDto.marginFloor);
+        lightGObj.transform.rotation = Quaternion.Euler(lightDto.angleX, -(float)lightDto.angle, 0);
+        if (!string.IsNullOrEmpty(lightDto.size))
+        {
+            Vector2 size = ParseV2(lightDto.size) / ShareMethods.exceptNum;
+            lightGObj.transform.GetChild(0).GetComponent<BoxCollider>().size = new Vector3(size.x, 0.01f, size.y);
+        }
+        return lightGObj;
+    }
+
+    /// <summary>
+    /// Skirting (踢脚线) and crown (顶线) around a column product, from its zhuZi* IDs and heights
+    /// (mm): strips named "GUID_a_tijiaoxian" / "GUID_a_dingxian" under GlobalObject
+    /// tijiaoxianParent / dingxianParent, as wide and deep as the column object (a little out)
+    /// and at its foot and top. Old strips of the product go first; an empty ID makes none.
+    /// </summary>
+    public void CreateTiJiaoXianAndDingXianByRoomProDto(RoomProductDto roomPro, GameObject columnGObj)
+    {
+        Bounds bounds = new Bounds(columnGObj.transform.position, Vector3.zero);
+        foreach (Renderer r in columnGObj.GetComponentsInChildren<Renderer>())
+        {
+            bounds.Encapsulate(r.bounds);
+        }
+        float scale = ShareMethods.furnitureScale * ShareMethods.exceptNum;
+        CreateColumnStrip(GlobalObject.tijiaoxianParent, roomPro.gUID + "_a_tijiaoxian", roomPro.zhuZiTiJiaoXianID, roomPro.zhuZiTiJiaoXianHeight / scale, bounds, bounds.min.y);
+        CreateColumnStrip(GlobalObject.dingxianParent, roomPro.gUID + "_a_dingxian", roomPro.zhuZiDingXianID, roomPro.zhuZiDingXianHeight / scale, bounds, bounds.max.y - roomPro.zhuZiDingXianHeight / scale);
+    }
+
+    void CreateColumnStrip(GameObject parent, string name, string productID, float height, Bounds column, float bottom)
+    {
+        GameObject old = ShareMethods.GetSubGameObjectBySubName(parent, name);
+        if (old != null)
+        {
+            DestroyImmediate(old);
+        }
+        if (string.IsNullOrEmpty(productID) || height <= 0)
+        {
+            return;
+        }
+        GameObject strip = new GameObject(name);
+        strip.transform.SetParent(parent.transform, false);
+        strip.transform.position = new Vector3(column.center.x, bottom, column.center.z);
+        GameObject box = BoxObject("Furniture", strip, new Vector3(column.size.x + 0.02f, height, column.size.z + 0.02f));
+        box.AddComponent<BoxCollider>();
+        strip.AddComponent<MeshRenderer>();
+    }
+
+    /// <summary>
+    /// The points of a floor border as plan points, or with isTo3D in 3D units (x, z).
+    /// </summary>
+    public List<Vector2> getBoDaXianPointsVec(List<BoDaXianPointDto> points, bool isTo3D)
+    {
+        List<Vector2> result = new List<Vector2>();
+        float scale = isTo3D ? ShareMethods.exceptNum : 1f;
+        foreach (BoDaXianPointDto p in points)
+        {
+            result.Add(new Vector2((float)p.X / scale, (float)p.Y / scale));
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// The edge of a floor border by its GUID.
+    /// </summary>
+    public BoDaXianWallDto getBoDaXianWallDto(string guid, BoDaXianDto boDaXianDto)
+    {
+        return boDaXianDto.BoDaXianWalls.Find(w => w.GUID == guid);
+    }
+
+    /// <summary>
+    /// The point of a floor border by its GUID.
+    /// </summary>
+    public BoDaXianPointDto getBoDaXianPointDto(string guid, BoDaXianDto boDaXianDto)
+    {
+        return boDaXianDto.BoDaXianPoints.Find(p => p.GUID == guid);
+    }
+
+    /// <summary>
+    /// A decoration (饰品) or bedding is set on what it stands on: the product that lists it in
+    /// OnProductGUIDList or as BeddingGUID. Its height above the floor becomes that product's top
+    /// (marginFloor + height), in the data and on its 3D object.
+    /// </summary>
+    public void setShiPinHeightOrBedding(RoomProductDto shiPin, string instantiateId)
+    {
+        RoomProductDto under = ShareMethods.currentProgramData.RoomProductDtoList.Find(p => p.DeleteStatus == 0
+            && (p.OnProductGUIDList.Contains(shiPin.gUID) || p.BeddingGUID == shiPin.gUID));
+        if (under == null)
+        {
+            return;
+        }
+        shiPin.marginFloor = under.marginFloor + double.Parse(under.realSize.Split('_')[2]) / ShareMethods.furnitureScale;
+        GameObject obj = ShareMethods.GetProduct3DGObj(shiPin.gUID);
+        if (obj != null)
+        {
+            Vector3 pos = obj.transform.position;
+            obj.transform.position = new Vector3(pos.x, (float)shiPin.marginFloor / ShareMethods.exceptNum, pos.z);
+        }
+    }
 }

@@ -177,4 +177,541 @@ public partial class DrawRoomScript : MonoBehaviour {
 		}
 		
 	}
+
+	/// <summary>
+	/// The scene's DrawRoomScript, set in Awake.
+	/// </summary>
+	public static DrawRoomScript drawRoomScript;
+	/// <summary>
+	/// Plane geometry of the plan.
+	/// </summary>
+	public ShareMathD shareMathD = new ShareMathD();
+	/// <summary>
+	/// The 2D plan (the CHouse2D on houseAnchor) and the 3D house; taken from the scene in Start
+	/// when the Inspector leaves them empty.
+	/// </summary>
+	public CHouse2D cHouse2D;
+	public CHouse3D cHouse3D;
+	/// <summary>
+	/// The door, window and hole editor of the 2D commands.
+	/// </summary>
+	public CChangeDoorWin cChangeDoorWin = new CChangeDoorWin();
+	/// <summary>
+	/// The object the ruler buttons send their messages to (UIButtonMessage.target).
+	/// </summary>
+	public Transform houseParent;
+	/// <summary>
+	/// The parent of the ruler (标尺) widgets and the prefab of one ruler leg.
+	/// </summary>
+	public GameObject biaoChi;
+	public GameObject biaoChiPrefab;
+	/// <summary>
+	/// The object tapped last in 2D.
+	/// </summary>
+	public GameObject ontapGObj;
+	/// <summary>
+	/// The 2D floor of the selected room.
+	/// </summary>
+	public GameObject currentChooseFloor;
+	/// <summary>
+	/// Rectangle-room drawing mode is on.
+	/// </summary>
+	public bool isDrawRectRoom;
+	/// <summary>
+	/// A plan is being loaded.
+	/// </summary>
+	public bool beginLoad;
+	/// <summary>
+	/// The wall dimensions show the centre-line length or the inner length.
+	/// </summary>
+	public WallMarkingLine wallMarkingLineType = WallMarkingLine.CenterWall;
+	/// <summary>
+	/// Single-room (area) or whole-home mode.
+	/// </summary>
+	public AppMode AppCurrentMode = AppMode.AreaMode;
+	/// <summary>
+	/// The business range of the user's company ("办公" for offices).
+	/// </summary>
+	public string UserCompanyRange;
+	/// <summary>
+	/// Category IDs of decoration items that stand on the floor.
+	/// </summary>
+	public System.Collections.Generic.List<string> floorShiPinCategorys = new System.Collections.Generic.List<string>();
+	/// <summary>
+	/// While walls are drawn: the point that follows the finger and the line to it.
+	/// </summary>
+	public GameObject followMouseGObj;
+	public GameObject followMouseLine;
+
+	/// <summary>
+	/// The selected 2D product, door, window or hole: the 2D selection of DrawLineTo2D.
+	/// </summary>
+	public GameObject currentChooseProduct
+	{
+		get { return DrawLineTo2D.current != null ? DrawLineTo2D.current.currentDrawLine2DProductObj : null; }
+	}
+
+	/// <summary>
+	/// The selected 2D wall: the tapped object when it is a wall.
+	/// </summary>
+	public GameObject currentChooseWall
+	{
+		get { return ontapGObj != null && ontapGObj.CompareTag("Wall") ? ontapGObj : null; }
+	}
+
+	void Awake()
+	{
+		drawRoomScript = this;
+	}
+
+	void Start()
+	{
+		if (cHouse2D == null)
+		{
+			cHouse2D = GlobalObject.houseAnchor.GetComponent<CHouse2D>();
+		}
+		if (cHouse3D == null)
+		{
+			cHouse3D = CHouse3D.cHouse3D;
+		}
+	}
+
+	/// <summary>
+	/// Drops the wall selection.
+	/// </summary>
+	public void clearCurChooseWall()
+	{
+		if (currentChooseWall != null)
+		{
+			ontapGObj = null;
+		}
+	}
+
+	/// <summary>
+	/// A tap on a room's floor selects the room; the native app is told which one.
+	/// </summary>
+	public void TapSelectRoom(RoomDto room)
+	{
+		if (room == null)
+		{
+			return;
+		}
+		ShareMethods.currentClickRoomGUID = room.gUID;
+		currentChooseFloor = ShareMethods.GetFloorGObj(room.gUID);
+		NativeApp.Call("fnTapSelectRoom", room.gUID, room.name);
+	}
+
+	/// <summary>
+	/// The room selection is dropped; the native app is told.
+	/// </summary>
+	public void UnselectedRoom()
+	{
+		currentChooseFloor = null;
+		ShareMethods.currentClickRoomGUID = string.Empty;
+		NativeApp.Call("fnUnselectedRoom");
+	}
+
+	/// <summary>
+	/// Ends wall drawing: the follow-finger point and its line go, the room points are hidden.
+	/// </summary>
+	public void EndDrawRoom()
+	{
+		RemoveFollowMouseGObjAndLine();
+		ShareMethods.showOrHidden2DRoomPoint(false);
+	}
+
+	/// <summary>
+	/// Removes the point that follows the finger while walls are drawn, and its line.
+	/// </summary>
+	public void RemoveFollowMouseGObjAndLine()
+	{
+		if (followMouseGObj != null)
+		{
+			Destroy(followMouseGObj);
+			followMouseGObj = null;
+		}
+		if (followMouseLine != null)
+		{
+			Destroy(followMouseLine);
+			followMouseLine = null;
+		}
+	}
+
+	/// <summary>
+	/// Tells the native app the help text for the drawing state: rectangle mode, an empty plan, or
+	/// none.
+	/// </summary>
+	public void setDrawWallHelpMessage()
+	{
+		string message = string.Empty;
+		if (isDrawRectRoom)
+		{
+			message = "拖动绘制矩形房间";
+		}
+		else if (ShareMethods.currentProgramData == null || !ShareMethods.currentProgramData.RoomList.Exists(r => r.DeleteStatus == 0))
+		{
+			message = "点击屏幕开始绘制墙体";
+		}
+		NativeApp.Call("fnSetDrawWallHelpMessage", message);
+	}
+
+	/// <summary>
+	/// Writes each wall's length in mm on it ("WallMarkingLine" label beside the wall): the
+	/// centre-line length, or with InteriorWall the length less the wall thickness.
+	/// </summary>
+	public void ReloadWallMarkingLine()
+	{
+		if (ShareMethods.currentProgramData == null)
+		{
+			return;
+		}
+		foreach (RoomWallDto wall in ShareMethods.currentProgramData.WallList)
+		{
+			GameObject wallObj = wall.DeleteStatus == 0 ? ShareMethods.GetWallGObj(wall) : null;
+			if (wallObj == null)
+			{
+				continue;
+			}
+			Vector2 b = wall.MyBPV2(), e = wall.MyEPV2();
+			float length = Vector2.Distance(b, e);
+			if (wallMarkingLineType == WallMarkingLine.InteriorWall)
+			{
+				length -= (float)wall.thickness;
+			}
+			GameObject mark = ShareMethods.GetSubGameObjectBySubName(wallObj, "WallMarkingLine");
+			if (mark == null)
+			{
+				mark = new GameObject("WallMarkingLine");
+				mark.transform.SetParent(wallObj.transform, false);
+				mark.AddComponent<UILabel>();
+			}
+			Vector2 dir = (e - b).normalized;
+			Vector2 pos = (b + e) / 2 + new Vector2(-dir.y, dir.x) * (float)wall.thickness;
+			mark.transform.localPosition = new Vector3(pos.x, pos.y, PlatformDefaultValue.wallZNum - 1);
+			mark.GetComponent<UILabel>().text = Mathf.RoundToInt(length * ShareMethods.furnitureScale).ToString();
+		}
+	}
+
+	/// <summary>
+	/// The plan is drawn anew from the data after a wall or room change, with its wall dimensions;
+	/// a selected wall stays selected.
+	/// </summary>
+	void Redraw2D(RoomWallDto keepWall)
+	{
+		cHouse2D.DrawHouse();
+		ReloadWallMarkingLine();
+		ontapGObj = keepWall != null ? ShareMethods.GetWallGObj(keepWall) : null;
+		currentChooseFloor = string.IsNullOrEmpty(ShareMethods.currentClickRoomGUID) ? null : ShareMethods.GetFloorGObj(ShareMethods.currentClickRoomGUID);
+	}
+
+	/// <summary>
+	/// Splits a wall in two at its middle: a new point there, the second half a new wall with the
+	/// openings and wall products beyond the middle, and the rooms around it take both.
+	/// </summary>
+	public void SplitWall(GameObject wallObj)
+	{
+		if (wallObj == null)
+		{
+			return;
+		}
+		HouseLayoutSolutionDto data = ShareMethods.currentProgramData;
+		RoomWallDto wall = ShareMethods.GetWallDataByGUID(wallObj.name);
+		Vector2 b = wall.MyBPV2(), e = wall.MyEPV2();
+		float half = Vector2.Distance(b, e) / 2;
+
+		RoomPointDto mid = new RoomPointDto();
+		mid.gUID = System.Guid.NewGuid().ToString();
+		mid.x = (b.x + e.x) / 2;
+		mid.y = (b.y + e.y) / 2;
+		data.PointList.Add(mid);
+
+		RoomWallDto second = Newtonsoft.Json.JsonConvert.DeserializeObject<RoomWallDto>(Newtonsoft.Json.JsonConvert.SerializeObject(wall));
+		second.gUID = System.Guid.NewGuid().ToString();
+		second.BeginPointGUID = mid.gUID;
+		second.WallDoorList.Clear();
+		second.WallWindowList.Clear();
+		second.WallHoleList.Clear();
+		second.YaoXianList.Clear();
+		wall.EndPointGUID = mid.gUID;
+		data.WallList.Add(second);
+
+		foreach (RoomWallDoorDto door in wall.WallDoorList.FindAll(d => d.distanceFromStart > half))
+		{
+			wall.WallDoorList.Remove(door);
+			door.distanceFromStart -= half;
+			door.wallGUID = second.gUID;
+			second.WallDoorList.Add(door);
+		}
+		foreach (RoomWallWindowDto win in wall.WallWindowList.FindAll(d => d.distanceFromStart > half))
+		{
+			wall.WallWindowList.Remove(win);
+			win.distanceFromStart -= half;
+			win.wallGUID = second.gUID;
+			second.WallWindowList.Add(win);
+		}
+		foreach (RoomWallHoleDto hole in wall.WallHoleList.FindAll(d => d.distanceFromStart > half))
+		{
+			wall.WallHoleList.Remove(hole);
+			hole.distanceFromStart -= half;
+			hole.wallGUID = second.gUID;
+			second.WallHoleList.Add(hole);
+		}
+		foreach (RoomProductDto pro in data.RoomProductDtoList)
+		{
+			if (pro.wallGUID == wall.gUID)
+			{
+				string[] c = pro.coordinate.Split('_');
+				Vector2 p = new Vector2(float.Parse(c[0]), float.Parse(c[1]));
+				if (Vector2.Dot(p - b, e - b) / Vector2.Distance(b, e) > half)
+				{
+					pro.wallGUID = second.gUID;
+				}
+			}
+		}
+
+		foreach (RoomDto room in data.RoomList)
+		{
+			int w = room.WallGUIDList.IndexOf(wall.gUID);
+			if (w < 0)
+			{
+				continue;
+			}
+			room.WallGUIDList.Insert(w + 1, second.gUID);
+			int n = room.PointGUIDList.Count;
+			for (int i = 0; i < n; i++)
+			{
+				string p1 = room.PointGUIDList[i], p2 = room.PointGUIDList[(i + 1) % n];
+				if ((p1 == wall.BeginPointGUID && p2 == second.EndPointGUID) || (p1 == second.EndPointGUID && p2 == wall.BeginPointGUID))
+				{
+					room.PointGUIDList.Insert(i + 1, mid.gUID);
+					break;
+				}
+			}
+		}
+		Redraw2D(null);
+	}
+
+	/// <summary>
+	/// Deletes a wall with its doors, windows and holes, and the points no other wall uses; with
+	/// isDeleteRoom the rooms it bounds are deleted too; with isRefresh the plan is drawn anew.
+	/// </summary>
+	public void DeleteWall(GameObject wallObj, bool isDeleteRoom, bool isRefresh)
+	{
+		if (wallObj == null)
+		{
+			return;
+		}
+		HouseLayoutSolutionDto data = ShareMethods.currentProgramData;
+		RoomWallDto wall = ShareMethods.GetWallDataByGUID(wallObj.name);
+		wall.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
+		wall.WallDoorList.ForEach(d => d.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign);
+		wall.WallWindowList.ForEach(d => d.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign);
+		wall.WallHoleList.ForEach(d => d.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign);
+		if (isDeleteRoom)
+		{
+			foreach (RoomDto room in data.RoomList)
+			{
+				if (room.WallGUIDList.Contains(wall.gUID))
+				{
+					room.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
+					if (room.gUID == ShareMethods.currentClickRoomGUID)
+					{
+						ShareMethods.currentClickRoomGUID = string.Empty;
+					}
+				}
+			}
+		}
+		DeleteUnusedPoints();
+		if (isRefresh)
+		{
+			Redraw2D(null);
+		}
+	}
+
+	/// <summary>
+	/// Points that no wall left uses are deleted.
+	/// </summary>
+	void DeleteUnusedPoints()
+	{
+		HouseLayoutSolutionDto data = ShareMethods.currentProgramData;
+		foreach (RoomPointDto point in data.PointList)
+		{
+			if (!data.WallList.Exists(w => w.DeleteStatus == 0 && (w.BeginPointGUID == point.gUID || w.EndPointGUID == point.gUID)))
+			{
+				point.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Sets a wall's length (mm): its end point moves along the wall, taking the walls that share
+	/// it along.
+	/// </summary>
+	public void SetWallLocation(GameObject wallObj, double length)
+	{
+		if (wallObj == null)
+		{
+			return;
+		}
+		RoomWallDto wall = ShareMethods.GetWallDataByGUID(wallObj.name);
+		Vector2 b = wall.MyBPV2();
+		Vector2 e = b + (wall.MyEPV2() - b).normalized * (float)(length / ShareMethods.furnitureScale);
+		RoomPointDto end = ShareMethods.GetPointDataByGUID(wall.EndPointGUID);
+		end.x = e.x;
+		end.y = e.y;
+		Redraw2D(wall);
+	}
+
+	/// <summary>
+	/// Moves the selected wall one plan unit (1 cm) "up", "down", "left" or "right", its points
+	/// with it.
+	/// </summary>
+	public void OnClickFineTuning(string changeType)
+	{
+		if (currentChooseWall == null)
+		{
+			return;
+		}
+		RoomWallDto wall = ShareMethods.GetWallDataByGUID(currentChooseWall.name);
+		Vector2 step = Vector2.zero;
+		switch (changeType)
+		{
+			case "up":
+				step = Vector2.up;
+				break;
+			case "down":
+				step = Vector2.down;
+				break;
+			case "left":
+				step = Vector2.left;
+				break;
+			case "right":
+				step = Vector2.right;
+				break;
+		}
+		foreach (string guid in new string[] { wall.BeginPointGUID, wall.EndPointGUID })
+		{
+			RoomPointDto point = ShareMethods.GetPointDataByGUID(guid);
+			point.x += step.x;
+			point.y += step.y;
+		}
+		Redraw2D(wall);
+	}
+
+	/// <summary>
+	/// Renames the selected room.
+	/// </summary>
+	public void ModificationRoomName(ParamsAry paramsAry)
+	{
+		RoomDto room = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+		if (room != null)
+		{
+			room.name = paramsAry.roomName;
+		}
+	}
+
+	/// <summary>
+	/// Deletes the selected room with its products, the walls no other room uses and the points
+	/// left without a wall, and draws the plan anew.
+	/// </summary>
+	public void DeleteSingleRoom()
+	{
+		HouseLayoutSolutionDto data = ShareMethods.currentProgramData;
+		RoomDto room = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+		if (room == null)
+		{
+			return;
+		}
+		room.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
+		foreach (RoomProductDto pro in data.RoomProductDtoList)
+		{
+			if (pro.RoomDtoGuid == room.gUID)
+			{
+				pro.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
+			}
+		}
+		foreach (string guid in room.WallGUIDList)
+		{
+			RoomWallDto wall = ShareMethods.GetWallDataByGUID(guid);
+			if (wall != null && !data.RoomList.Exists(r => r.DeleteStatus == 0 && r.WallGUIDList.Contains(guid)))
+			{
+				wall.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
+			}
+		}
+		DeleteUnusedPoints();
+		ShareMethods.currentClickRoomGUID = string.Empty;
+		Redraw2D(null);
+	}
+
+	/// <summary>
+	/// Builds the floor borders (波打线) of a room in 3D under GlobalObject.boDaXianParent: each
+	/// area a flat outline tagged "boDaXianFenQu", each of its edges a strip named by the edge's
+	/// GUID; both carry the area's BoDaXianDto. With isClear the room's old ones go first; with
+	/// isCreateCollider they can be tapped.
+	/// </summary>
+	public void createCurrentRoomBoDaXian(RoomDto room, bool isClear, bool isCreateCollider)
+	{
+		if (room == null || room.BoDaXianList == null)
+		{
+			return;
+		}
+		GameObject roomParent = ShareMethods.GetSubGameObjectBySubName(GlobalObject.boDaXianParent, room.gUID);
+		if (roomParent != null && isClear)
+		{
+			DestroyImmediate(roomParent);
+			roomParent = null;
+		}
+		if (roomParent == null)
+		{
+			roomParent = new GameObject(room.gUID);
+			roomParent.transform.SetParent(GlobalObject.boDaXianParent.transform, false);
+		}
+		float exceptNum = ShareMethods.exceptNum;
+		foreach (BoDaXianDto dto in room.BoDaXianList)
+		{
+			GameObject area = new GameObject(dto.GUID);
+			area.tag = "boDaXianFenQu";
+			area.transform.SetParent(roomParent.transform, false);
+			System.Collections.Generic.List<Vector3> vertices = new System.Collections.Generic.List<Vector3>();
+			System.Collections.Generic.List<int> triangles = new System.Collections.Generic.List<int>();
+			foreach (BoDaXianPointDto p in dto.BoDaXianPoints)
+			{
+				vertices.Add(new Vector3((float)p.X / exceptNum, 0.001f, (float)p.Y / exceptNum));
+			}
+			for (int i = 1; i + 1 < vertices.Count; i++)
+			{
+				triangles.AddRange(new int[] { 0, i, i + 1 });
+			}
+			Mesh mesh = area.AddComponent<MeshFilter>().mesh;
+			mesh.SetVertices(vertices);
+			mesh.triangles = triangles.ToArray();
+			area.AddComponent<MeshRenderer>();
+			area.AddComponent<FurnitureInfo3D>().boDaXianDto = dto;
+			if (isCreateCollider)
+			{
+				area.AddComponent<MeshCollider>();
+			}
+			foreach (BoDaXianWallDto edge in dto.BoDaXianWalls)
+			{
+				BoDaXianPointDto bp = dto.BoDaXianPoints.Find(p => p.GUID == edge.BeginPointGUID);
+				BoDaXianPointDto ep = dto.BoDaXianPoints.Find(p => p.GUID == edge.EndPointGUID);
+				if (bp == null || ep == null)
+				{
+					continue;
+				}
+				Vector3 b = new Vector3((float)bp.X / exceptNum, 0.001f, (float)bp.Y / exceptNum);
+				Vector3 e = new Vector3((float)ep.X / exceptNum, 0.001f, (float)ep.Y / exceptNum);
+				GameObject strip = new GameObject(edge.GUID);
+				strip.tag = "boDaXian";
+				strip.transform.SetParent(roomParent.transform, false);
+				strip.transform.localPosition = (b + e) / 2;
+				strip.transform.localRotation = Quaternion.Euler(0, -Mathf.Atan2(e.z - b.z, e.x - b.x) * Mathf.Rad2Deg, 0);
+				strip.AddComponent<FurnitureInfo3D>().boDaXianDto = dto;
+				if (isCreateCollider)
+				{
+					strip.AddComponent<BoxCollider>().size = new Vector3(Vector3.Distance(b, e), 0.002f, 0.05f);
+				}
+			}
+		}
+	}
 }

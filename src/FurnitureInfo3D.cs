@@ -12,6 +12,10 @@ public class FurnitureInfo3D : MonoBehaviour
     /// <summary>"floor" or "wall": what the item stands on.</summary>
     public string parentTag;
     public GameObject parentWall;
+    /// <summary>The product's catalogue entry (its proSort), when it is a catalogue product.</summary>
+    public Products dtoParms;
+    /// <summary>The floor border (波打线) area this object belongs to, on floor border pieces.</summary>
+    public BoDaXianDto boDaXianDto;
 
     public RoomProductDto GetMyProductDto()
     {
@@ -34,5 +38,24 @@ public class FurnitureInfo3D : MonoBehaviour
     {
         RoomWallHoleDto dto = ShareMethods.GetHoleDataByGUID(myProGUID);
         return dto != null && (includeDeleted || dto.DeleteStatus == 0) ? dto : null;
+    }
+
+    /// <summary>
+    /// Whether the item's data is gone: missing from the plan or marked deleted.
+    /// </summary>
+    public bool CheckMyProDeleteStatus()
+    {
+        switch (myType)
+        {
+            case 1:
+                return GetMyDoorDto(false) == null;
+            case 2:
+                return GetMyWinDto(false) == null;
+            case 3:
+                return GetMyHoleDto(false) == null;
+            default:
+                RoomProductDto dto = GetMyProductDto();
+                return dto == null || dto.DeleteStatus != 0;
+        }
     }
 }

@@ -20,6 +20,8 @@ public class RoomDto
     public float ExposureControlValue;
     public List<RenderCameraDto> cameraList = new List<RenderCameraDto>();
     public List<RenderCameraDto> panoCameraList = new List<RenderCameraDto>();
+    /// <summary>The room's floor border (波打线) areas.</summary>
+    public List<BoDaXianDto> BoDaXianList = new List<BoDaXianDto>();
 
     /// <summary>
     /// Adds a new viewpoint (with a new GUID) to the panorama or the room viewpoints.

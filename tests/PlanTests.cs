@@ -29,6 +29,20 @@ public class PlanTests
     }
 
     [Fact]
+    public void TheWholeSceneRunsFramesWithThePlanIn2DAnd3D()
+    {
+        var session = new Session();
+        session.Player.SendPlan(Session.ExamplePlan);
+        session.Run("frame 10");
+        session.Run("Go3DScript Go3DSetDefault false");
+        session.Run("frame 10");
+        Assert.Empty(EngineHost.Exceptions);
+        Assert.NotNull(DrawLineTo2D.current);
+        Assert.NotNull(DrawWallSizeInfo.current);
+        Assert.NotNull(CHouse3D.cHouse3D);
+    }
+
+    [Fact]
     public void ALoadedPlanReplacesTheDrawingAndLeavesDeletedItemsOut()
     {
         var session = new Session();

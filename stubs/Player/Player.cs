@@ -68,6 +68,7 @@ public class Player
                 Dump(words.Length > 1 ? line.Substring(5).Trim() : null);
                 return true;
             case "draw":
+                foreach (string drawn in EngineHost.Drawing) output.WriteLine(drawn);
                 return true;
             case "press":
                 Input.Press(n[0], n[1]);

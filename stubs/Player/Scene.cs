@@ -10,7 +10,6 @@ public static class Scene
     public static void Build()
     {
         new GameObject("EventSystem", typeof(EventSystem));
-        BuildPlan();
         new GameObject("PlatformDefaultValue", typeof(PlatformDefaultValue));
         new GameObject("UnityDownloadTexture", typeof(UnityDownloadTexture));
 
@@ -22,24 +21,112 @@ public static class Scene
         root.localPosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
 
         BuildLoadingImage(root);
+        BuildPlanUI(root);
         BuildAddressPicker(root);
+        GameObject pcCanvas = new GameObject("PCCanvas", typeof(RectTransform), typeof(Canvas));
+        UI("CabinetColliderAlertPanel", pcCanvas.transform, Vector2.zero, new Vector2(400, 100)).gameObject.SetActive(false);
+        BuildPlan();
     }
 
-    /// <summary>The 2D plan: the 2D camera (orthographic, a pixel a plan unit, centred on the
-    /// plan's origin), houseAnchor with its walls' parent, and the scripts that find them.</summary>
+    /// <summary>A blank placeholder material (the Inspector's art).</summary>
+    static Material Mat(string name) { return new Material(Shader.Find("Unlit/Color")) { name = name }; }
+
+    static GameObject Child(string name, Transform parent, params System.Type[] components)
+    {
+        GameObject g = new GameObject(name, components);
+        if (parent != null) g.transform.SetParent(parent, false);
+        return g;
+    }
+
+    /// <summary>A prefab (an asset, not in the scene) with the given components.</summary>
+    static GameObject Prefab(string name, params System.Type[] components)
+    {
+        using (EngineHost.AsAsset()) return new GameObject(name, components);
+    }
+
+    /// <summary>The plan's scene: the 2D camera (orthographic, a pixel a plan unit, centred on the
+    /// plan's origin) with DrawLineTo2D, houseAnchor with its walls' parent and 2D gestures, the 3D
+    /// camera orbiting its target with DrawWallSizeInfo, the parents of the 3D objects, and one object
+    /// per scene script; then the scripts that find them by name.</summary>
     static void BuildPlan()
     {
-        GameObject camera2D = new GameObject("Camera2D", typeof(Camera));
+        GameObject camera2D = Child("Camera2D", null, typeof(Camera), typeof(UICamera));
         camera2D.transform.position = new Vector3(0, 0, -1000);
         Camera camera = camera2D.GetComponent<Camera>();
         camera.orthographic = true;
         camera.orthographicSize = Screen.height / 2f;
+        DrawLineTo2D draw2D = camera2D.AddComponent<DrawLineTo2D>();
+        draw2D.skin = new GUISkin();
+        draw2D.matGL = Mat("matGL");
+        draw2D.matGreen = Mat("matGreen");
+        draw2D.matHuang = Mat("matHuang");
+        draw2D.matHei = Mat("matHei");
 
-        GameObject houseAnchor = new GameObject("houseAnchor", typeof(CHouse2D));
-        new GameObject("lines").transform.SetParent(houseAnchor.transform, false);
+        GameObject houseAnchor = Child("houseAnchor", null, typeof(CHouse2D), typeof(TapRecognizer), typeof(DragRecognizer), typeof(LongPressRecognizer), typeof(PinchRecognizer));
+        Child("lines", houseAnchor.transform);
+
+        GameObject target = Child("3DTarget", null);
+        GameObject camera3D = Child("Camera3D", null, typeof(Camera), typeof(TBOrbit), typeof(DragRecognizer));
+        camera3D.GetComponent<TBOrbit>().target = target.transform;
+        DrawWallSizeInfo draw3D = camera3D.AddComponent<DrawWallSizeInfo>();
+        draw3D.skin = new GUISkin();
+        draw3D.matGL = Mat("matGL");
+        draw3D.matGreen = Mat("matGreen");
+        draw3D.MarginInputParent = marginInputParent;
+        draw3D.MarginInputPrefab = Prefab("MarginInput", typeof(RectTransform), typeof(Button), typeof(Image));
+        Child("CameraRoam", null, typeof(Camera));
+        Child("CHouse3D", null, typeof(CHouse3D));
+
+        foreach (string parent in new[] { "tijiaoxianParent", "dingxianParent", "yaoXianParent", "lightsParent", "boDaXianParent",
+            "CeilingPartitionParent", "taiYang", "threeDJianTou", "quanJingXiangJi", "weiTiao3DLine", "mapPanelObj2D", "leftDragPointObj",
+            "groupDeleteBtn", "lightRange", "biaoChi" })
+            Child(parent, null);
+
+        GameObject ruler = Prefab("biaoChiPrefab", typeof(UIWidget), typeof(BoxCollider), typeof(UIButtonMessage));
+        ruler.GetComponent<UIButtonMessage>().functionName = "ClickMeasurMent";
+        Child("Label", ruler.transform, typeof(UILabel));
+        DrawRoomScript drawRoom = Child("DrawRoomScript", null, typeof(DrawRoomScript)).GetComponent<DrawRoomScript>();
+        drawRoom.houseParent = houseAnchor.transform;
+        drawRoom.biaoChi = GameObject.Find("biaoChi");
+        drawRoom.biaoChiPrefab = ruler;
+
+        Child("DownloadAndCreateAssect", null, typeof(DownloadAndCreateAssect));
+        Child("DistanceLineController", null, typeof(DistanceLineController));
+        Child("RenderCameraController", null, typeof(RenderCameraController));
+        Child("RenderLight", null, typeof(RenderLight));
+        Child("CreateCADdata", null, typeof(CreateCADdata));
+        Child("Go3DScript", null, typeof(Go3DScript));
+        Child("AccurateDrawCreateGObj", null, typeof(AccurateDrawCreateGObj)).GetComponent<AccurateDrawCreateGObj>().accurateDraw2DParent = Child("accurateDraw2DParent", null);
+        Child("AccurateDrawShareMathods", null, typeof(AccurateDrawShareMathods));
+        Child("FastLoadShowRoom", null, typeof(FastLoadShowRoom));
+        Child("MobileMiniPanel", null, typeof(MobileMiniPanel)).GetComponent<MobileMiniPanel>().menu = Child("menu", null);
+        Child("DrawHouseImage", null, typeof(DrawHouseImage));
+        Child("CUserInterface", null, typeof(CUserInterface));
+        Child("MobileController", null, typeof(MobileController));
+        Child("MargineLine", null, typeof(FurnitureMarginLine));
+        Child("WallSizeController", null, typeof(WallSizeController));
+        Child("Label", GameObject.Find("WallSizeController").transform, typeof(UILabel));
+        Child("my3DDragArrow", null, typeof(My3DDragArrow));
+        Child("OnTap3DSelectGameObject", null, typeof(OnTap3DSelectGameObject));
+
         new GameObject("GlobalObject", typeof(GlobalObject));
         new GameObject("ShareMethods", typeof(ShareMethods));
         new GameObject("CSencesController", typeof(CSencesController));
+        GlobalObject.leftDragPointObj.SetActive(false);
+        GlobalObject.weiTiao3DLine.SetActive(false);
+    }
+
+    static Transform marginInputParent;
+
+    /// <summary>The UI canvas parts the plan's scripts use: the 3D distance buttons' parent, the
+    /// camera's safe area, the number panel and the cabinet collision alert.</summary>
+    static void BuildPlanUI(RectTransform root)
+    {
+        marginInputParent = UI("MarginInputParent", root, Vector2.zero, Vector2.zero);
+        UI("CameraSafe", root, Vector2.zero, new Vector2(Screen.width, Screen.height));
+        RectTransform panel = UI("InputNumberPanel", root, Vector2.zero, new Vector2(600, 800));
+        panel.gameObject.AddComponent<InputNumberPanel>().facText = UI("facText", panel, Vector2.zero, new Vector2(600, 100)).gameObject;
+        panel.Find("facText").gameObject.AddComponent<Text>();
     }
 
     static RectTransform UI(string name, Transform parent, Vector2 position, Vector2 size)

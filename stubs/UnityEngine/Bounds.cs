@@ -21,6 +21,12 @@ namespace UnityEngine
             e = (hi - lo) * 0.5f;
         }
 
+        public void Encapsulate(Bounds bounds)
+        {
+            Encapsulate(bounds.min);
+            Encapsulate(bounds.max);
+        }
+
         /// <summary>The box around the given points.</summary>
         internal static Bounds Around(System.Collections.Generic.IEnumerable<Vector3> points)
         {

@@ -4,6 +4,16 @@ using System;
 
 namespace UnityEngine
 {
+    /// <summary>A texture a camera can render into.</summary>
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth)
+        {
+            this.width = width;
+            this.height = height;
+        }
+    }
+
     public class Camera : Behaviour
     {
         public bool orthographic;
@@ -11,6 +21,8 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
+        /// <summary>The texture the camera renders into instead of the screen (null: the screen).</summary>
+        public RenderTexture targetTexture;
 
         static float Aspect { get { return (float)Screen.width / Screen.height; } }
 

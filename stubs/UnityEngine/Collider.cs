@@ -22,6 +22,11 @@ namespace UnityEngine
     {
         Mesh mesh;
 
+        /// <summary>Physics settings kept as set; raycasts test the mesh's triangles.</summary>
+        public bool convex { get; set; }
+        public bool inflateMesh { get; set; }
+        public float skinWidth { get; set; } = 0.01f;
+
         /// <summary>The collider's mesh: the object's MeshFilter mesh unless set.</summary>
         public Mesh sharedMesh
         {

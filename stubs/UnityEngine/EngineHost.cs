@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: the runtime the engine itself would be. It keeps the scene, calls
 // the scripts' lifecycle methods (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnGUI,
-// OnDisable, OnDestroy), steps coroutines and destroys objects at the end of the frame. The Player
-// (the host) drives it: Reset, RunFrame, and the input it feeds to Input.
+// OnDisable, OnDestroy), steps coroutines, calls OnPostRender on the cameras' objects, keeps what
+// the frame drew (GL and GUI) and destroys objects at the end of the frame. The Player (the host)
+// drives it: Reset, RunFrame, and the input it feeds to Input.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +18,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+        static readonly List<string> drawing = new List<string>();
         static int assetDepth;
 
         /// <summary>Where log lines go.</summary>
@@ -25,6 +27,11 @@ namespace UnityEngine
         public static readonly List<Exception> Exceptions = new List<Exception>();
         /// <summary>The folder Resources.Load reads text assets from.</summary>
         public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        /// <summary>What the last frame drew (GL primitives, GUI labels), one readable line each.</summary>
+        public static IReadOnlyList<string> Drawing { get { return drawing; } }
+
+        internal static void Draw(string line) { drawing.Add(line); }
 
         internal static bool creatingAsset { get { return assetDepth > 0; } }
 
@@ -50,6 +57,7 @@ namespace UnityEngine
             coroutines.Clear();
             destroyQueue.Clear();
             Exceptions.Clear();
+            drawing.Clear();
             Time.time = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;
@@ -252,6 +260,8 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.time += Time.deltaTime;
+            drawing.Clear();
+            GL.Reset();
             MonoBehaviour[] fresh;
             while ((fresh = Live().Where(mb => !mb.started).ToArray()).Length > 0)
                 foreach (MonoBehaviour mb in fresh)
@@ -265,7 +275,12 @@ namespace UnityEngine
             RunCoroutines("update");
             Each("LateUpdate");
             if (Render != null) Render();
-            Each("OnGUI");
+            foreach (MonoBehaviour mb in Live())
+                if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy)
+                {
+                    GUI.BeginOnGUI();
+                    CallMessage(mb, "OnGUI");
+                }
             RunCoroutines("end");
             foreach (var pair in destroyQueue.ToArray())
                 if (pair.Value <= Time.time + 1e-4f)
@@ -276,8 +291,17 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// <summary>Rendering step of the frame (cameras' OnPostRender), set by the rendering stand-ins.</summary>
-        internal static Action Render;
+        /// <summary>Rendering step of the frame: OnPostRender on the scripts of every enabled camera's
+        /// active object.</summary>
+        internal static Action Render = RenderCameras;
+
+        static void RenderCameras()
+        {
+            foreach (Camera camera in Object.FindObjectsOfType<Camera>())
+                foreach (Component c in camera.gameObject.components.ToArray())
+                    if (c is MonoBehaviour mb && !mb.destroyed && mb.enabled && camera.isActiveAndEnabled)
+                        CallMessage(mb, "OnPostRender");
+        }
 
         internal static void QueueDestroy(Object obj, float t) { destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 

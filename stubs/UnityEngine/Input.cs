@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: UnityEngine.Input. The Player's touch and key commands set it; one
-// finger is both the mouse and touch 0.
+// Stand-in for the Unity engine: UnityEngine.Input. The Player's touch and key commands set it; up
+// to two fingers touch the screen, and finger 0 is also the mouse.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -27,68 +27,101 @@ namespace UnityEngine
 
     public static class Input
     {
-        static Vector2 pointer;
-        static Vector2 lastPointer;
-        static bool held, down, up, touching;
-        static TouchPhase phase;
+        /// <summary>One finger: where it is and where it was at the start of the frame.</summary>
+        sealed class Finger
+        {
+            public Vector2 pointer, lastPointer;
+            public bool held, down, up, touching;
+            public TouchPhase phase;
+        }
+
+        static readonly Finger[] fingers = { new Finger(), new Finger() };
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 
         internal static void Clear()
         {
-            held = down = up = touching = false;
-            pointer = lastPointer = Vector2.zero;
+            for (int i = 0; i < fingers.Length; i++) fingers[i] = new Finger();
             keysDown.Clear();
         }
 
         /// <summary>The finger touches the screen at (x, y) in pixels, from the bottom left.</summary>
-        public static void Press(float x, float y)
-        {
-            pointer = lastPointer = new Vector2(x, y);
-            held = down = touching = true;
-            phase = TouchPhase.Began;
-        }
+        public static void Press(float x, float y) { Press(0, x, y); }
 
         /// <summary>The finger (or the mouse) moves to (x, y).</summary>
-        public static void Move(float x, float y)
-        {
-            lastPointer = pointer;
-            pointer = new Vector2(x, y);
-            if (held && !down) phase = TouchPhase.Moved;
-        }
+        public static void Move(float x, float y) { Move(0, x, y); }
 
         /// <summary>The finger leaves the screen at (x, y).</summary>
-        public static void Release(float x, float y)
+        public static void Release(float x, float y) { Release(0, x, y); }
+
+        /// <summary>Finger 0 or 1 touches the screen at (x, y).</summary>
+        public static void Press(int finger, float x, float y)
         {
-            lastPointer = pointer;
-            pointer = new Vector2(x, y);
-            held = false;
-            up = true;
-            phase = TouchPhase.Ended;
+            Finger f = fingers[finger];
+            f.pointer = f.lastPointer = new Vector2(x, y);
+            f.held = f.down = f.touching = true;
+            f.phase = TouchPhase.Began;
+        }
+
+        /// <summary>Finger 0 or 1 moves to (x, y).</summary>
+        public static void Move(int finger, float x, float y)
+        {
+            Finger f = fingers[finger];
+            f.pointer = new Vector2(x, y);
+            if (f.held && !f.down) f.phase = TouchPhase.Moved;
+        }
+
+        /// <summary>Finger 0 or 1 leaves the screen at (x, y).</summary>
+        public static void Release(int finger, float x, float y)
+        {
+            Finger f = fingers[finger];
+            f.pointer = new Vector2(x, y);
+            f.held = false;
+            f.up = true;
+            f.phase = TouchPhase.Ended;
         }
 
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
 
         internal static void EndFrame()
         {
-            down = up = false;
             keysDown.Clear();
-            lastPointer = pointer;
-            if (!held) touching = false;
-            else phase = TouchPhase.Stationary;
+            foreach (Finger f in fingers)
+            {
+                f.down = f.up = false;
+                f.lastPointer = f.pointer;
+                if (!f.held) f.touching = false;
+                else f.phase = TouchPhase.Stationary;
+            }
         }
 
-        public static Vector3 mousePosition { get { return new Vector3(pointer.x, pointer.y, 0); } }
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
+        public static Vector3 mousePosition { get { return new Vector3(fingers[0].pointer.x, fingers[0].pointer.y, 0); } }
+        public static bool GetMouseButton(int button) { return button == 0 && fingers[0].held; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && fingers[0].down; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && fingers[0].up; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
-        public static int touchCount { get { return touching ? 1 : 0; } }
+        /// <summary>Fingers down, and those released this frame.</summary>
+        public static int touchCount
+        {
+            get
+            {
+                int n = 0;
+                foreach (Finger f in fingers) if (f.touching) n++;
+                return n;
+            }
+        }
 
+        /// <summary>The index-th touching finger, in finger order.</summary>
         public static Touch GetTouch(int index)
         {
-            if (index >= touchCount) throw new System.ArgumentException("Index out of bounds.");
-            return new Touch { fingerId = 0, position = pointer, deltaPosition = pointer - lastPointer, phase = phase, tapCount = 1 };
+            for (int id = 0; id < fingers.Length; id++)
+            {
+                Finger f = fingers[id];
+                if (!f.touching) continue;
+                if (index-- > 0) continue;
+                return new Touch { fingerId = id, position = f.pointer, deltaPosition = f.pointer - f.lastPointer, phase = f.phase, tapCount = 1 };
+            }
+            throw new System.ArgumentException("Index out of bounds.");
         }
     }
 }

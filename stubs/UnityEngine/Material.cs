@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Shader (found by name) and Material, which keeps its shader,
-// colour, texture and named properties.
+// colour, texture and named properties; SetPass makes it GL's drawing material.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -30,5 +30,14 @@ namespace UnityEngine
         public Color GetColor(string name) { return properties.TryGetValue(name, out object v) ? (Color)v : Color.white; }
         public void SetFloat(string name, float value) { properties[name] = value; }
         public float GetFloat(string name) { return properties.TryGetValue(name, out object v) ? (float)v : 0f; }
+        public void SetInt(string name, int value) { properties[name] = value; }
+        public int GetInt(string name) { return properties.TryGetValue(name, out object v) ? System.Convert.ToInt32(v) : 0; }
+
+        /// <summary>GL draws with this material from now on (its colour, for the record of what is drawn).</summary>
+        public bool SetPass(int pass)
+        {
+            GL.UseMaterial(this);
+            return true;
+        }
     }
 }

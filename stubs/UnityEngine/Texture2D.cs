@@ -48,14 +48,38 @@ namespace UnityEngine
             if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color;
         }
 
-        public Color[] GetPixels()
+        /// <summary>The colour at (u, v) in 0..1, blended from the four nearest pixels (the texture
+        /// repeats beyond its edges).</summary>
+        public Color GetPixelBilinear(float u, float v)
+        {
+            float x = u * width - 0.5f, y = v * height - 0.5f;
+            int x0 = Mathf.FloorToInt(x), y0 = Mathf.FloorToInt(y);
+            float fx = x - x0, fy = y - y0;
+            Color a = Lerp(Wrapped(x0, y0), Wrapped(x0 + 1, y0), fx);
+            Color b = Lerp(Wrapped(x0, y0 + 1), Wrapped(x0 + 1, y0 + 1), fx);
+            return Lerp(a, b, fy);
+        }
+
+        Color Wrapped(int x, int y)
+        {
+            x %= width; if (x < 0) x += width;
+            y %= height; if (y < 0) y += height;
+            return pixels[y * width + x];
+        }
+
+        static Color Lerp(Color a, Color b, float t)
+        {
+            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+        }
+
+        public Color[] GetPixels(int miplevel = 0)
         {
             var result = new Color[pixels.Length];
             for (int i = 0; i < pixels.Length; i++) result[i] = pixels[i];
             return result;
         }
 
-        public void SetPixels(Color[] colors)
+        public void SetPixels(Color[] colors, int miplevel = 0)
         {
             for (int i = 0; i < pixels.Length && i < colors.Length; i++) pixels[i] = colors[i];
         }
@@ -63,7 +87,7 @@ namespace UnityEngine
         public void Apply() { }
 
         /// <summary>Reads the screen: the stand-in renders nothing, so the frame's pixels are blank.</summary>
-        public void ReadPixels(Rect source, int destX, int destY)
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
         {
             for (int y = 0; y < (int)source.height; y++)
                 for (int x = 0; x < (int)source.width; x++)

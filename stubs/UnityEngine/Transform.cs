@@ -56,6 +56,14 @@ namespace UnityEngine
 
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
+        /// <summary>Whether this is p or lies under it.</summary>
+        public bool IsChildOf(Transform p)
+        {
+            for (Transform t = this; t != null; t = t.parentT)
+                if (t == p) return true;
+            return false;
+        }
+
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
@@ -98,6 +106,7 @@ namespace UnityEngine
         public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+        public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
 
         public Vector3 position
         {

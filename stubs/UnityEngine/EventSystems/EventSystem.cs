@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: UnityEngine.EventSystems. The EventSystem raycasts the finger's
 // position over the canvases' graphics and hands a press to the IPointerDownHandler under it (or
-// its parents), and the release to the same object's IPointerUpHandler.
+// its parents), and the release to the same object's IPointerUpHandler; when the release is over
+// the IPointerClickHandler the press was over, that one is clicked.
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -9,6 +10,7 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
     public class BaseEventData
     {
@@ -37,6 +39,7 @@ namespace UnityEngine.EventSystems
         public GameObject currentSelectedGameObject { get; private set; }
 
         PointerEventData pressed;
+        IPointerClickHandler pressedClick;
 
         void OnEnable() { current = this; }
 
@@ -67,8 +70,9 @@ namespace UnityEngine.EventSystems
                 var hits = new List<RaycastResult>();
                 RaycastAll(data, hits);
                 GameObject hit = hits.Count > 0 ? hits[0].gameObject : null;
+                pressedClick = Handler<IPointerClickHandler>(hit);
                 IPointerDownHandler down = Handler<IPointerDownHandler>(hit);
-                data.pointerPress = down != null ? ((Component)down).gameObject : hit;
+                data.pointerPress = down != null ? ((Component)down).gameObject : pressedClick != null ? ((Component)pressedClick).gameObject : hit;
                 currentSelectedGameObject = data.pointerPress;
                 pressed = data;
                 if (down != null) down.OnPointerDown(data);
@@ -80,6 +84,11 @@ namespace UnityEngine.EventSystems
                 data.position = Input.mousePosition;
                 IPointerUpHandler up = Handler<IPointerUpHandler>(data.pointerPress);
                 if (up != null) up.OnPointerUp(data);
+                var hits = new List<RaycastResult>();
+                RaycastAll(data, hits);
+                IPointerClickHandler click = Handler<IPointerClickHandler>(hits.Count > 0 ? hits[0].gameObject : null);
+                if (click != null && click == pressedClick) click.OnPointerClick(data);
+                pressedClick = null;
             }
         }
     }

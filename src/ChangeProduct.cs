@@ -1,0 +1,756 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using Newtonsoft.Json;
+using UnityEngine;
+
+/// <summary>
+/// The product editor: applies the edit commands of the 2D and 3D views (rotate, fine-tune,
+/// mirror, copy, delete, sizes, lights, textures, waist lines, model replacement) to the plan data
+/// (ShareMethods.currentProgramData) and to the product's 2D object (under houseAnchor) and 3D
+/// object. A 3D object stands at (x, marginFloor, y) / exceptNum of its plan data, turned by
+/// -angle about the vertical; sizes are in mm (realSize "length_width_height").
+/// </summary>
+public class ChangeProduct
+{
+    static ChangeProduct instance;
+
+    public static ChangeProduct Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new ChangeProduct();
+            }
+            return instance;
+        }
+    }
+
+    /// <summary>Plan units (cm) one fine-tuning step moves.</summary>
+    public const float fineTuningStep = 1f;
+
+    ShareMathD shareMathD = new ShareMathD();
+
+    #region data helpers
+
+    /// <summary>
+    /// The products an edit of obj applies to: every product of the group obj stands for, or the
+    /// product obj shows (found by its FurnitureInfo3D or by the GUID its name starts with).
+    /// </summary>
+    public List<RoomProductDto> GetTargetProducts(GameObject obj)
+    {
+        List<RoomProductDto> result = new List<RoomProductDto>();
+        if (obj == null)
+        {
+            return result;
+        }
+        HouseGroupProduct group = GroupController.Instance.GetHouseGroupProductByGUID(obj.name);
+        if (group != null)
+        {
+            foreach (string guid in GroupController.Instance.GetGroupAllSubProduct(group))
+            {
+                RoomProductDto member = ShareMethods.GetProductDataByGUID(guid);
+                if (member != null && member.DeleteStatus == 0)
+                {
+                    result.Add(member);
+                }
+            }
+            return result;
+        }
+        RoomProductDto dto = GetProductDto(obj);
+        if (dto != null)
+        {
+            result.Add(dto);
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// The product data of a 2D or 3D product object.
+    /// </summary>
+    public static RoomProductDto GetProductDto(GameObject obj)
+    {
+        FurnitureInfo3D info = obj.GetComponent<FurnitureInfo3D>();
+        if (info == null)
+        {
+            info = obj.GetComponentInChildren<FurnitureInfo3D>();
+        }
+        RoomProductDto dto = info != null ? ShareMethods.GetProductDataByGUID(info.myProGUID) : null;
+        if (dto == null)
+        {
+            dto = ShareMethods.GetProductDataByGUID(obj.name.Split('_')[0]);
+        }
+        return dto;
+    }
+
+    public static T Clone<T>(T data)
+    {
+        return JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(data));
+    }
+
+    public static Vector2 GetCoordinate(string coordinate)
+    {
+        string[] parts = coordinate.Split('_');
+        return new Vector2(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>
+    /// "x_y" of a plan point, to 0.01 plan units.
+    /// </summary>
+    public static string ToCoordinate(Vector2 point)
+    {
+        return System.Math.Round(point.x, 2).ToString(CultureInfo.InvariantCulture) + "_" + System.Math.Round(point.y, 2).ToString(CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// length, width, height (mm) of a realSize string.
+    /// </summary>
+    public static Vector3 GetSize(string realSize)
+    {
+        string[] parts = realSize.Split('_');
+        return new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
+    }
+
+    public static string ToRealSize(double length, double width, double height)
+    {
+        return length.ToString(CultureInfo.InvariantCulture) + "_" + width.ToString(CultureInfo.InvariantCulture) + "_" + height.ToString(CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// Scale signs of a mirror state: x along the length, y along the width.
+    /// </summary>
+    public static Vector2 FlipSigns(string flipStatus)
+    {
+        switch (flipStatus)
+        {
+            case "1":
+                return new Vector2(-1, 1);
+            case "2":
+                return new Vector2(1, -1);
+            case "3":
+                return new Vector2(-1, -1);
+        }
+        return new Vector2(1, 1);
+    }
+
+    static float Ratio(float now, float was)
+    {
+        return was != 0 && now != 0 ? now / was : 1f;
+    }
+
+    void Record(bool isRecord, bool is3D, List<RoomProductDto> products)
+    {
+        if (isRecord && !is3D && products.Count > 0)
+        {
+            CHouse2D_UndoAndRedo.cHouse2D_UndoAndRedo.InsertOperation(products.ToArray());
+        }
+    }
+
+    #endregion
+
+    #region objects
+
+    /// <summary>
+    /// Brings the product's 2D and 3D objects from the state before to the state after an edit:
+    /// place, height above the floor, angle, size and mirror.
+    /// </summary>
+    public void SyncObjects(RoomProductDto before, RoomProductDto after)
+    {
+        Vector2 move = GetCoordinate(after.coordinate) - GetCoordinate(before.coordinate);
+        float turn = (float)(after.angle - before.angle);
+        Vector3 oldSize = GetSize(before.realSize);
+        Vector3 newSize = GetSize(after.realSize);
+        Vector2 flip = Vector2.Scale(FlipSigns(before.FlipStatus), FlipSigns(after.FlipStatus));
+
+        GameObject obj2D = ShareMethods.GetProductGObj(after.gUID);
+        if (obj2D != null)
+        {
+            if (after.DeleteStatus != 0)
+            {
+                Object.Destroy(obj2D);
+            }
+            else
+            {
+                obj2D.transform.localPosition += new Vector3(move.x, move.y, 0);
+                obj2D.transform.localEulerAngles = new Vector3(0, 0, (float)after.angle);
+                Vector3 scale = obj2D.transform.localScale;
+                obj2D.transform.localScale = new Vector3(scale.x * flip.x, scale.y * flip.y, scale.z);
+                float length = newSize.x / ShareMethods.furnitureScale;
+                float width = newSize.y / ShareMethods.furnitureScale;
+                BoxCollider box = obj2D.GetComponent<BoxCollider>();
+                if (box != null)
+                {
+                    box.size = new Vector3(length, width, box.size.z);
+                }
+                UITexture image = obj2D.GetComponent<UITexture>();
+                if (image != null)
+                {
+                    image.width = Mathf.RoundToInt(length);
+                    image.height = Mathf.RoundToInt(width);
+                }
+            }
+        }
+
+        GameObject obj3D = ShareMethods.GetProduct3DGObj(after.gUID);
+        if (obj3D != null)
+        {
+            if (after.DeleteStatus != 0)
+            {
+                Object.Destroy(obj3D);
+            }
+            else
+            {
+                Transform t = obj3D.transform;
+                t.position += new Vector3(move.x, (float)(after.marginFloor - before.marginFloor), move.y) / ShareMethods.exceptNum;
+                t.RotateAround(t.position, Vector3.up, -turn);
+                Vector3 scale = t.localScale;
+                t.localScale = new Vector3(scale.x * Ratio(newSize.x, oldSize.x) * flip.x, scale.y * Ratio(newSize.z, oldSize.z), scale.z * Ratio(newSize.y, oldSize.y) * flip.y);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Applies change to each product and brings their objects in line.
+    /// </summary>
+    void Edit(List<RoomProductDto> products, System.Action<RoomProductDto> change)
+    {
+        foreach (RoomProductDto dto in products)
+        {
+            RoomProductDto before = Clone(dto);
+            change(dto);
+            SyncObjects(before, dto);
+        }
+        RefreshSelection();
+    }
+
+    /// <summary>
+    /// The 3D distance lines follow the edited selection.
+    /// </summary>
+    static void RefreshSelection()
+    {
+        if (ShareMethods.is3D && DrawWallSizeInfo.current != null && DrawWallSizeInfo.current.currentObj != null)
+        {
+            DrawWallSizeInfo.current.refreshWallSize();
+        }
+    }
+
+    /// <summary>
+    /// New length, width, height (mm) and height above the floor (margin, mm) for a product, or
+    /// for a group: its members are stretched about the group centre and bottom.
+    /// </summary>
+    void ApplySize(ParamsAry p, GameObject obj, bool isRecord, bool is3D)
+    {
+        List<RoomProductDto> products = GetTargetProducts(obj);
+        Record(isRecord, is3D, products);
+        HouseGroupProduct group = obj != null ? GroupController.Instance.GetHouseGroupProductByGUID(obj.name) : null;
+        if (group == null)
+        {
+            Edit(products, dto =>
+            {
+                dto.realSize = ToRealSize(p.length, p.width, p.height);
+                dto.marginFloor = p.margin / 10d;
+            });
+            return;
+        }
+        Vector3 oldSize = GetSize(group.realSize);
+        Vector2 center = GetCoordinate(group.coordinate);
+        double bottom = double.MaxValue;
+        foreach (RoomProductDto dto in products)
+        {
+            bottom = System.Math.Min(bottom, dto.marginFloor);
+        }
+        float rx = Ratio((float)p.length, oldSize.x);
+        float ry = Ratio((float)p.width, oldSize.y);
+        float rz = Ratio((float)p.height, oldSize.z);
+        Edit(products, dto =>
+        {
+            Vector2 offset = GetCoordinate(dto.coordinate) - center;
+            dto.coordinate = ToCoordinate(center + new Vector2(offset.x * rx, offset.y * ry));
+            Vector3 size = GetSize(dto.realSize);
+            dto.realSize = ToRealSize(size.x * rx, size.y * ry, size.z * rz);
+            dto.marginFloor = p.margin / 10d + (dto.marginFloor - bottom) * rz;
+        });
+        group.realSize = ToRealSize(p.length, p.width, p.height);
+    }
+
+    static Vector2 FineTuningMove(string changeType)
+    {
+        switch (changeType)
+        {
+            case "up":
+                return new Vector2(0, fineTuningStep);
+            case "down":
+                return new Vector2(0, -fineTuningStep);
+            case "left":
+                return new Vector2(-fineTuningStep, 0);
+            case "right":
+                return new Vector2(fineTuningStep, 0);
+        }
+        return Vector2.zero;
+    }
+
+    #endregion
+
+    #region rotate, fine-tune, mirror, copy, delete
+
+    /// <summary>
+    /// Sets the product's angle (degrees); a group turns each member about the group centre by
+    /// the angle.
+    /// </summary>
+    public void fnRotateProduct(GameObject obj, double angle, bool is3D = true, bool isRecord = false)
+    {
+        List<RoomProductDto> products = GetTargetProducts(obj);
+        Record(isRecord, is3D, products);
+        HouseGroupProduct group = obj != null ? GroupController.Instance.GetHouseGroupProductByGUID(obj.name) : null;
+        if (group == null)
+        {
+            Edit(products, dto => dto.angle = angle);
+            return;
+        }
+        Vector2 center = GetCoordinate(group.coordinate);
+        Edit(products, dto =>
+        {
+            dto.coordinate = ToCoordinate(shareMathD.GetPointByAngle(center, GetCoordinate(dto.coordinate), (float)angle));
+            dto.angle = (dto.angle + angle) % 360d;
+        });
+    }
+
+    /// <summary>
+    /// Moves the product (or group) one step up, down, left or right on the plan.
+    /// </summary>
+    public void FurnitureFineTuning(string changeType, GameObject obj, bool is3D = true)
+    {
+        Vector2 move = FineTuningMove(changeType);
+        List<RoomProductDto> products = GetTargetProducts(obj);
+        Edit(products, dto => dto.coordinate = ToCoordinate(GetCoordinate(dto.coordinate) + move));
+        HouseGroupProduct group = obj != null ? GroupController.Instance.GetHouseGroupProductByGUID(obj.name) : null;
+        if (group != null)
+        {
+            group.coordinate = ToCoordinate(GetCoordinate(group.coordinate) + move);
+        }
+    }
+
+    /// <summary>
+    /// Sets the product's mirror state (see ParamsAry.MirrorValue).
+    /// </summary>
+    public void FurnitureMirrorImage(string mirrorValue, GameObject obj, bool is3D = true, bool isRecord = false)
+    {
+        List<RoomProductDto> products = GetTargetProducts(obj);
+        Record(isRecord, is3D, products);
+        Edit(products, dto => dto.FlipStatus = mirrorValue);
+    }
+
+    /// <summary>
+    /// Marks the product (or every product of the group) deleted and removes its objects.
+    /// </summary>
+    public void DeleteFurniture(GameObject obj, bool isRecord = true, bool is3D = true)
+    {
+        List<RoomProductDto> products = GetTargetProducts(obj);
+        Record(isRecord, is3D, products);
+        HouseGroupProduct group = obj != null ? GroupController.Instance.GetHouseGroupProductByGUID(obj.name) : null;
+        Edit(products, dto => dto.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign);
+        if (group != null)
+        {
+            group.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
+            Object.Destroy(obj);
+        }
+    }
+
+    /// <summary>
+    /// Copies the product (or every product of the group) beside itself: a new GUID, one product
+    /// length further along its length, added to its room, with copies of its 2D and 3D objects.
+    /// </summary>
+    public IEnumerator FurnitureCopyTo(GameObject obj, bool is3D = true)
+    {
+        foreach (RoomProductDto dto in GetTargetProducts(obj))
+        {
+            RoomProductDto copy = Clone(dto);
+            copy.gUID = System.Guid.NewGuid().ToString();
+            float length = GetSize(dto.realSize).x / ShareMethods.furnitureScale;
+            float rad = (float)dto.angle * Mathf.Deg2Rad;
+            Vector2 move = new Vector2(Mathf.Cos(rad), Mathf.Sin(rad)) * length;
+            copy.coordinate = ToCoordinate(GetCoordinate(dto.coordinate) + move);
+            ShareMethods.currentProgramData.RoomProductDtoList.Add(copy);
+            RoomDto room = ShareMethods.GetRoomDtoDataByGUID(dto.RoomDtoGuid);
+            if (room != null)
+            {
+                room.RoomProductDtoGUIDList.Add(copy.gUID);
+            }
+            CopyObject(ShareMethods.GetProductGObj(dto.gUID), copy.gUID, new Vector3(move.x, move.y, 0));
+            CopyObject(ShareMethods.GetProduct3DGObj(dto.gUID), copy.gUID, new Vector3(move.x, 0, move.y) / ShareMethods.exceptNum);
+        }
+        yield return null;
+    }
+
+    /// <summary>
+    /// A copy of a product object beside the original, named and marked with the new GUID.
+    /// </summary>
+    static void CopyObject(GameObject original, string guid, Vector3 move)
+    {
+        if (original == null)
+        {
+            return;
+        }
+        GameObject copy = Object.Instantiate(original, original.transform.parent);
+        copy.name = guid;
+        copy.transform.position = original.transform.position;
+        copy.transform.rotation = original.transform.rotation;
+        copy.transform.localScale = original.transform.localScale;
+        copy.transform.position += move;
+        foreach (FurnitureInfo3D info in copy.GetComponentsInChildren<FurnitureInfo3D>(true))
+        {
+            info.myProGUID = guid;
+        }
+    }
+
+    #endregion
+
+    #region sizes, ceilings, sculptures, groups
+
+    /// <summary>
+    /// The product's (or group's) new length, width, height and height above the floor from the
+    /// 2D edit panel.
+    /// </summary>
+    public void Modification2DProductScale(ParamsAry p, GameObject obj, bool isRecord, bool is3D)
+    {
+        ApplySize(p, obj, isRecord, is3D);
+    }
+
+    /// <summary>
+    /// The group's new size and height above the floor from the 2D edit panel.
+    /// </summary>
+    public void Modification2DGroup(ParamsAry p, GameObject obj)
+    {
+        ApplySize(p, obj, true, false);
+    }
+
+    /// <summary>
+    /// The group's new size and height above the floor from the 3D edit panel.
+    /// </summary>
+    public void Modification3DGroup(ParamsAry p, GameObject obj)
+    {
+        ApplySize(p, obj, false, true);
+    }
+
+    /// <summary>
+    /// A furred ceiling's new length, width, height and height above the floor.
+    /// </summary>
+    public void ModificationFurredCeilingWidthAndLength(ParamsAry p, GameObject obj, bool is3D, bool isRecord)
+    {
+        ApplySize(p, obj, isRecord, is3D);
+    }
+
+    /// <summary>
+    /// A furred ceiling's new angle.
+    /// </summary>
+    public void ModificationFurredCeilingAngle(ParamsAry p, GameObject obj)
+    {
+        fnRotateProduct(obj, p.angle);
+    }
+
+    /// <summary>
+    /// Moves a sculpted ceiling one step.
+    /// </summary>
+    public void ThreeDZaoXingDingFineTuning(string changeType, GameObject obj)
+    {
+        FurnitureFineTuning(changeType, obj);
+    }
+
+    /// <summary>
+    /// A sculpture wall, ceiling or wall decoration's new size and height above the floor.
+    /// </summary>
+    public void ModificationSculptureWidthAndLength(ParamsAry p, GameObject obj)
+    {
+        ApplySize(p, obj, false, true);
+    }
+
+    /// <summary>
+    /// A material product's new size and height above the floor.
+    /// </summary>
+    public void ModificationSucaiScale(ParamsAry p, GameObject obj, bool isRecord)
+    {
+        ApplySize(p, obj, isRecord, true);
+    }
+
+    /// <summary>
+    /// A cabinet body's new size and height above the floor.
+    /// </summary>
+    public void ModificationGuiZaoNiScale(ParamsAry p, GameObject obj)
+    {
+        ApplySize(p, obj, false, true);
+    }
+
+    /// <summary>
+    /// Turns the selected cabinet body to the angle.
+    /// </summary>
+    public void RotateGuiZaoNi(double angle)
+    {
+        fnRotateProduct(CHouse3D.cHouse3D.currentChooseProduct, angle);
+    }
+
+    /// <summary>
+    /// Stretches a sculpture wall over its whole wall: as long as the wall, as high as the room,
+    /// from the floor, centred on the wall.
+    /// </summary>
+    public void chongMan3DZaoXingQiang(GameObject obj)
+    {
+        List<RoomProductDto> products = GetTargetProducts(obj);
+        if (products.Count == 0)
+        {
+            return;
+        }
+        RoomProductDto dto = products[0];
+        RoomWallDto wall = ShareMethods.GetWallDataByGUID(dto.wallGUID);
+        if (wall == null)
+        {
+            return;
+        }
+        Vector2 begin = wall.MyBPV2();
+        Vector2 end = wall.MyEPV2();
+        bool onSegment;
+        Vector2 coordinate = GetCoordinate(dto.coordinate);
+        Vector2 foot = shareMathD.GetVerticalIntersectionPoint(begin, end, coordinate, out onSegment);
+        Vector2 center = shareMathD.GetCenterPoint(begin, end);
+        double height = ShareMethods.returnRoomHeight(ShareMethods.GetRoomDtoDataByGUID(dto.RoomDtoGuid)) * 1000d;
+        Vector3 size = GetSize(dto.realSize);
+        Edit(products, p =>
+        {
+            p.coordinate = ToCoordinate(coordinate + center - foot);
+            p.realSize = ToRealSize(Vector2.Distance(begin, end) * ShareMethods.furnitureScale, size.y, height);
+            p.marginFloor = 0;
+        });
+    }
+
+    #endregion
+
+    #region lights
+
+    /// <summary>
+    /// The render lights made for a product (LightDto.productGUID), in the plan and its rooms.
+    /// </summary>
+    static List<LightDto> GetProductLights(RoomProductDto dto)
+    {
+        List<LightDto> result = new List<LightDto>();
+        List<LightDto> all = new List<LightDto>(ShareMethods.currentProgramData.addLightList);
+        foreach (RoomDto room in ShareMethods.currentProgramData.RoomList)
+        {
+            all.AddRange(room.addLightList);
+        }
+        foreach (LightDto light in all)
+        {
+            if (light != null && light.productGUID == dto.gUID)
+            {
+                result.Add(light);
+            }
+        }
+        return result;
+    }
+
+    void SetLightRange(float range, GameObject obj)
+    {
+        foreach (RoomProductDto dto in GetTargetProducts(obj))
+        {
+            dto.lightRange = range;
+        }
+    }
+
+    void SetLightBright(float bright, GameObject obj)
+    {
+        foreach (RoomProductDto dto in GetTargetProducts(obj))
+        {
+            dto.lightness = bright;
+            foreach (LightDto light in GetProductLights(dto))
+            {
+                light.brightness = bright;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Cold (Leng…), warm (Nuan…) or natural (Ziran…) light: the colour temperature (K) of the
+    /// product's render lights.
+    /// </summary>
+    void SetLightType(string methodType, GameObject obj)
+    {
+        int temperature = methodType.StartsWith("Leng") ? 6500 : methodType.StartsWith("Nuan") ? 3000 : 4500;
+        foreach (RoomProductDto dto in GetTargetProducts(obj))
+        {
+            foreach (LightDto light in GetProductLights(dto))
+            {
+                light.temperature = temperature;
+            }
+        }
+    }
+
+    public void ChangeShadowLightRange(float range, GameObject obj)
+    {
+        SetLightRange(range, obj);
+    }
+
+    public void ChangeShadowLightBright(float bright, GameObject obj)
+    {
+        SetLightBright(bright, obj);
+    }
+
+    public void ChangeShadowLightType(string methodType, GameObject obj)
+    {
+        SetLightType(methodType, obj);
+    }
+
+    public void ChangeCeilingLightRange(float range, GameObject obj)
+    {
+        SetLightRange(range, obj);
+    }
+
+    public void ChangeCeilingLightBright(float bright, GameObject obj)
+    {
+        SetLightBright(bright, obj);
+    }
+
+    public void ChangeCeilingLightType(string methodType, GameObject obj)
+    {
+        SetLightType(methodType, obj);
+    }
+
+    /// <summary>
+    /// A ceiling light's new size and height above the floor.
+    /// </summary>
+    public void ChangeCeilingLightScale(ParamsAry p, GameObject obj)
+    {
+        ApplySize(p, obj, false, true);
+    }
+
+    /// <summary>
+    /// Moves a ceiling light one step.
+    /// </summary>
+    public void ChangCeilingLightFineTuning(string changeType, GameObject obj)
+    {
+        FurnitureFineTuning(changeType, obj);
+    }
+
+    #endregion
+
+    #region textures, skirting areas, waist lines
+
+    /// <summary>
+    /// Takes the texture off a wall face.
+    /// </summary>
+    public void DeleteWallPaperTexture(GameObject obj)
+    {
+        ClearTexture(obj);
+    }
+
+    /// <summary>
+    /// Takes the texture off a floor.
+    /// </summary>
+    public void DeleteFloorTexture(GameObject obj)
+    {
+        ClearTexture(obj);
+    }
+
+    /// <summary>
+    /// Takes the texture off a floor partition.
+    /// </summary>
+    public void DeleteSGXFenQuTexture(GameObject obj)
+    {
+        ClearTexture(obj);
+    }
+
+    static void ClearTexture(GameObject obj)
+    {
+        Renderer renderer = obj.GetComponent<Renderer>();
+        if (renderer != null && renderer.material != null)
+        {
+            renderer.material.mainTexture = null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a skirting area (波打线分区).
+    /// </summary>
+    public void modifyDeleteBoDaXian(ParamsAry p, GameObject obj, bool isRecord)
+    {
+        if (obj != null)
+        {
+            Object.Destroy(obj);
+        }
+    }
+
+    /// <summary>
+    /// Removes a waist line: from its wall's data and from the scene.
+    /// </summary>
+    public void ModifyDeleteYaoXian(ParamsAry p, GameObject obj)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        foreach (RoomWallDto wall in ShareMethods.currentProgramData.WallList)
+        {
+            wall.YaoXianList.RemoveAll(y => y != null && y.GUID == obj.name);
+        }
+        Object.Destroy(obj);
+    }
+
+    /// <summary>
+    /// A waist line's new height (p.height, mm) and height of its bottom above the floor
+    /// (p.margin, mm).
+    /// </summary>
+    public void ModifyYaoXian(ParamsAry p, GameObject obj)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        float height = (float)p.height / ShareMethods.furnitureScale / ShareMethods.exceptNum;
+        float bottom = (float)p.margin / ShareMethods.furnitureScale / ShareMethods.exceptNum;
+        Transform t = obj.transform;
+        t.localScale = new Vector3(t.localScale.x, height, t.localScale.z);
+        t.position = new Vector3(t.position.x, bottom + height / 2f, t.position.z);
+    }
+
+    #endregion
+
+    #region model replacement
+
+    /// <summary>
+    /// Replaces the product's model with another product of the catalogue (its child product):
+    /// the data takes the new product ID and the 3D object is made again by the download path.
+    /// </summary>
+    public void replaceProduct(int childProductID, GameObject obj, int priceID)
+    {
+        foreach (RoomProductDto dto in GetTargetProducts(obj))
+        {
+            dto.productID = childProductID.ToString();
+            Reload(dto);
+        }
+    }
+
+    /// <summary>
+    /// Replaces the product's model and make-up, then makes its 3D object again.
+    /// </summary>
+    public IEnumerator ChangeProductModelAndMakeUp(string modelID, string makeupID, int priceID, GameObject obj)
+    {
+        foreach (RoomProductDto dto in GetTargetProducts(obj))
+        {
+            dto.productID = modelID;
+            dto.MakeupID = makeupID;
+            Reload(dto);
+        }
+        yield return null;
+    }
+
+    static void Reload(RoomProductDto dto)
+    {
+        GameObject old3D = ShareMethods.GetProduct3DGObj(dto.gUID);
+        if (old3D != null)
+        {
+            Object.Destroy(old3D);
+        }
+        Products product = CSencesController.Instance.fnGetProducts(dto.productID);
+        DownloadAndCreateAssect.downloadAndCreateAssect.downloadAssetEnd(product, dto, product == null, dto.gUID);
+    }
+
+    #endregion
+}

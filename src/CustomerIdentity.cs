@@ -1,0 +1,9 @@
+/// <summary>
+/// The role of the signed-in user.
+/// </summary>
+public enum CustomerIdentity
+{
+    None,
+    Designer,
+    Customer
+}
