@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
@@ -23,6 +24,44 @@ public class AccurateDrawCreateGObj : MonoBehaviour
     void Awake()
     {
         current = this;
+    }
+
+    /// <summary>
+    /// A measured plan (ProviderVersion 2) is loaded: each of its rooms becomes a measured room of
+    /// the engine with its 2D object, named by the room's GUID, at the room's centre. Any other plan
+    /// leaves the engine without rooms.
+    /// </summary>
+    public void LoadGaiaRooms(HouseLayoutSolutionDto solution)
+    {
+        drawingEnginee.Result.DataContext.Rooms.Clear();
+        curGaiaRoom = null;
+        foreach (Transform child in accurateDraw2DParent.transform)
+        {
+            Destroy(child.gameObject);
+        }
+        if (solution.ProviderVersion != 2)
+        {
+            return;
+        }
+        foreach (RoomDto room in solution.RoomList)
+        {
+            if (room.DeleteStatus != 0)
+            {
+                continue;
+            }
+            GaiaRoom gaiaRoom = new GaiaRoom();
+            gaiaRoom.GUID = room.gUID;
+            drawingEnginee.Result.DataContext.Rooms.Add(gaiaRoom);
+            List<Vector2> outline = ShareMethods.ReturnRoomPointDto(room.PointGUIDList);
+            Vector2 center = Vector2.zero;
+            foreach (Vector2 p in outline)
+            {
+                center += p / outline.Count;
+            }
+            GameObject roomObj = new GameObject(room.gUID);
+            roomObj.transform.SetParent(accurateDraw2DParent.transform, false);
+            roomObj.transform.localPosition = center;
+        }
     }
 
     /// <summary>

@@ -42,6 +42,7 @@ public class CSencesController : MonoBehaviour
         }
         ShareMethods.currentProgramData = solution;
         GlobalObject.houseAnchor.GetComponent<CHouse2D>().DrawHouse();
+        AccurateDrawCreateGObj.current.LoadGaiaRooms(solution);
     }
 
     /// <summary>

@@ -26,6 +26,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 	{
 		ShareMethods.shareMethods.AddLogStrMessage("MarkWallCenter", false);
 		wallMarkingLineType = WallMarkingLine.CenterWall;
+		ReloadWallMarkingLine();
 	}
 	/// <summary>
 	/// 显示墙内线
@@ -33,7 +34,6 @@ public partial class DrawRoomScript : MonoBehaviour {
 	public void MarkWallInter()
 	{
 		ShareMethods.shareMethods.AddLogStrMessage("MarkWallInter", false);
-		// Unlike MarkWallCenter, this redraws the marking lines right away.
 		wallMarkingLineType = WallMarkingLine.InteriorWall;
 		ReloadWallMarkingLine();
 	}
@@ -288,7 +288,8 @@ public partial class DrawRoomScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A tap on a room's floor selects the room; the native app is told which one.
+	/// A tap on a room's floor selects the room, in a measured plan its measured room too; the
+	/// native app is told which one.
 	/// </summary>
 	public void TapSelectRoom(RoomDto room)
 	{
@@ -298,6 +299,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 		}
 		ShareMethods.currentClickRoomGUID = room.gUID;
 		currentChooseFloor = ShareMethods.GetFloorGObj(room.gUID);
+		AccurateDrawCreateGObj.current.curGaiaRoom = AccurateDrawCreateGObj.current.drawingEnginee.Result.DataContext.Rooms.Find(r => r.GUID == room.gUID);
 		NativeApp.Call("fnTapSelectRoom", room.gUID, room.name);
 	}
 
@@ -308,6 +310,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 	{
 		currentChooseFloor = null;
 		ShareMethods.currentClickRoomGUID = string.Empty;
+		AccurateDrawCreateGObj.current.curGaiaRoom = null;
 		NativeApp.Call("fnUnselectedRoom");
 	}
 

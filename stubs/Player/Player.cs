@@ -1,7 +1,8 @@
 // Stand-in for the host: Unity's player and the native app around the Unity view. It builds the
 // scene, runs frames, and reads commands from standard input, one a line:
 //   <object> <method> [args]   a message to a scene object (as UnitySendMessage or a scene button);
-//                              a property's name prints its value
+//                              a property's or field's name prints its value; a field's name and
+//                              a value set it (a GameObject by its name), as a tap or a scene would
 //   tap X Y | drag X1 Y1 X2 Y2 | press X Y | release X Y | key NAME   touch and keys, in pixels
 //   frame [N] | dump [object] | draw | quit
 using System;
@@ -129,6 +130,13 @@ public class Player
                 output.WriteLine("return: " + Show(EngineHost.Call(c as MonoBehaviour, property.GetGetMethod(true), null)));
                 return;
             }
+            FieldInfo field = c.GetType().GetField(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            if (methods.Count == 0 && field != null && args.Length <= 1)
+            {
+                if (args.Length == 0) output.WriteLine("return: " + Show(field.GetValue(field.IsStatic ? null : c)));
+                else field.SetValue(field.IsStatic ? null : c, Value(field.FieldType, args[0]));
+                return;
+            }
             if (methods.Count == 0) continue;
             foreach (MethodInfo m in methods)
             {
@@ -156,11 +164,19 @@ public class Player
             Type t = ps[i].ParameterType;
             try
             {
-                values[i] = t.IsEnum ? Enum.Parse(t, words[i], true) : Convert.ChangeType(words[i], t, CultureInfo.InvariantCulture);
+                values[i] = Value(t, words[i]);
             }
             catch (Exception) { return null; }
         }
         return values;
+    }
+
+    /// <summary>A word as a value of type t: an enum name, a GameObject of the scene by its name, or a number, bool or string.</summary>
+    static object Value(Type t, string word)
+    {
+        if (t.IsEnum) return Enum.Parse(t, word, true);
+        if (t == typeof(GameObject)) return word == "null" ? null : GameObject.Find(word) ?? EngineHost.SceneObjects().First(g => g.name == word);
+        return Convert.ChangeType(word, t, CultureInfo.InvariantCulture);
     }
 
     /// <summary>The scene tree, or one object's subtree with its components' public fields.</summary>
