@@ -929,8 +929,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
     /// <summary>
     /// A light in 3D from its data: an object named by its productGUID under
-    /// GlobalObject.lightsParent at its coordinate and height (plan units), turned by angle and
-    /// angleX, with child 0 tagged "MyLightTag" carrying a BoxCollider of its size ("l_w").
+    /// GlobalObject.lightsParent at its coordinate (plan units) and height (marginFloor, mm, as
+    /// RenderLight writes it), turned by angle and angleX, with child 0 tagged "MyLightTag"
+    /// carrying a BoxCollider of its size ("l_w", mm).
     /// lightGObj, when given, is the object to set instead of a new one.
     /// </summary>
     public GameObject CreateLightByLightDto(GameObject lightGObj, LightDto lightDto)
@@ -944,11 +945,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             box.transform.SetParent(lightGObj.transform, false);
             box.AddComponent<BoxCollider>();
         }
-        lightGObj.transform.position = PlanTo3D(ParseV2(lightDto.coordinate), lightDto.marginFloor);
+        lightGObj.transform.position = PlanTo3D(ParseV2(lightDto.coordinate), lightDto.marginFloor / ShareMethods.furnitureScale);
         lightGObj.transform.rotation = Quaternion.Euler(lightDto.angleX, -(float)lightDto.angle, 0);
         if (!string.IsNullOrEmpty(lightDto.size))
         {
-            Vector2 size = ParseV2(lightDto.size) / ShareMethods.exceptNum;
+            Vector2 size = ParseV2(lightDto.size) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
             lightGObj.transform.GetChild(0).GetComponent<BoxCollider>().size = new Vector3(size.x, 0.01f, size.y);
         }
         return lightGObj;

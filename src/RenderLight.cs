@@ -407,12 +407,12 @@ public class RenderLight : MonoBehaviour
                     //vector2 转为vector3
                     Vector3 v32 = new Vector3(vector2point.x, vector2point.y, 0);
                     Vector3 v321 = new Vector3(centerV2.x + bor_temp + (bor_temp / 2), centerV2.y, 0);
-                    float distance2 = Vector3.Distance(new Vector3(centerV2.x, 0, centerV2.y), v321);
-                    float distance4 = Vector3.Distance(new Vector3(centerV2.x, 0, centerV2.y), v32);
+                    float distance2 = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), v321);
+                    float distance4 = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), v32);
                     // Moves the point at the main window toward the centre by the difference
                     // between the window distance and the default sun distance. This places the
                     // sun on the main window's side.
-                    Vector3 temp = Vector3.MoveTowards(v32, new Vector3(centerV2.x, 0, centerV2.y), distance4 - distance2);
+                    Vector3 temp = Vector3.MoveTowards(v32, new Vector3(centerV2.x, centerV2.y, 0), distance4 - distance2);
                     roomDto.sunDto.coordinate = temp.x.ToString() + "_" + temp.y.ToString();
                 }
             }
@@ -2193,9 +2193,9 @@ public class RenderLight : MonoBehaviour
                     //vector2 转为vector3
                     Vector3 v32 = new Vector3(vector2point.x, vector2point.y, 0);
                     Vector3 v321 = new Vector3(centerV2.x + bor_temp + (bor_temp / 2), centerV2.y, 0);
-                    float distance2 = Vector3.Distance(new Vector3(centerV2.x, 0, centerV2.y), v321);
-                    float distance4 = Vector3.Distance(new Vector3(centerV2.x, 0, centerV2.y), v32);
-                    Vector3 temp = Vector3.MoveTowards(v32, new Vector3(centerV2.x, 0, centerV2.y), distance4 - distance2);
+                    float distance2 = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), v321);
+                    float distance4 = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), v32);
+                    Vector3 temp = Vector3.MoveTowards(v32, new Vector3(centerV2.x, centerV2.y, 0), distance4 - distance2);
                     roomDto.sunDto.coordinate = temp.x.ToString() + "_" + temp.y.ToString();
                 }
             }
@@ -3506,12 +3506,12 @@ public class RenderLight : MonoBehaviour
                     //太阳放在主窗方向
                     Vector3 winV3 = new Vector3(vector2point.x, vector2point.y, 0);
                     Vector3 sunV3 = new Vector3(centerV2.x + sunDistance * ShareMethods.exceptNum, centerV2.y, 0);
-                    float sunToCenter = Vector3.Distance(new Vector3(centerV2.x, 0, centerV2.y), sunV3);
-                    float winToCenter = Vector3.Distance(new Vector3(centerV2.x, 0, centerV2.y), winV3);
+                    float sunToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), sunV3);
+                    float winToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), winV3);
                     // Moves the point at the main window toward the room centre by the difference
                     // of the two distances. This puts the sun on the window side instead of the
                     // fixed +x offset.
-                    Vector3 temp = Vector3.MoveTowards(winV3, new Vector3(centerV2.x, 0, centerV2.y), winToCenter - sunToCenter);
+                    Vector3 temp = Vector3.MoveTowards(winV3, new Vector3(centerV2.x, centerV2.y, 0), winToCenter - sunToCenter);
                     roomDto.sunDto.coordinate = temp.x + "_" + temp.y;
                 }
             }
