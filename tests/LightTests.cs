@@ -37,7 +37,7 @@ public class LightTests
     {
         var session = In3DWithRoom(Session.ExamplePlan, "R2");
         RoomDto room = ShareMethods.GetRoomDtoDataByGUID("R2");
-        session.Run("CHouse3D OpenOrCloseCloudLight true");
+        Assert.DoesNotContain("error:", session.Run("CHouse3D OpenOrCloseCloudLight true"));
 
         List<string> built = room.addLightList.Select(l => l.productGUID).ToList();
         Assert.NotEmpty(built);
@@ -92,7 +92,7 @@ public class LightTests
         {
             session.Run("CSencesController SetCustomerInfo {\"CustomerID\":1,\"CompanyID\":2,\"CompanyName\":\"" + company + "\"}");
             CHouse3D.cHouse3D.curSelectRenderLightPackage = package;
-            session.Run("CHouse3D resetAddLight");
+            Assert.DoesNotContain("error:", session.Run("CHouse3D resetAddLight"));
             string scheme = package + " " + company;
 
             List<LightDto> lights = room.addLightList;
