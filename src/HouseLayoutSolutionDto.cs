@@ -35,12 +35,11 @@ public class HouseLayoutSolutionDto
     }
 
     /// <summary>
-    /// Adds a new whole-home viewpoint (with a new GUID).
+    /// Adds the 3D camera's current pose as a new whole-home viewpoint.
     /// </summary>
     public RenderCameraDto addHomeModelRenderCameraDto()
     {
-        RenderCameraDto dto = new RenderCameraDto();
-        dto.GUID = System.Guid.NewGuid().ToString();
+        RenderCameraDto dto = RenderCameraDto.FromCurrentCamera();
         homeModeCameraList.Add(dto);
         return dto;
     }

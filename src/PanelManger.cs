@@ -30,7 +30,7 @@ public class PanelManger
         {
             scaler = canvas.GetComponent<CanvasScaler>();
         }
-        else
+        if (scaler == null)
         {
             scaler = canvas.transform.gameObject.AddComponent<CanvasScaler>();
         }

@@ -24,12 +24,11 @@ public class RoomDto
     public List<BoDaXianDto> BoDaXianList = new List<BoDaXianDto>();
 
     /// <summary>
-    /// Adds a new viewpoint (with a new GUID) to the panorama or the room viewpoints.
+    /// Adds the 3D camera's current pose as a new viewpoint to the panorama or the room viewpoints.
     /// </summary>
     public RenderCameraDto addRenderCameraDto(bool isPano)
     {
-        RenderCameraDto dto = new RenderCameraDto();
-        dto.GUID = System.Guid.NewGuid().ToString();
+        RenderCameraDto dto = RenderCameraDto.FromCurrentCamera();
         if (isPano)
         {
             panoCameraList.Add(dto);

@@ -25,6 +25,14 @@ public sealed class Session
         return output.ToString();
     }
 
+    /// <summary>Makes a call as the program makes it and returns what it printed.</summary>
+    public string Call(Action call)
+    {
+        output.GetStringBuilder().Clear();
+        call();
+        return output.ToString();
+    }
+
     /// <summary>Runs frames until the condition holds (background downloads finish between frames).</summary>
     public void FramesUntil(Func<bool> condition)
     {

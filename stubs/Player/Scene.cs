@@ -23,6 +23,8 @@ public static class Scene
         BuildLoadingImage(root);
         BuildPlanUI(root);
         BuildAddressPicker(root);
+        // A panel PanelManger.LoadPanel opens full screen; until then a box at the top left.
+        UI("Panel", root, new Vector2(-660, 240), new Vector2(400, 300)).gameObject.AddComponent<Image>();
         GameObject pcCanvas = new GameObject("PCCanvas", typeof(RectTransform), typeof(Canvas));
         UI("CabinetColliderAlertPanel", pcCanvas.transform, Vector2.zero, new Vector2(400, 100)).gameObject.SetActive(false);
         BuildPlan();
