@@ -900,10 +900,18 @@ public class ZFTools {
         char[] strArr = inputNum.ToString().ToCharArray();
         string chine_num = string.Empty;
         // Each digit is followed by its place unit counted from the right, so "12" gives "一十二".
+        // A zero takes no unit: it is read once before the next non-zero digit ("105" gives
+        // "一百零五") and not at the end ("10" gives "一十"); a zero in the 万 place keeps 万.
         // More than 9 digits runs past sArray2, and a non-digit character indexes outside chine;
         // both throw.
         for (int i = 0; i < strArr.Length; i++)
         {
+            if (strArr[i] == '0' && strArr.Length > 1)
+            {
+                if (strArr.Length - 1 - i == 4) chine_num += sArray2[4];
+                else if (i + 1 < strArr.Length && strArr[i + 1] != '0') chine_num += chine[0];
+                continue;
+            }
             chine_num += chine[strArr[i] - '0'];
             chine_num += sArray2[strArr.Length - 1 - i];
         }
@@ -1173,7 +1181,7 @@ public class ZFTools {
         }
          , value, delegate (string n) {//只能用这个方式刷新，不能直接在this.lable()上赋值，不然程序会报null错误
              if(label != null) {
-                 FurnitureMarginLine.Instance.MargineLineLabel.text = n;
+                 label.text = n;
              }
          });
     }

@@ -1,7 +1,8 @@
 // Stand-in for the host: Unity's player and the native app around the Unity view. It builds the
 // scene, runs frames, and reads commands from standard input, one a line:
-//   <object> <method> [args]   a message to a scene object (as UnitySendMessage or a scene button);
-//                              a property's name prints its value
+//   <object> <method> [args]   a message to a scene object (as UnitySendMessage or a scene button),
+//                              or to a static class of the program (ZFTools); a property's name
+//                              prints its value, out parameters are printed after the call
 //   tap X Y | drag X1 Y1 X2 Y2 | press X Y | release X Y | key NAME   touch and keys, in pixels
 //   frame [N] | dump [object] | draw | quit
 using System;
@@ -107,23 +108,26 @@ public class Player
     void Send(string objectName, string method, string line)
     {
         GameObject target = GameObject.Find(objectName);
-        if (target == null || method == null)
+        // A static class of the program (ZFTools) takes a message to its static members.
+        Type staticType = target == null ? Type.GetType(objectName + ", Assembly-CSharp") : null;
+        if ((target == null && staticType == null) || method == null)
         {
             output.WriteLine("no object or method: " + line);
             return;
         }
         string rest = line.Substring(line.IndexOf(method, objectName.Length, StringComparison.Ordinal) + method.Length).Trim();
         string[] args = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-        MeshFilter filter = target.GetComponent<MeshFilter>();
+        MeshFilter filter = target != null ? target.GetComponent<MeshFilter>() : null;
         if (filter != null && filter.sharedMesh != null)
             output.WriteLine("  MeshFilter.mesh.vertices = " + Show(filter.sharedMesh.vertices));
-        foreach (Component c in target.GetComponents<Component>())
+        var receivers = target != null ? target.GetComponents<Component>().Select(c => (c, c.GetType())) : new[] { ((Component)null, staticType) };
+        foreach (var (c, type) in receivers)
         {
             var methods = new List<MethodInfo>();
-            for (Type t = c.GetType(); t != null; t = t.BaseType)
+            for (Type t = type; t != null; t = t.BaseType)
                 methods.AddRange(t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .Where(m => m.Name == method));
-            PropertyInfo property = c.GetType().GetProperty(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            PropertyInfo property = type.GetProperty(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
             if (methods.Count == 0 && property != null && property.GetIndexParameters().Length == 0)
             {
                 output.WriteLine("return: " + Show(EngineHost.Call(c as MonoBehaviour, property.GetGetMethod(true), null)));
@@ -137,26 +141,30 @@ public class Player
                 object result = EngineHost.Call(c as MonoBehaviour, m, values);
                 if (m.ReturnType != typeof(void) && !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
                     output.WriteLine("return: " + Show(result));
+                foreach (ParameterInfo p in m.GetParameters().Where(p => p.IsOut))
+                    output.WriteLine("out " + p.Name + ": " + Show(values[p.Position]));
                 return;
             }
-            output.WriteLine("arguments do not fit " + c.GetType().Name + "." + method + ": " + rest);
+            output.WriteLine("arguments do not fit " + type.Name + "." + method + ": " + rest);
             return;
         }
         output.WriteLine("no method " + method + " on " + objectName);
     }
 
-    static object[] Arguments(ParameterInfo[] ps, string rest, string[] words)
+    /// <summary>The values of the parameters read from the words; out parameters are printed after the call.</summary>
+    static object[] Arguments(ParameterInfo[] all, string rest, string[] words)
     {
-        if (ps.Length == 1 && ps[0].ParameterType == typeof(string)) return new object[] { rest };
+        var values = new object[all.Length];
+        ParameterInfo[] ps = all.Where(p => !p.IsOut).ToArray();
+        if (ps.Length == 1 && ps[0].ParameterType == typeof(string)) { values[ps[0].Position] = rest; return values; }
         if (words.Length > ps.Length || words.Length < ps.Count(p => !p.IsOptional)) return null;
-        var values = new object[ps.Length];
         for (int i = 0; i < ps.Length; i++)
         {
-            if (i >= words.Length) { values[i] = ps[i].DefaultValue; continue; }
+            if (i >= words.Length) { values[ps[i].Position] = ps[i].DefaultValue; continue; }
             Type t = ps[i].ParameterType;
             try
             {
-                values[i] = t.IsEnum ? Enum.Parse(t, words[i], true) : Convert.ChangeType(words[i], t, CultureInfo.InvariantCulture);
+                values[ps[i].Position] = t.IsEnum ? Enum.Parse(t, words[i], true) : Convert.ChangeType(words[i], t, CultureInfo.InvariantCulture);
             }
             catch (Exception) { return null; }
         }

@@ -104,8 +104,8 @@ public static class Scene
         Child("CUserInterface", null, typeof(CUserInterface));
         Child("MobileController", null, typeof(MobileController));
         Child("MargineLine", null, typeof(FurnitureMarginLine));
-        Child("WallSizeController", null, typeof(WallSizeController));
-        Child("Label", GameObject.Find("WallSizeController").transform, typeof(UILabel));
+        GameObject wallSize = Child("WallSizeController", null, typeof(WallSizeController));
+        wallSize.GetComponent<WallSizeController>().myLabel = Child("Label", wallSize.transform, typeof(UILabel)).GetComponent<UILabel>();
         Child("my3DDragArrow", null, typeof(My3DDragArrow));
         Child("OnTap3DSelectGameObject", null, typeof(OnTap3DSelectGameObject));
 
