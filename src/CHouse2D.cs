@@ -159,8 +159,11 @@ public class CHouse2D : MonoBehaviour
     }
 
     /// <summary>
-    /// A wall: its outline, thickness/2 to both sides of the line between its points, and its
-    /// doors, windows and holes.
+    /// A wall: its outline, thickness/2 to both sides of the line between its points, joined at
+    /// each point to the neighbouring walls, and its doors, windows and holes. The outline runs
+    /// outer begin corner, begin point, inner begin corner, inner end corner, end point, outer end
+    /// corner, so that its closing edge is the outer face (the side away from the wall's room),
+    /// as CreateCADdata reads it.
     /// </summary>
     GameObject CreateWallGObj(RoomWallDto wall)
     {
@@ -168,15 +171,20 @@ public class CHouse2D : MonoBehaviour
         Vector2 begin = wall.MyBPV2(), end = wall.MyEPV2();
         Vector2 dir = (end - begin).normalized;
         Vector2 side = new Vector2(-dir.y, dir.x) * ((float)wall.thickness / 2f);
-        float z = PlatformDefaultValue.wallZNum;
-        List<Vector3> outline = new List<Vector3>
+        Vector2 leftBegin, rightBegin, leftEnd, rightEnd;
+        WallCorners(wall, wall.BeginPointGUID, end, out leftBegin, out rightBegin);
+        WallCorners(wall, wall.EndPointGUID, begin, out rightEnd, out leftEnd);
+        bool leftOuter = ShareMethods.GetLoactionInRoomInside((begin + end) / 2f + side + side.normalized) == null
+            && ShareMethods.GetLoactionInRoomInside((begin + end) / 2f - side - side.normalized) != null;
+        List<Vector2> corners = leftOuter
+            ? new List<Vector2> { leftBegin, begin, rightBegin, rightEnd, end, leftEnd }
+            : new List<Vector2> { rightBegin, begin, leftBegin, leftEnd, end, rightEnd };
+        List<Vector3> outline = new List<Vector3>();
+        foreach (Vector2 c in corners)
         {
-            new Vector3(begin.x + side.x, begin.y + side.y, z),
-            new Vector3(end.x + side.x, end.y + side.y, z),
-            new Vector3(end.x - side.x, end.y - side.y, z),
-            new Vector3(begin.x - side.x, begin.y - side.y, z)
-        };
-        SetMesh(obj, outline, new[] { 0, 1, 2, 0, 2, 3 });
+            outline.Add(new Vector3(c.x, c.y, PlatformDefaultValue.wallZNum));
+        }
+        SetMesh(obj, outline, Triangulate(corners));
         obj.AddComponent<MeshCollider>();
 
         foreach (RoomWallDoorDto door in wall.WallDoorList)
@@ -201,6 +209,69 @@ public class CHouse2D : MonoBehaviour
             }
         }
         return obj;
+    }
+
+    /// <summary>
+    /// The wall's two outline corners at one of its points (pointGUID), seen from the point along
+    /// the wall towards other: left and right of that direction. Each side meets the nearest
+    /// neighbouring wall on that side, where their faces cross; with no neighbour there, or one in
+    /// line, the corner is thickness/2 straight out from the point.
+    /// </summary>
+    static void WallCorners(RoomWallDto wall, string pointGUID, Vector2 other, out Vector2 left, out Vector2 right)
+    {
+        Vector2 p = ShareMethods.GetPointDataByGUID(pointGUID).MyV2();
+        Vector2 d = (other - p).normalized;
+        float half = (float)wall.thickness / 2f;
+        left = p + new Vector2(-d.y, d.x) * half;
+        right = p + new Vector2(d.y, -d.x) * half;
+        RoomWallDto leftWall = null, rightWall = null;
+        float leftTurn = 360f, rightTurn = 360f;
+        Vector2 leftDir = Vector2.zero, rightDir = Vector2.zero;
+        foreach (RoomWallDto w in ShareMethods.currentProgramData.WallList)
+        {
+            if (w == wall || w.DeleteStatus != 0 || (w.BeginPointGUID != pointGUID && w.EndPointGUID != pointGUID))
+            {
+                continue;
+            }
+            Vector2 e = ((w.BeginPointGUID == pointGUID ? w.MyEPV2() : w.MyBPV2()) - p).normalized;
+            float turn = Mathf.Atan2(d.x * e.y - d.y * e.x, Vector2.Dot(d, e)) * Mathf.Rad2Deg;
+            turn = turn < 0 ? turn + 360f : turn;
+            if (turn > 0 && turn < leftTurn)
+            {
+                leftTurn = turn;
+                leftWall = w;
+                leftDir = e;
+            }
+            if (turn > 0 && 360f - turn < rightTurn)
+            {
+                rightTurn = 360f - turn;
+                rightWall = w;
+                rightDir = e;
+            }
+        }
+        if (leftWall != null)
+        {
+            left = FacesCross(left, d, p + new Vector2(leftDir.y, -leftDir.x) * ((float)leftWall.thickness / 2f), leftDir, left);
+        }
+        if (rightWall != null)
+        {
+            right = FacesCross(right, d, p + new Vector2(-rightDir.y, rightDir.x) * ((float)rightWall.thickness / 2f), rightDir, right);
+        }
+    }
+
+    /// <summary>
+    /// Where the line through a along da crosses the line through b along db; otherwise (parallel)
+    /// the given fallback.
+    /// </summary>
+    static Vector2 FacesCross(Vector2 a, Vector2 da, Vector2 b, Vector2 db, Vector2 fallback)
+    {
+        float cross = da.x * db.y - da.y * db.x;
+        if (Mathf.Abs(cross) < 0.0001f)
+        {
+            return fallback;
+        }
+        float t = ((b.x - a.x) * db.y - (b.y - a.y) * db.x) / cross;
+        return a + da * t;
     }
 
     /// <summary>

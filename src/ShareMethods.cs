@@ -618,11 +618,12 @@ public class ShareMethods : MonoBehaviour
     }
 
     /// <summary>
-    /// The room's height in 3D units (metres): the house height of the solution.
+    /// The room's height in 3D units (metres): the house height of the solution, in metres (CreateCADdata
+    /// takes it times 1000 for millimetres).
     /// </summary>
     public static float returnRoomHeight(RoomDto room)
     {
-        return (float)currentProgramData.houseHeight / exceptNum;
+        return (float)currentProgramData.houseHeight;
     }
 
     /// <summary>

@@ -15,7 +15,7 @@ public class PlanTests
         Assert.Equal("17.50㎡", Find("R1").transform.Find("AreaLabel").GetComponent<UILabel>().text);
         Assert.Equal("22.50㎡", Find("R2").transform.Find("AreaLabel").GetComponent<UILabel>().text);
         Assert.Equal(7, GlobalObject.lines.transform.childCount);
-        Assert.Equal(4, ShareMethods.GetWallGObj(ShareMethods.GetWallDataByGUID("W7")).GetComponent<MeshFilter>().mesh.vertices.Length);
+        Assert.Equal(6, ShareMethods.GetWallGObj(ShareMethods.GetWallDataByGUID("W7")).GetComponent<MeshFilter>().mesh.vertices.Length);
 
         GameObject door = Find("D1");
         Assert.Equal("Door", door.tag);

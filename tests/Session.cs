@@ -15,8 +15,14 @@ public sealed class Session
 
     public Session()
     {
-        Player = new Player(DataPath, output);
+        TextWriter printed = TextWriter.Synchronized(output);
+        Player = new Player(DataPath, printed);
+        // The server stand-in, on a free port; the ServerAddress setting points at it.
+        PlayerPrefs.SetString("ServerAddress", Server.OnFreePort(printed).Address);
     }
+
+    /// <summary>What was printed since the last Run began (frames and the server's requests too).</summary>
+    public string Printed { get { return output.ToString(); } }
 
     public string Run(string command)
     {

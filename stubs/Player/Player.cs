@@ -1,5 +1,6 @@
 // Stand-in for the host: Unity's player and the native app around the Unity view. It builds the
-// scene, runs frames, and reads commands from standard input, one a line:
+// scene, starts the server stand-in (stubs/Server) at the server address setting, runs frames, and
+// reads commands from standard input, one a line:
 //   <object> <method> [args]   a message to a scene object (as UnitySendMessage or a scene button);
 //                              a property's name prints its value
 //   tap X Y | drag X1 Y1 X2 Y2 | press X Y | release X Y | key NAME   touch and keys, in pixels
@@ -35,6 +36,8 @@ public class Player
         Console.OutputEncoding = Encoding.UTF8;
         string data = Path.Combine(Path.GetTempPath(), "homedesign-player");
         var player = new Player(data, Console.Out);
+        string address = PlayerPrefs.GetString("ServerAddress");
+        new Server(string.IsNullOrEmpty(address) ? MobileController.serverAddress : address, Console.Out);
         if (args.Length > 0) player.SendPlan(File.ReadAllText(args[0]));
         string line;
         while ((line = Console.ReadLine()) != null)

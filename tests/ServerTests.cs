@@ -1,0 +1,126 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>CAD export (J27) and favourites (J36) through MobileController and the server stand-in.</summary>
+public class ServerTests
+{
+    const string Export = "CreateCADdata Create {\"WallAllethicMap\":true,\"FurnitureDimensionMap\":true,\"Format\":\"dwg\",\"Email\":\"a@b.c\"}";
+
+    static Session LoadedPlan()
+    {
+        var session = new Session();
+        session.Player.SendPlan(Session.ExamplePlan);
+        return session;
+    }
+
+    /// <summary>The body of the first request to path that the server printed.</summary>
+    static JObject Request(Session session, string path)
+    {
+        string line = session.Printed.Split('\n').First(l => l.StartsWith("server: " + path + " "));
+        return JObject.Parse(line.Substring(("server: " + path + " ").Length));
+    }
+
+    static bool Has(JToken lines, float x1, float y1, float x2, float y2)
+    {
+        return lines.Any(l => (float)l["StartPointX"] == x1 && (float)l["StartPointY"] == y1 && (float)l["EndPointX"] == x2 && (float)l["EndPointY"] == y2);
+    }
+
+    [Fact]
+    public void ExportSendsThePlansCadDataAndTellsTheNativeAppItSucceeded()
+    {
+        Session session = LoadedPlan();
+        session.Run(Export);
+        session.FramesUntil(() => session.Printed.Contains("native: fnCADExportCommitComplete"));
+
+        Assert.Contains("native: fnCADExportCommitComplete(\"{\"status\":true,\"ErrorMessage\":null}\")", session.Printed);
+        JObject request = Request(session, "api/ExportCAD");
+        Assert.Equal("S1", (string)request["SolutionGUID"]);
+        Assert.Equal("a@b.c", (string)request["EmailAddress"]);
+        Assert.Equal("dwg", (string)request["Format"]);
+        JObject cad = JObject.Parse((string)request["SolutionJsonContent"]);
+
+        // Outer face of W1 (y -262, joined at P1) cut at the hole (x -265 to -185); W7's faces cut
+        // at the door; the shared wall W7 gives the in-room dimension lines.
+        Assert.True(Has(cad["WallLineList"], -412, -262, -265, -262));
+        Assert.True(Has(cad["WallLineList"], -185, -262, -50, -262));
+        Assert.True(Has(cad["CommentsLineInRoomList"], -62, -238, -62, -45));
+        Assert.False(cad["CommentsLineInRoomList"].Any(l => (float)l["StartPointY"] == -262 || (float)l["StartPointX"] == 412));
+        // Outer dimension chains: the overall width and depth, and the window's edges on the right.
+        Assert.True(Has(cad["CommentsLineList"]["down"], 412, -422, -412, -422));
+        Assert.True(Has(cad["CommentsLineList"]["left"], -572, 262, -572, -262));
+        Assert.True(Has(cad["CommentsLineList"]["right"], 532, 75, 532, -75));
+
+        var openings = cad["DoorWinHoleList"].ToDictionary(o => (int)o["Type"]);
+        // The door's catalogue category 7310 makes it a double door.
+        JToken door = openings[(int)CAD_DoorWinHoleType.ShuangKaiMen];
+        Assert.Equal(new[] { -50f, 0f, 900f }, new[] { (float)door["PointX"], (float)door["PointY"], (float)door["Length"] });
+        Assert.False((bool)door["isOutWall"]);
+        Assert.Equal(400f, (float)openings[(int)CAD_DoorWinHoleType.win]["PointX"]);
+        Assert.Equal(900f, (float)openings[(int)CAD_DoorWinHoleType.win]["FloorHeight"]);
+        Assert.Equal(400f, (float)openings[(int)CAD_DoorWinHoleType.win]["CeilHeight"]);
+        Assert.Equal(-225f, (float)openings[(int)CAD_DoorWinHoleType.hole]["PointX"]);
+        Assert.True((bool)openings[(int)CAD_DoorWinHoleType.hole]["isOutWall"]);
+
+        JToken sofa = cad["ProductsList"].Single(p => (string)p["ProductID"] == "2002");
+        Assert.Equal(new[] { 175f, -150f, 285f, -195f, 65f, -195f }, new[] { "PointX", "PointY", "Line1BeginX", "Line1BeginY", "Line1EndX", "Line1EndY" }.Select(k => Mathf.Round((float)sofa[k])));
+        Assert.Equal(3, cad["ProductsList"].Count());
+
+        Assert.Equal(new[] { "卧室 17.5 1700", "客厅 22.5 1900" }, cad["RoominfoList"].Select(r => r["Name"] + " " + (double)r["Area"] + " " + r["Circumference"]));
+    }
+
+    [Fact]
+    public void ExportWithoutEmailReachesTheNativeAppAsFailureWithTheServersMessage()
+    {
+        Session session = LoadedPlan();
+        session.Run(Export.Replace("a@b.c", ""));
+        session.FramesUntil(() => session.Printed.Contains("native: fnCADExportCommitComplete"));
+
+        Assert.Contains("native: fnCADExportCommitComplete(\"{\"status\":false,\"ErrorMessage\":\"EmailAddress is empty\"}\")", session.Printed);
+    }
+
+    [Fact]
+    public void ExportWithTheServerUnreachableReachesTheNativeAppAsFailure()
+    {
+        Session session = LoadedPlan();
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        PlayerPrefs.SetString("ServerAddress", "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/");
+        probe.Stop();
+        session.Run(Export);
+        session.FramesUntil(() => session.Printed.Contains("native: fnCADExportCommitComplete"));
+
+        Assert.Contains("native: fnCADExportCommitComplete(\"{\"status\":false,\"ErrorMessage\":\"Connection refused", session.Printed);
+    }
+
+    [Fact]
+    public void AFavouriteIsAddedAndRemovedOnTheServerForTheCustomer()
+    {
+        Session session = LoadedPlan();
+        PlayerPrefs.SetInt("MobileCustomerID", 7);
+        var results = new System.Collections.Generic.List<bool>();
+        Action<bool> callback = ok => results.Add(ok);
+        Action<bool> favourite = add =>
+        {
+            int count = results.Count;
+            ZFTools.SetFavrioutState(2002, add, callback);
+            session.FramesUntil(() => results.Count > count);
+        };
+
+        favourite(true);
+        favourite(true);
+        favourite(false);
+        favourite(false);
+
+        Assert.Equal(new[] { true, false, true, false }, results);
+        Assert.Equal("7", (string)Request(session, "api/AddFavorite")["CustomerID"]);
+        Assert.Equal(2002, (int)Request(session, "api/DelFavorite")["ID"]);
+        string[] toasts = session.Printed.Split('\n').Where(l => l.StartsWith("native: fnNewAlertCommonToast3DToIOS")).ToArray();
+        Assert.Equal(new[] { "收藏成功", "already a favourite", "取消收藏成功", "出现错误" }, toasts.Select(t => t.Split('"')[1]));
+        Assert.Contains("native: fnSetLoading(\"0\")", session.Printed);
+    }
+}
