@@ -184,12 +184,12 @@ public class ZFToolsTests
     public void RoomHeightOfTheSelectedRoomAndTheFallback()
     {
         var session = new Session();
-        session.Player.SendPlan(Session.ExamplePlan.Replace("\"houseHeight\": 280", "\"houseHeight\": 300"));
+        session.Player.SendPlan(Session.ExamplePlan.Replace("\"houseHeight\": 2.8", "\"houseHeight\": 3"));
         DrawRoomScript.drawRoomScript.TapSelectRoom(ShareMethods.GetRoomDtoDataByGUID("R1"));
         Assert.Equal(3000, ZFTools.RoomHeight());
         Assert.Equal(3000, ZFTools.RoomHeight("R2"));
 
-        session.Player.SendPlan(Session.ExamplePlan.Replace("\"houseHeight\": 280", "\"houseHeight\": 0"));
+        session.Player.SendPlan(Session.ExamplePlan.Replace("\"houseHeight\": 2.8", "\"houseHeight\": 0"));
         Assert.Equal(2800, ZFTools.RoomHeight());
         Assert.Equal(0, ZFTools.RoomHeight("R1"));
     }
