@@ -105,7 +105,7 @@ public class CHouse2D : MonoBehaviour
     /// <summary>
     /// Triangles of a simple polygon, by cutting off its ears.
     /// </summary>
-    static int[] Triangulate(List<Vector2> points)
+    public static int[] Triangulate(List<Vector2> points)
     {
         List<int> left = new List<int>();
         for (int i = 0; i < points.Count; i++)

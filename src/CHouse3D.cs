@@ -724,8 +724,6 @@ public partial class CHouse3D : MonoBehaviour
     private void MyDragBegin(int fingerIndex, Vector2 fingerPos)
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyDragBegin  start ");
-        // Only finger index 2 sets the starting point of the camera drag.
-        if (fingerIndex == 2)
         {
             mouseLastPoint = new Vector3(fingerPos.x, 0, fingerPos.y) / ShareMethods.exceptNum;
         }
@@ -812,7 +810,7 @@ public partial class CHouse3D : MonoBehaviour
 
     private void MyOnPinchMove(PinchGesture gesture)
     {
-        // The value is read from the TBOrbit ideal distance but is written to orthographicSize. A
+        // The value is read from and written to the TBOrbit ideal distance. A
         // delta below 0 (pinching in) increases it up to the max, and a pinch out decreases it
         // down to the min.
         curScaleSize = GlobalObject.camera3D.gameObject.GetComponent<TBOrbit>().IdealDistance;
@@ -842,7 +840,7 @@ public partial class CHouse3D : MonoBehaviour
             }
         }
         // The size written is never below 1, whatever the minimum is.
-        _3DCamera.GetComponent<Camera>().orthographicSize = curScaleSize > 1 ? curScaleSize : 1;
+        _3DCamera.GetComponent<TBOrbit>().IdealDistance = curScaleSize > 1 ? curScaleSize : 1;
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyOnPinchMove  end ");
     }
 
@@ -1262,6 +1260,141 @@ public partial class CHouse3D : MonoBehaviour
     {
         curTapOneSelectLight = null;
         DrawWallSizeInfo.current.OnTapChooseLightEnd();
+    }
+
+    /// <summary>
+    /// Builds the 3D house anew from the current plan: the walls (Go3DScript.Go3DCreateWall), the
+    /// floor borders (Go3DCreateBoDaXian), and under this object each room's floor
+    /// ("GUID_3DFloor", tag "Floor", with a collider) and ceiling ("GUID_3DCeiling", tag "Celling",
+    /// at the room's height, in all3DCeilingParent); a frame later the models of the doors,
+    /// windows, holes and products. The camera orbits the selected room (the whole house when
+    /// none is) at half the room's height.
+    /// </summary>
+    public void Create3DHouse()
+    {
+        HouseLayoutSolutionDto data = ShareMethods.currentProgramData;
+        foreach (GameObject wallParent in all3DWallParent)
+        {
+            if (wallParent != null)
+            {
+                Destroy(wallParent);
+            }
+        }
+        all3DWallParent.Clear();
+        all3DCeilingParent.Clear();
+        foreach (Transform child in transform)
+        {
+            Destroy(child.gameObject);
+        }
+
+        Go3DScript.Go3DCreateWall(data.WallList);
+        Go3DScript.Go3DCreateBoDaXian(data.RoomList);
+        foreach (RoomDto room in data.RoomList)
+        {
+            if (room == null || room.DeleteStatus == 1)
+            {
+                continue;
+            }
+            List<Vector2> outline = ShareMethods.ReturnRoomPointDto(room.PointGUIDList);
+            GameObject floor = CreateRoomSurface(room.gUID + "_3DFloor", "Floor", outline, 0, true);
+            floor.AddComponent<MeshCollider>();
+            all3DCeilingParent.Add(CreateRoomSurface(room.gUID + "_3DCeiling", "Celling", outline, ShareMethods.returnRoomHeight(room), false));
+        }
+
+        RoomDto curRoom = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+        float size;
+        Vector2 center = ShareMethods.GetRoomCenter(curRoom, out size) / exceptNum;
+        _3DTarget.transform.position = new Vector3(center.x, ShareMethods.returnRoomHeight(curRoom) / 2f, center.y);
+        StartCoroutine(Load3DModels(data));
+    }
+
+    /// <summary>
+    /// A flat room outline (plan units) at a height (3D units), facing up or down.
+    /// </summary>
+    GameObject CreateRoomSurface(string name, string tag, List<Vector2> outline, float height, bool faceUp)
+    {
+        GameObject surface = new GameObject(name);
+        surface.tag = tag;
+        surface.transform.SetParent(transform, false);
+        List<Vector3> vertices = new List<Vector3>();
+        foreach (Vector2 p in outline)
+        {
+            vertices.Add(new Vector3(p.x / exceptNum, height, p.y / exceptNum));
+        }
+        int[] triangles = CHouse2D.Triangulate(outline);
+        bool up = triangles.Length < 3 || Vector3.Cross(vertices[triangles[1]] - vertices[triangles[0]], vertices[triangles[2]] - vertices[triangles[0]]).y > 0;
+        if (up != faceUp)
+        {
+            System.Array.Reverse(triangles);
+        }
+        Mesh mesh = surface.AddComponent<MeshFilter>().mesh;
+        mesh.SetVertices(vertices);
+        mesh.triangles = triangles;
+        mesh.RecalculateNormals();
+        surface.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
+        return surface;
+    }
+
+    /// <summary>
+    /// The models of the plan's doors, windows, holes and products come as downloads end
+    /// (DownloadAndCreateAssect.downloadAssetEnd, from the plan's catalogue; one it lacks takes the
+    /// error path). It waits a frame first, so that the decorations it collects for
+    /// Go3DScript.Go3DSetShiPinHeight are those of this entry into 3D, and levels them once the
+    /// models stand.
+    /// </summary>
+    System.Collections.IEnumerator Load3DModels(HouseLayoutSolutionDto data)
+    {
+        yield return null;
+        foreach (RoomWallDto wall in data.WallList)
+        {
+            if (wall == null || wall.DeleteStatus == 1)
+            {
+                continue;
+            }
+            foreach (RoomWallDoorDto door in wall.WallDoorList)
+            {
+                if (door.DeleteStatus != 1)
+                {
+                    Load3DModel(door.doorProductID, null, door.gUID);
+                }
+            }
+            foreach (RoomWallWindowDto win in wall.WallWindowList)
+            {
+                if (win.DeleteStatus != 1)
+                {
+                    Load3DModel(win.doorProductID, null, win.gUID);
+                }
+            }
+            foreach (RoomWallHoleDto hole in wall.WallHoleList)
+            {
+                if (hole.DeleteStatus != 1)
+                {
+                    Load3DModel(hole.doorProductID, null, hole.gUID);
+                }
+            }
+        }
+        foreach (RoomProductDto pro in data.RoomProductDtoList)
+        {
+            if (pro.DeleteStatus != 1)
+            {
+                Products catalogue = Load3DModel(pro.productID, pro, pro.gUID);
+                if (catalogue != null && catalogue.proSort == ProduceSortList.defaultShiPinID)
+                {
+                    ShareMethods.shareMethods.willDownloadedShiPin[pro.gUID] = pro;
+                }
+            }
+        }
+        // The creators place their models a frame after the download ends.
+        yield return null;
+        yield return null;
+        Go3DScript.Go3DSetShiPinHeight();
+    }
+
+    static Products Load3DModel(string productID, RoomProductDto roomPro, string guid)
+    {
+        Products catalogue = CSencesController.Instance.fnGetProducts(productID);
+        DownloadAndCreateAssect.downloadAndCreateAssect.downloadAssetEnd(catalogue, roomPro, catalogue == null, guid);
+        return catalogue;
     }
 
     #endregion

@@ -867,15 +867,15 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     }
 
     /// <summary>
-    /// The 3D objects tagged tag named by the room (the room's floor or ceiling), outside the 2D
-    /// plan.
+    /// The 3D objects tagged tag named by the room and suffix (the room's floor "GUID_3DFloor" or
+    /// ceiling "GUID_3DCeiling"), outside the 2D plan.
     /// </summary>
-    static List<Renderer> RoomSurfaces(string roomGUID, string tag)
+    static List<Renderer> RoomSurfaces(string roomGUID, string suffix, string tag)
     {
         List<Renderer> result = new List<Renderer>();
         foreach (Renderer r in FindObjectsOfType<Renderer>())
         {
-            if (r.name == roomGUID && r.CompareTag(tag) && !r.transform.IsChildOf(GlobalObject.houseAnchor.transform))
+            if (r.name == roomGUID + suffix && r.CompareTag(tag) && !r.transform.IsChildOf(GlobalObject.houseAnchor.transform))
             {
                 result.Add(r);
             }
@@ -894,7 +894,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         RoomProductDto dto = ShareMethods.GetProductDataByGUID(guid);
         if (dto != null)
         {
-            foreach (Renderer r in RoomSurfaces(dto.RoomDtoGuid, "Floor"))
+            foreach (Renderer r in RoomSurfaces(dto.RoomDtoGuid, "_3DFloor", "Floor"))
             {
                 SetProductTexture(r, pro);
             }
@@ -911,7 +911,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         RoomProductDto dto = ShareMethods.GetProductDataByGUID(guid);
         if (dto != null)
         {
-            foreach (Renderer r in RoomSurfaces(dto.RoomDtoGuid, "Celling"))
+            foreach (Renderer r in RoomSurfaces(dto.RoomDtoGuid, "_3DCeiling", "Celling"))
             {
                 SetProductTexture(r, pro);
             }

@@ -18,7 +18,7 @@ public class ShareMethods : MonoBehaviour
     public static float exceptNum = 100f;
     /// <summary>Width of a drawn plan line, in plan units.</summary>
     public static float lineWidth = 2f;
-    public static string currentClickRoomGUID;
+    public static string currentClickRoomGUID = string.Empty;
     public static MyDeviceType curDeviceType = MyDeviceType.iPad;
     public static bool is3D;
     /// <summary>Two taps closer than this (screen pixels) count as taps on the same place.</summary>
@@ -744,11 +744,13 @@ public class ShareMethods : MonoBehaviour
     }
 
     /// <summary>
-    /// Switches the 3D view's scripts (CHouse3D, DrawWallSizeInfo) on or off.
+    /// Switches the 3D view's scripts (CHouse3D, DrawWallSizeInfo) on or off; on, the 3D house is
+    /// built from the current plan.
     /// </summary>
     public static void open3DScript()
     {
         Set3DScriptsEnabled(true);
+        CHouse3D.cHouse3D.Create3DHouse();
     }
 
     public static void close3DScript()

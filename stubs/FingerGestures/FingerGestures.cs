@@ -53,7 +53,7 @@ public class FingerGestures : MonoBehaviour
     /// scene (whose manager went with it) are dropped.</summary>
     static void EnsureInstance()
     {
-        if (instance == null)
+        if (instance == null || instance.gameObject == null)
         {
             dragBegin = null;
             dragMove = null;

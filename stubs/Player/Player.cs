@@ -2,7 +2,7 @@
 // scene, runs frames, and reads commands from standard input, one a line:
 //   <object> <method> [args]   a message to a scene object (as UnitySendMessage or a scene button);
 //                              a property's name prints its value
-//   tap X Y | drag X1 Y1 X2 Y2 | press X Y | release X Y | key NAME   touch and keys, in pixels
+//   tap X Y | drag X1 Y1 X2 Y2 | pinch D | press X Y | release X Y | key NAME   touch and keys, in pixels
 //   frame [N] | dump [object] | draw | quit
 using System;
 using System.Collections;
@@ -91,6 +91,24 @@ public class Player
                     EngineHost.RunFrame();
                 }
                 Input.Release(n[2], n[3]);
+                break;
+            case "pinch":
+                // Fingers 0 and 1, 200 pixels apart around the screen centre, move apart by D
+                // (together when D is negative, down to -200) over a few frames, then lift.
+                float cx = Screen.width / 2f, cy = Screen.height / 2f;
+                Input.Press(0, cx - 100, cy);
+                Input.Press(1, cx + 100, cy);
+                EngineHost.RunFrame();
+                const int pinchSteps = 5;
+                for (int i = 1; i <= pinchSteps; i++)
+                {
+                    float half = 100 + n[0] / 2 * i / pinchSteps;
+                    Input.Move(0, cx - half, cy);
+                    Input.Move(1, cx + half, cy);
+                    EngineHost.RunFrame();
+                }
+                Input.Release(0, cx - 100 - n[0] / 2, cy);
+                Input.Release(1, cx + 100 + n[0] / 2, cy);
                 break;
             case "key":
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));

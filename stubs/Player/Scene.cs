@@ -165,6 +165,7 @@ public static class Scene
     static ProvicialSelector List(string name, Transform parent, float x)
     {
         RectTransform view = UI(name + "View", parent, new Vector2(x, 0), new Vector2(280, 150));
+        view.gameObject.AddComponent<RectMask2D>();
         RectTransform content = UI(name, view, Vector2.zero, new Vector2(280, 1200));
         content.gameObject.AddComponent<Image>();
         RectTransform item = UI("Item", content, Vector2.zero, new Vector2(280, 30));

@@ -16,6 +16,17 @@ namespace UnityEngine
 
         /// <summary>The world box around the collider's local box.</summary>
         public override Bounds bounds { get { return new Bounds(center, size).ToWorld(transform); } }
+
+        /// <summary>Added to an object with a mesh, the box fits the mesh's bounds.</summary>
+        internal void FitToMesh()
+        {
+            MeshFilter filter = GetComponent<MeshFilter>();
+            if (filter != null && filter.sharedMesh != null)
+            {
+                center = filter.sharedMesh.bounds.center;
+                size = filter.sharedMesh.bounds.size;
+            }
+        }
     }
 
     public class MeshCollider : Collider

@@ -79,6 +79,7 @@ namespace UnityEngine
                     if (r != null && GetComponent(r) == null) AddComponent(r);
             var c = (Component)Activator.CreateInstance(type, true);
             AttachComponent(c);
+            if (c is BoxCollider box) box.FitToMesh();
             if (inScene && activeInHierarchy) EngineHost.Activate(c);
             return c;
         }
