@@ -12,6 +12,9 @@ public class CHouse2D : MonoBehaviour
     /// <summary>The product being rotated and its angle when the rotation began.</summary>
     GameObject rotatingProduct;
     float rotateBeginAngle;
+    /// <summary>The product a 2D drag moves, and the finger's last point on the plan.</summary>
+    GameObject draggedProduct;
+    Vector2 dragLastPlanPoint;
 
     /// <summary>
     /// Draws the whole plan anew.
@@ -178,6 +181,11 @@ public class CHouse2D : MonoBehaviour
         };
         SetMesh(obj, outline, new[] { 0, 1, 2, 0, 2, 3 });
         obj.AddComponent<MeshCollider>();
+        // The wall's back sprite, just behind its outline: what a ruler to the wall is measured on.
+        GameObject back = NewChild("Sprite_B", obj, "Wall");
+        back.transform.localPosition = new Vector3((begin.x + end.x) / 2, (begin.y + end.y) / 2, z + 1);
+        back.transform.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg);
+        back.AddComponent<BoxCollider>().size = new Vector3(Vector2.Distance(begin, end), (float)wall.thickness, 1);
 
         foreach (RoomWallDoorDto door in wall.WallDoorList)
         {
@@ -295,5 +303,120 @@ public class CHouse2D : MonoBehaviour
             dto.angle = angle;
         }
         rotatingProduct = null;
+    }
+    /// <summary>
+    /// A 2D tap (TapRecognizer on houseAnchor). A tap on a button (a ruler, a distance label) is
+    /// the button's click only. In group mode the tapped product joins or leaves the
+    /// multi-selection; otherwise DrawLineTo2D selects what the tap hits (UICamera.lastHit) and
+    /// shows its distance lines, or hides them when nothing is selected.
+    /// </summary>
+    void OnTap(TapGesture gesture)
+    {
+        int finger = gesture.Fingers[0].Index;
+        GameObject hit = HitObject(gesture.Position);
+        if (hit != null && hit.GetComponent<UIButtonMessage>() != null)
+        {
+            return;
+        }
+        DrawRoomScript.drawRoomScript.ontapGObj = hit;
+        if (ShareMethods.shareMethods.isAddProductGroup)
+        {
+            DrawLineTo2D.current.onTapAddProductToGroup(gesture.Position);
+            ShareMethods.CheckZuHeBtnShowOrHidden();
+            return;
+        }
+        DrawLineTo2D.current.OnDragMoveBegin(finger, gesture.Position, My2DFingerGestureType.My2DFingerTap);
+        if (DrawLineTo2D.current.currentDrawLine2DProductObj != null)
+        {
+            DrawLineTo2D.current.OnDragMoveUpDate(finger, gesture.Position, Vector2.zero);
+        }
+        else
+        {
+            DrawLineTo2D.current.OnDragMoveEnd();
+        }
+    }
+
+    /// <summary>
+    /// A 2D drag (DragRecognizer on houseAnchor): it begins on what the finger went down on; a
+    /// product there becomes the selection and follows the finger, its coordinate kept in its
+    /// data and its distance lines (and rulers in measure mode) following; the drag's end hides the
+    /// lines.
+    /// </summary>
+    void OnDrag(DragGesture gesture)
+    {
+        int finger = gesture.Fingers[0].Index;
+        DrawLineTo2D draw = DrawLineTo2D.current;
+        if (gesture.Phase == ContinuousGesturePhase.Started)
+        {
+            draggedProduct = null;
+            GameObject hit = HitObject(gesture.StartPosition);
+            if ((hit != null && hit.GetComponent<UIButtonMessage>() != null) || ShareMethods.shareMethods.isAddProductGroup || CSencesController.Instance.IsLock2Dand3D)
+            {
+                return;
+            }
+            draw.OnDragMoveBegin(finger, gesture.StartPosition, My2DFingerGestureType.My2DFingerDown);
+            if (hit != null && hit.CompareTag("Furniture"))
+            {
+                if (draw.currentDrawLine2DProductObj != hit)
+                {
+                    draw.setCurDrawLine2DObj(hit, gesture.StartPosition);
+                }
+                DrawRoomScript.drawRoomScript.ontapGObj = hit;
+                draggedProduct = hit;
+                dragLastPlanPoint = PlanPoint(gesture.StartPosition);
+            }
+        }
+        else if (gesture.Phase == ContinuousGesturePhase.Updated)
+        {
+            if (draggedProduct == null)
+            {
+                return;
+            }
+            Vector2 planPoint = PlanPoint(gesture.Position);
+            Vector3 pos = draggedProduct.transform.localPosition + (Vector3)(planPoint - dragLastPlanPoint);
+            dragLastPlanPoint = planPoint;
+            draggedProduct.transform.localPosition = pos;
+            RoomProductDto dto = ShareMethods.GetProductDataByGUID(draggedProduct.name);
+            if (dto != null)
+            {
+                dto.coordinate = pos.x + "_" + pos.y;
+            }
+            draw.OnDragMoveUpDate(finger, gesture.Position, gesture.DeltaMove);
+            if (ShareMethods.shareMethods.isMeasuringDistance)
+            {
+                ShareMethods.shareMethods.distanceLineController.refreshMoveObjBiaoChi(draggedProduct);
+            }
+        }
+        else
+        {
+            draggedProduct = null;
+            draw.OnDragMoveEnd();
+        }
+    }
+
+    /// <summary>
+    /// A ruler leg's click (its UIButtonMessage targets houseAnchor): the ruler's distance goes to
+    /// be edited (DistanceLineController.ClickMeasurMent).
+    /// </summary>
+    void ClickMeasurMent(GameObject ruler)
+    {
+        ShareMethods.shareMethods.distanceLineController.ClickMeasurMent(ruler);
+    }
+
+    /// <summary>
+    /// What the 2D camera sees at the screen point: the object of UICamera.lastHit, or null.
+    /// </summary>
+    static GameObject HitObject(Vector2 screenPos)
+    {
+        UICamera.Raycast(screenPos);
+        return UICamera.lastHit.collider != null ? UICamera.lastHit.collider.gameObject : null;
+    }
+
+    /// <summary>
+    /// The plan point (houseAnchor's space) under a screen point.
+    /// </summary>
+    static Vector2 PlanPoint(Vector2 screenPos)
+    {
+        return GlobalObject.houseAnchor.transform.InverseTransformPoint(GlobalObject.camera2D.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, 0)));
     }
 }

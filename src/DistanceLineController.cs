@@ -386,6 +386,8 @@ public class DistanceLineController : MonoBehaviour {
 		Vector2 pedalPoint = Vector2.zero;
 		// The wall sprite's parent is passed because wall data is looked up by the parent's name.
 		FurnitureDistanceFloor (firstGobj, wallGameobj.gameObject.transform.parent.gameObject,out pedalPoint,out minPoint);
+		// No distance found (a wall of another room): no ruler is made or kept.
+		if (pedalPoint == Vector2.zero && minPoint == Vector2.zero) return;
 		// bp is the foot point and both ends are minPoint, so the second leg has zero length and
 		// is never drawn; the ruler is one line from wall to furniture edge.
 		createBiaoChiObj (BiaoChiDto, pedalPoint, minPoint, minPoint);

@@ -38,6 +38,9 @@ public class FurnitureMarginLine : MonoBehaviour
             {
                 label = new GameObject("Label", typeof(UILabel), typeof(BoxCollider), typeof(UIButtonMessage)).transform;
                 label.SetParent(line, false);
+                // A button the size of its text, in front of the plan (walls, items).
+                label.localPosition = new Vector3(0, 0, -100);
+                label.GetComponent<BoxCollider>().size = new Vector3(60, 30, 1);
             }
             UIButtonMessage button = label.GetComponent<UIButtonMessage>();
             button.target = gameObject;

@@ -678,15 +678,16 @@ public class ShareMethods : MonoBehaviour
 
     /// <summary>
     /// The four corners of a 2D object's BoxCollider on the plan (houseAnchor's space): [0]
-    /// (-x,-y), [1] (+x,-y), [2] (-x,+y), [3] (+x,+y) of the box, so 0-1, 1-3, 3-2 and 2-0 are its
-    /// edges.
+    /// (-x,-y), [1] (-x,+y), [2] (+x,-y), [3] (+x,+y) of the box, so 0-1, 1-3, 3-2 and 2-0 are its
+    /// edges, 0-2 its length (x) and 0-1 its width (y), as ZFTools.ReCaculateFurnitureSize reads
+    /// them.
     /// </summary>
     public static List<Vector2> get2DGObjBoxColliderFourCorners(GameObject obj)
     {
         BoxCollider box = obj.GetComponent<BoxCollider>();
         List<Vector2> corners = new List<Vector2>();
         Vector3 c = box.center, h = box.size / 2f;
-        foreach (Vector3 local in new[] { new Vector3(c.x - h.x, c.y - h.y, c.z), new Vector3(c.x + h.x, c.y - h.y, c.z), new Vector3(c.x - h.x, c.y + h.y, c.z), new Vector3(c.x + h.x, c.y + h.y, c.z) })
+        foreach (Vector3 local in new[] { new Vector3(c.x - h.x, c.y - h.y, c.z), new Vector3(c.x - h.x, c.y + h.y, c.z), new Vector3(c.x + h.x, c.y - h.y, c.z), new Vector3(c.x + h.x, c.y + h.y, c.z) })
         {
             corners.Add(GlobalObject.houseAnchor.transform.InverseTransformPoint(obj.transform.TransformPoint(local)));
         }

@@ -1,7 +1,8 @@
 // Stand-in for NGUI: UICamera, the event system of the camera it sits on. While a finger touches
 // the screen it casts a ray from that camera through the finger and keeps the hit in lastHit; a
 // press and release on the same collider, moving less than the click threshold, sends "OnClick"
-// to the collider's GameObject.
+// to the collider's GameObject. Raycast(screen point) casts the same ray from the enabled UI
+// cameras and keeps the hit in lastHit.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -42,6 +43,27 @@ public class UICamera : MonoBehaviour
             }
             pressed = null;
         }
+    }
+
+    /// <summary>Casts a ray through the screen point from each enabled UI camera; lastHit is the
+    /// nearest collider hit (empty when none). True when something was hit.</summary>
+    public static bool Raycast(Vector3 inPos)
+    {
+        foreach (UICamera ui in FindObjectsOfType<UICamera>())
+        {
+            Camera cam = ui.GetComponent<Camera>();
+            if (!ui.enabled || cam == null || !cam.enabled)
+            {
+                continue;
+            }
+            lastHit = Raycast(cam, inPos);
+            if (lastHit.collider != null)
+            {
+                return true;
+            }
+        }
+        lastHit = new RaycastHit();
+        return false;
     }
 
     static RaycastHit Raycast(Camera cam, Vector2 screenPos)

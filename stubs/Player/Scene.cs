@@ -29,7 +29,8 @@ public static class Scene
     }
 
     /// <summary>A blank placeholder material (the Inspector's art).</summary>
-    static Material Mat(string name) { return new Material(Shader.Find("Unlit/Color")) { name = name }; }
+    static Material Mat(string name) { return Mat(name, Color.white); }
+    static Material Mat(string name, Color color) { return new Material(Shader.Find("Unlit/Color")) { name = name, color = color }; }
 
     static GameObject Child(string name, Transform parent, params System.Type[] components)
     {
@@ -58,7 +59,7 @@ public static class Scene
         DrawLineTo2D draw2D = camera2D.AddComponent<DrawLineTo2D>();
         draw2D.skin = new GUISkin();
         draw2D.matGL = Mat("matGL");
-        draw2D.matGreen = Mat("matGreen");
+        draw2D.matGreen = Mat("matGreen", Color.green);
         draw2D.matHuang = Mat("matHuang");
         draw2D.matHei = Mat("matHei");
 
@@ -83,6 +84,7 @@ public static class Scene
             Child(parent, null);
 
         GameObject ruler = Prefab("biaoChiPrefab", typeof(UIWidget), typeof(BoxCollider), typeof(UIButtonMessage));
+        ruler.GetComponent<BoxCollider>().size = new Vector3(1, 20, 1);
         ruler.GetComponent<UIButtonMessage>().functionName = "ClickMeasurMent";
         Child("Label", ruler.transform, typeof(UILabel));
         DrawRoomScript drawRoom = Child("DrawRoomScript", null, typeof(DrawRoomScript)).GetComponent<DrawRoomScript>();
