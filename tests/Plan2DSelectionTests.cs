@@ -1,0 +1,149 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>2D taps and drags on the example plan: selection with distance lines (J3), group
+/// multi-select (J4), rulers (J5) and typed distances (J6). The 2D camera shows plan (x, y) at
+/// screen (960 + x, 540 + y): the bed is at plan (-225, 0), the sofa (175, -150), the cabinet
+/// (365, 150), the door (-50, 0).</summary>
+public class Plan2DSelectionTests
+{
+    static Session Start()
+    {
+        var session = new Session();
+        session.Player.SendPlan(Session.ExamplePlan);
+        return session;
+    }
+
+    static GameObject Find(string guid) { return ShareMethods.GetSubGameObjectBySubName(GlobalObject.houseAnchor, guid); }
+
+    static Transform Line(int i) { return FurnitureMarginLine.Instance.transform.Find("Line" + i); }
+
+    static string[] ShownDistances()
+    {
+        return Enumerable.Range(0, 4).Where(i => Line(i).gameObject.activeSelf).Select(i => Line(i).Find("Label").GetComponent<UILabel>().text).ToArray();
+    }
+
+    static UILabel[] Rulers() { return DrawRoomScript.drawRoomScript.biaoChi.GetComponentsInChildren<UILabel>(); }
+
+    [Fact]
+    public void ATapSelectsTheBedWithItsDistancesWhichFollowADragAndATapOnTheFloorClearsIt()
+    {
+        var session = Start();
+        session.Run("tap 735 540");
+        Assert.Same(Find("F1"), DrawLineTo2D.current.currentDrawLine2DProductObj);
+        Assert.Contains(session.Run("draw").Split('\n'), l => l.StartsWith("GL QUADS (-315, -99.99, -8)-(-315, -100.01, -8)-(-135, -100.01, -8)") && l.Contains("RGBA(0.000, 1.000, 0.000"));
+        Assert.Equal(new[] { "1261", "1261", "612", "612" }, ShownDistances());
+
+        session.Run("drag 735 540 785 540");
+        Assert.Equal(-175, Find("F1").transform.localPosition.x, 3);
+        Assert.Equal(-175, ZFTools.ConventStringToVector2(ShareMethods.GetProductDataByGUID("F1").coordinate).x, 3);
+        session.Run("tap 785 540");
+        Assert.Equal(new[] { "1261", "1261", "1111", "121" }, ShownDistances());
+
+        session.Run("tap 700 700");
+        Assert.Null(DrawLineTo2D.current.currentDrawLine2DProductObj);
+        Assert.Empty(ShownDistances());
+    }
+
+    [Fact]
+    public void ATapOnTheDoorShowsItsTwoDistancesAlongItsWall()
+    {
+        var session = Start();
+        session.Run("tap 910 540");
+        Assert.Same(Find("D1"), DrawLineTo2D.current.currentDrawLine2DProductObj);
+        Assert.Equal(new[] { "2050", "2050" }, ShownDistances());
+    }
+
+    [Fact]
+    public void GroupModeCollectsProductsOfOneRoomAndRefusesAnotherRoom()
+    {
+        var session = Start();
+        session.Run("ShareMethods SetAddProductGroup true");
+        session.Run("tap 1135 390");
+        Assert.Contains("native: fnZuHeBtnShowOrHidden(True)", session.Run("tap 1325 690"));
+        Assert.Equal(new[] { "F2", "F3" }, ShareMethods.shareMethods.currentGroupObjs.Select(g => g.name).ToArray());
+
+        Assert.Contains("native: fnNewAlertCommonToast3DToIOS(\"请选择同一个房间中的家具或饰品\", 0)", session.Run("tap 735 540"));
+        Assert.Equal(2, ShareMethods.shareMethods.currentGroupObjs.Count);
+        Assert.Null(DrawLineTo2D.current.currentDrawLine2DProductObj);
+    }
+
+    [Fact]
+    public void MeasureModeDrawsItemAndWallRulersAndATapOnARulerSendsItsData()
+    {
+        var session = Start();
+        session.Run("ShareMethods SetMeasuringDistance true");
+        session.Run("tap 735 540");
+        session.Run("tap 1135 390");
+        Assert.Equal(new[] { "2000" }, Rulers().Select(l => l.text).ToArray());
+        BiaoChi ruler = ShareMethods.currentProgramData.preceptBiaoChiDto.Single();
+        Assert.Equal(new[] { "F2", "F1" }, new[] { ruler.OBJ1GUID, ruler.OBJ2GUID });
+
+        Assert.Contains("native: fnSendMeasureMentData(\"{\"Direction\":2,\"Distance\":2000.0,\"SelectGUID\":\"F2\",\"wallGUID\":null,\"LineData\":[{\"GUID\":\"F2\",\"ID\":\"2002\",\"SamllImageUrl\":\"\"},{\"GUID\":\"F1\",\"ID\":\"2001\",\"SamllImageUrl\":\"\"}]}\")", session.Run("tap 1125 445"));
+
+        session.Run("tap 735 540");
+        session.Run("tap 560 640");
+        BiaoChi wallRuler = ShareMethods.currentProgramData.preceptBiaoChiDto.Single(b => b.WallGUID != null);
+        Assert.Equal(new[] { "W6", "F1" }, new[] { wallRuler.WallGUID, wallRuler.OBJ1GUID });
+        Assert.Contains("800", Rulers().Select(l => l.text));
+    }
+
+    [Fact]
+    public void AWallOfAnotherRoomIsRefusedAndLeavesNoRuler()
+    {
+        var session = Start();
+        session.Run("ShareMethods SetMeasuringDistance true");
+        session.Run("tap 1360 640");
+        Assert.Contains("native: fnNewAlertCommonToast3DToIOS(\"请选择家具所在房间的墙壁\", 0)", session.Run("tap 735 540"));
+        Assert.Empty(ShareMethods.currentProgramData.preceptBiaoChiDto);
+        Assert.DoesNotContain("fnNewAlertCommonToast3DToIOS", session.Run("ShareMethods SetMeasuringDistance true"));
+    }
+
+    [Fact]
+    public void ATypedRulerDistanceMovesTheProductAndRedrawsItsRuler()
+    {
+        var session = Start();
+        session.Run("ShareMethods SetMeasuringDistance true");
+        session.Run("tap 735 540");
+        session.Run("tap 1135 390");
+        const string data = "{\"Direction\":2,\"Distance\":1500,\"SelectGUID\":\"F2\",\"LineData\":[{\"GUID\":\"F2\",\"ID\":\"2002\"},{\"GUID\":\"F1\",\"ID\":\"2001\"}]}";
+        Assert.Contains("native: fnTwoClickCloseIOSUI(\"2\")", session.Run("Camera2D SetProductMeasureMent " + data));
+        // bed (200 long) at -225, gap 150, sofa (220 long): -225 + 100 + 150 + 110
+        Assert.Equal(135, Find("F2").transform.localPosition.x, 3);
+        Assert.Equal("135_-150", ShareMethods.GetProductDataByGUID("F2").coordinate);
+        Assert.NotEqual("2000", Rulers().Single().text);
+    }
+
+    [Fact]
+    public void ADistanceThatPutsTheProductOutsideItsRoomIsRefusedAndSentBack()
+    {
+        var session = Start();
+        const string data = "{\"Direction\":2,\"Distance\":5000,\"SelectGUID\":\"F2\",\"LineData\":[{\"GUID\":\"F2\",\"ID\":\"2002\"},{\"GUID\":\"F1\",\"ID\":\"2001\"}]}";
+        string output = session.Run("Camera2D SetProductMeasureMent " + data);
+        Assert.Contains("native: fnNewAlertCommonToast3DToIOS(\"输入距离过大，导致产品在房间外，请重新输入\", 0)", output);
+        Assert.Contains("native: fnSendMeasureMentData(\"" + data + "\")", output);
+        Assert.Equal(175, Find("F2").transform.localPosition.x, 3);
+    }
+
+    [Fact]
+    public void ADistanceTypedOnTheNumberPadMovesTheSelectedBedOrDoor()
+    {
+        var session = Start();
+        session.Run("tap 735 540");
+        session.Run("tap 614 538");
+        foreach (string key in new[] { "del", "del", "del", "1", "0", "0", "0" })
+            session.Run("InputNumberPanel InputKey " + key);
+        session.Run("InputNumberPanel Sure");
+        Assert.InRange(Find("F1").transform.localPosition.x, -186.5f, -185.5f);
+        Assert.Equal("998", Line(2).Find("Label").GetComponent<UILabel>().text);
+
+        session.Run("tap 910 540");
+        session.Run("tap 910 392");
+        foreach (string key in new[] { "del", "del", "del", "del", "1", "5", "0", "0" })
+            session.Run("InputNumberPanel InputKey " + key);
+        session.Run("InputNumberPanel Sure");
+        Assert.Equal(195, ShareMethods.GetDoorDataByGUID("D1").distanceFromStart, 3);
+        Assert.Equal(new[] { "1500", "2600" }, ShownDistances());
+    }
+}
