@@ -680,7 +680,8 @@ public class ShareMethods : MonoBehaviour
     /// <summary>
     /// The four corners of a 2D object's BoxCollider on the plan (houseAnchor's space): [0]
     /// (-x,-y), [1] (-x,+y), [2] (+x,-y), [3] (+x,+y) of the box, so 0-1, 1-3, 3-2 and 2-0 are its
-    /// edges, 0-2 its width and 0-1 its depth (ZFTools.ReCaculateFurnitureSize).
+    /// edges, 0-2 its length (x) and 0-1 its width (y), as ZFTools.ReCaculateFurnitureSize reads
+    /// them.
     /// </summary>
     public static List<Vector2> get2DGObjBoxColliderFourCorners(GameObject obj)
     {
