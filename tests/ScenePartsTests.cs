@@ -36,8 +36,8 @@ public class ScenePartsTests
         session.Run("AddressPicker SetSelectPos 广东省-深圳市");
         Assert.Contains("\"广东-深圳\"", session.Run("AddressPicker LocalPos"));
 
-        // One item up on the province list (at x 660): the next province, its cities refilled.
-        session.Run("drag 660 300 660 330");
+        // One item up on the province list (at 660, 100): the next province, its cities refilled.
+        session.Run("drag 660 100 660 130");
         Assert.Contains("\"浙江-杭州\"", session.Run("AddressPicker LocalPos"));
         Assert.Equal(2, Session.Get<ProvicialSelector>("City").ChildCount);
     }
@@ -53,7 +53,7 @@ public class ScenePartsTests
         session.Run("AddressPicker SetSelectPos 江苏省-南京市");
         Assert.Contains("\"广东-广州\"", session.Run("AddressPicker LocalPos"));
         // A drag past the end of the list stops at the last province.
-        session.Run("drag 660 300 660 600");
+        session.Run("drag 660 100 660 400");
         Assert.Contains("\"四川-成都\"", session.Run("AddressPicker LocalPos"));
     }
 

@@ -159,7 +159,7 @@ public static class Scene
     /// template.</summary>
     static void BuildAddressPicker(Transform parent)
     {
-        RectTransform picker = UI("AddressPicker", parent, new Vector2(0, -240), new Vector2(900, 150));
+        RectTransform picker = UI("AddressPicker", parent, new Vector2(0, -440), new Vector2(900, 150));
         var selector = picker.gameObject.AddComponent<OptionSelector>();
         selector.provice = List("Province", picker, -300);
         selector.city = List("City", picker, 0);
