@@ -963,6 +963,10 @@ public partial class CHouse3D : MonoBehaviour
         gameObject.AddComponent<DragRecognizer>().enabled = false;
         gameObject.AddComponent<LongPressRecognizer>().enabled = false;
         gameObject.AddComponent<PinchRecognizer>().enabled = false;
+        TapRecognizer doubleTap = gameObject.AddComponent<TapRecognizer>();
+        doubleTap.RequiredTaps = 2;
+        doubleTap.EventMessageName = "OnDoubleTap";
+        doubleTap.enabled = false;
 
         FingerGestures.OnFingerDragBegin += MyDragBegin;
         FingerGestures.OnFingerDragMove += MyDragMove;
@@ -996,6 +1000,54 @@ public partial class CHouse3D : MonoBehaviour
             && (hitGObj.transform.parent.gameObject == GlobalObject.tijiaoxianParent || hitGObj.transform.parent.gameObject == GlobalObject.dingxianParent))
         {
             curTiJiaoXianAndDingXian = hitGObj;
+        }
+    }
+
+    /// <summary>
+    /// A 3D double tap sends the native app the settings of what it hits: a custom image
+    /// (TwoClickCustomImage, with its place in the plan's list), a spot light (TwoClickJiaYing), a
+    /// ceiling light (TwoClickXiDingDeng) or a furred ceiling (TwoClickDiaoDing). For a product,
+    /// door, window or hole the "same material" flag is readied first (ShowMatSameAs).
+    /// </summary>
+    void OnDoubleTap(TapGesture gesture)
+    {
+        GameObject hitGObj;
+        Vector3 hitPoint;
+        OnTap3DSelectGameObject.Get3DHitGameObject(gesture.Position, out hitGObj, out hitPoint);
+        if (hitGObj == null)
+        {
+            return;
+        }
+        if (hitGObj.CompareTag("CustomImage"))
+        {
+            HouseUsedCustomImage image = ShareMethods.GetUserCustomImageDataByGUID(hitGObj.name);
+            TwoClickCustomImage(image, ShareMethods.currentProgramData.usedCustomImageList.IndexOf(image));
+            return;
+        }
+        FurnitureInfo3D info = hitGObj.GetComponent<FurnitureInfo3D>();
+        if (info == null)
+        {
+            return;
+        }
+        RoomProductDto product = ShareMethods.GetProductDataByGUID(info.myProGUID);
+        ShowMatSameAs(product, ShareMethods.searchDoorFromData(info.myProGUID), ShareMethods.searchHoleFromData(info.myProGUID), ShareMethods.searchWindowFromData(info.myProGUID));
+        if (product == null)
+        {
+            return;
+        }
+        switch (info.myProSort)
+        {
+            case ProduceSortList.defaultTongDeng:
+            case ProduceSortList.ceilLightID:
+                TwoClickJiaYing(product);
+                break;
+            case ProduceSortList.defaultXiDingDengID:
+            case ProduceSortList.defaultDiaoDengID:
+                TwoClickXiDingDeng(product);
+                break;
+            case ProduceSortList.defaultDiaoDing:
+                TwoClickDiaoDing(product);
+                break;
         }
     }
 
@@ -1289,6 +1341,8 @@ public partial class CHouse3D : MonoBehaviour
 
         Go3DScript.Go3DCreateWall(data.WallList);
         Go3DScript.Go3DCreateBoDaXian(data.RoomList);
+        CreateWallTiJiaoXianAndDingXian(data.WallList);
+        CreateCustomImages(data.usedCustomImageList);
         foreach (RoomDto room in data.RoomList)
         {
             if (room == null || room.DeleteStatus == 1)
@@ -1306,6 +1360,145 @@ public partial class CHouse3D : MonoBehaviour
         Vector2 center = ShareMethods.GetRoomCenter(curRoom, out size) / exceptNum;
         _3DTarget.transform.position = new Vector3(center.x, ShareMethods.returnRoomHeight(curRoom) / 2f, center.y);
         StartCoroutine(Load3DModels(data));
+    }
+
+    /// <summary>
+    /// The skirting (踢脚线) and crown (顶线) lines of the walls, anew: on each face that looks into
+    /// a room (ShareMethods.GetWallMeshInRoom) a strip along the floor and one under the ceiling,
+    /// named "wallGUID_a|b_tijiaoxian|dingxian" under tijiaoxianParent / dingxianParent. A face
+    /// without its own height (WallMeshA/B…Height) takes the room's (tiJiaoXianHeight,
+    /// dingXianheight); a face whose line was deleted (its ID emptied) gets none.
+    /// </summary>
+    void CreateWallTiJiaoXianAndDingXian(List<RoomWallDto> walls)
+    {
+        foreach (GameObject parent in new[] { GlobalObject.tijiaoxianParent, GlobalObject.dingxianParent })
+        {
+            for (int i = parent.transform.childCount - 1; i >= 0; i--)
+            {
+                DestroyImmediate(parent.transform.GetChild(i).gameObject);
+            }
+        }
+        foreach (RoomWallDto wall in walls)
+        {
+            GameObject wallObj = wall != null && wall.DeleteStatus != 1 ? ShareMethods.getWallObjectByGUID(wall.gUID) : null;
+            if (wallObj == null)
+            {
+                continue;
+            }
+            GameObject faceA = wallObj.transform.Find("WallMesh_A").gameObject;
+            RoomDto roomA = ShareMethods.GetWallMeshInRoom(wall, faceA);
+            if (roomA != null)
+            {
+                CreateWallStrip(GlobalObject.tijiaoxianParent, wall.gUID + "_a_tijiaoxian", wall.WallMeshATiJiaoXianID, ref wall.WallMeshATiJiaoXianHeight, roomA.tiJiaoXianHeight, faceA, 0);
+                CreateWallStrip(GlobalObject.dingxianParent, wall.gUID + "_a_dingxian", wall.WallMeshADingXianID, ref wall.WallMeshADingXianHeight, roomA.dingXianheight, faceA, ShareMethods.returnRoomHeight(roomA));
+            }
+            GameObject faceB = wallObj.transform.Find("WallMesh_B").gameObject;
+            RoomDto roomB = ShareMethods.GetWallMeshInRoom(wall, faceB);
+            if (roomB != null)
+            {
+                CreateWallStrip(GlobalObject.tijiaoxianParent, wall.gUID + "_b_tijiaoxian", wall.WallMeshBTiJiaoXianID, ref wall.WallMeshBTiJiaoXianHeight, roomB.tiJiaoXianHeight, faceB, 0);
+                CreateWallStrip(GlobalObject.dingxianParent, wall.gUID + "_b_dingxian", wall.WallMeshBDingXianID, ref wall.WallMeshBDingXianHeight, roomB.dingXianheight, faceB, ShareMethods.returnRoomHeight(roomB));
+            }
+        }
+    }
+
+    /// <summary>
+    /// One strip along the bottom edge of a wall face, standing on the floor (top 0) or hanging
+    /// from the ceiling (top the room's height): a unit box centred on its origin, as long as the
+    /// face, its Y scale the height / exceptNum (as ChangeTiJiaoXianAndDingXianHeight scales it),
+    /// sitting on the face.
+    /// </summary>
+    void CreateWallStrip(GameObject parent, string name, string id, ref int height, int roomHeight, GameObject face, float top)
+    {
+        if (height == 0)
+        {
+            height = roomHeight;
+        }
+        if (id == string.Empty || height <= 0)
+        {
+            return;
+        }
+        const float depth = 0.02f;
+        float h = height / exceptNum;
+        Vector3 start, end, outward;
+        WallFaceBottom(face, out start, out end, out outward);
+        GameObject strip = new GameObject(name);
+        strip.transform.SetParent(parent.transform, false);
+        strip.transform.position = (start + end) / 2f + outward * (depth / 2f) + Vector3.up * (top > 0 ? top - h / 2f : h / 2f);
+        strip.transform.rotation = Quaternion.Euler(0, -Mathf.Atan2(end.z - start.z, end.x - start.x) * Mathf.Rad2Deg, 0);
+        strip.transform.localScale = new Vector3(Vector3.Distance(start, end), h, depth);
+        AddUnitMesh(strip, new[] { -0.5f, 0.5f });
+        strip.AddComponent<BoxCollider>();
+    }
+
+    /// <summary>
+    /// The plan's custom images (usedCustomImageList, not deleted) on their wall faces: a unit
+    /// quad named by the image's GUID, tagged "CustomImage", scaled to Width x Height (mm), its
+    /// centre distanceFromStart (cm) along the face from the face's start, its bottom marginFloor
+    /// (cm) above the floor.
+    /// </summary>
+    void CreateCustomImages(List<HouseUsedCustomImage> images)
+    {
+        foreach (HouseUsedCustomImage image in images)
+        {
+            GameObject wallObj = image.State == 0 ? ShareMethods.getWallObjectByGUID(image.wallGUID) : null;
+            if (wallObj == null)
+            {
+                continue;
+            }
+            Vector3 start, end, outward;
+            WallFaceBottom(wallObj.transform.Find(image.wallSide == "b" ? "WallMesh_B" : "WallMesh_A").gameObject, out start, out end, out outward);
+            float width = (float)image.Width / ShareMethods.furnitureScale / exceptNum;
+            float height = (float)image.Height / ShareMethods.furnitureScale / exceptNum;
+            GameObject imageObj = new GameObject(image.GUID);
+            imageObj.tag = "CustomImage";
+            imageObj.transform.SetParent(transform, false);
+            imageObj.transform.position = start + (end - start).normalized * ((float)image.distanceFromStart / exceptNum) + outward * 0.005f
+                + Vector3.up * ((float)image.marginFloor / exceptNum + height / 2f);
+            imageObj.transform.rotation = Quaternion.Euler(0, -Mathf.Atan2(end.z - start.z, end.x - start.x) * Mathf.Rad2Deg, 0);
+            imageObj.transform.localScale = new Vector3(width, height, 1f);
+            AddUnitMesh(imageObj, new[] { 0f });
+            imageObj.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 0.01f);
+        }
+    }
+
+    /// <summary>
+    /// The bottom edge of a wall face in world space (from the face's start) and the horizontal
+    /// direction the face looks, away from the wall's middle.
+    /// </summary>
+    static void WallFaceBottom(GameObject face, out Vector3 start, out Vector3 end, out Vector3 outward)
+    {
+        Vector3[] v = face.GetComponent<MeshFilter>().mesh.vertices;
+        start = face.transform.TransformPoint(v[3]);
+        end = face.transform.TransformPoint(v[2]);
+        Vector3 away = (start + end) / 2f - WallFaceCenter(face.transform.parent.gameObject);
+        outward = new Vector3(away.x, 0, away.z).normalized;
+    }
+
+    /// <summary>
+    /// A mesh of unit size centred on the object's origin: a box (z at -0.5 and 0.5) or a quad
+    /// (z at 0), with a renderer.
+    /// </summary>
+    static void AddUnitMesh(GameObject obj, float[] zs)
+    {
+        List<Vector3> vertices = new List<Vector3>();
+        foreach (float z in zs)
+        {
+            vertices.Add(new Vector3(-0.5f, -0.5f, z));
+            vertices.Add(new Vector3(0.5f, -0.5f, z));
+            vertices.Add(new Vector3(0.5f, 0.5f, z));
+            vertices.Add(new Vector3(-0.5f, 0.5f, z));
+        }
+        List<int> triangles = new List<int> { 0, 2, 1, 0, 3, 2 };
+        if (zs.Length > 1)
+        {
+            triangles.AddRange(new[] { 4, 5, 6, 4, 6, 7, 0, 1, 5, 0, 5, 4, 3, 7, 6, 3, 6, 2, 0, 4, 7, 0, 7, 3, 1, 2, 6, 1, 6, 5 });
+        }
+        Mesh mesh = obj.AddComponent<MeshFilter>().mesh;
+        mesh.SetVertices(vertices);
+        mesh.triangles = triangles.ToArray();
+        mesh.RecalculateNormals();
+        obj.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
     }
 
     /// <summary>
@@ -1388,6 +1581,15 @@ public partial class CHouse3D : MonoBehaviour
         yield return null;
         yield return null;
         Go3DScript.Go3DSetShiPinHeight();
+        // Columns' skirting and crown lines, from their zhuZi* fields, around the models now standing.
+        foreach (RoomProductDto pro in data.RoomProductDtoList)
+        {
+            GameObject proObj = pro.DeleteStatus != 1 ? ShareMethods.GetProduct3DGObj(pro.gUID) : null;
+            if (proObj != null && proObj.transform.childCount > 0)
+            {
+                DownloadAndCreateAssect.downloadAndCreateAssect.CreateTiJiaoXianAndDingXianByRoomProDto(pro, proObj.transform.GetChild(0).gameObject);
+            }
+        }
     }
 
     static Products Load3DModel(string productID, RoomProductDto roomPro, string guid)

@@ -41,6 +41,11 @@ public class CSencesController : MonoBehaviour
             productsDic[pro.ID] = pro;
         }
         ShareMethods.currentProgramData = solution;
+        ShareMethods.usedCustomImageDic.Clear();
+        foreach (HouseUsedCustomImage image in solution.usedCustomImageList)
+        {
+            ShareMethods.usedCustomImageDic[image.GUID] = image;
+        }
         GlobalObject.houseAnchor.GetComponent<CHouse2D>().DrawHouse();
         AccurateDrawCreateGObj.current.LoadGaiaRooms(solution);
     }

@@ -24,6 +24,8 @@ public class HouseLayoutSolutionDto
     public bool isSetHomeModelDefLight;
     public List<string> addedDefLightProGUID = new List<string>();
     public List<RenderCameraDto> homeModeCameraList = new List<RenderCameraDto>();
+    /// <summary>The custom images placed in the house (ShareMethods.usedCustomImageDic by GUID).</summary>
+    public List<HouseUsedCustomImage> usedCustomImageList = new List<HouseUsedCustomImage>();
 
     /// <summary>
     /// An image of the solution; one of them may be its main photo.
