@@ -156,7 +156,11 @@ public class Player
             if (methods.Count == 0 && field != null && args.Length <= 1)
             {
                 if (args.Length == 0) output.WriteLine("return: " + Show(field.GetValue(field.IsStatic ? null : c)));
-                else field.SetValue(field.IsStatic ? null : c, Value(field.FieldType, args[0]));
+                else
+                {
+                    try { field.SetValue(field.IsStatic ? null : c, Value(field.FieldType, args[0])); }
+                    catch (Exception e) { output.WriteLine("cannot set " + method + ": " + e.Message); }
+                }
                 return;
             }
             if (methods.Count == 0) continue;
