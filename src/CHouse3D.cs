@@ -1336,8 +1336,8 @@ public partial class CHouse3D : MonoBehaviour
     }
 
     /// <summary>
-    /// The models of the plan's doors, windows, holes and products come as downloads end
-    /// (DownloadAndCreateAssect.downloadAssetEnd, from the plan's catalogue; one it lacks takes the
+    /// The models of the plan's doors, windows, holes and products are downloaded
+    /// (DownloadAndCreateAssect.DownloadAsset, from the plan's catalogue; one it lacks takes the
     /// error path). It waits a frame first, so that the decorations it collects for
     /// Go3DScript.Go3DSetShiPinHeight are those of this entry into 3D, and levels them once the
     /// models stand.
@@ -1384,7 +1384,8 @@ public partial class CHouse3D : MonoBehaviour
                 }
             }
         }
-        // The creators place their models a frame after the download ends.
+        // The downloads end a frame later, and the creators place their models a frame after.
+        yield return null;
         yield return null;
         yield return null;
         Go3DScript.Go3DSetShiPinHeight();
@@ -1392,9 +1393,8 @@ public partial class CHouse3D : MonoBehaviour
 
     static Products Load3DModel(string productID, RoomProductDto roomPro, string guid)
     {
-        Products catalogue = CSencesController.Instance.fnGetProducts(productID);
-        DownloadAndCreateAssect.downloadAndCreateAssect.downloadAssetEnd(catalogue, roomPro, catalogue == null, guid);
-        return catalogue;
+        DownloadAndCreateAssect.downloadAndCreateAssect.DownloadAsset(productID, roomPro, guid);
+        return CSencesController.Instance.fnGetProducts(productID);
     }
 
     #endregion

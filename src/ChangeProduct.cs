@@ -748,8 +748,7 @@ public class ChangeProduct
         {
             Object.Destroy(old3D);
         }
-        Products product = CSencesController.Instance.fnGetProducts(dto.productID);
-        DownloadAndCreateAssect.downloadAndCreateAssect.downloadAssetEnd(product, dto, product == null, dto.gUID);
+        DownloadAndCreateAssect.downloadAndCreateAssect.DownloadAsset(dto.productID, dto, dto.gUID);
     }
 
     #endregion

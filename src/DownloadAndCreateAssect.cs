@@ -134,10 +134,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     RayDir = RayDir.normalized;
                     Ray rayOrigin = new Ray(RotationToRay.transform.position, RayDir);
                     RaycastHit[] hits = Physics.RaycastAll(rayOrigin, 10000);
-                    // MinDis is measured from a world position to CenterToRay's local position, so
-                    // it mixes two spaces and acts only as a distance cap.
-                    float MinDis = Vector3.Distance(RotationToRay.transform.position, CenterToRay.transform.localPosition);
-                    float nowMaxDis = Vector3.Distance(RotationToRay.transform.position, CenterToRay.transform.localPosition);
+                    // MinDis, the distance from the ray's start to the fan centre, caps the hits.
+                    float MinDis = Vector3.Distance(RotationToRay.transform.position, CenterToRay.transform.position);
+                    float nowMaxDis = Vector3.Distance(RotationToRay.transform.position, CenterToRay.transform.position);
                     Vector3 HitCameraPoint = Vector3.zero;
                     if (hits.Length > 0)
                     {
@@ -572,6 +571,77 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     }
 
     /// <summary>
+    /// The download of an object's model: product productID for the object of data GUID guid
+    /// (roomPro for a product, null for a door, window or hole). The download is waited for
+    /// (waitingLoadDic, "_3D" in 3D) and a loading box stands where the object goes; a frame later
+    /// the model has come (the plan's catalogue stands in for the product server) and
+    /// downloadAssetEnd gets it, or the error when the catalogue lacks the product.
+    /// </summary>
+    public void DownloadAsset(string productID, RoomProductDto roomPro, string guid)
+    {
+        waitingLoadDic[ShareMethods.is3D ? guid + "_3D" : guid] = productID;
+        (ShareMethods.is3D ? _3DLoadingBoxDic : _2DLoadingBoxDic)[guid] = CreateLoadingBox(roomPro, guid);
+        StartCoroutine(FetchAsset(productID, roomPro, guid));
+    }
+
+    IEnumerator FetchAsset(string productID, RoomProductDto roomPro, string guid)
+    {
+        yield return null;
+        Products pro = CSencesController.Instance.fnGetProducts(productID);
+        downloadAssetEnd(pro ?? new Products { ID = productID }, roomPro, pro == null, guid);
+    }
+
+    /// <summary>
+    /// A loading box (a BoxCollider of the object's realSize) where the plan puts the object: in
+    /// 3D under CHouse3D, in 2D under houseAnchor (plan units).
+    /// </summary>
+    GameObject CreateLoadingBox(RoomProductDto roomPro, string guid)
+    {
+        Vector2 at = Vector2.zero;
+        string realSize = "0_0_0";
+        double marginFloor = 0;
+        if (roomPro != null)
+        {
+            at = ParseV2(roomPro.coordinate);
+            realSize = roomPro.realSize;
+            marginFloor = roomPro.marginFloor;
+        }
+        else
+        {
+            RoomWallDoorDto door = ShareMethods.GetDoorDataByGUID(guid);
+            RoomWallWindowDto win = ShareMethods.GetWindowDataByGUID(guid);
+            RoomWallHoleDto hole = ShareMethods.GetHoleDataByGUID(guid);
+            string wallGUID = door != null ? door.wallGUID : win != null ? win.wallGUID : hole != null ? hole.wallGUID : null;
+            RoomWallDto wall = wallGUID == null ? null : ShareMethods.GetWallDataByGUID(wallGUID);
+            if (wall != null)
+            {
+                double distance = door != null ? door.distanceFromStart : win != null ? win.distanceFromStart : hole.distanceFromStart;
+                at = Vector2.MoveTowards(wall.MyBPV2(), wall.MyEPV2(), (float)distance);
+                realSize = door != null ? door.realSize : win != null ? win.realSize : hole.realSize;
+                marginFloor = door != null ? door.marginFloor : win != null ? win.marginFloor : hole.marginFloor;
+            }
+        }
+        string[] size = realSize.Split('_');
+        GameObject box = new GameObject("LoadingBox");
+        BoxCollider collider = box.AddComponent<BoxCollider>();
+        if (ShareMethods.is3D)
+        {
+            float scale = ShareMethods.furnitureScale * ShareMethods.exceptNum;
+            box.transform.SetParent(CHouse3D.cHouse3D.transform, false);
+            box.transform.position = PlanTo3D(at, marginFloor);
+            collider.size = new Vector3(float.Parse(size[0]) / scale, float.Parse(size[2]) / scale, float.Parse(size[1]) / scale);
+            collider.center = new Vector3(0, collider.size.y / 2, 0);
+        }
+        else
+        {
+            box.transform.SetParent(GlobalObject.houseAnchor.transform, false);
+            box.transform.localPosition = new Vector3(at.x, at.y, 0);
+            collider.size = new Vector3(float.Parse(size[0]) / ShareMethods.furnitureScale, float.Parse(size[1]) / ShareMethods.furnitureScale, 1);
+        }
+        return box;
+    }
+
+    /// <summary>
     /// The download for an object is over: its waiting entries and loading boxes go.
     /// </summary>
     void EndWaiting(string guid)
@@ -590,8 +660,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     /// <summary>
     /// A blank model sized by realSize ("length_width_height", mm): an object named name (with
     /// FurnitureInfo3D), its child 0 the model (named by the product ID) holding the box mesh
-    /// "Furniture" (tag "Furniture", collider); with isXNT also the box "Furniture_XNT" of a
-    /// built-in wardrobe. Length runs along x, height along y, width along z; the base is at 0.
+    /// "Furniture" (tag "Furniture", collider); with isXNT also the box collider "Furniture_XNT" of
+    /// a built-in wardrobe. Length runs along x, height along y, width along z; the base is at 0.
+    /// The XNT box lies in a model's own z-up frame (x length, y width, z height), as
+    /// MakeWallHoleMeshCreateGObj reads its size.
     /// </summary>
     GameObject CreateModelPlaceholder(string name, Products pro, string realSize, int myType, bool isXNT, out GameObject xntGObj)
     {
@@ -617,9 +689,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         xntGObj = null;
         if (isXNT)
         {
-            xntGObj = BoxObject("Furniture_XNT", model, s);
-            xntGObj.AddComponent<BoxCollider>().size = s;
-            xntGObj.GetComponent<BoxCollider>().center = new Vector3(0, s.y / 2, 0);
+            xntGObj = new GameObject("Furniture_XNT");
+            xntGObj.transform.SetParent(model.transform, false);
+            xntGObj.transform.localRotation = Quaternion.Euler(-90, 0, 0);
+            xntGObj.AddComponent<BoxCollider>().size = new Vector3(s.x, s.z, s.y);
+            xntGObj.GetComponent<BoxCollider>().center = new Vector3(0, 0, s.y / 2);
         }
         return root;
     }

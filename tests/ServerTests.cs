@@ -68,7 +68,7 @@ public class ServerTests
 
         JToken sofa = cad["ProductsList"].Single(p => (string)p["ProductID"] == "2002");
         Assert.Equal(new[] { 175f, -150f, 285f, -195f, 65f, -195f }, new[] { "PointX", "PointY", "Line1BeginX", "Line1BeginY", "Line1EndX", "Line1EndY" }.Select(k => Mathf.Round((float)sofa[k])));
-        Assert.Equal(3, cad["ProductsList"].Count());
+        Assert.Equal(4, cad["ProductsList"].Count());
 
         Assert.Equal(new[] { "卧室 17.5 1700", "客厅 22.5 1900" }, cad["RoominfoList"].Select(r => r["Name"] + " " + (double)r["Area"] + " " + r["Circumference"]));
     }
