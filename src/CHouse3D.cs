@@ -988,8 +988,16 @@ public partial class CHouse3D : MonoBehaviour
             }
             return;
         }
-        // A tap is passed as finger 1: a second tap on the selected item deselects it.
-        DrawWallSizeInfo.current.onTapChooseBegin(1, gesture.Position, hitGObj);
+        // A tap on empty space ends the selection; otherwise it is passed as finger 1: a second
+        // tap on the selected item deselects it.
+        if (hitGObj == null)
+        {
+            DrawWallSizeInfo.current.OnTapChooseEnd();
+        }
+        else
+        {
+            DrawWallSizeInfo.current.onTapChooseBegin(1, gesture.Position, hitGObj);
+        }
         currentChooseProduct = DrawWallSizeInfo.current.currentObj;
         curTiJiaoXianAndDingXian = null;
         if (hitGObj != null && hitGObj.transform.parent != null
@@ -1001,7 +1009,7 @@ public partial class CHouse3D : MonoBehaviour
 
     /// <summary>
     /// A 3D drag: its start, moves and end go to DrawWallSizeInfo, which keeps the selection's
-    /// distance lines.
+    /// distance lines; at the end the selection's pose is saved (moveEndReflushData).
     /// </summary>
     void OnDrag(DragGesture gesture)
     {
@@ -1019,6 +1027,12 @@ public partial class CHouse3D : MonoBehaviour
         else
         {
             DrawWallSizeInfo.current.OnDragMoveEnd();
+            // The dragged selection's pose is saved into the plan.
+            DrawWallSizeInfo info = DrawWallSizeInfo.current;
+            if (info.currentObj != null && info.currentXNT != null && info.currentXNT.GetComponent<FurnitureInfo3D>() != null)
+            {
+                CHouse3D_Drag.current.moveEndReflushData(info.currentXNT.GetComponent<FurnitureInfo3D>(), info.currentObj.transform, info.currentXNT, true);
+            }
         }
     }
 
@@ -1027,8 +1041,8 @@ public partial class CHouse3D : MonoBehaviour
     /// [0] begin and [1] end on one side, [2] end and [3] begin on the other), replacing the wall's
     /// old 3D object. The faces are WallMesh_A (side [0]-[1], running from the begin point) and
     /// WallMesh_B (side [2]-[3], running from the end point), as high as the wall's room, tagged
-    /// "Wall", with WallMeshInfo; mesh vertices 0 and 1 are the top edge from the face's start, 2
-    /// and 3 the bottom edge back to it.
+    /// "Wall", with WallMeshInfo; mesh vertices 0 and 1 are the top edge from the face's left end
+    /// (seen from in front of it), 2 and 3 the bottom edge back to it.
     /// </summary>
     /// <param name="isCreateCollider">the faces get MeshColliders (taps and rays hit them)</param>
     public void Create3DWall(RoomWallDto wallDto, List<Vector2> vertexs, List<Vector2> wallBoundingPoint, List<Vector2> wallBoundingPointToDrawPanel, bool isCreateCollider)
@@ -1073,6 +1087,16 @@ public partial class CHouse3D : MonoBehaviour
         GameObject face = new GameObject(faceName);
         face.tag = "Wall";
         face.transform.SetParent(wallParent.transform, false);
+        Vector2 faceCenter = (start + end) / 2f;
+        Vector3 outward = new Vector3(faceCenter.x - wallCenter.x, 0, faceCenter.y - wallCenter.y);
+        // Seen from in front of the face, the corners run from its left end (the distance lines
+        // of the 3D selection measure to them in that order).
+        if (Vector3.Dot(new Vector3(start.x - end.x, 0, start.y - end.y), Vector3.Cross(Vector3.up, outward)) < 0)
+        {
+            Vector2 swap = start;
+            start = end;
+            end = swap;
+        }
         List<Vector3> vertices = new List<Vector3>
         {
             new Vector3(start.x, height, start.y),
@@ -1080,8 +1104,6 @@ public partial class CHouse3D : MonoBehaviour
             new Vector3(end.x, 0, end.y),
             new Vector3(start.x, 0, start.y)
         };
-        Vector2 faceCenter = (start + end) / 2f;
-        Vector3 outward = new Vector3(faceCenter.x - wallCenter.x, 0, faceCenter.y - wallCenter.y);
         Vector3 normal = Vector3.Cross(vertices[1] - vertices[0], vertices[2] - vertices[0]);
         Mesh mesh = face.AddComponent<MeshFilter>().mesh;
         mesh.SetVertices(vertices);
@@ -1267,8 +1289,9 @@ public partial class CHouse3D : MonoBehaviour
     /// floor borders (Go3DCreateBoDaXian), and under this object each room's floor
     /// ("GUID_3DFloor", tag "Floor", with a collider) and ceiling ("GUID_3DCeiling", tag "Celling",
     /// at the room's height, in all3DCeilingParent); a frame later the models of the doors,
-    /// windows, holes and products. The camera orbits the selected room (the whole house when
-    /// none is) at half the room's height.
+    /// windows, holes and products, after which the room's custom cabinets are checked for
+    /// collisions. The camera orbits the selected room (the whole house when none is) at half the
+    /// room's height.
     /// </summary>
     public void Create3DHouse()
     {
@@ -1388,6 +1411,7 @@ public partial class CHouse3D : MonoBehaviour
         yield return null;
         yield return null;
         Go3DScript.Go3DSetShiPinHeight();
+        CheckCabinetCollider.checkAllCabinetCollider();
     }
 
     static Products Load3DModel(string productID, RoomProductDto roomPro, string guid)

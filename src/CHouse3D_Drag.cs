@@ -60,7 +60,8 @@ public class CHouse3D_Drag
     /// <summary>
     /// Writes the pose of a moved 3D product (moved = its root, or a group node whose members
     /// moved with it) into the plan data and moves the 2D objects along: coordinate = (x, z) and
-    /// marginFloor = y, times exceptNum; angle = -(turn about the vertical).
+    /// marginFloor = y, times exceptNum; angle = -(turn about the vertical). A moved custom cabinet
+    /// is then checked for collisions with the room's others.
     /// </summary>
     public void moveEndReflushData(FurnitureInfo3D fur3D, Transform moved, GameObject xnt, bool isRecord)
     {
@@ -83,6 +84,7 @@ public class CHouse3D_Drag
         if (dto != null)
         {
             WritePose(dto, moved);
+            CheckCabinetCollider.checkCurDragCabinetCollider(dto);
         }
     }
 

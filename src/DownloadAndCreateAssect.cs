@@ -591,7 +591,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     /// A blank model sized by realSize ("length_width_height", mm): an object named name (with
     /// FurnitureInfo3D), its child 0 the model (named by the product ID) holding the box mesh
     /// "Furniture" (tag "Furniture", collider); with isXNT also the box "Furniture_XNT" of a
-    /// built-in wardrobe. Length runs along x, height along y, width along z; the base is at 0.
+    /// built-in wardrobe (a box collider and its mesh collider, the cabinet's collision body, on layer
+    /// 15, which 3D taps pass through). Length runs along x, height along y, width along z; the base is at 0.
     /// </summary>
     GameObject CreateModelPlaceholder(string name, Products pro, string realSize, int myType, bool isXNT, out GameObject xntGObj)
     {
@@ -620,6 +621,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             xntGObj = BoxObject("Furniture_XNT", model, s);
             xntGObj.AddComponent<BoxCollider>().size = s;
             xntGObj.GetComponent<BoxCollider>().center = new Vector3(0, s.y / 2, 0);
+            xntGObj.AddComponent<MeshCollider>();
+            xntGObj.layer = 15;
         }
         return root;
     }

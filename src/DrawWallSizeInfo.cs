@@ -1811,7 +1811,7 @@ public class DrawWallSizeInfo : MonoBehaviour
                 // Moves the origin onto the wall surface. The ray runs along the object's local
                 // back direction, and the first hit that belongs to parentWall replaces the bounds
                 // centre.
-                ray = new Ray(mousePos, mousePos + tempTransform.TransformDirection(Vector3.back * 100));
+                ray = new Ray(mousePos, tempTransform.TransformDirection(Vector3.back * 100));
                 tempTransform.position = mousePos;
                 if (parentWall != null)
                 {

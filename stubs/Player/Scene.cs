@@ -77,6 +77,7 @@ public static class Scene
         draw3D.matGreen = Mat("matGreen");
         draw3D.MarginInputParent = marginInputParent;
         draw3D.MarginInputPrefab = Prefab("MarginInput", typeof(RectTransform), typeof(Button), typeof(Image));
+        using (EngineHost.AsAsset()) new GameObject("Text", typeof(RectTransform), typeof(Text)).transform.SetParent(draw3D.MarginInputPrefab.transform, false);
         Child("CameraRoam", null, typeof(Camera));
         Child("CHouse3D", null, typeof(CHouse3D));
 

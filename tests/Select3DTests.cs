@@ -1,0 +1,130 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>3D selection with distance lines, custom-cabinet collisions and a wall's openings.</summary>
+public class Select3DTests
+{
+    /// <summary>The plan in 3D around room R2 (sofa F2, custom cabinet F3 on wall W3), the company set first.</summary>
+    static Session In3D(string plan = null, string company = "Other")
+    {
+        var session = new Session();
+        session.Run("CSencesController SetCustomerInfo {\"CustomerID\":1,\"CompanyID\":2,\"CompanyName\":\"" + company + "\"}");
+        session.Player.SendPlan(plan ?? Session.ExamplePlan);
+        DrawRoomScript.drawRoomScript.TapSelectRoom(ShareMethods.GetRoomDtoDataByGUID("R2"));
+        session.Run("Go3DScript Go3DSetDefault false");
+        // The models are downloaded in the background; the cabinet is placed on its wall after.
+        session.FramesUntil(() => ShareMethods.GetProduct3DGObj("F3") != null && ShareMethods.GetProduct3DGObj("F3").transform.parent.name == "W3");
+        session.Run("frame 30");
+        return session;
+    }
+
+    /// <summary>A tap on a product's 3D object, at the screen point of a point offset from its base.</summary>
+    static string TapOn(Session session, string guid, Vector3 offset)
+    {
+        Vector3 p = GlobalObject.camera3D.WorldToScreenPoint(ShareMethods.GetProduct3DGObj(guid).transform.position + offset);
+        return session.Run("tap " + (int)p.x + " " + (int)p.y);
+    }
+
+    /// <summary>A point on the side of a cabinet on wall W3 that the camera sees.</summary>
+    static readonly Vector3 OnSide = new Vector3(-0.1f, 1f, -0.55f);
+
+    static Transform Button(string name) { return DrawWallSizeInfo.current.MarginInputParent.Find(name); }
+
+    /// <summary>The example plan with a second custom cabinet F4 on wall W3 whose span overlaps F3's.</summary>
+    static string PlanWithTwoCabinets()
+    {
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        JObject house = (JObject)plan["HouseLayoutSolution"];
+        JObject f4 = (JObject)house["RoomProductDtoList"].Single(p => (string)p["gUID"] == "F3").DeepClone();
+        f4["gUID"] = "F4";
+        f4["coordinate"] = "365_50";
+        ((JArray)house["RoomProductDtoList"]).Add(f4);
+        ((JArray)house["RoomList"].Single(r => (string)r["gUID"] == "R2")["RoomProductDtoGUIDList"]).Add("F4");
+        return plan.ToString();
+    }
+
+    static string Shader(string guid)
+    {
+        return ShareMethods.GetProduct3DGObj(guid).transform.GetChild(0).Find("Furniture").GetComponent<Renderer>().material.shader.name;
+    }
+
+    [Fact]
+    public void ATapOnTheSofaOutlinesItWithItsWallDistancesAndATapOnEmptySpaceClearsIt()
+    {
+        var session = In3D();
+        Assert.DoesNotContain("error", TapOn(session, "F2", new Vector3(0, 0.4f, 0)));
+
+        Assert.Equal("F2", DrawWallSizeInfo.current.currentObj.name);
+        Assert.Contains(session.Run("draw").Split('\n'), l => l.StartsWith("GL QUADS (0.697, 0, -1.95)-(0.603, 0, -1.95)"));
+        // Sofa 2.2 x 0.9 m at (1.75, -1.5); the lines end at the walls of R2 less their thickness.
+        OnWallLineJoint lines = DrawWallSizeInfo.wallLineJoint;
+        Assert.False(lines.onWall);
+        Assert.Equal(3.31f, lines.up.length, 3);
+        Assert.Equal(0.31f, lines.down.length, 3);
+        Assert.Equal(1.39f, lines.left.length, 3);
+        Assert.Equal(0.91f, lines.right.length, 3);
+        // Only custom cabinets get the distance buttons and the red lines.
+        Assert.False(DrawWallSizeInfo.showObjectBounds);
+        Assert.Null(Button("left"));
+
+        session.Run("tap 960 1070");
+        Assert.Null(DrawWallSizeInfo.current.currentObj);
+        Assert.Empty(DrawWallSizeInfo.wallSizeLines);
+        Assert.DoesNotContain("GL QUADS", session.Run("draw"));
+    }
+
+    [Fact]
+    public void ATapOnTheWallCabinetShowsItsDistancesAlongTheWallWithTheirButtons()
+    {
+        var session = In3D();
+        string told = TapOn(session, "F3", OnSide);
+
+        // F3: 1.2 m along wall W3 (z 0.9 to 2.1), 2 m high, on the floor, room 2.8 m high.
+        OnWallLineJoint lines = DrawWallSizeInfo.wallLineJoint;
+        Assert.DoesNotContain("error", told);
+        Assert.True(lines.onWall);
+        Assert.Equal(0.8f, lines.up.length, 3);
+        Assert.Equal(3.4f, lines.left.length, 3);
+        Assert.Equal(0.4f, lines.right.length, 3);
+        Assert.Contains(session.Run("draw").Split('\n'), l => l.StartsWith("GL QUADS (3.833, 1, -2.5)-(3.927, 1, -2.5)-(3.926, 1, 0.9)") && l.Contains("RGBA(1.000, 0.000, 0.000"));
+        Assert.Equal(new[] { "up", "down", "left", "right" }, new[] { "up", "down", "left", "right" }.Where(n => Button(n) != null && Button(n).gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void OverlappingCabinetsOfASolriTiaPlanAreOutlinedInRedWithTheAlert()
+    {
+        var session = In3D(PlanWithTwoCabinets(), "SolriTia");
+        GameObject alert = ShareMethods.GetSubGameObjectBySubName(ShareMethods.shareMethods.PCCanvasGObj, "CabinetColliderAlertPanel");
+
+        Assert.True(alert.activeSelf);
+        Assert.Equal(new[] { "F3", "F4" }, CheckCabinetCollider.changeMatPro.Select(p => p.gUID).OrderBy(g => g).ToArray());
+        Assert.StartsWith("Unlit/ModelOutLine", Shader("F3"));
+        Assert.Equal(new Color(200 / 255f, 90 / 255f, 90 / 255f, 1), ShareMethods.GetProduct3DGObj("F4").transform.GetChild(0).Find("Furniture").GetComponent<Renderer>().material.GetColor("_OutlineColor"));
+    }
+
+    [Fact]
+    public void ForAnotherCompanyOverlappingCabinetsStayAsTheyAre()
+    {
+        var session = In3D(PlanWithTwoCabinets(), "Other");
+
+        Assert.False(ShareMethods.GetSubGameObjectBySubName(ShareMethods.shareMethods.PCCanvasGObj, "CabinetColliderAlertPanel").activeSelf);
+        Assert.DoesNotContain("ModelOutLine", Shader("F3"));
+    }
+
+    [Fact]
+    public void AWallsOpeningsAreListedNearestItsStartFirst()
+    {
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        JObject w3 = (JObject)plan["HouseLayoutSolution"]["WallList"].Single(w => (string)w["gUID"] == "W3");
+        ((JArray)w3["WallDoorList"]).Add(JObject.Parse("{\"gUID\":\"D2\",\"FlipStatus\":\"00\",\"doorProductID\":\"1001\",\"wallGUID\":\"W3\",\"realSize\":\"900_240_2100\",\"distanceFromStart\":100,\"marginFloor\":0,\"DeleteStatus\":0}"));
+        var session = In3D(plan.ToString());
+
+        System.Collections.Generic.List<MyDoorWinInWall> openings;
+        CHouse3D.cHouse3D.GetDoorWinListByWall(ShareMethods.GetWallDataByGUID("W3"), out openings, true);
+
+        Assert.Equal(new[] { "D2", "N1" }, openings.Select(o => o._myDoor != null ? o._myDoor.gUID : o._myWin.gUID).ToArray());
+        Assert.Equal(new double[] { 100 - ShareMethods.lineWidth, 250 - ShareMethods.lineWidth }, openings.Select(o => o.marginLeft).ToArray());
+    }
+}
