@@ -661,7 +661,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     /// A blank model sized by realSize ("length_width_height", mm): an object named name (with
     /// FurnitureInfo3D), its child 0 the model (named by the product ID) holding the box mesh
     /// "Furniture" (tag "Furniture", collider); with isXNT also the box collider "Furniture_XNT" of
-    /// a built-in wardrobe. Length runs along x, height along y, width along z; the base is at 0.
+    /// a built-in wardrobe, with its mesh collider (the cabinet's collision body) on layer 15, which
+    /// 3D taps pass through. Length runs along x, height along y, width along z; the base is at 0.
     /// The XNT box lies in a model's own z-up frame (x length, y width, z height), as
     /// MakeWallHoleMeshCreateGObj reads its size.
     /// </summary>
@@ -692,8 +693,18 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             xntGObj = new GameObject("Furniture_XNT");
             xntGObj.transform.SetParent(model.transform, false);
             xntGObj.transform.localRotation = Quaternion.Euler(-90, 0, 0);
-            xntGObj.AddComponent<BoxCollider>().size = new Vector3(s.x, s.z, s.y);
-            xntGObj.GetComponent<BoxCollider>().center = new Vector3(0, 0, s.y / 2);
+            BoxCollider box = xntGObj.AddComponent<BoxCollider>();
+            box.size = new Vector3(s.x, s.z, s.y);
+            box.center = new Vector3(0, 0, s.y / 2);
+            List<Vector3> corners = new List<Vector3>();
+            for (int i = 0; i < 8; i++)
+            {
+                corners.Add(new Vector3((i & 1) == 0 ? -s.x / 2 : s.x / 2, (i & 2) == 0 ? -s.z / 2 : s.z / 2, (i & 4) == 0 ? 0 : s.y));
+            }
+            Mesh collisionBody = new Mesh();
+            collisionBody.SetVertices(corners);
+            xntGObj.AddComponent<MeshCollider>().sharedMesh = collisionBody;
+            xntGObj.layer = 15;
         }
         return root;
     }
