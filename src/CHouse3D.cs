@@ -973,12 +973,17 @@ public partial class CHouse3D : MonoBehaviour
     }
 
     /// <summary>
-    /// A 3D tap. In light-layout mode it selects the tapped light; otherwise it selects what it hits
+    /// A 3D tap. A tap on the UI (a distance button) is the UI's only, as a pinch over it is. In
+    /// light-layout mode it selects the tapped light; otherwise it selects what it hits
     /// (DrawWallSizeInfo), which becomes the object of the 3D edit commands, and a tapped skirting
     /// or crown strip becomes the selected strip.
     /// </summary>
     void OnTap(TapGesture gesture)
     {
+        if (PanelManger.IsClickOnUGUI)
+        {
+            return;
+        }
         GameObject hitGObj;
         Vector3 hitPoint;
         OnTap3DSelectGameObject.Get3DHitGameObject(gesture.Position, out hitGObj, out hitPoint);

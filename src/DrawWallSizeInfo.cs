@@ -449,25 +449,26 @@ public class DrawWallSizeInfo : MonoBehaviour
         float offsetX = NowLength - InputLength - 0.0001f;
         if (currentObj != null && currentXNT != null)
         {
+            // On a wall up/down are the gaps to ceiling and floor and left/right run along the
+            // wall (the item's own x), as refreshWallSize measures them there.
+            Vector3 upDir = wallLineJoint.onWall ? Vector3.up : Vector3.forward;
+            Vector3 rightDir = wallLineJoint.onWall ? currentObj.transform.right : Vector3.right;
             switch (typestring)
             {
                 case "up":
-                    // up/right move along +z/+x and down/left along -z/-x, so each move shrinks
-                    // the gap on its own side by offset. The heights move along y.
-                    currentObj.transform.position = new Vector3(currentObj.transform.position.x,
-                        currentObj.transform.position.y, currentObj.transform.position.z + offsetX);
+                    // up/right move along +z/+x and down/left along -z/-x (on a wall the axes
+                    // above), so each move shrinks the gap on its own side by offset. The heights
+                    // move along y.
+                    currentObj.transform.position += upDir * offsetX;
                     break;
                 case "down":
-                    currentObj.transform.position = new Vector3(currentObj.transform.position.x,
-                        currentObj.transform.position.y, currentObj.transform.position.z - offsetX);
+                    currentObj.transform.position -= upDir * offsetX;
                     break;
                 case "left":
-                    currentObj.transform.position = new Vector3(currentObj.transform.position.x - offsetX,
-                        currentObj.transform.position.y, currentObj.transform.position.z);
+                    currentObj.transform.position -= rightDir * offsetX;
                     break;
                 case "right":
-                    currentObj.transform.position = new Vector3(currentObj.transform.position.x + offsetX,
-                        currentObj.transform.position.y, currentObj.transform.position.z);
+                    currentObj.transform.position += rightDir * offsetX;
                     break;
                 case "HeightUp":
                     currentObj.transform.position = new Vector3(currentObj.transform.position.x,

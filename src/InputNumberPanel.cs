@@ -28,7 +28,7 @@ public class InputNumberPanel : MonoBehaviour
 
     /// <summary>
     /// Shows the pad with value; onSure gets the value when it is confirmed, onChange after every
-    /// key; values over maxValue are not taken.
+    /// key; a value over maxValue is capped to maxValue.
     /// </summary>
     public void Open(Action<string> onSure, string value, Action<string> onChange = null, int maxValue = int.MaxValue)
     {
@@ -40,7 +40,8 @@ public class InputNumberPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// A key of the pad: a digit, "." or "del" (removes the last character).
+    /// A key of the pad: a digit, "." or "del" (removes the last character); a value over the
+    /// pad's maximum becomes the maximum.
     /// </summary>
     public void InputKey(string key)
     {
@@ -53,9 +54,13 @@ public class InputNumberPanel : MonoBehaviour
         {
             next = value + key;
             double number;
-            if (!double.TryParse(next, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number) || number > maxValue)
+            if (!double.TryParse(next, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number))
             {
                 return;
+            }
+            if (number > maxValue)
+            {
+                next = maxValue.ToString();
             }
         }
         value = next;

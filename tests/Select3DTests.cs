@@ -32,6 +32,25 @@ public class Select3DTests
 
     static Transform Button(string name) { return DrawWallSizeInfo.current.MarginInputParent.Find(name); }
 
+    /// <summary>A finger presses and lifts on a distance button of the selection.</summary>
+    static void PressButton(Session session, string name)
+    {
+        Vector3 p = Button(name).position;
+        session.Run("press " + (int)p.x + " " + (int)p.y);
+        session.Run("release " + (int)p.x + " " + (int)p.y);
+    }
+
+    /// <summary>Keys of the number pad, then its confirm.</summary>
+    static void TypeAndConfirm(Session session, params string[] keys)
+    {
+        foreach (string key in keys)
+            session.Run("InputNumberPanel InputKey " + key);
+        session.Run("InputNumberPanel Sure");
+    }
+
+    /// <summary>A tap on empty space ends the selection (and the selection's static state with it).</summary>
+    static void EndSelection(Session session) { session.Run("tap 960 1070"); }
+
     /// <summary>The example plan with a second custom cabinet F5 on wall W3 whose span overlaps F3's.</summary>
     static string PlanWithTwoCabinets()
     {
@@ -90,10 +109,48 @@ public class Select3DTests
         Assert.Equal(0.4f, lines.right.length, 3);
         Assert.Contains(session.Run("draw").Split('\n'), l => l.StartsWith("GL QUADS (3.833, 1, -2.5)-(3.927, 1, -2.5)-(3.926, 1, 0.9)") && l.Contains("RGBA(1.000, 0.000, 0.000"));
         Assert.Equal(new[] { "up", "down", "left", "right" }, new[] { "up", "down", "left", "right" }.Where(n => Button(n) != null && Button(n).gameObject.activeSelf));
+        EndSelection(session);
     }
 
     [Fact]
-    public void OverlappingCabinetsOfASolriTiaPlanAreOutlinedInRedWithTheAlert()
+    public void ADistanceTypedForTheWallCabinetMovesItAlongItsWallCappedAtTheTwoGaps()
+    {
+        var session = In3D();
+        TapOn(session, "F3", OnSide);
+        Transform f3 = ShareMethods.GetProduct3DGObj("F3").transform;
+        Vector3 before = f3.position;
+
+        PressButton(session, "right");
+        Assert.Equal("400", InputNumberPanel.Instance.value);
+        TypeAndConfirm(session, "del", "del", "del", "1", "0", "0");
+
+        // F3 slides 0.3 m along W3 (world z), staying on the wall; its gaps, labels and data follow.
+        OnWallLineJoint lines = DrawWallSizeInfo.wallLineJoint;
+        Assert.Equal(0.1f, lines.right.length, 3);
+        Assert.Equal(3.7f, lines.left.length, 3);
+        Assert.Equal(before.x, f3.position.x, 4);
+        Assert.Equal(before.z + 0.3f, f3.position.z, 3);
+        Assert.Equal("100", Button("right").GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Assert.Equal(180, ChangeProduct.GetCoordinate(ShareMethods.GetProductDataByGUID("F3").coordinate).y, 1);
+
+        // On a wall up is the gap to the ceiling: the cabinet rises off the floor.
+        PressButton(session, "up");
+        TypeAndConfirm(session, "del", "del", "del", "5", "0", "0");
+        Assert.Equal(0.5f, lines.up.length, 3);
+        Assert.Equal(0.3f, lines.down.length, 3);
+
+        // More than the two opposite gaps together (3.8 m) is capped: the cabinet reaches the far corner.
+        PressButton(session, "left");
+        session.Run("InputNumberPanel InputKey 9");
+        Assert.Equal("3800", InputNumberPanel.Instance.value);
+        session.Run("InputNumberPanel Sure");
+        Assert.Equal(3.8f, lines.left.length, 3);
+        Assert.Equal(0f, lines.right.length, 2);
+        EndSelection(session);
+    }
+
+    [Fact]
+    public void OverlappingCabinetsOfASolriTiaPlanAreOutlinedInRedWithTheAlertUntilMovedApart()
     {
         var session = In3D(PlanWithTwoCabinets(), "SolriTia");
         GameObject alert = ShareMethods.GetSubGameObjectBySubName(ShareMethods.shareMethods.PCCanvasGObj, "CabinetColliderAlertPanel");
@@ -102,6 +159,18 @@ public class Select3DTests
         Assert.Equal(new[] { "F3", "F5" }, CheckCabinetCollider.changeMatPro.Select(p => p.gUID).OrderBy(g => g).ToArray());
         Assert.StartsWith("Unlit/ModelOutLine", Shader("F3"));
         Assert.Equal(new Color(200 / 255f, 90 / 255f, 90 / 255f, 1), ShareMethods.GetProduct3DGObj("F5").transform.GetChild(0).Find("Furniture").GetComponent<Renderer>().material.GetColor("_OutlineColor"));
+
+        // F3 typed 100 mm from its wall's far end stands 0.1 m clear of F5: both get the opaque
+        // model shader back and the alert goes.
+        TapOn(session, "F3", OnSide + new Vector3(0, 0, 1));
+        Assert.Equal("F3", DrawWallSizeInfo.current.currentObj.name);
+        PressButton(session, "right");
+        TypeAndConfirm(session, "del", "del", "del", "1", "0", "0");
+        Assert.False(alert.activeSelf);
+        Assert.Empty(CheckCabinetCollider.changeMatPro);
+        Assert.Equal("Custom/RotateUVsV2", Shader("F3"));
+        Assert.Equal("Custom/RotateUVsV2", Shader("F5"));
+        EndSelection(session);
     }
 
     [Fact]

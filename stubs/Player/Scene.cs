@@ -77,7 +77,13 @@ public static class Scene
         draw3D.matGreen = Mat("matGreen");
         draw3D.MarginInputParent = marginInputParent;
         draw3D.MarginInputPrefab = Prefab("MarginInput", typeof(RectTransform), typeof(Button), typeof(Image));
-        using (EngineHost.AsAsset()) new GameObject("Text", typeof(RectTransform), typeof(Text)).transform.SetParent(draw3D.MarginInputPrefab.transform, false);
+        ((RectTransform)draw3D.MarginInputPrefab.transform).sizeDelta = new Vector2(80, 30);
+        RectTransform label;
+        using (EngineHost.AsAsset()) label = (RectTransform)new GameObject("Text", typeof(RectTransform), typeof(Text)).transform;
+        label.SetParent(draw3D.MarginInputPrefab.transform, false);
+        label.anchorMin = Vector2.zero;
+        label.anchorMax = Vector2.one;
+        label.sizeDelta = Vector2.zero;
         Child("CameraRoam", null, typeof(Camera));
         Child("CHouse3D", null, typeof(CHouse3D));
 

@@ -13,6 +13,14 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
         public void OnPointerClick(PointerEventData eventData) { onClick.Invoke(); }
+
+        /// <summary>A copy has its own click event: listeners added at run time are not copied.</summary>
+        internal override Component CloneFor(GameObject g)
+        {
+            var c = (Button)base.CloneFor(g);
+            c.onClick = new ButtonClickedEvent();
+            return c;
+        }
     }
 
     public class InputField : MonoBehaviour
