@@ -379,7 +379,8 @@ public class CHouse2D : MonoBehaviour
     /// A 2D tap (TapRecognizer on houseAnchor). A tap on a button (a ruler, a distance label) is
     /// the button's click only. In group mode the tapped product joins or leaves the
     /// multi-selection; otherwise DrawLineTo2D selects what the tap hits (UICamera.lastHit) and
-    /// shows its distance lines, or hides them when nothing is selected.
+    /// shows its distance lines, or hides them when nothing is selected; a tap on a room's floor
+    /// selects the room.
     /// </summary>
     void OnTap(TapGesture gesture)
     {
@@ -397,6 +398,10 @@ public class CHouse2D : MonoBehaviour
             return;
         }
         DrawLineTo2D.current.OnDragMoveBegin(finger, gesture.Position, My2DFingerGestureType.My2DFingerTap);
+        if (hit != null && hit.CompareTag("Floor"))
+        {
+            DrawRoomScript.drawRoomScript.TapSelectRoom(ShareMethods.GetRoomDtoDataByGUID(hit.name));
+        }
         if (DrawLineTo2D.current.currentDrawLine2DProductObj != null)
         {
             DrawLineTo2D.current.OnDragMoveUpDate(finger, gesture.Position, Vector2.zero);

@@ -41,9 +41,11 @@ public class Plan2DSelectionTests
         session.Run("tap 785 540");
         Assert.Equal(new[] { "1261", "1261", "1111", "121" }, ShownDistances());
 
-        session.Run("tap 700 700");
+        // Empty floor: the selection is cleared and the room is selected.
+        Assert.Contains("native: fnTapSelectRoom(\"R1\", \"卧室\")", session.Run("tap 700 700"));
         Assert.Null(DrawLineTo2D.current.currentDrawLine2DProductObj);
         Assert.Empty(ShownDistances());
+        Assert.Equal("R1", ShareMethods.currentClickRoomGUID);
     }
 
     [Fact]
