@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the Inspector attributes the scripts carry (no effect without the
-// editor, but [SerializeField] marks what a copy takes) and [RequireComponent].
+// editor, but [SerializeField] marks what a copy takes).
 using System;
 
 namespace UnityEngine
@@ -15,13 +15,5 @@ namespace UnityEngine
     {
         public readonly string header;
         public HeaderAttribute(string header) { this.header = header; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public readonly Type[] types;
-        public RequireComponent(Type type) { types = new[] { type }; }
-        public RequireComponent(Type type, Type type2) { types = new[] { type, type2 }; }
     }
 }

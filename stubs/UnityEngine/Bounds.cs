@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public Vector3 center { get { return c; } set { c = value; } }
         public Vector3 size { get { return e * 2f; } set { e = value * 0.5f; } }
-        public Vector3 extents { get { return e; } set { e = value; } }
         public Vector3 min { get { return c - e; } }
         public Vector3 max { get { return c + e; } }
 

@@ -20,7 +20,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         /// <summary>The texture the camera renders into instead of the screen (null: the screen).</summary>
         public RenderTexture targetTexture;
 

@@ -28,7 +28,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
     }
 
     public sealed class Coroutine : YieldInstruction

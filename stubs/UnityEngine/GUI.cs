@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         public GUIStyleState normal = new GUIStyleState();
 
-        public GUIStyle() { }
         public GUIStyle(Color textColor) { normal.textColor = textColor; }
     }
 

@@ -74,9 +74,6 @@ namespace UnityEngine
             if (type == typeof(RectTransform))
                 return transform as RectTransform ?? ToRectTransform();
             if (type == typeof(Transform)) return transform;
-            foreach (var req in type.GetCustomAttributes<RequireComponent>(true))
-                foreach (Type r in req.types)
-                    if (r != null && GetComponent(r) == null) AddComponent(r);
             var c = (Component)Activator.CreateInstance(type, true);
             AttachComponent(c);
             if (c is BoxCollider box) box.FitToMesh();
@@ -87,8 +84,6 @@ namespace UnityEngine
         IEnumerable<Component> Live() { return components.Where(c => !c.destroyed); }
 
         public T GetComponent<T>() { return Live().OfType<T>().FirstOrDefault(); }
-        public Component GetComponent(Type type) { return Live().FirstOrDefault(c => type.IsInstanceOfType(c)); }
-        public Component GetComponent(string type) { return Live().FirstOrDefault(c => c.GetType().Name == type); }
         public T[] GetComponents<T>() { return Live().OfType<T>().ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)

@@ -8,12 +8,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, Delete,
         UpArrow, DownArrow, RightArrow, LeftArrow,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        LeftControl, RightControl, LeftShift, RightShift, LeftAlt, RightAlt,
-        Mouse0, Mouse1, Mouse2
+        A, D, S, W
     }
 
     public struct Touch

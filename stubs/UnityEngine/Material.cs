@@ -14,11 +14,6 @@ namespace UnityEngine
         readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source)
-        {
-            shader = source.shader;
-            properties = new Dictionary<string, object>(source.properties);
-        }
 
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = 2000;

@@ -31,19 +31,7 @@ namespace UnityEngine
 
         /// <summary>Copies an object; for a GameObject or a component, its whole GameObject with
         /// children, placed in the scene.</summary>
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = (T)Clone(original, null);
-            Transform t = copy is GameObject g ? g.transform : (copy as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return copy;
-        }
-
-        public static Object Instantiate(Object original) { return Clone(original, null); }
 
         static Object Clone(Object original, Transform parent)
         {

@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public Vector2 anchorMin { get { return aMin; } set { Vector2 p = anchoredPosition; aMin = value; anchoredPosition = p; } }
         public Vector2 anchorMax { get { return aMax; } set { Vector2 p = anchoredPosition; aMax = value; anchoredPosition = p; } }
-        public Vector2 pivot { get { return piv; } set { piv = value; } }
 
         Rect ParentRect
         {

@@ -6,8 +6,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get { return 0.02f * timeScale; } }
-        public static float unscaledDeltaTime { get { return 0.02f; } }
-        public static float fixedDeltaTime { get { return 0.02f; } }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
     }

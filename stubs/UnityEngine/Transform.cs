@@ -100,10 +100,8 @@ namespace UnityEngine
             Vector3 q = ToParent(p);
             return parentT == null ? q : parentT.TransformPoint(q);
         }
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 
         public Vector3 InverseTransformPoint(Vector3 w) { return FromParent(parentT == null ? w : parentT.InverseTransformPoint(w)); }
-        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
@@ -127,9 +125,6 @@ namespace UnityEngine
             get { return parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); }
         }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {

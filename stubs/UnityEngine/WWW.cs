@@ -46,7 +46,6 @@ namespace UnityEngine
 
         public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : new byte[0]; } }
 
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 
         /// <summary>The downloaded image, or a blank 8x8 texture when the data is not one.</summary>
         public Texture2D texture

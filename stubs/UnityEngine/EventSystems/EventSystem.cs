@@ -45,8 +45,6 @@ namespace UnityEngine.EventSystems
 
         void OnDisable() { if (current == this) current = null; }
 
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
-
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();

@@ -12,10 +12,9 @@ namespace UnityEngine.UI
 {
     public class CanvasScaler : MonoBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize }
 
         public ScaleMode uiScaleMode = ScaleMode.ConstantPixelSize;
-        public Vector2 referenceResolution = new Vector2(1920, 1080);
     }
 
     /// <summary>Finds the active graphics of its canvas under a screen point, topmost first.</summary>

@@ -51,12 +51,6 @@ namespace UnityEngine.UI
             set { caption = value; RefreshShownValue(); }
         }
 
-        public int value
-        {
-            get { return chosen; }
-            set { chosen = System.Math.Max(0, System.Math.Min(value, options.Count - 1)); RefreshShownValue(); }
-        }
-
         public void RefreshShownValue()
         {
             if (caption != null) caption.text = chosen < options.Count ? options[chosen].text : "";
