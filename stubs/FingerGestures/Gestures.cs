@@ -5,7 +5,6 @@ using UnityEngine;
 
 public enum ContinuousGesturePhase
 {
-    None,
     Started,
     Updated,
     Ended

@@ -10,8 +10,6 @@ public class Attachment
 {
     public enum AttachmentType
     {
-        Door,
-        Window,
         Hole,
         DoubleFaceWall,
         LWinB

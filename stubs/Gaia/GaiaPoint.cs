@@ -8,12 +8,6 @@ namespace GaiaDrawingEnginee
     {
         public float X;
         public float Y;
-
-        public GaiaPoint(float x, float y)
-        {
-            X = x;
-            Y = y;
-        }
     }
 
     public static class GaiaPointExtensions

@@ -13,10 +13,8 @@ public class UIWidget : MonoBehaviour
 public class UILabel : UIWidget
 {
     public string text = "";
-    public int fontSize = 16;
 }
 
 public class UITexture : UIWidget
 {
-    public Texture mainTexture;
 }
