@@ -16,17 +16,15 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
     {
-        /// <summary>One finger: where it is and where it was at the start of the frame.</summary>
+        /// <summary>One finger: where it is.</summary>
         sealed class Finger
         {
-            public Vector2 pointer, lastPointer;
+            public Vector2 pointer;
             public bool held, down, up, touching;
             public TouchPhase phase;
         }
@@ -53,7 +51,7 @@ namespace UnityEngine
         public static void Press(int finger, float x, float y)
         {
             Finger f = fingers[finger];
-            f.pointer = f.lastPointer = new Vector2(x, y);
+            f.pointer = new Vector2(x, y);
             f.held = f.down = f.touching = true;
             f.phase = TouchPhase.Began;
         }
@@ -84,7 +82,6 @@ namespace UnityEngine
             foreach (Finger f in fingers)
             {
                 f.down = f.up = false;
-                f.lastPointer = f.pointer;
                 if (!f.held) f.touching = false;
                 else f.phase = TouchPhase.Stationary;
             }
@@ -115,7 +112,7 @@ namespace UnityEngine
                 Finger f = fingers[id];
                 if (!f.touching) continue;
                 if (index-- > 0) continue;
-                return new Touch { fingerId = id, position = f.pointer, deltaPosition = f.pointer - f.lastPointer, phase = f.phase, tapCount = 1 };
+                return new Touch { fingerId = id, position = f.pointer, phase = f.phase };
             }
             throw new System.ArgumentException("Index out of bounds.");
         }

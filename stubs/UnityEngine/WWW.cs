@@ -13,11 +13,8 @@ namespace UnityEngine
         readonly Task<byte[]> task;
         Texture2D tex;
 
-        public string url { get; private set; }
-
         public WWW(string url)
         {
-            this.url = url;
             task = Fetch(url);
         }
 

@@ -5,11 +5,10 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name { get; internal set; }
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene() { return new Scene { buildIndex = 0, name = "Main" }; }
+        public static Scene GetActiveScene() { return new Scene { buildIndex = 0 }; }
     }
 }
