@@ -44,6 +44,4 @@ public class PinchGesture : ContinuousGesture
     /// <summary>Change of the distance between the two fingers since the previous event (pixels):
     /// above 0 when they move apart, below 0 when they close.</summary>
     public float Delta;
-    /// <summary>The distance between the two fingers now (pixels).</summary>
-    public float Gap;
 }

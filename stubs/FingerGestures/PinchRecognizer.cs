@@ -29,7 +29,7 @@ public class PinchRecognizer : GestureRecognizer
         {
             if (pinching)
             {
-                Send(new PinchGesture { Phase = ContinuousGesturePhase.Ended, Position = lastCenter, StartPosition = startCenter, Fingers = FingersOf(finger0, finger1), Gap = lastGap });
+                Send(new PinchGesture { Phase = ContinuousGesturePhase.Ended, Position = lastCenter, StartPosition = startCenter, Fingers = FingersOf(finger0, finger1) });
             }
             tracking = pinching = false;
             return;
@@ -49,11 +49,11 @@ public class PinchRecognizer : GestureRecognizer
         if (!pinching && Mathf.Abs(gap - startGap) > MinDistance)
         {
             pinching = true;
-            Send(new PinchGesture { Phase = ContinuousGesturePhase.Started, Position = startCenter, StartPosition = startCenter, Fingers = FingersOf(finger0, finger1), Gap = startGap });
+            Send(new PinchGesture { Phase = ContinuousGesturePhase.Started, Position = startCenter, StartPosition = startCenter, Fingers = FingersOf(finger0, finger1) });
         }
         if (pinching && gap != lastGap)
         {
-            Send(new PinchGesture { Phase = ContinuousGesturePhase.Updated, Position = center, StartPosition = startCenter, Fingers = FingersOf(finger0, finger1), Gap = gap, Delta = gap - lastGap });
+            Send(new PinchGesture { Phase = ContinuousGesturePhase.Updated, Position = center, StartPosition = startCenter, Fingers = FingersOf(finger0, finger1), Delta = gap - lastGap });
             lastGap = gap;
             lastCenter = center;
         }
@@ -62,7 +62,7 @@ public class PinchRecognizer : GestureRecognizer
         {
             if (pinching)
             {
-                Send(new PinchGesture { Phase = ContinuousGesturePhase.Ended, Position = center, StartPosition = startCenter, Fingers = FingersOf(finger0, finger1), Gap = gap });
+                Send(new PinchGesture { Phase = ContinuousGesturePhase.Ended, Position = center, StartPosition = startCenter, Fingers = FingersOf(finger0, finger1) });
             }
             tracking = pinching = false;
         }

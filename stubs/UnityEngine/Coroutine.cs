@@ -33,8 +33,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour Owner;
-        internal IEnumerator Root;
-        internal string MethodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitOn;
         internal float resumeAt;

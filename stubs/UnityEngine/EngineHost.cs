@@ -162,7 +162,7 @@ namespace UnityEngine
                 object result = m.Invoke(m.IsStatic ? null : target, args);
                 if (result is IEnumerator routine && target != null)
                 {
-                    StartCoroutine(target, routine, m.Name);
+                    StartCoroutine(target, routine);
                     return null;
                 }
                 return result;
@@ -174,9 +174,9 @@ namespace UnityEngine
             }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { Owner = owner, Root = routine, MethodName = methodName };
+            var co = new Coroutine { Owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);

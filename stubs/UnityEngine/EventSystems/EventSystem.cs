@@ -28,8 +28,6 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public MonoBehaviour module;
-        public int index;
     }
 
     public class EventSystem : MonoBehaviour

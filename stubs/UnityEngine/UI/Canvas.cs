@@ -25,14 +25,9 @@ namespace UnityEngine.UI
             var hits = new List<RaycastResult>();
             foreach (Graphic g in GetComponentsInChildren<Graphic>())
                 if (g.enabled && g.raycastTarget && g.Contains(eventData.position))
-                    hits.Add(new RaycastResult { gameObject = g.gameObject, module = this });
+                    hits.Add(new RaycastResult { gameObject = g.gameObject });
             hits.Reverse();
-            for (int i = 0; i < hits.Count; i++)
-            {
-                RaycastResult r = hits[i];
-                r.index = resultAppendList.Count;
-                resultAppendList.Add(r);
-            }
+            resultAppendList.AddRange(hits);
         }
     }
 }
