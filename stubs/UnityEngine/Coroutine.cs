@@ -28,14 +28,11 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour Owner;
-        internal IEnumerator Root;
-        internal string MethodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitOn;
         internal float resumeAt;

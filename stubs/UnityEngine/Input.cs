@@ -8,29 +8,23 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, Delete,
         UpArrow, DownArrow, RightArrow, LeftArrow,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        LeftControl, RightControl, LeftShift, RightShift, LeftAlt, RightAlt,
-        Mouse0, Mouse1, Mouse2
+        A, D, S, W
     }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
     {
-        /// <summary>One finger: where it is and where it was at the start of the frame.</summary>
+        /// <summary>One finger: where it is.</summary>
         sealed class Finger
         {
-            public Vector2 pointer, lastPointer;
+            public Vector2 pointer;
             public bool held, down, up, touching;
             public TouchPhase phase;
         }
@@ -57,7 +51,7 @@ namespace UnityEngine
         public static void Press(int finger, float x, float y)
         {
             Finger f = fingers[finger];
-            f.pointer = f.lastPointer = new Vector2(x, y);
+            f.pointer = new Vector2(x, y);
             f.held = f.down = f.touching = true;
             f.phase = TouchPhase.Began;
         }
@@ -88,7 +82,6 @@ namespace UnityEngine
             foreach (Finger f in fingers)
             {
                 f.down = f.up = false;
-                f.lastPointer = f.pointer;
                 if (!f.held) f.touching = false;
                 else f.phase = TouchPhase.Stationary;
             }
@@ -119,7 +112,7 @@ namespace UnityEngine
                 Finger f = fingers[id];
                 if (!f.touching) continue;
                 if (index-- > 0) continue;
-                return new Touch { fingerId = id, position = f.pointer, deltaPosition = f.pointer - f.lastPointer, phase = f.phase, tapCount = 1 };
+                return new Touch { fingerId = id, position = f.pointer, phase = f.phase };
             }
             throw new System.ArgumentException("Index out of bounds.");
         }

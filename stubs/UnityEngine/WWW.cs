@@ -13,11 +13,8 @@ namespace UnityEngine
         readonly Task<byte[]> task;
         Texture2D tex;
 
-        public string url { get; private set; }
-
         public WWW(string url)
         {
-            this.url = url;
             task = Fetch(url);
         }
 
@@ -46,7 +43,6 @@ namespace UnityEngine
 
         public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : new byte[0]; } }
 
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 
         /// <summary>The downloaded image, or a blank 8x8 texture when the data is not one.</summary>
         public Texture2D texture

@@ -28,8 +28,6 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public MonoBehaviour module;
-        public int index;
     }
 
     public class EventSystem : MonoBehaviour
@@ -44,8 +42,6 @@ namespace UnityEngine.EventSystems
         void OnEnable() { current = this; }
 
         void OnDisable() { if (current == this) current = null; }
-
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
 
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {

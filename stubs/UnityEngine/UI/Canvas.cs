@@ -12,10 +12,9 @@ namespace UnityEngine.UI
 {
     public class CanvasScaler : MonoBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize }
 
         public ScaleMode uiScaleMode = ScaleMode.ConstantPixelSize;
-        public Vector2 referenceResolution = new Vector2(1920, 1080);
     }
 
     /// <summary>Finds the active graphics of its canvas under a screen point, topmost first.</summary>
@@ -26,14 +25,9 @@ namespace UnityEngine.UI
             var hits = new List<RaycastResult>();
             foreach (Graphic g in GetComponentsInChildren<Graphic>())
                 if (g.enabled && g.raycastTarget && g.Contains(eventData.position))
-                    hits.Add(new RaycastResult { gameObject = g.gameObject, module = this });
+                    hits.Add(new RaycastResult { gameObject = g.gameObject });
             hits.Reverse();
-            for (int i = 0; i < hits.Count; i++)
-            {
-                RaycastResult r = hits[i];
-                r.index = resultAppendList.Count;
-                resultAppendList.Add(r);
-            }
+            resultAppendList.AddRange(hits);
         }
     }
 }
