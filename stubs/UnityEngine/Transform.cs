@@ -125,6 +125,8 @@ namespace UnityEngine
             get { return parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); }
         }
 
+        public Vector3 right { get { return rotation * Vector3.right; } }
+
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
