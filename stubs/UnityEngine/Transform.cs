@@ -127,7 +127,6 @@ namespace UnityEngine
 
         public Vector3 right { get { return rotation * Vector3.right; } }
 
-
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
