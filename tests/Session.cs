@@ -19,6 +19,8 @@ public sealed class Session
         Player = new Player(DataPath, printed);
         // The server stand-in, on a free port; the ServerAddress setting points at it.
         PlayerPrefs.SetString("ServerAddress", Server.OnFreePort(printed).Address);
+        string folder = DataPath;
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => { try { Directory.Delete(folder, true); } catch (IOException) { } };
     }
 
     /// <summary>What was printed since the last Run began (frames and the server's requests too).</summary>
