@@ -7,17 +7,6 @@ using Xunit;
 /// <summary>3D edits: doors and windows, the selected object, custom images, double-tap info, skirting and crown lines.</summary>
 public class Edit3DTests
 {
-    static Session In3D(string plan = null, string roomGUID = null)
-    {
-        var session = new Session();
-        session.Player.SendPlan(plan ?? Session.ExamplePlan);
-        if (roomGUID != null)
-            DrawRoomScript.drawRoomScript.TapSelectRoom(ShareMethods.GetRoomDtoDataByGUID(roomGUID));
-        session.Run("Go3DScript Go3DSetDefault false");
-        session.Run("frame 3");
-        return session;
-    }
-
     static string Json(string methodType, string paramsAry = "{}")
     {
         return "{\"methodType\":\"" + methodType + "\",\"paramsAry\":" + paramsAry + "}";
@@ -31,7 +20,7 @@ public class Edit3DTests
     [Fact]
     public void DoorsWindowsAndHolesAreEditedIn3DByTheirName()
     {
-        var session = In3D();
+        var session = Session.In3D();
         string told = session.Run("CHouse3D Modification3DHouseWinDoor " + Json("mirror_3DDoorAndWindow", "{\"MirrorValue\":\"1\"}") + " D1");
         session.Run("CHouse3D Modification3DHouseWinDoor " + Json("sure_3DDoorAndWindow", "{\"length\":1500,\"width\":240,\"height\":1500,\"margin\":1200}") + " N1");
         session.Run("CHouse3D Modification3DHouseWinDoor " + Json("delete_3DWallHole") + " H1");
@@ -50,7 +39,7 @@ public class Edit3DTests
     [Fact]
     public void TheSelected3DProductIsRotatedMirroredMovedLitCopiedAndDeleted()
     {
-        var session = In3D();
+        var session = Session.In3D();
         session.Run("CHouse3D currentChooseProduct CHouse3D/F2");
         session.Run("CHouse3D Modification3DHouseParams " + Json("rotation_3DProduct", "{\"angle\":90}"));
         session.Run("CHouse3D Modification3DHouseParams " + Json("mirror_3DProduct", "{\"MirrorValue\":\"1\"}"));
@@ -87,7 +76,7 @@ public class Edit3DTests
     [Fact]
     public void ACustomImageTakesANewLayoutAndIsDeleted()
     {
-        var session = In3D();
+        var session = Session.In3D();
         GameObject image = GameObject.Find("CHouse3D/I1");
         Assert.Equal("CustomImage", image.tag);
         Assert.Equal(new Vector3(0.8f, 0.6f, 1f), image.transform.localScale);
@@ -126,7 +115,7 @@ public class Edit3DTests
                 coordinate = item[3], angle = 0, marginFloor = 150, lightRange = 2.5, lightness = 0.8, DeleteStatus = 0 }));
             catalogue.Add(JObject.FromObject(new { ID = item[1], CategoryID = 22300, proSort = item[2], SmallImageURL = "" }));
         }
-        var session = In3D(plan.ToString());
+        var session = Session.In3D(plan.ToString());
 
         string spot = DoubleTap(session, ShareMethods.GetProduct3DGObj("L1"));
         string ceilingLight = DoubleTap(session, ShareMethods.GetProduct3DGObj("L2"));
@@ -149,7 +138,7 @@ public class Edit3DTests
     [Fact]
     public void TheSameMaterialFlagIsSetOnlyWhenAnotherLiveItemOfTheRoomHasTheSameModel()
     {
-        var session = In3D(roomGUID: "R2");
+        var session = Session.In3D(roomGUID: "R2");
         RoomProductDto sofa = ShareMethods.GetProductDataByGUID("F2");
         RoomProductDto cabinet = ShareMethods.GetProductDataByGUID("F3");
         sofa.isMiniVersion = true;
@@ -175,7 +164,7 @@ public class Edit3DTests
     [Fact]
     public void SkirtingAndCrownLinesAreBuiltChangedAndDeletedForTheRoomAFaceLooksInto()
     {
-        var session = In3D(roomGUID: "R2");
+        var session = Session.In3D(roomGUID: "R2");
         Assert.Equal(0.8f, Strip("W7_b_tijiaoxian").localScale.y, 3);
         Assert.Equal(0.4f, Strip("W7_b_tijiaoxian").position.y, 3);
         Assert.Equal(2.5f, Strip("W7_b_dingxian").position.y, 3);
@@ -222,7 +211,7 @@ public class Edit3DTests
         cabinet["zhuZiTiJiaoXianHeight"] = 100;
         cabinet["zhuZiDingXianID"] = "4002";
         cabinet["zhuZiDingXianHeight"] = 50;
-        var session = In3D(plan.ToString(), "R2");
+        var session = Session.In3D(plan.ToString(), "R2");
         Assert.Equal(0.1f, Strip("F3_a_tijiaoxian").GetComponentInChildren<MeshFilter>().mesh.bounds.size.y, 3);
 
         session.Run("CHouse3D curTiJiaoXianAndDingXian tijiaoxianParent/F3_a_tijiaoxian");

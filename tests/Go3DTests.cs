@@ -6,17 +6,6 @@ using Xunit;
 /// <summary>Going to 3D and back, the 3D camera's gestures and the cloud-render view.</summary>
 public class Go3DTests
 {
-    static Session In3D(string plan = null, string roomGUID = null)
-    {
-        var session = new Session();
-        session.Player.SendPlan(plan ?? Session.ExamplePlan);
-        if (roomGUID != null)
-            DrawRoomScript.drawRoomScript.TapSelectRoom(ShareMethods.GetRoomDtoDataByGUID(roomGUID));
-        session.Run("Go3DScript Go3DSetDefault false");
-        session.Run("frame 3");
-        return session;
-    }
-
     static GameObject Wall3D(string guid) { return CHouse3D.all3DWallParent.Single(w => w != null && w.name == guid); }
 
     static float OrbitDistance() { return GlobalObject.camera3D.GetComponent<TBOrbit>().IdealDistance; }
@@ -56,7 +45,7 @@ public class Go3DTests
     [Fact]
     public void Back2DClearsThe3DSelectionAndReturnsToThe2DView()
     {
-        var session = In3D(roomGUID: "R2");
+        var session = Session.In3D(roomGUID: "R2");
         string told = session.Run("CHouse3D Back2D true");
 
         Assert.Contains("native: fnUndoOrRedoDisplayStatus(\"{\"canUndo\":false,\"canRedo\":false}\")", told);
@@ -73,7 +62,7 @@ public class Go3DTests
     [Fact]
     public void APinchZoomsTheOrbitCameraAndADragPansIt()
     {
-        var session = In3D();
+        var session = Session.In3D();
         Assert.Equal(10f, OrbitDistance());
 
         Assert.Contains("native: fnfinishScaleRoom()", session.Run("pinch 300"));
@@ -93,7 +82,7 @@ public class Go3DTests
     [Fact]
     public void APinchStopsAtTheCameraLimits()
     {
-        var session = In3D();
+        var session = Session.In3D();
         for (int i = 0; i < 5; i++) session.Run("pinch 600");
         Assert.Equal(1f, OrbitDistance());
         for (int i = 0; i < 15; i++) session.Run("pinch -150");
@@ -103,7 +92,7 @@ public class Go3DTests
     [Fact]
     public void TheCloudRenderViewReportsWhetherTheCameraStandsOverTheRoom()
     {
-        var session = In3D(roomGUID: "R2");
+        var session = Session.In3D(roomGUID: "R2");
         session.Run("CHouse3D SetCurCloudRenderStatus 1");
         Camera camera = GlobalObject.camera3D;
 
@@ -130,7 +119,7 @@ public class Go3DTests
     {
         JObject plan = JObject.Parse(Session.ExamplePlan);
         plan["HouseLayoutSolution"]["RoomProductDtoList"][0]["productID"] = "9999";
-        var session = In3D(plan.ToString());
+        var session = Session.In3D(plan.ToString());
         session.Run("CHouse3D Back2D true");
         ShareMethods.GetWallDataByGUID("W6").DeleteStatus = 1;
         string told = session.Run("Go3DScript Go3DSetDefault false");

@@ -22,15 +22,6 @@ public class ModelsTests
         return plan.ToString();
     }
 
-    static Session In3D(string plan)
-    {
-        var session = new Session();
-        session.Player.SendPlan(plan);
-        session.Run("Go3DScript Go3DSetDefault false");
-        session.Run("frame 3");
-        return session;
-    }
-
     static Transform Model(string guid) { return ShareMethods.GetProduct3DGObj(guid).transform.GetChild(0); }
 
     [Fact]
@@ -123,7 +114,7 @@ public class ModelsTests
     [Fact]
     public void RefreshWallHoleObjGivesAWallWithoutItsHoleANewStencilAndTheMaskWithIt()
     {
-        var session = In3D(Session.ExamplePlan);
+        var session = Session.In3D(Session.ExamplePlan);
         GameObject wallA = Wall3D("W6").transform.Find("WallMesh_A").gameObject;
         Mat(wallA).SetInt("_Stencil", 1);
         int next = DownloadAndCreateAssect.Stencil, nextQueue = DownloadAndCreateAssect.RenderQueen;
@@ -142,7 +133,7 @@ public class ModelsTests
     {
         // The house moved 2.5 m along plan y, so wall W4 runs along x through the origin; the
         // cabinet F3 stands on it 2.17 m from the origin, as far as its rays start from its centre.
-        In3D(PlanWith(p =>
+        Session.In3D(PlanWith(p =>
         {
             foreach (JToken point in p["PointList"])
                 point["y"] = (double)point["y"] - 250;

@@ -52,6 +52,19 @@ public sealed class Session
         Assert.True(condition());
     }
 
+    /// <summary>A session with the plan (the example plan by default) in 3D, the room chosen first
+    /// as a tap on its floor chooses it, and three frames run.</summary>
+    public static Session In3D(string plan = null, string roomGUID = null)
+    {
+        var session = new Session();
+        session.Player.SendPlan(plan ?? ExamplePlan);
+        if (roomGUID != null)
+            DrawRoomScript.drawRoomScript.TapSelectRoom(ShareMethods.GetRoomDtoDataByGUID(roomGUID));
+        session.Run("Go3DScript Go3DSetDefault false");
+        session.Run("frame 3");
+        return session;
+    }
+
     /// <summary>The README's example plan.</summary>
     public static string ExamplePlan { get { return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "plan.json")); } }
 
