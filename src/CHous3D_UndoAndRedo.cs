@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LitJson;
 using UnityEngine;
 
 /// <summary>
@@ -7,7 +6,7 @@ using UnityEngine;
 /// images): each step keeps copies of the plan data an edit changed; undo and redo put them back
 /// and bring the 3D objects in line with them.
 /// </summary>
-public class CHous3D_UndoAndRedo
+public class CHous3D_UndoAndRedo : UndoRedoHistory
 {
     static CHous3D_UndoAndRedo instance;
 
@@ -22,9 +21,6 @@ public class CHous3D_UndoAndRedo
             return instance;
         }
     }
-
-    List<UndoRedoRecord> undoList = new List<UndoRedoRecord>();
-    List<UndoRedoRecord> redoList = new List<UndoRedoRecord>();
 
     /// <summary>
     /// Keeps a door/window/hole edit (the wall is null, the three openings looked up by name, and
@@ -51,44 +47,12 @@ public class CHous3D_UndoAndRedo
         Insert(new UndoRedoRecord(type, null, wall, data1, data2, data3, data4, data5, data6, data7));
     }
 
-    void Insert(UndoRedoRecord record)
+    protected override void Refresh(UndoRedoRecord record, List<object> before)
     {
-        undoList.Add(record);
-        redoList.Clear();
-        ReportStatus();
-    }
-
-    /// <summary>
-    /// Undoes the last 3D edit (a native app command).
-    /// </summary>
-    public void Undo()
-    {
-        Step(undoList, redoList);
-    }
-
-    /// <summary>
-    /// Redoes the last undone 3D edit (a native app command).
-    /// </summary>
-    public void Redo()
-    {
-        Step(redoList, undoList);
-    }
-
-    void Step(List<UndoRedoRecord> from, List<UndoRedoRecord> to)
-    {
-        if (from.Count == 0)
-        {
-            return;
-        }
-        UndoRedoRecord record = from[from.Count - 1];
-        from.RemoveAt(from.Count - 1);
-        List<object> before = record.Swap();
         for (int i = 0; i < record.targets.Count; i++)
         {
             RefreshObjects(before[i], record.targets[i]);
         }
-        to.Add(record);
-        ReportStatus();
     }
 
     /// <summary>
@@ -144,15 +108,6 @@ public class CHous3D_UndoAndRedo
     /// </summary>
     public void fnDestroyListAll()
     {
-        undoList.Clear();
-        redoList.Clear();
-    }
-
-    void ReportStatus()
-    {
-        UndoRedoDisplayStatusData status = new UndoRedoDisplayStatusData();
-        status.canUndo = undoList.Count > 0;
-        status.canRedo = redoList.Count > 0;
-        CSencesController.Instance.fnUndoOrRedoDisplayStatus(JsonMapper.ToJson(status));
+        Clear();
     }
 }
