@@ -162,26 +162,21 @@ public class CHouse2D : MonoBehaviour
     }
 
     /// <summary>
-    /// A wall: its outline, thickness/2 to both sides of the line between its points, joined at
-    /// each point to the neighbouring walls, and its doors, windows and holes. The outline runs
-    /// outer begin corner, begin point, inner begin corner, inner end corner, end point, outer end
-    /// corner, so that its closing edge is the outer face (the side away from the wall's room),
-    /// as CreateCADdata reads it.
+    /// A wall: its outline (ShareMethods.GetWallVertexs: the line between its points one face, the
+    /// whole thickness on its right, joined to the neighbouring walls), and its doors, windows
+    /// and holes. The outline runs from the line's begin corner round the body, so that its
+    /// closing edge is the line's face (the side away from the wall's room), as CreateCADdata
+    /// reads it.
     /// </summary>
     GameObject CreateWallGObj(RoomWallDto wall)
     {
         GameObject obj = NewChild(wall.gUID, GlobalObject.lines, "Wall");
         Vector2 begin = wall.MyBPV2(), end = wall.MyEPV2();
         Vector2 dir = (end - begin).normalized;
-        Vector2 side = new Vector2(-dir.y, dir.x) * ((float)wall.thickness / 2f);
-        Vector2 leftBegin, rightBegin, leftEnd, rightEnd;
-        WallCorners(wall, wall.BeginPointGUID, end, out leftBegin, out rightBegin);
-        WallCorners(wall, wall.EndPointGUID, begin, out rightEnd, out leftEnd);
-        bool leftOuter = ShareMethods.GetLoactionInRoomInside((begin + end) / 2f + side + side.normalized) == null
-            && ShareMethods.GetLoactionInRoomInside((begin + end) / 2f - side - side.normalized) != null;
-        List<Vector2> corners = leftOuter
-            ? new List<Vector2> { leftBegin, begin, rightBegin, rightEnd, end, leftEnd }
-            : new List<Vector2> { rightBegin, begin, leftBegin, leftEnd, end, rightEnd };
+        List<Vector2> bounding, boundingToDrawPanel;
+        RoomPointDto beginPoint, endPoint;
+        List<Vector2> vertexs = ShareMethods.GetWallVertexs(wall, out bounding, out boundingToDrawPanel, out beginPoint, out endPoint);
+        List<Vector2> corners = new List<Vector2> { vertexs[3], vertexs[0], vertexs[1], vertexs[2] };
         List<Vector3> outline = new List<Vector3>();
         foreach (Vector2 c in corners)
         {
@@ -191,7 +186,8 @@ public class CHouse2D : MonoBehaviour
         obj.AddComponent<MeshCollider>();
         // The wall's back sprite, just behind its outline: what a ruler to the wall is measured on.
         GameObject back = NewChild("Sprite_B", obj, "Wall");
-        back.transform.localPosition = new Vector3((begin.x + end.x) / 2, (begin.y + end.y) / 2, PlatformDefaultValue.wallZNum + 1);
+        Vector2 middle = ShareMethods.WallBodyPoint(wall, Vector2.Distance(begin, end) / 2);
+        back.transform.localPosition = new Vector3(middle.x, middle.y, PlatformDefaultValue.wallZNum + 1);
         back.transform.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg);
         back.AddComponent<BoxCollider>().size = new Vector3(Vector2.Distance(begin, end), (float)wall.thickness, 1);
 
@@ -220,71 +216,9 @@ public class CHouse2D : MonoBehaviour
     }
 
     /// <summary>
-    /// The wall's two outline corners at one of its points (pointGUID), seen from the point along
-    /// the wall towards other: left and right of that direction. Each side meets the nearest
-    /// neighbouring wall on that side, where their faces cross; with no neighbour there, or one in
-    /// line, the corner is thickness/2 straight out from the point.
-    /// </summary>
-    static void WallCorners(RoomWallDto wall, string pointGUID, Vector2 other, out Vector2 left, out Vector2 right)
-    {
-        Vector2 p = ShareMethods.GetPointDataByGUID(pointGUID).MyV2();
-        Vector2 d = (other - p).normalized;
-        float half = (float)wall.thickness / 2f;
-        left = p + new Vector2(-d.y, d.x) * half;
-        right = p + new Vector2(d.y, -d.x) * half;
-        RoomWallDto leftWall = null, rightWall = null;
-        float leftTurn = 360f, rightTurn = 360f;
-        Vector2 leftDir = Vector2.zero, rightDir = Vector2.zero;
-        foreach (RoomWallDto w in ShareMethods.currentProgramData.WallList)
-        {
-            if (w == wall || w.DeleteStatus != 0 || (w.BeginPointGUID != pointGUID && w.EndPointGUID != pointGUID))
-            {
-                continue;
-            }
-            Vector2 e = ((w.BeginPointGUID == pointGUID ? w.MyEPV2() : w.MyBPV2()) - p).normalized;
-            float turn = Mathf.Atan2(d.x * e.y - d.y * e.x, Vector2.Dot(d, e)) * Mathf.Rad2Deg;
-            turn = turn < 0 ? turn + 360f : turn;
-            if (turn > 0 && turn < leftTurn)
-            {
-                leftTurn = turn;
-                leftWall = w;
-                leftDir = e;
-            }
-            if (turn > 0 && 360f - turn < rightTurn)
-            {
-                rightTurn = 360f - turn;
-                rightWall = w;
-                rightDir = e;
-            }
-        }
-        if (leftWall != null)
-        {
-            left = FacesCross(left, d, p + new Vector2(leftDir.y, -leftDir.x) * ((float)leftWall.thickness / 2f), leftDir, left);
-        }
-        if (rightWall != null)
-        {
-            right = FacesCross(right, d, p + new Vector2(-rightDir.y, rightDir.x) * ((float)rightWall.thickness / 2f), rightDir, right);
-        }
-    }
-
-    /// <summary>
-    /// Where the line through a along da crosses the line through b along db; otherwise (parallel)
-    /// the given fallback.
-    /// </summary>
-    static Vector2 FacesCross(Vector2 a, Vector2 da, Vector2 b, Vector2 db, Vector2 fallback)
-    {
-        float cross = da.x * db.y - da.y * db.x;
-        if (Mathf.Abs(cross) < 0.0001f)
-        {
-            return fallback;
-        }
-        float t = ((b.x - a.x) * db.y - (b.y - a.y) * db.x) / cross;
-        return a + da * t;
-    }
-
-    /// <summary>
-    /// A door, window or hole on its wall: centred distanceFromStart from the wall's begin point,
-    /// as wide as its realSize and as deep as the wall.
+    /// A door, window or hole on its wall: at the point of the wall's line distanceFromStart from
+    /// its begin point (what its distances along the wall are measured from), its collider over
+    /// the wall's body, as wide as its realSize and as deep as the wall.
     /// </summary>
     void CreateOpeningGObj(GameObject wallObj, RoomWallDto wall, string guid, string tag, int type, double distanceFromStart, string realSize)
     {
@@ -294,7 +228,9 @@ public class CHouse2D : MonoBehaviour
         obj.transform.localPosition = new Vector3(center.x, center.y, PlatformDefaultValue.wallZNum - 1);
         obj.transform.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(end.y - begin.y, end.x - begin.x) * Mathf.Rad2Deg);
         float width = float.Parse(realSize.Split('_')[0]) / ShareMethods.furnitureScale;
-        obj.AddComponent<BoxCollider>().size = new Vector3(width, (float)wall.thickness, 1);
+        BoxCollider collider = obj.AddComponent<BoxCollider>();
+        collider.size = new Vector3(width, (float)wall.thickness, 1);
+        collider.center = new Vector3(0, -(float)wall.thickness / 2, 0);
         FurnitureInfo3D info = obj.AddComponent<FurnitureInfo3D>();
         info.myType = type;
         info.myProGUID = guid;

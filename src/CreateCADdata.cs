@@ -107,11 +107,12 @@ public class CreateCADdata : MonoBehaviour {
 
 				List<line> needRemove = new List<line>();
 				// At a joint shared with other walls, the end-cap edge that passes within 1 unit
-				// of the joint lies inside the wall junction, so it is dropped from the outline.
+				// of the joint lies inside the wall junction, so it is dropped from the outline;
+				// the face on the wall's line passes both ends and stays.
 				if(BP.GetAllRelationPointGUIDs().Count > 1) {
 					foreach(var item in LineList_FS) {
 						float distance = DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(item.point1, item.point2, BP.MyV2());
-						if(distance < 1) {
+						if(distance < 1 && DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(item.point1, item.point2, EP.MyV2()) >= 1) {
 							needRemove.Add(item);
 						}
 					}
@@ -119,7 +120,7 @@ public class CreateCADdata : MonoBehaviour {
 				if(EP.GetAllRelationPointGUIDs().Count > 1) {
 					foreach(var item in LineList_FS) {
 						float distance = DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(item.point1, item.point2, EP.MyV2());
-						if(distance < 1) {
+						if(distance < 1 && DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(item.point1, item.point2, BP.MyV2()) >= 1) {
 							needRemove.Add(item);
 						}
 					}

@@ -616,7 +616,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             if (wall != null)
             {
                 double distance = door != null ? door.distanceFromStart : win != null ? win.distanceFromStart : hole.distanceFromStart;
-                at = Vector2.MoveTowards(wall.MyBPV2(), wall.MyEPV2(), (float)distance);
+                at = ShareMethods.WallBodyPoint(wall, (float)distance);
                 realSize = door != null ? door.realSize : win != null ? win.realSize : hole.realSize;
                 marginFloor = door != null ? door.marginFloor : win != null ? win.marginFloor : hole.marginFloor;
             }
@@ -759,7 +759,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
     /// <summary>
     /// A door, window or hole has arrived: its placement joins its wall's data, the 2D plan shows
-    /// it, and in 3D its model stands in its wall, distanceFromStart along it.
+    /// it, and in 3D its model stands in its wall's body, distanceFromStart along it.
     /// </summary>
     void PlaceOpening(Products pro, string guid, string wallGUID, string realSize, double distanceFromStart, float marginFloor, int myType)
     {
@@ -786,7 +786,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         GameObject xnt;
         GameObject obj = CreateModelPlaceholder(guid, pro, realSize, myType, false, out xnt);
         Vector2 b = wall.MyBPV2(), e = wall.MyEPV2();
-        obj.transform.position = PlanTo3D(Vector2.MoveTowards(b, e, (float)distanceFromStart), marginFloor);
+        obj.transform.position = PlanTo3D(ShareMethods.WallBodyPoint(wall, (float)distanceFromStart), marginFloor);
         obj.transform.rotation = Quaternion.Euler(0, -Mathf.Atan2(e.y - b.y, e.x - b.x) * Mathf.Rad2Deg, 0);
         obj.transform.SetParent(wall3D.transform, true);
     }

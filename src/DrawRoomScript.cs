@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
@@ -359,8 +360,9 @@ public partial class DrawRoomScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Writes each wall's length in mm on it ("WallMarkingLine" label beside the wall): the
-	/// centre-line length, or with InteriorWall the length less the wall thickness.
+	/// Writes each wall's length in mm on it ("WallMarkingLine" label beside the wall): the length
+	/// of the middle of its body, or with InteriorWall of its body's face (the room side), each
+	/// between the neighbouring walls.
 	/// </summary>
 	public void ReloadWallMarkingLine()
 	{
@@ -376,10 +378,13 @@ public partial class DrawRoomScript : MonoBehaviour {
 				continue;
 			}
 			Vector2 b = wall.MyBPV2(), e = wall.MyEPV2();
-			float length = Vector2.Distance(b, e);
+			List<Vector2> bounding, boundingToDrawPanel;
+			RoomPointDto beginPoint, endPoint;
+			List<Vector2> outline = ShareMethods.GetWallVertexs(wall, out bounding, out boundingToDrawPanel, out beginPoint, out endPoint);
+			float length = Vector2.Distance((outline[0] + outline[3]) / 2, (outline[1] + outline[2]) / 2);
 			if (wallMarkingLineType == WallMarkingLine.InteriorWall)
 			{
-				length -= (float)wall.thickness;
+				length = Vector2.Distance(outline[0], outline[1]);
 			}
 			GameObject mark = ShareMethods.GetSubGameObjectBySubName(wallObj, "WallMarkingLine");
 			if (mark == null)

@@ -41,11 +41,12 @@ public class ShareMathD
     }
 
     /// <summary>
-    /// The direction from a to b, in degrees, 0 to 360 counter-clockwise from +x.
+    /// The direction from b to a, in degrees, 0 to 360 counter-clockwise from +x (a ruler leg at
+    /// a turned by this + 180 runs towards b).
     /// </summary>
     public float anglefromLine(Vector2 a, Vector2 b)
     {
-        float angle = Mathf.Atan2(b.y - a.y, b.x - a.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(a.y - b.y, a.x - b.x) * Mathf.Rad2Deg;
         return angle < 0 ? angle + 360f : angle;
     }
 

@@ -302,20 +302,107 @@ public class ShareMethods : MonoBehaviour
     }
 
     /// <summary>
-    /// The wall's outline on the plan, thickness/2 to both sides of the line between its points:
-    /// [0] begin and [1] end on the left of begin->end, [2] end and [3] begin on the right. The
-    /// bounding lists are the same four points.
+    /// The wall's outline on the plan: the line between its points is one face and its whole
+    /// thickness lies on the right of begin->end (the side the distance lines of DrawLineTo2D and
+    /// DrawWallSizeInfo take off), joined at each point to the neighbouring walls: [0] begin and
+    /// [1] end of the body's face, [2] end and [3] begin of the line's face. The bounding lists
+    /// are the same four points.
     /// </summary>
     public static List<Vector2> GetWallVertexs(RoomWallDto wall, out List<Vector2> wallBoundingPoint, out List<Vector2> wallBoundingPointToDrawPanel, out RoomPointDto beginPoint, out RoomPointDto endPoint)
     {
         GetWallBeginAndEndPoint(wall, out beginPoint, out endPoint);
-        Vector2 begin = beginPoint.MyV2(), end = endPoint.MyV2();
-        Vector2 dir = (end - begin).normalized;
-        Vector2 side = new Vector2(-dir.y, dir.x) * ((float)wall.thickness / 2f);
-        List<Vector2> vertexs = new List<Vector2> { begin + side, end + side, end - side, begin - side };
+        Vector2 lineBegin, bodyBegin, bodyEnd, lineEnd;
+        WallCorners(wall, wall.BeginPointGUID, endPoint.MyV2(), out lineBegin, out bodyBegin);
+        WallCorners(wall, wall.EndPointGUID, beginPoint.MyV2(), out bodyEnd, out lineEnd);
+        List<Vector2> vertexs = new List<Vector2> { bodyBegin, bodyEnd, lineEnd, lineBegin };
         wallBoundingPoint = new List<Vector2>(vertexs);
         wallBoundingPointToDrawPanel = new List<Vector2>(vertexs);
         return vertexs;
+    }
+
+    /// <summary>
+    /// The wall's two outline corners at one of its points (pointGUID), seen from the point along
+    /// the wall towards other: left and right of that direction. Each side meets the nearest
+    /// neighbouring wall on that side, where their faces cross; with no neighbour there, or one in
+    /// line, the corner is straight out from the point.
+    /// </summary>
+    static void WallCorners(RoomWallDto wall, string pointGUID, Vector2 other, out Vector2 left, out Vector2 right)
+    {
+        Vector2 p = GetPointDataByGUID(pointGUID).MyV2();
+        Vector2 d = (other - p).normalized;
+        left = p + LeftOf(d) * FaceOffset(wall, pointGUID, true);
+        right = p - LeftOf(d) * FaceOffset(wall, pointGUID, false);
+        RoomWallDto leftWall = null, rightWall = null;
+        float leftTurn = 360f, rightTurn = 360f;
+        Vector2 leftDir = Vector2.zero, rightDir = Vector2.zero;
+        foreach (RoomWallDto w in currentProgramData.WallList)
+        {
+            if (w == wall || w.DeleteStatus != 0 || (w.BeginPointGUID != pointGUID && w.EndPointGUID != pointGUID))
+            {
+                continue;
+            }
+            Vector2 e = ((w.BeginPointGUID == pointGUID ? w.MyEPV2() : w.MyBPV2()) - p).normalized;
+            float turn = Mathf.Atan2(d.x * e.y - d.y * e.x, Vector2.Dot(d, e)) * Mathf.Rad2Deg;
+            turn = turn < 0 ? turn + 360f : turn;
+            if (turn > 0 && turn < leftTurn)
+            {
+                leftTurn = turn;
+                leftWall = w;
+                leftDir = e;
+            }
+            if (turn > 0 && 360f - turn < rightTurn)
+            {
+                rightTurn = 360f - turn;
+                rightWall = w;
+                rightDir = e;
+            }
+        }
+        if (leftWall != null)
+        {
+            left = FacesCross(left, d, p - LeftOf(leftDir) * FaceOffset(leftWall, pointGUID, false), leftDir, left);
+        }
+        if (rightWall != null)
+        {
+            right = FacesCross(right, d, p + LeftOf(rightDir) * FaceOffset(rightWall, pointGUID, true), rightDir, right);
+        }
+    }
+
+    static Vector2 LeftOf(Vector2 d)
+    {
+        return new Vector2(-d.y, d.x);
+    }
+
+    /// <summary>
+    /// How far a wall's face on the left (leftSide) or right, seen from pointGUID along the wall,
+    /// stands from its line: the thickness on the body's side (right of begin->end), else 0.
+    /// </summary>
+    static float FaceOffset(RoomWallDto wall, string pointGUID, bool leftSide)
+    {
+        return (wall.BeginPointGUID == pointGUID) != leftSide ? (float)wall.thickness : 0;
+    }
+
+    /// <summary>
+    /// Where the line through a along da crosses the line through b along db; otherwise (parallel)
+    /// the given fallback.
+    /// </summary>
+    static Vector2 FacesCross(Vector2 a, Vector2 da, Vector2 b, Vector2 db, Vector2 fallback)
+    {
+        float cross = da.x * db.y - da.y * db.x;
+        if (Mathf.Abs(cross) < 0.0001f)
+        {
+            return fallback;
+        }
+        float t = ((b.x - a.x) * db.y - (b.y - a.y) * db.x) / cross;
+        return a + da * t;
+    }
+
+    /// <summary>
+    /// The middle of the wall's body at distance along its line from the begin point.
+    /// </summary>
+    public static Vector2 WallBodyPoint(RoomWallDto wall, float distance)
+    {
+        Vector2 begin = wall.MyBPV2(), dir = (wall.MyEPV2() - begin).normalized;
+        return begin + dir * distance - LeftOf(dir) * ((float)wall.thickness / 2f);
     }
 
     /// <summary>
@@ -654,9 +741,10 @@ public class ShareMethods : MonoBehaviour
             return null;
         }
         Vector2 begin = wall.MyBPV2(), end = wall.MyEPV2();
-        Vector2 mid = (begin + end) / 2f;
-        Vector2 faceCenter = FaceCenterOnPlan(face);
-        Vector2 probe = mid + (faceCenter - mid).normalized * ((float)wall.thickness / 2f + 1f);
+        Vector2 mid = WallBodyPoint(wall, Vector2.Distance(begin, end) / 2f);
+        Vector2 across = mid - (begin + end) / 2f;
+        Vector2 faceSide = Vector2.Dot(FaceCenterOnPlan(face) - mid, across) > 0 ? across : across * -1f;
+        Vector2 probe = mid + faceSide.normalized * ((float)wall.thickness / 2f + 1f);
         foreach (RoomDto room in currentProgramData.RoomList)
         {
             if (room != null && room.DeleteStatus == 0 && room.WallGUIDList.Contains(wall.gUID) && InPolygon(RoomOutline(room), probe))
