@@ -1829,10 +1829,10 @@ public class DrawLineTo2D : MonoBehaviour
                         Vector3 proPointV3 = new Vector3(curFurniture.transform.localPosition.x, curFurniture.transform.localPosition.y, 0);
                         // The four results go into the four out flags in order, so "up" fills
                         // hasConFromLeft, "down" fills hasConFromRight, and so on.
-                        proOne = CalculateIntersectionPoint(pTmpHouse, proPointV3, proOne, "up",curFurniture, out hasConFromLeft);
-                        proTwo = CalculateIntersectionPoint(pTmpHouse, proPointV3, proTwo, "down", curFurniture, out hasConFromRight);
-                        proThree = CalculateIntersectionPoint(pTmpHouse, proPointV3, proThree, "left", curFurniture, out hasConFromUp);
-                        proFour = CalculateIntersectionPoint(pTmpHouse, proPointV3, proFour, "right", curFurniture, out hasConFromDown);
+                        proOne = CalculateIntersectionPoint(pTmpHouse, proPointV3 + new Vector3(-5, 0, 0), proOne, "up",curFurniture, out hasConFromLeft);
+                        proTwo = CalculateIntersectionPoint(pTmpHouse, proPointV3 + new Vector3(5, 0, 0), proTwo, "down", curFurniture, out hasConFromRight);
+                        proThree = CalculateIntersectionPoint(pTmpHouse, proPointV3 + new Vector3(0, -5, 0), proThree, "left", curFurniture, out hasConFromUp);
+                        proFour = CalculateIntersectionPoint(pTmpHouse, proPointV3 + new Vector3(0, 5, 0), proFour, "right", curFurniture, out hasConFromDown);
 
 
                         upTargLineJoint = new LineJoint(proOneWTV3, GlobalObject.houseAnchor.transform.TransformPoint(proOne),true);

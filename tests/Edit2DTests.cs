@@ -42,14 +42,19 @@ public class Edit2DTests
     }
 
     [Fact]
-    public void TheRoomToolsSwitchTheWallDimensionsAndEndRectangleDrawing()
+    public void TheRoomToolsSwitchTheWallDimensionsBetweenTheNeighbouringFacesAndEndRectangleDrawing()
     {
-        Session session = Start();
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        plan["HouseLayoutSolution"]["WallList"][2]["thickness"] = 12;
+        Session session = Start(plan.ToString());
         session.Run("DrawRoomScript MarkWallInter");
         GameObject mark = ShareMethods.GetSubGameObjectBySubName(Find("W2"), "WallMarkingLine");
-        Assert.Equal("4260", mark.GetComponent<UILabel>().text);
+        // W2's face in R2, from W3's face (x 388, W3 is 12 thick) to W7's (x -26), then the middle
+        // of its body.
+        Assert.Equal("4140", mark.GetComponent<UILabel>().text);
+        Assert.Equal("4520", ShareMethods.GetSubGameObjectBySubName(Find("W3"), "WallMarkingLine").GetComponent<UILabel>().text);
         session.Run("DrawRoomScript MarkWallCenter");
-        Assert.Equal("4500", mark.GetComponent<UILabel>().text);
+        Assert.Equal("4320", mark.GetComponent<UILabel>().text);
 
         session.Run("DrawRoomScript isDrawRectRoom true");
         string ended = session.Run("DrawRoomScript EndRectDrawRoom");
@@ -103,11 +108,12 @@ public class Edit2DTests
         Session session = Start();
         session.Run("DrawRoomScript ontapGObj W2");
         Edit(session, "sure_WallAndPoint", "{\"length\":3000}");
-        Assert.Equal(new Vector2(250, -250), ShareMethods.GetWallDataByGUID("W2").MyEPV2());
-        Assert.Equal("3000", ShareMethods.GetSubGameObjectBySubName(Find("W2"), "WallMarkingLine").GetComponent<UILabel>().text);
+        Assert.Equal(new Vector2(100, -250), ShareMethods.GetWallDataByGUID("W2").MyEPV2());
+        // The mark follows: the middle of W2's body, now from W3's corner to W7's slanted body.
+        Assert.Equal("2791", ShareMethods.GetSubGameObjectBySubName(Find("W2"), "WallMarkingLine").GetComponent<UILabel>().text);
 
         Edit(session, "finetuning_2DWall", "{\"changeType\":\"down\"}");
-        Assert.Equal(new Vector2(-50, -251), ShareMethods.GetWallDataByGUID("W2").MyBPV2());
+        Assert.Equal(new Vector2(400, -251), ShareMethods.GetWallDataByGUID("W2").MyBPV2());
 
         Edit(session, "delete_WallAndPoint");
         Assert.Equal(1, ShareMethods.GetWallDataByGUID("W2").DeleteStatus);

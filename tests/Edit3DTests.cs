@@ -165,34 +165,34 @@ public class Edit3DTests
     public void SkirtingAndCrownLinesAreBuiltChangedAndDeletedForTheRoomAFaceLooksInto()
     {
         var session = Session.In3D(roomGUID: "R2");
-        Assert.Equal(0.8f, Strip("W7_b_tijiaoxian").localScale.y, 3);
-        Assert.Equal(0.4f, Strip("W7_b_tijiaoxian").position.y, 3);
-        Assert.Equal(2.5f, Strip("W7_b_dingxian").position.y, 3);
+        Assert.Equal(0.8f, Strip("W7_a_tijiaoxian").localScale.y, 3);
+        Assert.Equal(0.4f, Strip("W7_a_tijiaoxian").position.y, 3);
+        Assert.Equal(2.5f, Strip("W7_a_dingxian").position.y, 3);
 
-        session.Run("CHouse3D curTiJiaoXianAndDingXian tijiaoxianParent/W7_b_tijiaoxian");
+        session.Run("CHouse3D curTiJiaoXianAndDingXian tijiaoxianParent/W7_a_tijiaoxian");
         string told = session.Run("CHouse3D ChangeTiJiaoXianAndDingXianHeight 120 true");
 
         Assert.Contains("\"canUndo\":true", told);
         Assert.Equal(120, ShareMethods.GetRoomDtoDataByGUID("R2").tiJiaoXianHeight);
         Assert.Equal(80, ShareMethods.GetRoomDtoDataByGUID("R1").tiJiaoXianHeight);
-        foreach (string name in new[] { "W7_b_tijiaoxian", "W2_a_tijiaoxian", "W3_a_tijiaoxian", "W4_a_tijiaoxian" })
+        foreach (string name in new[] { "W7_a_tijiaoxian", "W2_a_tijiaoxian", "W3_a_tijiaoxian", "W4_a_tijiaoxian" })
         {
             Assert.Equal(1.2f, Strip(name).localScale.y, 3);
             Assert.Equal(0.6f, Strip(name).position.y, 3);
         }
-        Assert.Equal(120, ShareMethods.GetWallDataByGUID("W7").WallMeshBTiJiaoXianHeight);
+        Assert.Equal(120, ShareMethods.GetWallDataByGUID("W7").WallMeshATiJiaoXianHeight);
         Assert.Equal(120, ShareMethods.GetWallDataByGUID("W2").WallMeshATiJiaoXianHeight);
-        Assert.Equal(80, ShareMethods.GetWallDataByGUID("W7").WallMeshATiJiaoXianHeight);
-        Assert.Equal(0.8f, Strip("W7_a_tijiaoxian").localScale.y, 3);
+        Assert.Equal(80, ShareMethods.GetWallDataByGUID("W7").WallMeshBTiJiaoXianHeight);
+        Assert.Equal(0.8f, Strip("W7_b_tijiaoxian").localScale.y, 3);
         Assert.Null(CHouse3D.cHouse3D.curTiJiaoXianAndDingXian);
 
         session.Run("CHouse3D curTiJiaoXianAndDingXian dingxianParent/W3_a_dingxian");
         session.Run("CHouse3D DeleteTiJiaoXianAndDingXian true");
         session.Run("frame");
-        foreach (string name in new[] { "W7_b_dingxian", "W2_a_dingxian", "W3_a_dingxian", "W4_a_dingxian" })
+        foreach (string name in new[] { "W7_a_dingxian", "W2_a_dingxian", "W3_a_dingxian", "W4_a_dingxian" })
             Assert.Null(Strip(name));
-        Assert.Equal("", ShareMethods.GetWallDataByGUID("W7").WallMeshBDingXianID);
-        Assert.NotNull(Strip("W7_a_dingxian"));
+        Assert.Equal("", ShareMethods.GetWallDataByGUID("W7").WallMeshADingXianID);
+        Assert.NotNull(Strip("W7_b_dingxian"));
         Assert.NotNull(Strip("W2_a_tijiaoxian"));
 
         // Going to 3D again builds the changed heights and no deleted line.

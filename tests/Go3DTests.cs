@@ -21,7 +21,8 @@ public class Go3DTests
         Assert.Contains("native: fnUserClickMapGoto3D()", told);
         Assert.Equal(7, CHouse3D.all3DWallParent.Count);
         Vector3[] faceA = Wall3D("W3").transform.Find("WallMesh_A").GetComponent<MeshFilter>().mesh.vertices;
-        Assert.InRange(faceA[0].x, 3.8f, 4.2f);
+        // W3's face in R2: its body (x 3.76 to 4) lies on the room's side of its line.
+        Assert.Equal(3.76f, faceA[0].x, 3);
         Assert.Equal(2.8f, faceA[0].y);
         Assert.Equal(faceA[0].x, faceA[3].x);
         Assert.Equal(0f, faceA[3].y);
@@ -40,6 +41,24 @@ public class Go3DTests
         Assert.True(ShareMethods.is3D);
         Assert.All(GlobalObject.houseAnchor.GetComponents<GestureRecognizer>(), r => Assert.False(r.enabled));
         Assert.All(CHouse3D.cHouse3D.GetComponents<GestureRecognizer>(), r => Assert.True(r.enabled));
+    }
+
+    [Fact]
+    public void The3DWallFacesMeetAtEveryCornerWithWallsOfTwoThicknesses()
+    {
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        plan["HouseLayoutSolution"]["WallList"][2]["thickness"] = 12;
+        var session = Session.In3D(plan.ToString());
+
+        // Each end of a face's foot is the end of exactly one other face: no overshoot, no notch.
+        var ends = CHouse3D.all3DWallParent.SelectMany(w => new[] { "WallMesh_A", "WallMesh_B" }.Select(f => w.transform.Find(f).GetComponent<MeshFilter>().mesh.vertices))
+            .SelectMany(v => new[] { v[2], v[3] }).Select(v => new Vector2(Mathf.Round(v.x * 1000), Mathf.Round(v.z * 1000))).ToList();
+        Assert.Equal(28, ends.Count);
+        Assert.All(ends, e => Assert.Equal(2, ends.Count(o => o == e)));
+        // W3, 12 thick, stands between the faces of W2 and W4 (y -2.26 to 2.26) on its room's side.
+        Vector3[] w3 = Wall3D("W3").transform.Find("WallMesh_A").GetComponent<MeshFilter>().mesh.vertices;
+        Assert.Equal(new[] { 3.88f, 3.88f }, new[] { w3[2].x, w3[3].x });
+        Assert.Equal(4.52f, Mathf.Abs(w3[2].z - w3[3].z), 3);
     }
 
     [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>Light layout (J20), the default light schemes (J21) and the auto sun (J22) on the
 /// living room R2 of the example plan (x -50..400, y -250..250 cm; window N1 at (400, 0), 1.5 m
-/// wide and high, 0.9 m above the floor; sofa F2 at (175, -150); wall cabinet F3 at (365, 150)).</summary>
+/// wide and high, 0.9 m above the floor; sofa F2 at (175, -150); wall cabinet F3 at (353.5, 150)).</summary>
 public class LightTests
 {
     /// <summary>The plan in 3D with a room selected, as a tap on its floor selects it
@@ -33,7 +33,7 @@ public class LightTests
     }
 
     [Fact]
-    public void LightLayoutBuildsTheRoomsLightsQuitRestoresThemAndResetRebuildsThem()
+    public void LightLayoutBuildsTheRoomsLightsFacingIntoTheRoomQuitRestoresThemAndResetRebuildsThem()
     {
         var session = In3DWithRoom(Session.ExamplePlan, "R2");
         RoomDto room = ShareMethods.GetRoomDtoDataByGUID("R2");
@@ -46,6 +46,8 @@ public class LightTests
         Transform window = GlobalObject.lightsParent.transform.Find("N1");
         Assert.Equal(1.65f, window.transform.position.y, 3);
         Assert.Equal(4f, window.transform.position.x, 0);
+        // It faces into the room (-x), as RenderLight turns it when W3's WallMesh_A is R2's face.
+        Assert.Equal(-1f, window.TransformDirection(Vector3.up).x, 3);
         Assert.True(GlobalObject.taiYang.activeSelf);
 
         // The user drops the lights, then quits: the lights as they were at opening come back and
@@ -79,12 +81,12 @@ public class LightTests
         // package, company, window lights, sun preset (null: no sun), a product the lights are over
         var schemes = new (RenderLightPackage, string, int, string, string)[]
         {
-            (RenderLightPackage.Plywood, "Acme", 1, "RenderVR_43_PlywoodOrPaint.rps", "365_150"),
-            (RenderLightPackage.Paint, "Acme", 1, "RenderVR_43_PlywoodOrPaint.rps", "365_150"),
+            (RenderLightPackage.Plywood, "Acme", 1, "RenderVR_43_PlywoodOrPaint.rps", "353.5_150"),
+            (RenderLightPackage.Paint, "Acme", 1, "RenderVR_43_PlywoodOrPaint.rps", "353.5_150"),
             (RenderLightPackage.Balance, "Acme", 1, "RenderVR_43_PlywoodOrPaint.rps", null),
             (RenderLightPackage.DefOffice, "Acme", 0, null, "175_-150"),
             // SolriTia's packages are only the SolriTia company's; for others the Plywood default.
-            (RenderLightPackage.SolriTia2, "Acme", 1, "RenderVR_43_PlywoodOrPaint.rps", "365_150"),
+            (RenderLightPackage.SolriTia2, "Acme", 1, "RenderVR_43_PlywoodOrPaint.rps", "353.5_150"),
             (RenderLightPackage.SolriTia, "SolriTia", 2, "", null),
             (RenderLightPackage.SolriTia2, "SolriTia", 1, "SolriTia2.rps", null),
         };

@@ -36,7 +36,7 @@ public class ModelsTests
         Assert.Equal(all.Select(g => g + "_3D"), Downloads.waitingLoadDic.Keys);
         Assert.Equal("2004", Downloads.waitingLoadDic["F4_3D"]);
         BoxCollider box = Downloads._3DLoadingBoxDic["F4"].GetComponent<BoxCollider>();
-        Assert.Equal(new Vector3(-3.58f, 0, -1.7f), box.transform.position);
+        Assert.Equal(new Vector3(-3.46f, 0, -1.7f), box.transform.position);
         Assert.Equal(new Vector3(1.2f, 2.2f, 0.6f), box.size);
 
         session.Run("frame 3");
@@ -45,9 +45,10 @@ public class ModelsTests
         Assert.Empty(Downloads.waitingLoadDic);
         Assert.DoesNotContain(EngineHost.SceneObjects(), g => g.name == "LoadingBox");
         Assert.Equal(new Vector3(-2.25f, 0, 0), ShareMethods.GetProduct3DGObj("F1").transform.position);
-        Assert.Equal(new Vector3(-3.58f, 0, -1.7f), ShareMethods.GetProduct3DGObj("F4").transform.position);
-        Assert.Equal(new Vector3(4f, 0.9f, 0), ShareMethods.GetProduct3DGObj("N1").transform.position);
-        Assert.Equal(new Vector3(-2.25f, 0, -2.5f), Wall3D("W1").transform.Find("H1").position);
+        Assert.Equal(new Vector3(-3.46f, 0, -1.7f), ShareMethods.GetProduct3DGObj("F4").transform.position);
+        // The window and the hole stand in their walls' bodies (W3: x 3.76 to 4, W1: y -2.5 to -2.26).
+        Assert.Equal(new Vector3(3.88f, 0.9f, 0), ShareMethods.GetProduct3DGObj("N1").transform.position);
+        Assert.Equal(new Vector3(-2.25f, 0, -2.38f), Wall3D("W1").transform.Find("H1").position);
         Assert.Same(Wall3D("W7").transform, ShareMethods.GetProduct3DGObj("D1").transform.parent);
         Assert.Same(Wall3D("W6").transform, ShareMethods.GetProduct3DGObj("F4").transform.parent);
         Assert.Equal(new Vector3(1.2f, 2.2f, 0.6f), Model("F4").Find("Furniture").GetComponent<BoxCollider>().size);

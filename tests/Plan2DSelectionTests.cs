@@ -5,7 +5,8 @@ using Xunit;
 /// <summary>2D taps and drags on the example plan: selection with distance lines (J3), group
 /// multi-select (J4), rulers (J5) and typed distances (J6). The 2D camera shows plan (x, y) at
 /// screen (960 + x, 540 + y): the bed is at plan (-225, 0), the sofa (175, -150), the cabinet
-/// (365, 150), the door (-50, 0).</summary>
+/// (353.5, 150), the door (-50, 0). The walls' lines are their outer faces; W7, shared by the
+/// two rooms, has its body on R2's side (x -50..-26).</summary>
 public class Plan2DSelectionTests
 {
     static Session Start()
@@ -27,19 +28,21 @@ public class Plan2DSelectionTests
     static UILabel[] Rulers() { return DrawRoomScript.drawRoomScript.biaoChi.GetComponentsInChildren<UILabel>(); }
 
     [Fact]
-    public void ATapSelectsTheBedWithItsDistancesWhichFollowADragAndATapOnTheFloorClearsIt()
+    public void ATapSelectsTheBedWithItsDistancesToTheDrawnWallFacesWhichFollowADragAndATapOnTheFloorClearsIt()
     {
         var session = Start();
         session.Run("tap 735 540");
         Assert.Same(Find("F1"), DrawLineTo2D.current.currentDrawLine2DProductObj);
         Assert.Contains(session.Run("draw").Split('\n'), l => l.StartsWith("GL QUADS (-315, -99.99, -8)-(-315, -100.01, -8)-(-135, -100.01, -8)") && l.Contains("RGBA(0.000, 1.000, 0.000"));
-        Assert.Equal(new[] { "1261", "1261", "612", "612" }, ShownDistances());
+        // The bed (x -315..-135, y -100..100) to the faces of W5 and W1 (y 226, -226) and W6
+        // (x -376); to the right the line runs through W7 to R2's face (x -26).
+        Assert.Equal(new[] { "1260", "1260", "610", "1090" }, ShownDistances());
 
         session.Run("drag 735 540 785 540");
         Assert.Equal(-175, Find("F1").transform.localPosition.x, 3);
         Assert.Equal(-175, ZFTools.ConventStringToVector2(ShareMethods.GetProductDataByGUID("F1").coordinate).x, 3);
         session.Run("tap 785 540");
-        Assert.Equal(new[] { "1261", "1261", "1111", "121" }, ShownDistances());
+        Assert.Equal(new[] { "1260", "1260", "1110", "590" }, ShownDistances());
 
         // Empty floor: the selection is cleared and the room is selected.
         Assert.Contains("native: fnTapSelectRoom(\"R1\", \"卧室\")", session.Run("tap 700 700"));
@@ -72,7 +75,7 @@ public class Plan2DSelectionTests
     }
 
     [Fact]
-    public void MeasureModeDrawsItemAndWallRulersAndATapOnARulerSendsItsData()
+    public void MeasureModeDrawsItemAndWallRulersOverTheirGapsAndATapInTheGapSendsItsData()
     {
         var session = Start();
         session.Run("ShareMethods SetMeasuringDistance true");
@@ -82,13 +85,16 @@ public class Plan2DSelectionTests
         BiaoChi ruler = ShareMethods.currentProgramData.preceptBiaoChiDto.Single();
         Assert.Equal(new[] { "F2", "F1" }, new[] { ruler.OBJ1GUID, ruler.OBJ2GUID });
 
-        Assert.Contains("native: fnSendMeasureMentData(\"{\"Direction\":2,\"Distance\":2000.0,\"SelectGUID\":\"F2\",\"wallGUID\":null,\"LineData\":[{\"GUID\":\"F2\",\"ID\":\"2002\",\"SamllImageUrl\":\"\"},{\"GUID\":\"F1\",\"ID\":\"2001\",\"SamllImageUrl\":\"\"}]}\")", session.Run("tap 1125 445"));
+        // The ruler lies over the gap between the bed (x -135) and the sofa (x 65): a tap at x 40.
+        Assert.Contains("native: fnSendMeasureMentData(\"{\"Direction\":2,\"Distance\":2000.0,\"SelectGUID\":\"F2\",\"wallGUID\":null,\"LineData\":[{\"GUID\":\"F2\",\"ID\":\"2002\",\"SamllImageUrl\":\"\"},{\"GUID\":\"F1\",\"ID\":\"2001\",\"SamllImageUrl\":\"\"}]}\")", session.Run("tap 1000 440"));
 
         session.Run("tap 735 540");
-        session.Run("tap 560 640");
+        session.Run("tap 572 640");
         BiaoChi wallRuler = ShareMethods.currentProgramData.preceptBiaoChiDto.Single(b => b.WallGUID != null);
         Assert.Equal(new[] { "W6", "F1" }, new[] { wallRuler.WallGUID, wallRuler.OBJ1GUID });
-        Assert.Contains("800", Rulers().Select(l => l.text));
+        // From 5 off W6's line (x -395) to the bed's edge (x -315), its label over that gap.
+        UILabel wallLabel = Rulers().Single(l => l.text == "800");
+        Assert.InRange(wallLabel.transform.position.x, -395, -315);
     }
 
     [Fact]
@@ -137,10 +143,10 @@ public class Plan2DSelectionTests
         foreach (string key in new[] { "del", "del", "del", "1", "0", "0", "0" })
             session.Run("InputNumberPanel InputKey " + key);
         session.Run("InputNumberPanel Sure");
-        Assert.InRange(Find("F1").transform.localPosition.x, -186.5f, -185.5f);
-        Assert.Equal("998", Line(2).Find("Label").GetComponent<UILabel>().text);
+        Assert.Equal(-186, Find("F1").transform.localPosition.x, 3);
+        Assert.Equal("1000", Line(2).Find("Label").GetComponent<UILabel>().text);
 
-        session.Run("tap 910 540");
+        session.Run("tap 920 520");
         session.Run("tap 910 392");
         foreach (string key in new[] { "del", "del", "del", "del", "1", "5", "0", "0" })
             session.Run("InputNumberPanel InputKey " + key);

@@ -15,7 +15,9 @@ public class PlanTests
         Assert.Equal("17.50㎡", Find("R1").transform.Find("AreaLabel").GetComponent<UILabel>().text);
         Assert.Equal("22.50㎡", Find("R2").transform.Find("AreaLabel").GetComponent<UILabel>().text);
         Assert.Equal(7, GlobalObject.lines.transform.childCount);
-        Assert.Equal(6, ShareMethods.GetWallGObj(ShareMethods.GetWallDataByGUID("W7")).GetComponent<MeshFilter>().mesh.vertices.Length);
+        // W7 from its line (x -50) over its body to x -26, between the faces of W2 and W4.
+        Assert.Equal(new Vector3[] { new Vector3(-50, -226, -30), new Vector3(-26, -226, -30), new Vector3(-26, 226, -30), new Vector3(-50, 226, -30) },
+            ShareMethods.GetWallGObj(ShareMethods.GetWallDataByGUID("W7")).GetComponent<MeshFilter>().mesh.vertices);
 
         GameObject door = Find("D1");
         Assert.Equal("Door", door.tag);

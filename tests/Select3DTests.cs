@@ -58,7 +58,7 @@ public class Select3DTests
         JObject house = (JObject)plan["HouseLayoutSolution"];
         JObject f4 = (JObject)house["RoomProductDtoList"].Single(p => (string)p["gUID"] == "F3").DeepClone();
         f4["gUID"] = "F5";
-        f4["coordinate"] = "365_50";
+        f4["coordinate"] = "353.5_35";
         ((JArray)house["RoomProductDtoList"]).Add(f4);
         ((JArray)house["RoomList"].Single(r => (string)r["gUID"] == "R2")["RoomProductDtoGUIDList"]).Add("F5");
         return plan.ToString();
@@ -70,19 +70,20 @@ public class Select3DTests
     }
 
     [Fact]
-    public void ATapOnTheSofaOutlinesItWithItsWallDistancesAndATapOnEmptySpaceClearsIt()
+    public void ATapOnTheSofaOutlinesItWithItsDistancesToTheDrawnWallFacesAndATapOnEmptySpaceClearsIt()
     {
         var session = In3D();
         Assert.DoesNotContain("error", TapOn(session, "F2", new Vector3(0, 0.4f, 0)));
 
         Assert.Equal("F2", DrawWallSizeInfo.current.currentObj.name);
         Assert.Contains(session.Run("draw").Split('\n'), l => l.StartsWith("GL QUADS (0.697, 0, -1.95)-(0.603, 0, -1.95)"));
-        // Sofa 2.2 x 0.9 m at (1.75, -1.5); the lines end at the walls of R2 less their thickness.
+        // Sofa 2.2 x 0.9 m at (1.75, -1.5); the lines end at the drawn faces of R2's walls (W4 y 2.26,
+        // W2 y -2.26, W7 x -0.26, W3 x 3.76).
         OnWallLineJoint lines = DrawWallSizeInfo.wallLineJoint;
         Assert.False(lines.onWall);
         Assert.Equal(3.31f, lines.up.length, 3);
         Assert.Equal(0.31f, lines.down.length, 3);
-        Assert.Equal(1.39f, lines.left.length, 3);
+        Assert.Equal(0.91f, lines.left.length, 3);
         Assert.Equal(0.91f, lines.right.length, 3);
         // Only custom cabinets get the distance buttons and the red lines.
         Assert.False(DrawWallSizeInfo.showObjectBounds);
@@ -95,25 +96,26 @@ public class Select3DTests
     }
 
     [Fact]
-    public void ATapOnTheWallCabinetShowsItsDistancesAlongTheWallWithTheirButtons()
+    public void ATapOnTheWallCabinetShowsItsDistancesAlongTheWallToTheDrawnFacesWithTheirButtons()
     {
         var session = In3D();
         string told = TapOn(session, "F3", OnSide);
 
-        // F3: 1.2 m along wall W3 (z 0.9 to 2.1), 2 m high, on the floor, room 2.8 m high.
+        // F3: 1.2 m along wall W3 (z 0.9 to 2.1), 2 m high, on the floor, room 2.8 m high; the faces
+        // of W2 and W4 stand at z -2.26 and 2.26.
         OnWallLineJoint lines = DrawWallSizeInfo.wallLineJoint;
         Assert.DoesNotContain("error", told);
         Assert.True(lines.onWall);
         Assert.Equal(0.8f, lines.up.length, 3);
-        Assert.Equal(3.4f, lines.left.length, 3);
-        Assert.Equal(0.4f, lines.right.length, 3);
-        Assert.Contains(session.Run("draw").Split('\n'), l => l.StartsWith("GL QUADS (3.833, 1, -2.5)-(3.927, 1, -2.5)-(3.926, 1, 0.9)") && l.Contains("RGBA(1.000, 0.000, 0.000"));
+        Assert.Equal(3.16f, lines.left.length, 3);
+        Assert.Equal(0.16f, lines.right.length, 3);
+        Assert.Contains(session.Run("draw").Split('\n'), l => l.StartsWith("GL QUADS (3.713, 1, -2.26)-(3.807, 1, -2.26)-(3.806, 1, 0.9)") && l.Contains("RGBA(1.000, 0.000, 0.000"));
         Assert.Equal(new[] { "up", "down", "left", "right" }, new[] { "up", "down", "left", "right" }.Where(n => Button(n) != null && Button(n).gameObject.activeSelf));
         EndSelection(session);
     }
 
     [Fact]
-    public void ADistanceTypedForTheWallCabinetMovesItAlongItsWallCappedAtTheTwoGaps()
+    public void ADistanceTypedForTheWallCabinetMovesItAlongItsWallToThatGapFromTheDrawnFaceCappedAtTheTwoGaps()
     {
         var session = In3D();
         TapOn(session, "F3", OnSide);
@@ -121,17 +123,19 @@ public class Select3DTests
         Vector3 before = f3.position;
 
         PressButton(session, "right");
-        Assert.Equal("400", InputNumberPanel.Instance.value);
+        Assert.Equal("160", InputNumberPanel.Instance.value);
         TypeAndConfirm(session, "del", "del", "del", "1", "0", "0");
 
-        // F3 slides 0.3 m along W3 (world z), staying on the wall; its gaps, labels and data follow.
+        // F3 slides 0.06 m along W3 (world z) to 0.1 m from W4's face (z 2.26), staying on the wall;
+        // its gaps, labels and data follow.
         OnWallLineJoint lines = DrawWallSizeInfo.wallLineJoint;
         Assert.Equal(0.1f, lines.right.length, 3);
-        Assert.Equal(3.7f, lines.left.length, 3);
+        Assert.Equal(3.22f, lines.left.length, 3);
+        Assert.Equal(2.16f, f3.position.z + 0.6f, 3);
         Assert.Equal(before.x, f3.position.x, 4);
-        Assert.Equal(before.z + 0.3f, f3.position.z, 3);
+        Assert.Equal(before.z + 0.06f, f3.position.z, 3);
         Assert.Equal("100", Button("right").GetComponentInChildren<UnityEngine.UI.Text>().text);
-        Assert.Equal(180, ChangeProduct.GetCoordinate(ShareMethods.GetProductDataByGUID("F3").coordinate).y, 1);
+        Assert.Equal(156, ChangeProduct.GetCoordinate(ShareMethods.GetProductDataByGUID("F3").coordinate).y, 1);
 
         // On a wall up is the gap to the ceiling: the cabinet rises off the floor.
         PressButton(session, "up");
@@ -139,13 +143,14 @@ public class Select3DTests
         Assert.Equal(0.5f, lines.up.length, 3);
         Assert.Equal(0.3f, lines.down.length, 3);
 
-        // More than the two opposite gaps together (3.8 m) is capped: the cabinet reaches the far corner.
-        PressButton(session, "left");
-        session.Run("InputNumberPanel InputKey 9");
-        Assert.Equal("3800", InputNumberPanel.Instance.value);
+        // More than the two opposite gaps together (3.32 m) is capped: the cabinet reaches the far corner.
+        PressButton(session, "right");
+        foreach (string key in new[] { "del", "del", "del", "9", "9", "9", "9" })
+            session.Run("InputNumberPanel InputKey " + key);
+        Assert.Equal("3320", InputNumberPanel.Instance.value);
         session.Run("InputNumberPanel Sure");
-        Assert.Equal(3.8f, lines.left.length, 3);
-        Assert.Equal(0f, lines.right.length, 2);
+        Assert.Equal(3.32f, lines.right.length, 3);
+        Assert.Equal(0f, lines.left.length, 2);
         EndSelection(session);
     }
 
@@ -160,12 +165,12 @@ public class Select3DTests
         Assert.StartsWith("Unlit/ModelOutLine", Shader("F3"));
         Assert.Equal(new Color(200 / 255f, 90 / 255f, 90 / 255f, 1), ShareMethods.GetProduct3DGObj("F5").transform.GetChild(0).Find("Furniture").GetComponent<Renderer>().material.GetColor("_OutlineColor"));
 
-        // F3 typed 100 mm from its wall's far end stands 0.1 m clear of F5: both get the opaque
-        // model shader back and the alert goes.
+        // F3 typed 50 mm from its wall's far end (z 1.01 to 2.21) stands clear of F5 (z -0.25 to
+        // 0.95): both get the opaque model shader back and the alert goes.
         TapOn(session, "F3", OnSide + new Vector3(0, 0, 1));
         Assert.Equal("F3", DrawWallSizeInfo.current.currentObj.name);
         PressButton(session, "right");
-        TypeAndConfirm(session, "del", "del", "del", "1", "0", "0");
+        TypeAndConfirm(session, "del", "del", "del", "5", "0");
         Assert.False(alert.activeSelf);
         Assert.Empty(CheckCabinetCollider.changeMatPro);
         Assert.Equal("Custom/RotateUVsV2", Shader("F3"));

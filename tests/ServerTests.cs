@@ -44,16 +44,16 @@ public class ServerTests
         Assert.Equal("dwg", (string)request["Format"]);
         JObject cad = JObject.Parse((string)request["SolutionJsonContent"]);
 
-        // Outer face of W1 (y -262, joined at P1) cut at the hole (x -265 to -185); W7's faces cut
-        // at the door; the shared wall W7 gives the in-room dimension lines.
-        Assert.True(Has(cad["WallLineList"], -412, -262, -265, -262));
-        Assert.True(Has(cad["WallLineList"], -185, -262, -50, -262));
-        Assert.True(Has(cad["CommentsLineInRoomList"], -62, -238, -62, -45));
-        Assert.False(cad["CommentsLineInRoomList"].Any(l => (float)l["StartPointY"] == -262 || (float)l["StartPointX"] == 412));
+        // Outer face of W1 (its line, y -250) cut at the hole (x -265 to -185); W7's faces cut at
+        // the door; the shared wall W7 gives the in-room dimension lines.
+        Assert.True(Has(cad["WallLineList"], -265, -250, -400, -250));
+        Assert.True(Has(cad["WallLineList"], -50, -250, -185, -250));
+        Assert.True(Has(cad["CommentsLineInRoomList"], -26, -226, -26, -45));
+        Assert.False(cad["CommentsLineInRoomList"].Any(l => (float)l["StartPointY"] == -250 || (float)l["StartPointX"] == 400));
         // Outer dimension chains: the overall width and depth, and the window's edges on the right.
-        Assert.True(Has(cad["CommentsLineList"]["down"], 412, -422, -412, -422));
-        Assert.True(Has(cad["CommentsLineList"]["left"], -572, 262, -572, -262));
-        Assert.True(Has(cad["CommentsLineList"]["right"], 532, 75, 532, -75));
+        Assert.True(Has(cad["CommentsLineList"]["down"], 400, -410, -400, -410));
+        Assert.True(Has(cad["CommentsLineList"]["left"], -560, 250, -560, -250));
+        Assert.True(Has(cad["CommentsLineList"]["right"], 520, 75, 520, -75));
 
         var openings = cad["DoorWinHoleList"].ToDictionary(o => (int)o["Type"]);
         // The door's catalogue category 7310 makes it a double door.
