@@ -556,9 +556,9 @@ public class ZFTools {
     public static GameObject CurrentClickUIName()
     {
         PointerEventData eventData = new PointerEventData(EventSystem.current);
-        // The raycast is made at screen position (0,0), the bottom-left corner, not at the
-        // pointer. The first hit is the first entry in the event system's sorted result list.
-        eventData.position = Vector2.zero;
+        // The raycast is made at the pointer's position. The first hit is the first entry in the
+        // event system's sorted result list.
+        eventData.position = Input.mousePosition;
         List<RaycastResult> results = new List<RaycastResult>();
         EventSystem.current.RaycastAll(eventData, results);
         if (results.Count > 0)
@@ -780,9 +780,9 @@ public class ZFTools {
                 string downloadString = Encoding.UTF8.GetString(dtbuff);
                 client.Dispose();
 
-                // Takes the first dotted quad whose first part has 2 or 3 digits. With no match
+                // Takes the first dotted quad of 1 to 3 digits a part. With no match
                 // the result is an empty string, and a download failure returns null.
-                var match = Regex.Match(downloadString, @"\d{2,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}");
+                var match = Regex.Match(downloadString, @"\d{1,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}");
                 return match.Value;
             }
             catch (Exception exception)
@@ -901,14 +901,16 @@ public class ZFTools {
         string chine_num = string.Empty;
         // Each digit is followed by its place unit counted from the right, so "12" gives "一十二".
         // A zero takes no unit: it is read once before the next non-zero digit ("105" gives
-        // "一百零五") and not at the end ("10" gives "一十"); a zero in the 万 place keeps 万.
+        // "一百零五") and not at the end ("10" gives "一十"). 万 is written only when the 万 group
+        // (the four places above the units) holds a non-zero digit ("100200" gives "一十万零二百");
+        // a zero group is read as the other zeros ("300005000" gives "三亿零五千").
         // More than 9 digits runs past sArray2, and a non-digit character indexes outside chine;
         // both throw.
         for (int i = 0; i < strArr.Length; i++)
         {
             if (strArr[i] == '0' && strArr.Length > 1)
             {
-                if (strArr.Length - 1 - i == 4) chine_num += sArray2[4];
+                if (strArr.Length - 1 - i == 4 && long.Parse(inputNum) / 10000 % 10000 != 0) chine_num += sArray2[4];
                 else if (i + 1 < strArr.Length && strArr[i + 1] != '0') chine_num += chine[0];
                 continue;
             }

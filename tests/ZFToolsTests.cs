@@ -172,6 +172,8 @@ public class ZFToolsTests
     [InlineData("0", "零")]
     [InlineData("1005", "一千零五")]
     [InlineData("100200", "一十万零二百")]
+    [InlineData("100000000", "一亿")]
+    [InlineData("300005000", "三亿零五千")]
     public void NumbersAreSpelledInChineseNumerals(string number, string chinese)
     {
         ZFTools.GetChineseByNumber(number, out string value);
@@ -352,6 +354,15 @@ public class ZFToolsTests
         go.GetComponent<ContentSizeFitter>().verticalFit = ContentSizeFitter.FitMode.MinSize;
         Assert.Equal(new Vector2(60, 0), ZFTools.GetPreferredSize(go));
         Assert.Equal(60, ((RectTransform)go.transform).sizeDelta.x);
+    }
+
+    [Fact]
+    public void CurrentClickUINameIsTheUIUnderTheFinger()
+    {
+        var session = new Session();
+        session.Run("press 300 780");
+        Assert.Equal("Panel", ZFTools.CurrentClickUIName().name);
+        session.Run("release 300 780");
     }
 
     [Fact]
