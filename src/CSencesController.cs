@@ -79,6 +79,7 @@ public class CSencesController : MonoBehaviour
     {
         JObject info = JObject.Parse(json);
         customerID = (int?)info["CustomerID"] ?? 0;
+        ZFTools.SetCusotmerID(customerID);
         companyID = (int?)info["CompanyID"] ?? 0;
         companyName = (string)info["CompanyName"];
     }

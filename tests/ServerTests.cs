@@ -34,11 +34,13 @@ public class ServerTests
     public void ExportSendsThePlansCadDataAndTellsTheNativeAppItSucceeded()
     {
         Session session = LoadedPlan();
+        session.Run("CSencesController SetCustomerInfo {\"CustomerID\":7,\"CompanyID\":3,\"CompanyName\":\"x\"}");
         session.Run(Export);
         session.FramesUntil(() => session.Printed.Contains("native: fnCADExportCommitComplete"));
 
         Assert.Contains("native: fnCADExportCommitComplete(\"{\"status\":true,\"ErrorMessage\":null}\")", session.Printed);
         JObject request = Request(session, "api/ExportCAD");
+        Assert.Equal(7, (int)request["CustomerID"]);
         Assert.Equal("S1", (string)request["SolutionGUID"]);
         Assert.Equal("a@b.c", (string)request["EmailAddress"]);
         Assert.Equal("dwg", (string)request["Format"]);
