@@ -54,8 +54,19 @@ public class Player
         EngineHost.RunFrame();
     }
 
-    /// <summary>Runs one command and the frame after it; false after quit.</summary>
+    /// <summary>Runs one command and the frame after it; false after quit. A command that fails
+    /// (an instance member with no scene object, a touch without coordinates) prints the error.</summary>
     public bool Execute(string line)
+    {
+        try { return Run(line); }
+        catch (Exception e)
+        {
+            output.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
+            return true;
+        }
+    }
+
+    bool Run(string line)
     {
         line = line.Trim();
         if (line.Length == 0 || line.StartsWith("#")) return true;
@@ -149,7 +160,7 @@ public class Player
             PropertyInfo property = type.GetProperty(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
             if (methods.Count == 0 && property != null && property.GetIndexParameters().Length == 0)
             {
-                output.WriteLine("return: " + Show(EngineHost.Call(c as MonoBehaviour, property.GetGetMethod(true), null)));
+                output.WriteLine("return: " + Show(EngineHost.Call(c, property.GetGetMethod(true), null)));
                 return;
             }
             FieldInfo field = type.GetField(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
@@ -164,11 +175,12 @@ public class Player
                 return;
             }
             if (methods.Count == 0) continue;
-            foreach (MethodInfo m in methods)
+            // An overload whose parameters the words fill exactly comes first.
+            foreach (MethodInfo m in methods.OrderBy(o => o.GetParameters().Count(p => !p.IsOut) == args.Length ? 0 : 1))
             {
                 object[] values = Arguments(m.GetParameters(), rest, args);
                 if (values == null) continue;
-                object result = EngineHost.Call(c as MonoBehaviour, m, values);
+                object result = EngineHost.Call(c, m, values);
                 if (m.ReturnType != typeof(void) && !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
                     output.WriteLine("return: " + Show(result));
                 foreach (ParameterInfo p in m.GetParameters().Where(p => p.IsOut))

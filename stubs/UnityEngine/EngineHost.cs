@@ -155,14 +155,14 @@ namespace UnityEngine
 
         /// <summary>Calls a script method as the engine does: a thrown exception is logged and the
         /// frame goes on; a method that returns IEnumerator runs as a coroutine.</summary>
-        public static object Call(MonoBehaviour target, MethodInfo m, object[] args)
+        public static object Call(Component target, MethodInfo m, object[] args)
         {
             try
             {
                 object result = m.Invoke(m.IsStatic ? null : target, args);
-                if (result is IEnumerator routine && target != null)
+                if (result is IEnumerator routine && target is MonoBehaviour owner)
                 {
-                    StartCoroutine(target, routine);
+                    StartCoroutine(owner, routine);
                     return null;
                 }
                 return result;
