@@ -414,9 +414,9 @@ public class CHouse2D : MonoBehaviour
 
     /// <summary>
     /// A 2D drag (DragRecognizer on houseAnchor): it begins on what the finger went down on; a
-    /// product there becomes the selection and follows the finger, its coordinate kept in its
-    /// data and its distance lines (and rulers in measure mode) following; the drag's end hides the
-    /// lines.
+    /// product there becomes the selection and follows the finger (a member of a group with its
+    /// whole top-level group: the group's 2D node), its coordinate kept in its data and its
+    /// distance lines (and rulers in measure mode) following; the drag's end hides the lines.
     /// </summary>
     void OnDrag(DragGesture gesture)
     {
@@ -439,6 +439,13 @@ public class CHouse2D : MonoBehaviour
                 }
                 DrawRoomScript.drawRoomScript.ontapGObj = hit;
                 draggedProduct = hit;
+                HouseGroupProduct group;
+                HouseGroupProduct level1Group;
+                GroupController.Instance.GetProductInGroupAndLevel1Group(hit.name, out group, out level1Group);
+                if (level1Group != null)
+                {
+                    draggedProduct = GroupController.Instance.getGroupNodeObjIn2D(level1Group.GUID);
+                }
                 dragLastPlanPoint = PlanPoint(gesture.StartPosition);
             }
         }
@@ -449,13 +456,24 @@ public class CHouse2D : MonoBehaviour
                 return;
             }
             Vector2 planPoint = PlanPoint(gesture.Position);
-            Vector3 pos = draggedProduct.transform.localPosition + (Vector3)(planPoint - dragLastPlanPoint);
+            Vector2 move = planPoint - dragLastPlanPoint;
+            Vector3 pos = draggedProduct.transform.localPosition + (Vector3)move;
             dragLastPlanPoint = planPoint;
             draggedProduct.transform.localPosition = pos;
             RoomProductDto dto = ShareMethods.GetProductDataByGUID(draggedProduct.name);
             if (dto != null)
             {
                 dto.coordinate = pos.x + "_" + pos.y;
+            }
+            HouseGroupProduct draggedGroup = GroupController.Instance.GetHouseGroupProductByGUID(draggedProduct.name);
+            if (draggedGroup != null)
+            {
+                draggedGroup.coordinate = ChangeProduct.ToCoordinate(ChangeProduct.GetCoordinate(draggedGroup.coordinate) + move);
+                foreach (string guid in GroupController.Instance.GetGroupAllSubProduct(draggedGroup))
+                {
+                    RoomProductDto member = ShareMethods.GetProductDataByGUID(guid);
+                    member.coordinate = ChangeProduct.ToCoordinate(ChangeProduct.GetCoordinate(member.coordinate) + move);
+                }
             }
             draw.OnDragMoveUpDate(finger, gesture.Position, gesture.DeltaMove);
             if (ShareMethods.shareMethods.isMeasuringDistance)

@@ -974,6 +974,7 @@ public partial class CHouse3D : MonoBehaviour
 
     /// <summary>
     /// A 3D tap. A tap on the UI (a distance button) is the UI's only, as a pinch over it is. In
+    /// group mode the tapped product joins or leaves the multi-selection, as in 2D. In
     /// light-layout mode it selects the tapped light; otherwise it selects what it hits
     /// (DrawWallSizeInfo), which becomes the object of the 3D edit commands, and a tapped skirting
     /// or crown strip becomes the selected strip.
@@ -982,6 +983,12 @@ public partial class CHouse3D : MonoBehaviour
     {
         if (PanelManger.IsClickOnUGUI)
         {
+            return;
+        }
+        if (ShareMethods.shareMethods.isAddProductGroup)
+        {
+            DrawLineTo2D.current.onTapAddProductToGroup3D(gesture.Position);
+            ShareMethods.CheckZuHeBtnShowOrHidden();
             return;
         }
         GameObject hitGObj;

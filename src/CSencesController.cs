@@ -108,6 +108,32 @@ public class CSencesController : MonoBehaviour
         IsLock2Dand3D = isLock;
     }
 
+    /// <summary>
+    /// The native app's group button (shown by ShareMethods.CheckZuHeBtnShowOrHidden) was pressed:
+    /// the products of the multi-selection (a product already in a group brings its top-level
+    /// group, which becomes a sub-group) become a group, whose 2D and 3D nodes take their objects
+    /// so that it is outlined and moved as one, and group mode ends.
+    /// </summary>
+    public void CreateGroup()
+    {
+        List<string> guids = new List<string>();
+        foreach (GameObject obj in ShareMethods.shareMethods.currentGroupObjs)
+        {
+            HouseGroupProduct group;
+            HouseGroupProduct level1Group;
+            GroupController.Instance.GetProductInGroupAndLevel1Group(obj.name, out group, out level1Group);
+            string guid = level1Group != null ? level1Group.GUID : obj.name;
+            if (!guids.Contains(guid))
+            {
+                guids.Add(guid);
+            }
+        }
+        HouseGroupProduct newGroup = GroupController.Instance.CreateGroup(guids);
+        GroupController.Instance.getGroupNodeObjIn2D(newGroup.GUID);
+        GroupController.Instance.getGroupNodeObjIn3D(newGroup.GUID);
+        ShareMethods.shareMethods.SetAddProductGroup(false);
+    }
+
     public void getCustomerIDAndCompanyID(out int customerID, out int companyID)
     {
         customerID = this.customerID;

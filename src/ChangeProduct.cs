@@ -237,7 +237,8 @@ public class ChangeProduct
 
     /// <summary>
     /// New length, width, height (mm) and height above the floor (margin, mm) for a product, or
-    /// for a group: its members are stretched about the group centre and bottom.
+    /// for a group (realSize in plan units): its members are stretched about the group centre and
+    /// bottom.
     /// </summary>
     void ApplySize(ParamsAry p, GameObject obj, bool isRecord, bool is3D)
     {
@@ -253,7 +254,7 @@ public class ChangeProduct
             });
             return;
         }
-        Vector3 oldSize = GetSize(group.realSize);
+        Vector3 oldSize = GetSize(group.realSize) * ShareMethods.furnitureScale;
         Vector2 center = GetCoordinate(group.coordinate);
         double bottom = double.MaxValue;
         foreach (RoomProductDto dto in products)
@@ -268,10 +269,12 @@ public class ChangeProduct
             Vector2 offset = GetCoordinate(dto.coordinate) - center;
             dto.coordinate = ToCoordinate(center + new Vector2(offset.x * rx, offset.y * ry));
             Vector3 size = GetSize(dto.realSize);
-            dto.realSize = ToRealSize(size.x * rx, size.y * ry, size.z * rz);
+            // A member turned a quarter lies with its length along the group's width.
+            bool across = Mathf.RoundToInt((float)dto.angle / 90f) % 2 != 0;
+            dto.realSize = ToRealSize(size.x * (across ? ry : rx), size.y * (across ? rx : ry), size.z * rz);
             dto.marginFloor = p.margin / 10d + (dto.marginFloor - bottom) * rz;
         });
-        group.realSize = ToRealSize(p.length, p.width, p.height);
+        group.realSize = ToRealSize(p.length / ShareMethods.furnitureScale, p.width / ShareMethods.furnitureScale, p.height / ShareMethods.furnitureScale);
     }
 
     static Vector2 FineTuningMove(string changeType)
@@ -422,7 +425,7 @@ public class ChangeProduct
     /// </summary>
     public void Modification2DGroup(ParamsAry p, GameObject obj)
     {
-        ApplySize(p, obj, true, false);
+        ApplySize(p, GroupNodeOf(obj, false), true, false);
     }
 
     /// <summary>
@@ -430,7 +433,28 @@ public class ChangeProduct
     /// </summary>
     public void Modification3DGroup(ParamsAry p, GameObject obj)
     {
-        ApplySize(p, obj, false, true);
+        ApplySize(p, GroupNodeOf(obj, true), false, true);
+    }
+
+    /// <summary>
+    /// The node of the top-level group of the product obj shows (found as DrawLineTo2D finds a
+    /// tapped member's group), or obj when its product is in no group.
+    /// </summary>
+    static GameObject GroupNodeOf(GameObject obj, bool is3D)
+    {
+        RoomProductDto dto = obj != null ? GetProductDto(obj) : null;
+        if (dto == null)
+        {
+            return obj;
+        }
+        HouseGroupProduct group;
+        HouseGroupProduct level1Group;
+        GroupController.Instance.GetProductInGroupAndLevel1Group(dto.gUID, out group, out level1Group);
+        if (level1Group == null)
+        {
+            return obj;
+        }
+        return is3D ? GroupController.Instance.getGroupNodeObjIn3D(level1Group.GUID) : GroupController.Instance.getGroupNodeObjIn2D(level1Group.GUID);
     }
 
     /// <summary>

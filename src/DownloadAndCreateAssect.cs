@@ -661,8 +661,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     /// A blank model sized by realSize ("length_width_height", mm): an object named name (with
     /// FurnitureInfo3D), its child 0 the model (named by the product ID) holding the box mesh
     /// "Furniture" (tag "Furniture", collider); with isXNT also the box collider "Furniture_XNT" of
-    /// a built-in wardrobe, with its mesh collider (the cabinet's collision body) on layer 15, which
-    /// 3D taps pass through. Length runs along x, height along y, width along z; the base is at 0.
+    /// a built-in wardrobe, with its mesh (the cabinet's collision body, whose renderer gives the
+    /// outline of a 3D multi-selection) and mesh collider on layer 15, which 3D taps pass through. Length runs along x, height along y, width along z; the base is at 0.
     /// The XNT box lies in a model's own z-up frame (x length, y width, z height), as
     /// MakeWallHoleMeshCreateGObj reads its size.
     /// </summary>
@@ -704,6 +704,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             Mesh collisionBody = new Mesh();
             collisionBody.SetVertices(corners);
             xntGObj.AddComponent<MeshCollider>().sharedMesh = collisionBody;
+            xntGObj.AddComponent<MeshFilter>().sharedMesh = collisionBody;
+            xntGObj.AddComponent<MeshRenderer>();
             xntGObj.layer = 15;
         }
         return root;

@@ -31,8 +31,9 @@ public class GroupController
 
     /// <summary>
     /// Makes a group of the given products and groups (a group given becomes a sub-group). Its
-    /// coordinate is the centre of the products' extent, its realSize that extent (mm) and the
-    /// height from the lowest bottom to the highest top.
+    /// coordinate is the centre of the products' extent on the plan (each product as turned), its
+    /// realSize that extent and the height from the lowest bottom to the highest top, in plan
+    /// units (cm), as DrawLineTo2D and DrawWallSizeInfo read it.
     /// </summary>
     public HouseGroupProduct CreateGroup(List<string> guids)
     {
@@ -68,15 +69,18 @@ public class GroupController
             }
             Vector2 c = ChangeProduct.GetCoordinate(dto.coordinate);
             Vector3 size = ChangeProduct.GetSize(dto.realSize) / ShareMethods.furnitureScale;
-            min = Vector2.Min(min, c - new Vector2(size.x, size.y) / 2f);
-            max = Vector2.Max(max, c + new Vector2(size.x, size.y) / 2f);
+            float cos = Mathf.Abs(Mathf.Cos((float)dto.angle * Mathf.Deg2Rad));
+            float sin = Mathf.Abs(Mathf.Sin((float)dto.angle * Mathf.Deg2Rad));
+            Vector2 turned = new Vector2(size.x * cos + size.y * sin, size.x * sin + size.y * cos);
+            min = Vector2.Min(min, c - turned / 2f);
+            max = Vector2.Max(max, c + turned / 2f);
             bottom = System.Math.Min(bottom, dto.marginFloor);
             top = System.Math.Max(top, dto.marginFloor + size.z);
         }
         if (all.Count > 0)
         {
             group.coordinate = ChangeProduct.ToCoordinate((min + max) / 2f);
-            group.realSize = ChangeProduct.ToRealSize((max.x - min.x) * ShareMethods.furnitureScale, (max.y - min.y) * ShareMethods.furnitureScale, (top - bottom) * ShareMethods.furnitureScale);
+            group.realSize = ChangeProduct.ToRealSize(System.Math.Round(max.x - min.x, 2), System.Math.Round(max.y - min.y, 2), System.Math.Round(top - bottom, 2));
         }
         return group;
     }
@@ -139,8 +143,10 @@ public class GroupController
     }
 
     /// <summary>
-    /// The 2D node of the group, named by its GUID under houseAnchor at the centre of the
-    /// members, holding the members' 2D objects; null if none of them is drawn.
+    /// The 2D node of the group, named by its GUID under houseAnchor at the group's coordinate,
+    /// holding the members' 2D objects, with a box collider of the group's size (its corners are
+    /// the group's edges for rulers) lying behind the plan, so that taps still reach the members
+    /// and the floors; null if none of the members is drawn.
     /// </summary>
     public GameObject getGroupNodeObjIn2D(string groupGUID)
     {
@@ -148,8 +154,8 @@ public class GroupController
     }
 
     /// <summary>
-    /// The 3D node of the group, beside the members' 3D objects, holding them; null if none of
-    /// them is in the scene.
+    /// The 3D node of the group, beside the members' 3D objects at the group's coordinate,
+    /// holding them; null if none of them is in the scene.
     /// </summary>
     public GameObject getGroupNodeObjIn3D(string groupGUID)
     {
@@ -182,13 +188,27 @@ public class GroupController
             node = new GameObject(groupGUID);
             Transform parent = is3D ? members[0].transform.parent : GlobalObject.houseAnchor.transform;
             node.transform.SetParent(parent, false);
-            Vector3 center = Vector3.zero;
-            foreach (GameObject member in members)
+            Vector2 c = ChangeProduct.GetCoordinate(group.coordinate);
+            if (is3D)
             {
-                center += member.transform.position;
+                float y = 0;
+                foreach (GameObject member in members)
+                {
+                    y += member.transform.position.y;
+                }
+                node.transform.position = new Vector3(c.x / ShareMethods.exceptNum, y / members.Count, c.y / ShareMethods.exceptNum);
             }
-            node.transform.position = center / members.Count;
+            else
+            {
+                node.transform.localPosition = new Vector3(c.x, c.y, 1);
+                node.AddComponent<BoxCollider>();
+            }
             nodes[groupGUID] = node;
+        }
+        if (!is3D)
+        {
+            Vector3 size = ChangeProduct.GetSize(group.realSize);
+            node.GetComponent<BoxCollider>().size = new Vector3(size.x, size.y, 1);
         }
         foreach (GameObject member in members)
         {
