@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>Groups (J1, J4, J5, J10): the multi-selection made a group by the native app's group
 /// button, then selected, moved, resized and measured as one. On the example plan the bed F1
 /// (2000 x 1800, turned 90) stands at plan (-225, 0), screen (735, 540), and the built-in wardrobe
-/// F4 (1200 x 600, turned 270) at (-358, -170), screen (602, 370): turned, they span x -388 to -135
+/// F4 (1200 x 600, turned 270) at (-346, -170), screen (614, 370): turned, they span x -376 to -135
 /// and y -230 to 100.</summary>
 public class GroupTests : IDisposable
 {
@@ -24,7 +24,7 @@ public class GroupTests : IDisposable
         session.Player.SendPlan(Session.ExamplePlan);
         session.Run("ShareMethods SetAddProductGroup true");
         session.Run("tap 735 540");
-        session.Run("tap 602 370");
+        session.Run("tap 614 370");
         told = session.Run("CSencesController CreateGroup");
         return session;
     }
@@ -52,8 +52,8 @@ public class GroupTests : IDisposable
         HouseGroupProduct group = GroupOf("F1");
         Assert.Same(group, GroupOf("F4"));
         Assert.Equal(new[] { "F1", "F4" }, GroupController.Instance.GetGroupAllSubProduct(group).OrderBy(g => g).ToArray());
-        Assert.Equal("-261.5_-65", group.coordinate);
-        Assert.Equal("253_330_220", group.realSize);
+        Assert.Equal("-255.5_-65", group.coordinate);
+        Assert.Equal("241_330_220", group.realSize);
         Assert.Same(GroupController.Instance.getGroupNodeObjIn2D(group.GUID).transform, ShareMethods.GetProductGObj("F4").transform.parent);
 
         Assert.Contains("native: fnZuHeBtnShowOrHidden(False)", told);
@@ -66,14 +66,14 @@ public class GroupTests : IDisposable
     {
         var session = WithGroup();
         session.Run("tap 735 540");
-        Assert.Contains(session.Run("draw").Split('\n'), l => l.StartsWith("GL QUADS (-388, -229.99, -8)-(-388, -230.01, -8)-(-135, -230.01, -8)") && l.Contains("RGBA(0.000, 1.000, 0.000"));
+        Assert.Contains(session.Run("draw").Split('\n'), l => l.StartsWith("GL QUADS (-376, -229.99, -8)-(-376, -230.01, -8)-(-135, -230.01, -8)") && l.Contains("RGBA(0.000, 1.000, 0.000"));
 
         session.Run("drag 735 540 785 540");
         Assert.Equal(-175, PlanPosition("F1").x, 3);
-        Assert.Equal(-308, PlanPosition("F4").x, 3);
+        Assert.Equal(-296, PlanPosition("F4").x, 3);
         Assert.Equal("-175_0", ShareMethods.GetProductDataByGUID("F1").coordinate);
-        Assert.Equal("-308_-170", ShareMethods.GetProductDataByGUID("F4").coordinate);
-        Assert.Equal("-211.5_-65", GroupOf("F1").coordinate);
+        Assert.Equal("-296_-170", ShareMethods.GetProductDataByGUID("F4").coordinate);
+        Assert.Equal("-205.5_-65", GroupOf("F1").coordinate);
     }
 
     [Fact]
@@ -81,17 +81,17 @@ public class GroupTests : IDisposable
     {
         var session = WithGroup();
         session.Run("tap 735 540");
-        session.Run("DrawRoomScript Modification2DHouseParams {\"methodType\":\"sure_2DGroup\",\"paramsAry\":{\"length\":1265,\"width\":3300,\"height\":2200,\"margin\":0}}");
+        session.Run("DrawRoomScript Modification2DHouseParams {\"methodType\":\"sure_2DGroup\",\"paramsAry\":{\"length\":1205,\"width\":3300,\"height\":2200,\"margin\":0}}");
 
-        // Half as long about x -261.5: each member half as far from it and half as wide along x
+        // Half as long about x -255.5: each member half as far from it and half as wide along x
         // (the turned products' width).
-        Assert.Equal("-243.25_0", ShareMethods.GetProductDataByGUID("F1").coordinate);
-        Assert.Equal("-309.75_-170", ShareMethods.GetProductDataByGUID("F4").coordinate);
+        Assert.Equal("-240.25_0", ShareMethods.GetProductDataByGUID("F1").coordinate);
+        Assert.Equal("-300.75_-170", ShareMethods.GetProductDataByGUID("F4").coordinate);
         Assert.Equal("2000_900_450", ShareMethods.GetProductDataByGUID("F1").realSize);
         Assert.Equal("1200_300_2200", ShareMethods.GetProductDataByGUID("F4").realSize);
-        Assert.Equal(-243.25f, PlanPosition("F1").x, 3);
-        Assert.Equal(-309.75f, PlanPosition("F4").x, 3);
-        Assert.Equal("126.5_330_220", GroupOf("F1").realSize);
+        Assert.Equal(-240.25f, PlanPosition("F1").x, 3);
+        Assert.Equal(-300.75f, PlanPosition("F4").x, 3);
+        Assert.Equal("120.5_330_220", GroupOf("F1").realSize);
     }
 
     [Fact]
@@ -135,7 +135,7 @@ public class GroupTests : IDisposable
         // Each is outlined: the sofa (x 0.65 to 2.85) and the wall cabinet (z 0.9 to 2.1).
         string[] drawn = session.Run("draw").Split('\n');
         Assert.Contains(drawn, l => l.StartsWith("GL QUADS (0.65, 0, -1.003)-(0.65, 0, -1.097)-(2.85, 0, -1.097)"));
-        Assert.Contains(drawn, l => l.StartsWith("GL QUADS (3.472, 0, 0.9)-(3.378, 0, 0.9)-(3.378, 0, 2.1)"));
+        Assert.Contains(drawn, l => l.StartsWith("GL QUADS (3.357, 0, 0.9)-(3.263, 0, 0.9)-(3.263, 0, 2.1)"));
         Assert.Equal(new[] { "F2", "F3" }, ShareMethods.shareMethods.currentGroupObjs.Select(g => g.name).ToArray());
         Assert.Null(DrawWallSizeInfo.current.currentObj);
 
