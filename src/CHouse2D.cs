@@ -199,21 +199,21 @@ public class CHouse2D : MonoBehaviour
         {
             if (door.DeleteStatus == 0)
             {
-                CreateOpeningGObj(obj, wall, door.gUID, "Door", 1, door.distanceFromStart, door.realSize);
+                CreateOpeningGObj(obj, wall, door.gUID, "Door", 1, door.distanceFromStart, door.realSize, door.FlipStatus);
             }
         }
         foreach (RoomWallWindowDto win in wall.WallWindowList)
         {
             if (win.DeleteStatus == 0)
             {
-                CreateOpeningGObj(obj, wall, win.gUID, "Window", 2, win.distanceFromStart, win.realSize);
+                CreateOpeningGObj(obj, wall, win.gUID, "Window", 2, win.distanceFromStart, win.realSize, win.FlipStatus);
             }
         }
         foreach (RoomWallHoleDto hole in wall.WallHoleList)
         {
             if (hole.DeleteStatus == 0)
             {
-                CreateOpeningGObj(obj, wall, hole.gUID, "Hole", 3, hole.distanceFromStart, hole.realSize);
+                CreateOpeningGObj(obj, wall, hole.gUID, "Hole", 3, hole.distanceFromStart, hole.realSize, hole.FlipStatus);
             }
         }
         return obj;
@@ -284,15 +284,17 @@ public class CHouse2D : MonoBehaviour
 
     /// <summary>
     /// A door, window or hole on its wall: centred distanceFromStart from the wall's begin point,
-    /// as wide as its realSize and as deep as the wall.
+    /// as wide as its realSize and as deep as the wall, mirrored as its FlipStatus says.
     /// </summary>
-    void CreateOpeningGObj(GameObject wallObj, RoomWallDto wall, string guid, string tag, int type, double distanceFromStart, string realSize)
+    void CreateOpeningGObj(GameObject wallObj, RoomWallDto wall, string guid, string tag, int type, double distanceFromStart, string realSize, string flipStatus)
     {
         GameObject obj = NewChild(guid, wallObj, tag);
         Vector2 begin = wall.MyBPV2(), end = wall.MyEPV2();
         Vector2 center = Vector2.MoveTowards(begin, end, (float)distanceFromStart);
         obj.transform.localPosition = new Vector3(center.x, center.y, PlatformDefaultValue.wallZNum - 1);
         obj.transform.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(end.y - begin.y, end.x - begin.x) * Mathf.Rad2Deg);
+        Vector2 flip = ChangeProduct.FlipSigns(flipStatus);
+        obj.transform.localScale = new Vector3(flip.x, flip.y, 1);
         float width = float.Parse(realSize.Split('_')[0]) / ShareMethods.furnitureScale;
         obj.AddComponent<BoxCollider>().size = new Vector3(width, (float)wall.thickness, 1);
         FurnitureInfo3D info = obj.AddComponent<FurnitureInfo3D>();
@@ -314,7 +316,7 @@ public class CHouse2D : MonoBehaviour
 
     /// <summary>
     /// A product: at its coordinate ("x_y") and angle, sized by its realSize ("length_width_height"
-    /// in mm), with a collider, an image and its FurnitureInfo3D.
+    /// in mm), mirrored as its FlipStatus says, with a collider, an image and its FurnitureInfo3D.
     /// </summary>
     GameObject CreateProductGObj(RoomProductDto product)
     {
@@ -325,6 +327,8 @@ public class CHouse2D : MonoBehaviour
         float width = float.Parse(size[1]) / ShareMethods.furnitureScale;
         obj.transform.localPosition = new Vector3(float.Parse(coordinate[0]), float.Parse(coordinate[1]), PlatformDefaultValue.wallZNum - 2);
         obj.transform.localEulerAngles = new Vector3(0, 0, (float)product.angle);
+        Vector2 flip = ChangeProduct.FlipSigns(product.FlipStatus);
+        obj.transform.localScale = new Vector3(flip.x, flip.y, 1);
         obj.AddComponent<BoxCollider>().size = new Vector3(length, width, 1);
         UITexture image = obj.AddComponent<UITexture>();
         image.width = Mathf.RoundToInt(length);

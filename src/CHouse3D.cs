@@ -976,7 +976,8 @@ public partial class CHouse3D : MonoBehaviour
     /// A 3D tap. A tap on the UI (a distance button) is the UI's only, as a pinch over it is. In
     /// light-layout mode it selects the tapped light; otherwise it selects what it hits
     /// (DrawWallSizeInfo), which becomes the object of the 3D edit commands, and a tapped skirting
-    /// or crown strip becomes the selected strip.
+    /// or crown strip becomes the selected strip. A tapped wall face, floor or waist line becomes
+    /// the object of the commands without a product selection.
     /// </summary>
     void OnTap(TapGesture gesture)
     {
@@ -995,6 +996,13 @@ public partial class CHouse3D : MonoBehaviour
                 curTapOneSelectLight = hitGObj.transform.parent.gameObject;
                 DrawWallSizeInfo.current.OnTapChooseLight();
             }
+            return;
+        }
+        if (hitGObj != null && (hitGObj.CompareTag("Wall") || hitGObj.CompareTag("Floor") || hitGObj.CompareTag("SGXFloor") || hitGObj.CompareTag("yaoxianfenqu")))
+        {
+            DrawWallSizeInfo.current.OnTapChooseEnd();
+            currentChooseProduct = hitGObj;
+            curTiJiaoXianAndDingXian = null;
             return;
         }
         // A tap on empty space ends the selection; otherwise it is passed as finger 1: a second
@@ -1180,7 +1188,7 @@ public partial class CHouse3D : MonoBehaviour
     /// <summary>
     /// Shows the 3D walls. With isShowHideWallSwitch on, the walls the camera sees from outside
     /// the house (the camera and the house's centre on opposite sides of the wall) are hidden, or
-    /// every wall when hideAll, with their skirting and crown lines.
+    /// every wall when hideAll, with their skirting, crown and waist lines.
     /// </summary>
     public void RefulshWall(bool hideAll)
     {
@@ -1226,6 +1234,17 @@ public partial class CHouse3D : MonoBehaviour
                     if (line.name.StartsWith(wallParent.name + "_"))
                     {
                         line.gameObject.SetActive(!hide);
+                    }
+                }
+            }
+            // And its waist lines with their texture strips.
+            foreach (YaoXianDto yaoXian in ShareMethods.GetWallDataByGUID(wallParent.name).YaoXianList)
+            {
+                foreach (Transform band in GlobalObject.yaoXianParent.transform)
+                {
+                    if (band.name == yaoXian.GUID || (yaoXian.WallTex != null && band.name == yaoXian.WallTex.GUID))
+                    {
+                        band.gameObject.SetActive(!hide);
                     }
                 }
             }
@@ -1302,11 +1321,17 @@ public partial class CHouse3D : MonoBehaviour
 
     /// <summary>
     /// Applies a custom image's edited data (size in mm, laying type) to the image object named by
-    /// the image's GUID, recording the change for undo first when isRecord.
+    /// the image's GUID, its bottom kept marginFloor above the floor, recording the change for
+    /// undo first when isRecord. With no object, or one that is not a custom image, nothing
+    /// changes.
     /// </summary>
     public void ModificationCustomImageData(ParamsAry paramsAry, GameObject customImageObj, bool isRecord)
     {
-        HouseUsedCustomImage parms = ShareMethods.GetUserCustomImageDataByGUID(customImageObj.name);
+        HouseUsedCustomImage parms = customImageObj != null ? ShareMethods.GetUserCustomImageDataByGUID(customImageObj.name) : null;
+        if (parms == null)
+        {
+            return;
+        }
         if (isRecord)
         {
             CHous3D_UndoAndRedo.Instance.InsertOperation(ThreeDUndoOrRedoType.ChangeCustomerImage, parms, null, null, null, null, null);
@@ -1328,6 +1353,8 @@ public partial class CHouse3D : MonoBehaviour
         // The image is a unit quad scaled to its size.
         customImageObj.transform.localScale = new Vector3((float)parms.Width / ShareMethods.furnitureScale / exceptNum,
             (float)parms.Height / ShareMethods.furnitureScale / exceptNum, customImageObj.transform.localScale.z);
+        Vector3 position = customImageObj.transform.position;
+        customImageObj.transform.position = new Vector3(position.x, (float)parms.marginFloor / exceptNum + customImageObj.transform.localScale.y / 2f, position.z);
     }
 
     /// <summary>
@@ -1381,6 +1408,7 @@ public partial class CHouse3D : MonoBehaviour
         Go3DScript.Go3DCreateWall(data.WallList);
         Go3DScript.Go3DCreateBoDaXian(data.RoomList);
         CreateWallTiJiaoXianAndDingXian(data.WallList);
+        CreateWallYaoXian(data.WallList);
         CreateCustomImages(data.usedCustomImageList);
         foreach (RoomDto room in data.RoomList)
         {
@@ -1468,6 +1496,55 @@ public partial class CHouse3D : MonoBehaviour
         strip.transform.localScale = new Vector3(Vector3.Distance(start, end), h, depth);
         AddUnitMesh(strip, new[] { -0.5f, 0.5f });
         strip.AddComponent<BoxCollider>();
+    }
+
+    /// <summary>
+    /// The waist lines (腰线) of the walls (RoomWallDto.YaoXianList), anew, under yaoXianParent:
+    /// each a strip along its face, named by its GUID and tagged "yaoxianfenqu", its bottom
+    /// marginFloor (cm) above the floor and height (mm) high, sitting on the face as a skirting
+    /// line does, with its texture strip (a quad on the face over the same band, named by its
+    /// WallTex GUID).
+    /// </summary>
+    void CreateWallYaoXian(List<RoomWallDto> walls)
+    {
+        for (int i = GlobalObject.yaoXianParent.transform.childCount - 1; i >= 0; i--)
+        {
+            DestroyImmediate(GlobalObject.yaoXianParent.transform.GetChild(i).gameObject);
+        }
+        foreach (RoomWallDto wall in walls)
+        {
+            GameObject wallObj = wall != null && wall.DeleteStatus != 1 ? ShareMethods.getWallObjectByGUID(wall.gUID) : null;
+            if (wallObj == null)
+            {
+                continue;
+            }
+            foreach (YaoXianDto yaoXian in wall.YaoXianList)
+            {
+                const float depth = 0.02f;
+                Vector3 start, end, outward;
+                WallFaceBottom(wallObj.transform.Find(yaoXian.wallSide == "b" ? "WallMesh_B" : "WallMesh_A").gameObject, out start, out end, out outward);
+                float h = (float)yaoXian.height / ShareMethods.furnitureScale / exceptNum;
+                Vector3 center = (start + end) / 2f + Vector3.up * ((float)yaoXian.marginFloor / exceptNum + h / 2f);
+                Quaternion along = Quaternion.Euler(0, -Mathf.Atan2(end.z - start.z, end.x - start.x) * Mathf.Rad2Deg, 0);
+                GameObject line = new GameObject(yaoXian.GUID);
+                line.tag = "yaoxianfenqu";
+                line.transform.SetParent(GlobalObject.yaoXianParent.transform, false);
+                line.transform.position = center + outward * (depth / 2f);
+                line.transform.rotation = along;
+                line.transform.localScale = new Vector3(Vector3.Distance(start, end), h, depth);
+                AddUnitMesh(line, new[] { -0.5f, 0.5f });
+                line.AddComponent<BoxCollider>();
+                if (yaoXian.WallTex != null)
+                {
+                    GameObject texture = new GameObject(yaoXian.WallTex.GUID);
+                    texture.transform.SetParent(GlobalObject.yaoXianParent.transform, false);
+                    texture.transform.position = center + outward * 0.005f;
+                    texture.transform.rotation = along;
+                    texture.transform.localScale = new Vector3(Vector3.Distance(start, end), h, 1f);
+                    AddUnitMesh(texture, new[] { 0f });
+                }
+            }
+        }
     }
 
     /// <summary>

@@ -118,20 +118,17 @@ public class ChangeProduct
     }
 
     /// <summary>
-    /// Scale signs of a mirror state: x along the length, y along the width.
+    /// Scale signs of a mirror state "XZ", as CreateCADdata reads FlipStatus: each digit 1 when
+    /// mirrored, X along the length (x -1), Z along the width (y -1); a missing or shorter value
+    /// reads as "00".
     /// </summary>
     public static Vector2 FlipSigns(string flipStatus)
     {
-        switch (flipStatus)
+        if (string.IsNullOrEmpty(flipStatus) || flipStatus.Length < 2)
         {
-            case "1":
-                return new Vector2(-1, 1);
-            case "2":
-                return new Vector2(1, -1);
-            case "3":
-                return new Vector2(-1, -1);
+            flipStatus = "00";
         }
-        return new Vector2(1, 1);
+        return new Vector2(flipStatus[0] == '1' ? -1 : 1, flipStatus[1] == '1' ? -1 : 1);
     }
 
     static float Ratio(float now, float was)
@@ -634,31 +631,50 @@ public class ChangeProduct
     #region textures, skirting areas, waist lines
 
     /// <summary>
-    /// Takes the texture off a wall face.
+    /// Takes the texture off a wall face: the wall coverings of the face (on its wall, of the room
+    /// it looks into) are deleted.
     /// </summary>
     public void DeleteWallPaperTexture(GameObject obj)
     {
-        ClearTexture(obj);
+        RoomWallDto wall = ShareMethods.GetWallDataByGUID(obj.transform.parent.name);
+        RoomDto room = ShareMethods.GetWallMeshInRoom(wall, obj);
+        ClearTexture(obj, dto => room != null && dto.wallGUID == wall.gUID && dto.RoomDtoGuid == room.gUID,
+            ProduceSortList.defaultQiangZhiID, ProduceSortList.defaultQiangZhuanID, ProduceSortList.defaultZhengQiang);
     }
 
     /// <summary>
-    /// Takes the texture off a floor.
+    /// Takes the texture off a floor ("roomGUID_3DFloor"): the floor coverings of its room are
+    /// deleted.
     /// </summary>
     public void DeleteFloorTexture(GameObject obj)
     {
-        ClearTexture(obj);
+        ClearTexture(obj, dto => dto.RoomDtoGuid == obj.name.Split('_')[0], ProduceSortList.defaultDiBanID, ProduceSortList.defaultDiZhuanID);
     }
 
     /// <summary>
-    /// Takes the texture off a floor partition.
+    /// Takes the texture off a floor partition (named from its room's GUID): the floor coverings
+    /// of its room are deleted.
     /// </summary>
     public void DeleteSGXFenQuTexture(GameObject obj)
     {
-        ClearTexture(obj);
+        ClearTexture(obj, dto => dto.RoomDtoGuid == obj.name.Split('_')[0], ProduceSortList.defaultDiBanID, ProduceSortList.defaultDiZhuanID);
     }
 
-    static void ClearTexture(GameObject obj)
+    /// <summary>
+    /// Clears the surface's texture and marks deleted in the plan data the coverings it showed
+    /// (the live products of those sorts that lie on it), so that they stay off when 3D is built
+    /// again.
+    /// </summary>
+    static void ClearTexture(GameObject obj, System.Predicate<RoomProductDto> onSurface, params ProduceSortList[] sorts)
     {
+        foreach (RoomProductDto dto in ShareMethods.currentProgramData.RoomProductDtoList)
+        {
+            Products pro = dto.DeleteStatus == 0 ? CSencesController.Instance.fnGetProducts(dto.productID) : null;
+            if (pro != null && System.Array.IndexOf(sorts, pro.proSort) >= 0 && onSurface(dto))
+            {
+                dto.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
+            }
+        }
         Renderer renderer = obj.GetComponent<Renderer>();
         if (renderer != null && renderer.material != null)
         {
@@ -667,47 +683,96 @@ public class ChangeProduct
     }
 
     /// <summary>
-    /// Removes a skirting area (波打线分区).
+    /// Removes a floor border area (波打线分区): marked deleted in its room's data, its area and
+    /// edges gone from the scene.
     /// </summary>
     public void modifyDeleteBoDaXian(ParamsAry p, GameObject obj, bool isRecord)
     {
-        if (obj != null)
+        FurnitureInfo3D info = obj != null ? obj.GetComponent<FurnitureInfo3D>() : null;
+        if (info == null || info.boDaXianDto == null)
         {
-            Object.Destroy(obj);
+            return;
+        }
+        info.boDaXianDto.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
+        foreach (FurnitureInfo3D part in obj.transform.parent.GetComponentsInChildren<FurnitureInfo3D>())
+        {
+            if (part.boDaXianDto == info.boDaXianDto)
+            {
+                Object.Destroy(part.gameObject);
+            }
         }
     }
 
     /// <summary>
-    /// Removes a waist line: from its wall's data and from the scene.
+    /// The waist line a 3D object is (one under GlobalObject.yaoXianParent named by its GUID) and
+    /// its wall, or null.
+    /// </summary>
+    static YaoXianDto GetYaoXian(GameObject obj, out RoomWallDto wall)
+    {
+        wall = null;
+        if (obj == null || obj.transform.parent == null || obj.transform.parent.gameObject != GlobalObject.yaoXianParent)
+        {
+            return null;
+        }
+        foreach (RoomWallDto w in ShareMethods.currentProgramData.WallList)
+        {
+            YaoXianDto yaoXian = w.YaoXianList.Find(y => y != null && y.GUID == obj.name);
+            if (yaoXian != null)
+            {
+                wall = w;
+                return yaoXian;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Removes a waist line: from its wall's data and, with its texture strip, from the scene.
+    /// Anything else is left alone.
     /// </summary>
     public void ModifyDeleteYaoXian(ParamsAry p, GameObject obj)
     {
-        if (obj == null)
+        RoomWallDto wall;
+        YaoXianDto yaoXian = GetYaoXian(obj, out wall);
+        if (yaoXian == null)
         {
             return;
         }
-        foreach (RoomWallDto wall in ShareMethods.currentProgramData.WallList)
+        wall.YaoXianList.Remove(yaoXian);
+        GameObject texture = yaoXian.WallTex != null ? ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, yaoXian.WallTex.GUID) : null;
+        if (texture != null)
         {
-            wall.YaoXianList.RemoveAll(y => y != null && y.GUID == obj.name);
+            Object.Destroy(texture);
         }
         Object.Destroy(obj);
     }
 
     /// <summary>
     /// A waist line's new height (p.height, mm) and height of its bottom above the floor
-    /// (p.margin, mm).
+    /// (p.margin, mm), in its data and on it and its texture strip. Anything else is left alone.
     /// </summary>
     public void ModifyYaoXian(ParamsAry p, GameObject obj)
     {
-        if (obj == null)
+        RoomWallDto wall;
+        YaoXianDto yaoXian = GetYaoXian(obj, out wall);
+        if (yaoXian == null)
         {
             return;
         }
+        yaoXian.height = p.height;
+        yaoXian.marginFloor = p.margin / 10d;
         float height = (float)p.height / ShareMethods.furnitureScale / ShareMethods.exceptNum;
         float bottom = (float)p.margin / ShareMethods.furnitureScale / ShareMethods.exceptNum;
-        Transform t = obj.transform;
-        t.localScale = new Vector3(t.localScale.x, height, t.localScale.z);
-        t.position = new Vector3(t.position.x, bottom + height / 2f, t.position.z);
+        GameObject texture = yaoXian.WallTex != null ? ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, yaoXian.WallTex.GUID) : null;
+        foreach (GameObject band in new[] { obj, texture })
+        {
+            if (band != null)
+            {
+                Transform t = band.transform;
+                t.localScale = new Vector3(t.localScale.x, height, t.localScale.z);
+                t.position = new Vector3(t.position.x, bottom + height / 2f, t.position.z);
+            }
+        }
     }
 
     #endregion
@@ -716,39 +781,60 @@ public class ChangeProduct
 
     /// <summary>
     /// Replaces the product's model with another product of the catalogue (its child product):
-    /// the data takes the new product ID and the 3D object is made again by the download path.
+    /// its 3D object is made again by the download path (Reload).
     /// </summary>
     public void replaceProduct(int childProductID, GameObject obj, int priceID)
     {
         foreach (RoomProductDto dto in GetTargetProducts(obj))
         {
-            dto.productID = childProductID.ToString();
-            Reload(dto);
+            CHouse3D.cHouse3D.StartCoroutine(Reload(dto, childProductID.ToString(), dto.MakeupID));
         }
     }
 
     /// <summary>
-    /// Replaces the product's model and make-up, then makes its 3D object again.
+    /// Replaces the product's model and make-up, then makes its 3D object again (Reload).
     /// </summary>
     public IEnumerator ChangeProductModelAndMakeUp(string modelID, string makeupID, int priceID, GameObject obj)
     {
         foreach (RoomProductDto dto in GetTargetProducts(obj))
         {
-            dto.productID = modelID;
-            dto.MakeupID = makeupID;
-            Reload(dto);
+            yield return Reload(dto, modelID, makeupID);
         }
-        yield return null;
     }
 
-    static void Reload(RoomProductDto dto)
+    /// <summary>
+    /// Downloads another model for the product. When it has come, it stands in place of the old
+    /// one (CreateProduct3D), the data takes the new model and make-up, and a selection of the old
+    /// object (the edits' and the tap's, with its lines) moves to the new one; a failed download
+    /// (the toast) leaves the product as it was.
+    /// </summary>
+    static IEnumerator Reload(RoomProductDto dto, string productID, string makeupID)
     {
+        DownloadAndCreateAssect load = DownloadAndCreateAssect.downloadAndCreateAssect;
         GameObject old3D = ShareMethods.GetProduct3DGObj(dto.gUID);
-        if (old3D != null)
+        bool wasChosen = old3D != null && CHouse3D.cHouse3D.currentChooseProduct == old3D;
+        bool wasTapped = old3D != null && DrawWallSizeInfo.current.currentObj == old3D;
+        load.DownloadAsset(productID, dto, dto.gUID);
+        while (load.waitingLoadDic.ContainsKey(dto.gUID) || load.waitingLoadDic.ContainsKey(dto.gUID + "_3D"))
         {
-            Object.Destroy(old3D);
+            yield return null;
         }
-        DownloadAndCreateAssect.downloadAndCreateAssect.DownloadAsset(dto.productID, dto, dto.gUID);
+        GameObject new3D = ShareMethods.GetProduct3DGObj(dto.gUID);
+        if (new3D == null || new3D == old3D)
+        {
+            yield break;
+        }
+        dto.productID = productID;
+        dto.MakeupID = makeupID;
+        if (wasTapped)
+        {
+            Collider body = System.Array.Find(new3D.GetComponentsInChildren<Collider>(), c => c.CompareTag("Furniture"));
+            DrawWallSizeInfo.current.onTapChooseBegin(0, Vector2.zero, body.gameObject);
+        }
+        if (wasChosen)
+        {
+            CHouse3D.cHouse3D.currentChooseProduct = new3D;
+        }
     }
 
     #endregion

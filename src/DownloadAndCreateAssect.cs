@@ -758,10 +758,20 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     }
 
     /// <summary>
-    /// A door, window or hole has arrived: its placement joins its wall's data, the 2D plan shows
-    /// it, and in 3D its model stands in its wall, distanceFromStart along it.
+    /// A model mirrored as a FlipStatus "XZ" says: X along its length (x), Z along its width (z).
     /// </summary>
-    void PlaceOpening(Products pro, string guid, string wallGUID, string realSize, double distanceFromStart, float marginFloor, int myType)
+    static void Flip(GameObject obj, string flipStatus)
+    {
+        Vector2 flip = ChangeProduct.FlipSigns(flipStatus);
+        obj.transform.localScale = new Vector3(flip.x, 1, flip.y);
+    }
+
+    /// <summary>
+    /// A door, window or hole has arrived: its placement joins its wall's data, the 2D plan shows
+    /// it, and in 3D its model stands in its wall, distanceFromStart along it, mirrored as its
+    /// FlipStatus says.
+    /// </summary>
+    void PlaceOpening(Products pro, string guid, string wallGUID, string realSize, double distanceFromStart, float marginFloor, int myType, string flipStatus)
     {
         EndWaiting(guid);
         RoomWallDto wall = ShareMethods.GetWallDataByGUID(wallGUID);
@@ -788,6 +798,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         Vector2 b = wall.MyBPV2(), e = wall.MyEPV2();
         obj.transform.position = PlanTo3D(Vector2.MoveTowards(b, e, (float)distanceFromStart), marginFloor);
         obj.transform.rotation = Quaternion.Euler(0, -Mathf.Atan2(e.y - b.y, e.x - b.x) * Mathf.Rad2Deg, 0);
+        Flip(obj, flipStatus);
         obj.transform.SetParent(wall3D.transform, true);
     }
 
@@ -815,7 +826,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         if (door != null)
         {
             door.doorProductID = pro.ID;
-            PlaceOpening(pro, guid, door.wallGUID, door.realSize, door.distanceFromStart, door.marginFloor, 1);
+            PlaceOpening(pro, guid, door.wallGUID, door.realSize, door.distanceFromStart, door.marginFloor, 1, door.FlipStatus);
         }
     }
 
@@ -842,7 +853,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         if (win != null)
         {
             win.doorProductID = pro.ID;
-            PlaceOpening(pro, guid, win.wallGUID, win.realSize, win.distanceFromStart, win.marginFloor, 2);
+            PlaceOpening(pro, guid, win.wallGUID, win.realSize, win.distanceFromStart, win.marginFloor, 2, win.FlipStatus);
         }
     }
 
@@ -869,14 +880,14 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         if (hole != null)
         {
             hole.doorProductID = pro.ID;
-            PlaceOpening(pro, guid, hole.wallGUID, hole.realSize, hole.distanceFromStart, hole.marginFloor, 3);
+            PlaceOpening(pro, guid, hole.wallGUID, hole.realSize, hole.distanceFromStart, hole.marginFloor, 3, hole.FlipStatus);
         }
     }
 
     /// <summary>
     /// A product model has arrived: the product (data GUID guid) shows in the 2D plan, and in 3D
-    /// its model stands at its coordinate, angle and height, in its wall when it hangs on one. A
-    /// built-in cabinet on a wall gets its Furniture_XNT box and cuts its hole in the wall.
+    /// its model stands at its coordinate, angle and height (mirrored as its FlipStatus says), in
+    /// its wall when it hangs on one. A built-in cabinet on a wall gets its Furniture_XNT box and cuts its hole in the wall.
     /// </summary>
     IEnumerator CreateProductGobj(Products pro, string guid)
     {
@@ -911,6 +922,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         GameObject obj = CreateModelPlaceholder(guid, pro, dto.realSize, 0, isXNT, out xnt);
         obj.transform.position = PlanTo3D(ParseV2(dto.coordinate), dto.marginFloor);
         obj.transform.rotation = Quaternion.Euler(0, -(float)dto.angle, 0);
+        Flip(obj, dto.FlipStatus);
         obj.transform.SetParent(wall3D != null ? wall3D.transform : CHouse3D.cHouse3D.transform, true);
         if (isXNT)
         {

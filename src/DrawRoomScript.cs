@@ -649,8 +649,8 @@ public partial class DrawRoomScript : MonoBehaviour {
 	/// <summary>
 	/// Builds the floor borders (波打线) of a room in 3D under GlobalObject.boDaXianParent: each
 	/// area a flat outline tagged "boDaXianFenQu", each of its edges a strip named by the edge's
-	/// GUID; both carry the area's BoDaXianDto. With isClear the room's old ones go first; with
-	/// isCreateCollider they can be tapped.
+	/// GUID; both carry the area's BoDaXianDto. Deleted areas are skipped. With isClear the room's
+	/// old ones go first; with isCreateCollider they can be tapped.
 	/// </summary>
 	public void createCurrentRoomBoDaXian(RoomDto room, bool isClear, bool isCreateCollider)
 	{
@@ -672,6 +672,10 @@ public partial class DrawRoomScript : MonoBehaviour {
 		float exceptNum = ShareMethods.exceptNum;
 		foreach (BoDaXianDto dto in room.BoDaXianList)
 		{
+			if (dto.DeleteStatus != 0)
+			{
+				continue;
+			}
 			GameObject area = new GameObject(dto.GUID);
 			area.tag = "boDaXianFenQu";
 			area.transform.SetParent(roomParent.transform, false);

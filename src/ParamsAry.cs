@@ -7,7 +7,7 @@ public class ParamsAry
     /// <summary>Fine-tuning direction: "up", "down", "left" or "right".</summary>
     public string changeType;
     public double angle;
-    /// <summary>Mirror state, as RoomProductDto.FlipStatus: "0" none, "1" along the length, "2" along the width, "3" both.</summary>
+    /// <summary>Mirror state, as FlipStatus: two digits "XZ", each 1 when mirrored (X along the length, Z along the width), e.g. "00" none, "10", "01", "11".</summary>
     public string MirrorValue;
     public double LightValue;
     public double rangeValue;

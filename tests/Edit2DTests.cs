@@ -26,11 +26,11 @@ public class Edit2DTests
         Session session = Start();
         session.Run("Camera2D fnSetCurrenXNT F2");
         Edit(session, "rotation_2DProduct", "{\"angle\":90}");
-        string mirrored = Edit(session, "mirror_2DProduct", "{\"MirrorValue\":\"1\"}");
+        string mirrored = Edit(session, "mirror_2DProduct", "{\"MirrorValue\":\"10\"}");
 
         RoomProductDto sofa = ShareMethods.GetProductDataByGUID("F2");
         Assert.Equal(90, sofa.angle);
-        Assert.Equal("1", sofa.FlipStatus);
+        Assert.Equal("10", sofa.FlipStatus);
         Assert.Equal(90, Find("F2").transform.localEulerAngles.z, 3);
         Assert.Equal(-1, Find("F2").transform.localScale.x);
         Assert.Contains("fnUndoOrRedoDisplayStatus(\"{\"canUndo\":true", mirrored);
@@ -85,9 +85,9 @@ public class Edit2DTests
         Assert.Contains(second.gUID, ShareMethods.GetRoomDtoDataByGUID("R1").WallGUIDList);
 
         session.Run("Camera2D fnSetCurrenXNT D1");
-        Edit(session, "mirror_2DDoorAndWindow", "{\"MirrorValue\":\"2\"}");
+        Edit(session, "mirror_2DDoorAndWindow", "{\"MirrorValue\":\"01\"}");
         Edit(session, "sure_2DDoorAndWindow", "{\"length\":1000,\"width\":240,\"height\":2100,\"margin\":0}");
-        Assert.Equal("2", door.FlipStatus);
+        Assert.Equal("01", door.FlipStatus);
         Assert.Equal("1000_240_2100", door.realSize);
         Assert.Equal(-1, Find("D1").transform.localScale.y);
         Assert.Equal(100, Find("D1").GetComponent<BoxCollider>().size.x);

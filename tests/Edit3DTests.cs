@@ -21,13 +21,13 @@ public class Edit3DTests
     public void DoorsWindowsAndHolesAreEditedIn3DByTheirName()
     {
         var session = Session.In3D();
-        string told = session.Run("CHouse3D Modification3DHouseWinDoor " + Json("mirror_3DDoorAndWindow", "{\"MirrorValue\":\"1\"}") + " D1");
+        string told = session.Run("CHouse3D Modification3DHouseWinDoor " + Json("mirror_3DDoorAndWindow", "{\"MirrorValue\":\"10\"}") + " D1");
         session.Run("CHouse3D Modification3DHouseWinDoor " + Json("sure_3DDoorAndWindow", "{\"length\":1500,\"width\":240,\"height\":1500,\"margin\":1200}") + " N1");
         session.Run("CHouse3D Modification3DHouseWinDoor " + Json("delete_3DWallHole") + " H1");
         session.Run("CHouse3D Modification3DHouseWinDoor " + Json("ChangeLightValue", "{\"LightValue\":0.6}") + " D1");
 
         Assert.Contains("native: fnUndoOrRedoDisplayStatus(\"{\"canUndo\":true,\"canRedo\":false}\")", told);
-        Assert.Equal("1", ShareMethods.GetDoorDataByGUID("D1").FlipStatus);
+        Assert.Equal("10", ShareMethods.GetDoorDataByGUID("D1").FlipStatus);
         Assert.Equal(-1f, ShareMethods.GetProduct3DGObj("D1").transform.localScale.x);
         Assert.Equal(120f, ShareMethods.GetWindowDataByGUID("N1").marginFloor);
         Assert.Equal(1.2f, ShareMethods.GetProduct3DGObj("N1").transform.position.y, 3);
@@ -42,7 +42,7 @@ public class Edit3DTests
         var session = Session.In3D();
         session.Run("CHouse3D currentChooseProduct CHouse3D/F2");
         session.Run("CHouse3D Modification3DHouseParams " + Json("rotation_3DProduct", "{\"angle\":90}"));
-        session.Run("CHouse3D Modification3DHouseParams " + Json("mirror_3DProduct", "{\"MirrorValue\":\"1\"}"));
+        session.Run("CHouse3D Modification3DHouseParams " + Json("mirror_3DProduct", "{\"MirrorValue\":\"10\"}"));
         session.Run("CHouse3D Modification3DHouseParams " + Json("finetuning_3DProduct", "{\"changeType\":\"right\"}"));
         session.Run("CHouse3D Modification3DHouseParams " + Json("change_RangeLight_JY", "{\"rangeValue\":3.5}"));
         session.Run("CHouse3D Modification3DHouseParams " + Json("change_IintensityLight_DJ", "{\"intensityValue\":0.7}"));
@@ -54,7 +54,7 @@ public class Edit3DTests
         Transform sofa3D = ShareMethods.GetProduct3DGObj("F2").transform;
         Assert.Equal(90d, sofa.angle);
         Assert.Equal(270f, sofa3D.eulerAngles.y, 3);
-        Assert.Equal("1", sofa.FlipStatus);
+        Assert.Equal("10", sofa.FlipStatus);
         Assert.Equal(-1f, sofa3D.localScale.x);
         Assert.Equal("176_-150", sofa.coordinate);
         Assert.Equal(1.76f, sofa3D.position.x, 3);
@@ -229,5 +229,211 @@ public class Edit3DTests
         Assert.Null(Strip("F3_a_dingxian"));
         Assert.NotNull(Strip("F3_a_tijiaoxian"));
         Assert.NotNull(Strip("W3_a_dingxian"));
+    }
+
+    /// <summary>The CAD data a CAD export sends the server.</summary>
+    static JObject CadData(Session session)
+    {
+        session.Run("CreateCADdata Create {\"WallAllethicMap\":true,\"FurnitureDimensionMap\":true,\"Format\":\"dwg\",\"Email\":\"a@b.c\"}");
+        session.FramesUntil(() => session.Printed.Contains("server: api/ExportCAD "));
+        string line = session.Printed.Split('\n').First(l => l.StartsWith("server: api/ExportCAD "));
+        return JObject.Parse((string)JObject.Parse(line.Substring("server: api/ExportCAD ".Length))["SolutionJsonContent"]);
+    }
+
+    static void Back2DAndGo3DAgain(Session session)
+    {
+        session.Run("CHouse3D Back2D false");
+        session.Run("Go3DScript Go3DSetDefault false");
+        session.Run("frame 3");
+    }
+
+    [Fact]
+    public void ADoorMirroredXKeepsItsMirrorIn3DTheCadDataAndWhenGoingTo3DAgain()
+    {
+        var session = Session.In3D();
+        session.Run("CHouse3D Modification3DHouseWinDoor " + Json("mirror_3DDoorAndWindow", "{\"MirrorValue\":\"10\"}") + " D1");
+        Assert.Equal(new Vector3(-1, 1, 1), ShareMethods.GetProduct3DGObj("D1").transform.localScale);
+        JToken door = CadData(session)["DoorWinHoleList"].Single(o => (int)o["Type"] == (int)CAD_DoorWinHoleType.ShuangKaiMen);
+        Assert.Equal((1d, 0d), ((double)door["MirrorX"], (double)door["MirrorZ"]));
+
+        Back2DAndGo3DAgain(session);
+        Assert.Equal("10", ShareMethods.GetDoorDataByGUID("D1").FlipStatus);
+        Assert.Equal(new Vector3(-1, 1, 1), ShareMethods.GetProduct3DGObj("D1").transform.localScale);
+        Assert.Equal(new Vector3(-1, 1, 1), ShareMethods.GetSubGameObjectBySubName(GlobalObject.lines, "D1").transform.localScale);
+    }
+
+    [Fact]
+    public void AProductMirroredZKeepsItsMirrorIn3DTheCadDataAndWhenGoingTo3DAgainOrReopened()
+    {
+        var session = Session.In3D();
+        session.Run("CHouse3D currentChooseProduct CHouse3D/F2");
+        session.Run("CHouse3D Modification3DHouseParams " + Json("mirror_3DProduct", "{\"MirrorValue\":\"01\"}"));
+        Assert.Equal(new Vector3(1, 1, -1), ShareMethods.GetProduct3DGObj("F2").transform.localScale);
+        JToken sofa = CadData(session)["ProductsList"].Single(p => (string)p["ProductID"] == "2002");
+        Assert.Equal((0d, 1d), ((double)sofa["MirrorX"], (double)sofa["MirrorZ"]));
+
+        Back2DAndGo3DAgain(session);
+        Assert.Equal(new Vector3(1, 1, -1), ShareMethods.GetProduct3DGObj("F2").transform.localScale);
+
+        // The plan opened again draws it mirrored in 2D.
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        plan["HouseLayoutSolution"] = JObject.FromObject(ShareMethods.currentProgramData);
+        var reopened = new Session();
+        reopened.Player.SendPlan(plan.ToString());
+        Assert.Equal(new Vector3(1, -1, 1), ShareMethods.GetProductGObj("F2").transform.localScale);
+    }
+
+    /// <summary>The example plan with, in room R2, a floor border B1, a wallpaper WP1 on W3, a floor
+    /// covering FL1, and a waist line Y1 on W4's face that holds the custom image I1.</summary>
+    static string PlanWithSurfaces()
+    {
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        JObject house = (JObject)plan["HouseLayoutSolution"];
+        JToken r2 = house["RoomList"].Single(r => (string)r["gUID"] == "R2");
+        r2["BoDaXianList"] = JArray.Parse("[{\"GUID\":\"B1\",\"BoDaXianPoints\":[{\"GUID\":\"BP1\",\"X\":0,\"Y\":-200},{\"GUID\":\"BP2\",\"X\":350,\"Y\":-200},{\"GUID\":\"BP3\",\"X\":350,\"Y\":200}],"
+            + "\"BoDaXianWalls\":[{\"GUID\":\"BW1\",\"BeginPointGUID\":\"BP1\",\"EndPointGUID\":\"BP2\"}]}]");
+        foreach (string[] item in new[] { new[] { "WP1", "5001", "defaultQiangZhiID", "W3" }, new[] { "FL1", "5002", "defaultDiBanID", null } })
+        {
+            ((JArray)house["RoomProductDtoList"]).Add(JObject.FromObject(new { gUID = item[0], productID = item[1], RoomDtoGuid = "R2", wallGUID = item[3], realSize = "10_10_10", coordinate = "175_0", DeleteStatus = 0 }));
+            ((JArray)plan["Products"]).Add(JObject.FromObject(new { ID = item[1], CategoryID = 0, proSort = item[2], SmallImageURL = "" }));
+        }
+        house["WallList"].Single(w => (string)w["gUID"] == "W4")["YaoXianList"] = JArray.FromObject(new[] { new { GUID = "Y1", wallSide = (string)house["usedCustomImageList"][0]["wallSide"],
+            marginFloor = 90, height = 100, WallTex = new { GUID = "Y1T" } } });
+        return plan.ToString();
+    }
+
+    /// <summary>The 3D face of a wall that looks into a room.</summary>
+    static GameObject FaceInto(string wallGUID, string roomGUID)
+    {
+        RoomWallDto wall = ShareMethods.GetWallDataByGUID(wallGUID);
+        return ShareMethods.getWallObjectByGUID(wallGUID).transform.Cast<Transform>().Select(t => t.gameObject)
+            .Single(f => f.CompareTag("Wall") && ShareMethods.GetWallMeshInRoom(wall, f) == ShareMethods.GetRoomDtoDataByGUID(roomGUID));
+    }
+
+    static Texture Texture(GameObject surface) { return surface.GetComponent<Renderer>().material.mainTexture; }
+
+    static string TapAt(Session session, Vector3 world)
+    {
+        Vector3 p = GlobalObject.camera3D.WorldToScreenPoint(world);
+        return session.Run("tap " + (int)p.x + " " + (int)p.y);
+    }
+
+    [Fact]
+    public void ADeletedFloorBorderWallpaperAndFloorTextureStayDeletedWhenGoingTo3DAgain()
+    {
+        var session = Session.In3D(PlanWithSurfaces(), "R2");
+        GameObject floor = GameObject.Find("CHouse3D/R2_3DFloor");
+        Assert.Equal("5001", Texture(FaceInto("W3", "R2")).name);
+        Assert.Equal("5002", Texture(floor).name);
+
+        CHouse3D.cHouse3D.currentChooseProduct = GameObject.Find("boDaXianParent/R2/B1");
+        session.Run("CHouse3D Modification3DHouseParams " + Json("deleteBoDaXian"));
+        CHouse3D.cHouse3D.currentChooseProduct = FaceInto("W3", "R2");
+        session.Run("CHouse3D Modification3DHouseParams " + Json("delete_3DWallShi"));
+        CHouse3D.cHouse3D.currentChooseProduct = floor;
+        session.Run("CHouse3D Modification3DHouseParams " + Json("delete_3DWallShi"));
+        Assert.Null(GameObject.Find("boDaXianParent/R2/BW1"));
+        Assert.Null(Texture(floor));
+
+        Back2DAndGo3DAgain(session);
+        Assert.Null(GameObject.Find("boDaXianParent/R2/B1"));
+        Assert.Null(Texture(FaceInto("W3", "R2")));
+        Assert.Null(Texture(GameObject.Find("CHouse3D/R2_3DFloor")));
+        Assert.Equal(1, ShareMethods.GetProductDataByGUID("WP1").DeleteStatus);
+        Assert.Equal(0, ShareMethods.GetProductDataByGUID("F3").DeleteStatus);
+    }
+
+    [Fact]
+    public void ATapOnAWallFaceChoosesItSoTheDeleteTakesItsWallpaperNotTheProductChosenBefore()
+    {
+        var session = Session.In3D(PlanWithSurfaces(), "R2");
+        TapAt(session, ShareMethods.GetProduct3DGObj("F2").transform.position + new Vector3(0, 0.4f, 0));
+        Assert.Equal("F2", CHouse3D.cHouse3D.currentChooseProduct.name);
+        GameObject face = FaceInto("W3", "R2");
+        TapAt(session, new Vector3(3.87f, 1.5f, -1.5f));
+
+        Assert.Same(face, CHouse3D.cHouse3D.currentChooseProduct);
+        Assert.Null(DrawWallSizeInfo.current.currentObj);
+        session.Run("CHouse3D Modification3DHouseParams " + Json("delete_3DProduct"));
+        Assert.Null(Texture(face));
+        Assert.Equal(1, ShareMethods.GetProductDataByGUID("WP1").DeleteStatus);
+        Assert.Equal(0, ShareMethods.GetProductDataByGUID("F2").DeleteStatus);
+    }
+
+    [Fact]
+    public void APlansWaistLineStandsIn3DIsChosenByATapAndChangedAndDeleted()
+    {
+        var session = Session.In3D(PlanWithSurfaces(), "R2");
+        Transform line = GlobalObject.yaoXianParent.transform.Find("Y1");
+        Assert.Equal(0.95f, line.position.y, 3);
+        Assert.Equal(0.1f, line.localScale.y, 3);
+        Assert.NotNull(GlobalObject.yaoXianParent.transform.Find("Y1T"));
+        TapAt(session, line.position);
+        Assert.Same(line.gameObject, CHouse3D.cHouse3D.currentChooseProduct);
+
+        session.Run("CHouse3D Modification3DHouseParams " + Json("modifyYaoXian", "{\"height\":200,\"margin\":1000}"));
+        Assert.Equal(0.2f, line.localScale.y, 3);
+        Assert.Equal(1.1f, line.position.y, 3);
+        Assert.Equal(1.1f, GlobalObject.yaoXianParent.transform.Find("Y1T").position.y, 3);
+        // The waist-line commands leave anything else alone.
+        GameObject face = FaceInto("W4", "R2");
+        CHouse3D.cHouse3D.currentChooseProduct = face;
+        session.Run("CHouse3D Modification3DHouseParams " + Json("modifyYaoXian", "{\"height\":200,\"margin\":1000}"));
+        session.Run("CHouse3D Modification3DHouseParams " + Json("deleteYaoXian"));
+        Assert.Equal(Vector3.one, face.transform.localScale);
+        Assert.NotNull(FaceInto("W4", "R2"));
+
+        Back2DAndGo3DAgain(session);
+        line = GlobalObject.yaoXianParent.transform.Find("Y1");
+        Assert.Equal(1.1f, line.position.y, 3);
+        CHouse3D.cHouse3D.currentChooseProduct = line.gameObject;
+        session.Run("CHouse3D Modification3DHouseParams " + Json("deleteYaoXian"));
+        session.Run("frame");
+        Assert.Equal(0, GlobalObject.yaoXianParent.transform.childCount);
+        Assert.Empty(ShareMethods.GetWallDataByGUID("W4").YaoXianList);
+    }
+
+    [Fact]
+    public void AModelChangeToAModelTheCatalogueLacksLeavesTheProductAndASuccessfulOneMovesTheSelection()
+    {
+        var session = Session.In3D(roomGUID: "R2");
+        GameObject sofa = ShareMethods.GetProduct3DGObj("F2");
+        TapAt(session, sofa.transform.position + new Vector3(0, 0.4f, 0));
+        Assert.Same(sofa, CHouse3D.cHouse3D.currentChooseProduct);
+        string told = session.Run("CHouse3D Modification3DHouseParams " + Json("ChangeModel_3DProduct", "{\"ModelID\":9999,\"MakeupID\":1}"));
+        told += session.Run("frame 3");
+
+        Assert.Contains("native: fnNewAlertCommonToast3DToIOS(\"产品下载失败\", 0)", told);
+        Assert.Same(sofa, ShareMethods.GetProduct3DGObj("F2"));
+        Assert.Equal("2002", ShareMethods.GetProductDataByGUID("F2").productID);
+
+        session.Run("CHouse3D Modification3DHouseParams " + Json("ChangeModel_3DProduct", "{\"ModelID\":2003,\"MakeupID\":1}"));
+        session.Run("frame 3");
+        GameObject changed = ShareMethods.GetProduct3DGObj("F2");
+        Assert.Equal("2003", changed.transform.GetChild(0).name);
+        Assert.Equal("2003", ShareMethods.GetProductDataByGUID("F2").productID);
+        Assert.Same(changed, CHouse3D.cHouse3D.currentChooseProduct);
+        Assert.Same(changed, DrawWallSizeInfo.current.currentObj);
+        session.Run("tap 960 1070");
+    }
+
+    [Fact]
+    public void AResizedCustomImageKeepsItsBottomAndAnEditWithoutAnImageChangesNothing()
+    {
+        var session = Session.In3D();
+        session.Run("CHouse3D currentChooseProduct CHouse3D/I1");
+        session.Run("CHouse3D ModificationCustomImageTransitionData " + Json("", "{\"width\":800,\"height\":1000,\"isPingPu\":1}"));
+        Assert.Equal(1.7f, GameObject.Find("CHouse3D/I1").transform.position.y, 3);
+        Back2DAndGo3DAgain(session);
+        Assert.Equal(1.7f, GameObject.Find("CHouse3D/I1").transform.position.y, 3);
+
+        foreach (string chosen in new[] { "null", "CHouse3D/F2" })
+        {
+            session.Run("CHouse3D currentChooseProduct " + chosen);
+            string told = session.Run("CHouse3D ModificationCustomImageTransitionData " + Json("", "{\"width\":100,\"height\":100}"));
+            Assert.DoesNotContain("canUndo", told);
+            Assert.DoesNotContain("error", told);
+        }
+        Assert.Equal(1000d, ShareMethods.GetUserCustomImageDataByGUID("I1").Height);
     }
 }
