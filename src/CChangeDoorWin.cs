@@ -176,6 +176,8 @@ public class CChangeDoorWin
                 if (box != null)
                 {
                     box.size = new Vector3(now.x / ShareMethods.furnitureScale, box.size.y, box.size.z);
+                    // The collider stays over the wall's body when the object mirrors across it.
+                    box.center = new Vector3(box.center.x, box.center.y * flip.y, box.center.z);
                 }
                 Vector3 scale = obj2D.transform.localScale;
                 obj2D.transform.localScale = new Vector3(scale.x * flip.x, scale.y * flip.y, scale.z);
