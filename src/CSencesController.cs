@@ -108,6 +108,73 @@ public class CSencesController : MonoBehaviour
         IsLock2Dand3D = isLock;
     }
 
+    /// <summary>
+    /// The room the native app's commands act on: the chosen room, none in home mode.
+    /// </summary>
+    static RoomDto ChosenRoom()
+    {
+        if (DrawRoomScript.drawRoomScript.AppCurrentMode == AppMode.HomeMode)
+        {
+            return null;
+        }
+        return ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+    }
+
+    /// <summary>
+    /// The native app adds a viewpoint where the 3D camera is: "true" for a panorama, "false" for a
+    /// room view.
+    /// </summary>
+    public void addRenderCamera(string isPano)
+    {
+        RenderCameraController.renderCameraController.addRenderCamera(ChosenRoom(), bool.Parse(isPano));
+    }
+
+    /// <summary>
+    /// The native app loads or deletes a viewpoint: {"GUID":"...","isPano":false}.
+    /// </summary>
+    public void loadRenderCamera(string json)
+    {
+        JObject message = JObject.Parse(json);
+        RenderCameraController.renderCameraController.loadRenderCamera(ChosenRoom(), (string)message["GUID"], (bool?)message["isPano"] ?? false);
+    }
+
+    public void deleteRenderCamera(string json)
+    {
+        JObject message = JObject.Parse(json);
+        RenderCameraController.renderCameraController.deleteRenderCamera(ChosenRoom(), (string)message["GUID"], (bool?)message["isPano"] ?? false);
+    }
+
+    /// <summary>
+    /// The native app's auto-sun button: the chosen room's sun (the home's in home mode) is set
+    /// from its main window.
+    /// </summary>
+    public void UIAutoSetSun_PlywoodOrPaint()
+    {
+        RenderLight.UIAutoSetSun_PlywoodOrPaint(ChosenRoom());
+    }
+
+    /// <summary>
+    /// The native app's undo and redo buttons, on the edits of the view shown (2D or 3D).
+    /// </summary>
+    public void Undo()
+    {
+        ShownHistory().Undo();
+    }
+
+    public void Redo()
+    {
+        ShownHistory().Redo();
+    }
+
+    static UndoRedoHistory ShownHistory()
+    {
+        if (ShareMethods.is3D)
+        {
+            return CHous3D_UndoAndRedo.Instance;
+        }
+        return CHouse2D_UndoAndRedo.cHouse2D_UndoAndRedo;
+    }
+
     public void getCustomerIDAndCompanyID(out int customerID, out int companyID)
     {
         customerID = this.customerID;

@@ -175,4 +175,22 @@ public class Edit2DTests
         Assert.Contains("native: fnNewAlertCommonToast3DToIOS(\"您已完成量尺，无法删除房间\", 0)", deleted);
         Assert.Equal(0, ShareMethods.GetRoomDtoDataByGUID("R1").DeleteStatus);
     }
+
+    [Fact]
+    public void TheUndoAndRedoMessagesStepBackAndForthThroughThe2DEdits()
+    {
+        Session session = Start();
+        // The plan shows in 2D (an earlier session may have left the static view flag on 3D).
+        ShareMethods.is3D = false;
+        session.Run("Camera2D fnSetCurrenXNT F2");
+        Edit(session, "rotation_2DProduct", "{\"angle\":90}");
+
+        string undone = session.Run("CSencesController Undo");
+        Assert.Equal(0, ShareMethods.GetProductDataByGUID("F2").angle);
+        Assert.Equal(0, Find("F2").transform.localEulerAngles.z, 3);
+        Assert.Contains("fnUndoOrRedoDisplayStatus(\"{\"canUndo\":false,\"canRedo\":true}\")", undone);
+        session.Run("CSencesController Redo");
+        Assert.Equal(90, ShareMethods.GetProductDataByGUID("F2").angle);
+        Assert.Equal(90, Find("F2").transform.localEulerAngles.z, 3);
+    }
 }

@@ -230,4 +230,18 @@ public class Edit3DTests
         Assert.NotNull(Strip("F3_a_tijiaoxian"));
         Assert.NotNull(Strip("W3_a_dingxian"));
     }
+
+    [Fact]
+    public void TheUndoAndRedoMessagesStepBackAndForthThroughThe3DDoorEdits()
+    {
+        var session = Session.In3D();
+        session.Run("CHouse3D Modification3DHouseWinDoor " + Json("mirror_3DDoorAndWindow", "{\"MirrorValue\":\"1\"}") + " D1");
+
+        session.Run("CSencesController Undo");
+        Assert.Equal("00", ShareMethods.GetDoorDataByGUID("D1").FlipStatus);
+        Assert.Equal(1f, ShareMethods.GetProduct3DGObj("D1").transform.localScale.x, 3);
+        session.Run("CSencesController Redo");
+        Assert.Equal("1", ShareMethods.GetDoorDataByGUID("D1").FlipStatus);
+        Assert.Equal(-1f, ShareMethods.GetProduct3DGObj("D1").transform.localScale.x, 3);
+    }
 }

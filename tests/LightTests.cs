@@ -152,4 +152,25 @@ public class LightTests
         Assert.Equal(175f + 1500f, sun.x, 1);
         Assert.Equal(new Vector3(16.75f, 10f, 1f), GlobalObject.taiYang.transform.position);
     }
+
+    [Fact]
+    public void TheAutoSunMessageSetsTheChosenRoomsSunAndInHomeModeTheHomes()
+    {
+        var session = In3DWithRoom(Session.ExamplePlan, "R2");
+        RoomDto room = ShareMethods.GetRoomDtoDataByGUID("R2");
+        session.Run("CHouse3D OpenOrCloseCloudLight true");
+        room.sunDto.coordinate = "-500_-500";
+        session.Run("CSencesController UIAutoSetSun_PlywoodOrPaint");
+        // R2's centre (175, 0), its window N1 on +x: the sun 15 m out on that side.
+        Assert.Equal(new Vector2(1675, 0), At(room.sunDto.coordinate));
+        Assert.Equal(new Vector3(16.75f, 10f, 0f), GlobalObject.taiYang.transform.position);
+
+        session.Run("DrawRoomScript AppCurrentMode HomeMode");
+        session.Run("CSencesController UIAutoSetSun_PlywoodOrPaint");
+        // The whole home's centre (0, 0).
+        Assert.Equal(new Vector2(1500, 0), At(ShareMethods.currentProgramData.sunDto.coordinate));
+        Assert.Equal(new Vector3(15f, 10f, 0f), GlobalObject.taiYang.transform.position);
+        Assert.Equal(new Vector2(1675, 0), At(room.sunDto.coordinate));
+        session.Run("DrawRoomScript AppCurrentMode AreaMode");
+    }
 }

@@ -105,4 +105,37 @@ public class ViewpointTests
         RenderCameraController.renderCameraController.deleteRenderCamera(room, pano, true);
         Assert.Empty(room.panoCameraList);
     }
+
+    [Fact]
+    public void TheViewpointMessagesAddLoadAndDeleteTheChosenRoomsViewpointsAndInHomeModeTheHomes()
+    {
+        var session = In3DWithRoomChosen();
+        RoomDto room = ShareMethods.GetRoomDtoDataByGUID("R2");
+        session.Run("CSencesController addRenderCamera false");
+        string told = Frames(session, 20);
+        float yaw = Orbit.idealYaw;
+        session.Run("drag 1700 100 1800 150");
+        session.Run("CSencesController addRenderCamera false");
+        told += Frames(session, 20);
+        Assert.Equal(2, told.Split("native: fnGetRenderCameraListToU3D(\"0\")").Length - 1);
+        Assert.Equal(2, room.cameraList.Count);
+
+        session.Run("pinch 100");
+        session.Run("drag 1700 100 1600 50");
+        session.Run("CSencesController loadRenderCamera {\"GUID\":\"" + room.cameraList[0].GUID + "\",\"isPano\":false}");
+        Assert.Equal((yaw, 10f), (Orbit.idealYaw, Orbit.idealDistance));
+        string second = room.cameraList[1].GUID;
+        session.Run("CSencesController deleteRenderCamera {\"GUID\":\"" + second + "\",\"isPano\":false}");
+        Assert.Single(room.cameraList);
+        Assert.Contains("fnNewAlertCommonToast3DToIOS", session.Run("CSencesController loadRenderCamera {\"GUID\":\"" + second + "\",\"isPano\":false}"));
+
+        session.Run("DrawRoomScript AppCurrentMode HomeMode");
+        session.Run("CSencesController addRenderCamera false");
+        Assert.Contains("native: fnGetRenderCameraListToU3D(\"2\")", Frames(session, 20));
+        RenderCameraDto home = Assert.Single(ShareMethods.currentProgramData.homeModeCameraList);
+        Assert.Single(room.cameraList);
+        session.Run("CSencesController deleteRenderCamera {\"GUID\":\"" + home.GUID + "\"}");
+        Assert.Empty(ShareMethods.currentProgramData.homeModeCameraList);
+        session.Run("DrawRoomScript AppCurrentMode AreaMode");
+    }
 }
