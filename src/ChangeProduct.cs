@@ -206,6 +206,7 @@ public class ChangeProduct
                 t.RotateAround(t.position, Vector3.up, -turn);
                 Vector3 scale = t.localScale;
                 t.localScale = new Vector3(scale.x * Ratio(newSize.x, oldSize.x) * flip.x, scale.y * Ratio(newSize.z, oldSize.z), scale.z * Ratio(newSize.y, oldSize.y) * flip.y);
+                DownloadAndCreateAssect.downloadAndCreateAssect.RemakeWallHole(obj3D);
             }
         }
     }

@@ -936,9 +936,37 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             Transform t = wall3D.transform.Find(face);
             if (t != null && t.GetComponent<Renderer>() != null)
             {
+                // The covering's own material takes the face's: a wall material without a hole.
+                t.GetComponent<Renderer>().material = new Material(t.GetComponent<Renderer>().material.shader);
+                t.GetComponent<Renderer>().material.SetInt("_Stencil", 1);
                 SetProductTexture(t.GetComponent<Renderer>(), pro);
             }
         }
+        // Each product that has cut a hole in the wall cuts it in the new material too.
+        foreach (Transform child in wall3D.transform)
+        {
+            if (child.childCount > 0 && child.GetChild(0).Find("GetMeshPar") != null)
+            {
+                RefreshWallHoleObj(ShareMethods.GetWallDataByGUID(roomPro.wallGUID), child.name);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A product's 3D object has been edited (size, turn, place): a built-in cabinet's hole is cut
+    /// again as large and where the cabinet now stands, instead of being scaled and turned with it.
+    /// An object without a hole is left as it is.
+    /// </summary>
+    public void RemakeWallHole(GameObject product3D)
+    {
+        Transform model = product3D.transform.GetChild(0);
+        Transform meshParent = model.Find("GetMeshPar");
+        if (meshParent == null)
+        {
+            return;
+        }
+        DestroyImmediate(meshParent.gameObject);
+        StartCoroutine(MakeWallHoleMeshCreateGObj(product3D, model.Find("Furniture_XNT").gameObject, false));
     }
 
     /// <summary>

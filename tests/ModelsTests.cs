@@ -148,4 +148,47 @@ public class ModelsTests
         Transform model = Wall3D("W4").transform.Find("F3").GetChild(0);
         Assert.Equal(361, model.Find("GetMeshPar/MaskMesh").GetComponent<MeshFilter>().mesh.vertices.Length);
     }
+
+    [Fact]
+    public void AWallpaperOnTheWardrobesWallKeepsItsHole()
+    {
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        ((JArray)plan["Products"]).Add(JObject.FromObject(new { ID = "4001", CategoryID = 3010, proSort = "defaultQiangZhiID", SmallImageURL = "" }));
+        var session = Session.In3D(plan.ToString());
+        var paper = new RoomProductDto { gUID = "WP1", productID = "4001", RoomDtoGuid = "R1", wallGUID = "W6", realSize = "0_0_0", coordinate = "0_0" };
+
+        session.Call(() => Downloads.DownloadAsset("4001", paper, "WP1"));
+        session.Run("frame");
+
+        Material mask = Mat(Model("F4").Find("GetMeshPar/MaskMesh").gameObject);
+        Assert.NotEqual(1, mask.GetInt("_Stencil"));
+        foreach (string face in new[] { "WallMesh_A", "WallMesh_B" })
+        {
+            Material wall = Mat(Wall3D("W6").transform.Find(face).gameObject);
+            Assert.Equal(("4001", mask.GetInt("_Stencil"), mask.renderQueue + 1), (wall.mainTexture.name, wall.GetInt("_Stencil"), wall.renderQueue));
+        }
+    }
+
+    [Fact]
+    public void AResizedOrTurnedWardrobeCutsItsHoleAnewWhereItStands()
+    {
+        var session = Session.In3D();
+        session.Run("CHouse3D currentChooseProduct W6/F4");
+        session.Run("CHouse3D Modification3DHouseParams {\"methodType\":\"sure_GuiZaoNi\",\"paramsAry\":{\"length\":1800,\"width\":600,\"height\":2400,\"margin\":0}}");
+        session.Run("frame 3");
+
+        // The wardrobe stands at (-3.58, 0, -1.7) along W6 (z): now 1.8 wide and 2.4 high, its fan
+        // traced anew in world space, not the old one stretched by the wardrobe's scale.
+        Transform mask = Model("F4").Find("GetMeshPar/MaskMesh");
+        Vector3[] fan = mask.GetComponent<MeshFilter>().mesh.vertices;
+        Assert.All(fan, v => Assert.True(Vector3.Distance(v, mask.TransformPoint(v)) < 0.001f));
+        Assert.Equal(1.2f, fan[0].y, 3);
+        Assert.All(fan.Skip(1), v => Assert.True(Mathf.Abs(Mathf.Abs(v.z + 1.7f) - 0.9f) < 0.01f || Mathf.Abs(v.y) < 0.01f || Mathf.Abs(v.y - 2.4f) < 0.01f));
+
+        session.Run("CHouse3D Modification3DHouseParams {\"methodType\":\"rotation_GuiZaoNi\",\"paramsAry\":{\"angle\":0}}");
+        session.Run("frame 3");
+        fan = Model("F4").Find("GetMeshPar/MaskMesh").GetComponent<MeshFilter>().mesh.vertices;
+        // Turned along x: the outline now runs from x -4.48 to -2.68.
+        Assert.Equal((-4.48f, -2.68f), ((float)System.Math.Round(fan.Min(v => v.x), 2), (float)System.Math.Round(fan.Max(v => v.x), 2)));
+    }
 }

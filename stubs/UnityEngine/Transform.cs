@@ -48,8 +48,7 @@ namespace UnityEngine
             {
                 position = wp;
                 rotation = wr;
-                Vector3 ps = p != null ? p.lossyScale : Vector3.one;
-                localScl = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
+                localScl = new Vector3(Div(ws.x, ParentScale(Vector3.right)), Div(ws.y, ParentScale(Vector3.up)), Div(ws.z, ParentScale(Vector3.forward)));
             }
             EngineHost.HierarchyChanged(gameObject, wasActive);
         }
@@ -122,7 +121,19 @@ namespace UnityEngine
 
         public Vector3 lossyScale
         {
-            get { return parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); }
+            get { return new Vector3(localScl.x * ParentScale(Vector3.right), localScl.y * ParentScale(Vector3.up), localScl.z * ParentScale(Vector3.forward)); }
+        }
+
+        /// <summary>The scale the parents give along one local axis, as Unity reads it from the
+        /// world matrix: the parents' map of the axis, seen along the axis in world space (a parent
+        /// turned against its child and scaled unevenly scales another of the child's axes).</summary>
+        float ParentScale(Vector3 axis)
+        {
+            if (parentT == null) return 1f;
+            Vector3 ps = parentT.lossyScale;
+            if (localRot.Equals(Quaternion.identity) || (ps.x == ps.y && ps.y == ps.z)) return Vector3.Dot(ps, axis);
+            Vector3 mapped = parentT.TransformPoint(localRot * axis) - parentT.TransformPoint(Vector3.zero);
+            return Vector3.Dot(Quaternion.Inverse(rotation) * mapped, axis);
         }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
