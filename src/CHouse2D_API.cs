@@ -12,10 +12,17 @@ public class CHouse2D_API
     }
 
     /// <summary>
-    /// Going to 3D: the 2D plan's scripts stop.
+    /// Going to 3D: the 2D plan's scripts stop and its selection ends, so that its outline does not
+    /// carry over into 3D.
     /// </summary>
     public static void close2DScript()
     {
+        if (DrawLineTo2D.current != null)
+        {
+            DrawLineTo2D.current.clearCurDrawLine2DProduct();
+        }
+        DrawWallSizeInfo.showObjectBounds = false;
+        DrawWallSizeInfo.furnitureBounds.Clear();
         Set2DScriptsEnabled(false);
     }
 
