@@ -934,8 +934,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     }
 
     /// <summary>
-    /// A wall covering (paper, tiles, whole-wall) has arrived: both faces of its wall in 3D show
-    /// it (a texture named by the product ID).
+    /// A wall covering (paper, tiles, whole-wall) has arrived: the face of its wall in 3D that looks
+    /// into the covering's room shows it (a texture named by the product ID).
     /// </summary>
     void ModificationWallPaper(Products pro, RoomProductDto roomPro, string guid)
     {
@@ -948,7 +948,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         foreach (string face in new[] { "WallMesh_A", "WallMesh_B" })
         {
             Transform t = wall3D.transform.Find(face);
-            if (t != null && t.GetComponent<Renderer>() != null)
+            RoomDto faceRoom = t == null ? null : ShareMethods.GetWallMeshInRoom(ShareMethods.GetWallDataByGUID(roomPro.wallGUID), t.gameObject);
+            if (faceRoom != null && faceRoom.gUID == roomPro.RoomDtoGuid && t.GetComponent<Renderer>() != null)
             {
                 // The covering's own material takes the face's: a wall material without a hole.
                 t.GetComponent<Renderer>().material = new Material(t.GetComponent<Renderer>().material.shader);

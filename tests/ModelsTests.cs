@@ -151,7 +151,7 @@ public class ModelsTests
     }
 
     [Fact]
-    public void AWallpaperOnTheWardrobesWallKeepsItsHole()
+    public void AWallpaperShowsOnItsRoomsFaceOnlyAndTheWardrobesWallKeepsItsHole()
     {
         JObject plan = JObject.Parse(Session.ExamplePlan);
         ((JArray)plan["Products"]).Add(JObject.FromObject(new { ID = "4001", CategoryID = 3010, proSort = "defaultQiangZhiID", SmallImageURL = "" }));
@@ -166,8 +166,16 @@ public class ModelsTests
         foreach (string face in new[] { "WallMesh_A", "WallMesh_B" })
         {
             Material wall = Mat(Wall3D("W6").transform.Find(face).gameObject);
-            Assert.Equal(("4001", mask.GetInt("_Stencil"), mask.renderQueue + 1), (wall.mainTexture.name, wall.GetInt("_Stencil"), wall.renderQueue));
+            Assert.Equal((mask.GetInt("_Stencil"), mask.renderQueue + 1), (wall.GetInt("_Stencil"), wall.renderQueue));
         }
+        Assert.Equal("4001", Mat(Wall3D("W6").transform.Find("WallMesh_A").gameObject).mainTexture.name);
+
+        // On the shared wall W7, R1's face is its line's (WallMesh_B); R2's face keeps its own.
+        paper = new RoomProductDto { gUID = "WP2", productID = "4001", RoomDtoGuid = "R1", wallGUID = "W7", realSize = "0_0_0", coordinate = "0_0" };
+        session.Call(() => Downloads.DownloadAsset("4001", paper, "WP2"));
+        session.Run("frame");
+        Assert.Equal("4001", Mat(Wall3D("W7").transform.Find("WallMesh_B").gameObject).mainTexture.name);
+        Assert.Null(Mat(Wall3D("W7").transform.Find("WallMesh_A").gameObject).mainTexture);
     }
 
     [Fact]
