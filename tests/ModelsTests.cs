@@ -112,6 +112,30 @@ public class ModelsTests
     }
 
     [Fact]
+    public void AWardrobesBodyKeepsItsOwnMaterialWhenItsHoleIsCut()
+    {
+        Session.In3D();
+
+        // Only the flat copy of the body in the hole takes the mask's shader and stencil.
+        Material body = Mat(Model("F4").Find("Furniture").gameObject), copy = Mat(Model("F4").Find("GetMeshPar/OrginMeshObj").gameObject);
+        Assert.Equal(("Custom/Glass", DownloadAndCreateAssect.Stencil - 1), (copy.shader.name, copy.GetInt("_Stencil")));
+        Assert.NotEqual("Custom/Glass", body.shader?.name);
+        Assert.False(body.HasProperty("_Stencil"));
+        Assert.Equal(copy.renderQueue + 1, body.renderQueue);
+    }
+
+    [Fact]
+    public void ATapWhereNoProductShowsMissesTheWardrobesFlatCopyInItsHole()
+    {
+        var session = Session.In3D();
+
+        session.Run("tap 500 1000");
+
+        Assert.Null(DrawWallSizeInfo.current.currentObj);
+        Assert.Null(CHouse3D.cHouse3D.currentChooseProduct);
+    }
+
+    [Fact]
     public void RefreshWallHoleObjGivesAWallWithoutItsHoleANewStencilAndTheMaskWithIt()
     {
         var session = Session.In3D(Session.ExamplePlan);

@@ -66,7 +66,7 @@ public class Select3DTests
 
     static string Shader(string guid)
     {
-        return ShareMethods.GetProduct3DGObj(guid).transform.GetChild(0).Find("Furniture").GetComponent<Renderer>().material.shader.name;
+        return ShareMethods.GetProduct3DGObj(guid).transform.GetChild(0).Find("Furniture").GetComponent<Renderer>().material.shader?.name;
     }
 
     [Fact]
@@ -180,6 +180,21 @@ public class Select3DTests
 
         Assert.False(ShareMethods.GetSubGameObjectBySubName(ShareMethods.shareMethods.PCCanvasGObj, "CabinetColliderAlertPanel").activeSelf);
         Assert.DoesNotContain("ModelOutLine", Shader("F3"));
+    }
+
+    [Fact]
+    public void TheWallCabinetsDistanceButtonsKeepTheirSizeAndLeaveItTappable()
+    {
+        var session = In3D();
+        TapOn(session, "F3", OnSide);
+        Assert.All(new[] { "up", "down", "left", "right" }, n => Assert.Equal((80f, 30f), (((RectTransform)Button(n)).rect.width, ((RectTransform)Button(n)).rect.height)));
+
+        // Between its buttons a tap reaches F3: a second tap on it deselects it, a third selects it.
+        TapOn(session, "F3", OnSide + new Vector3(0, 0.4f, 0));
+        Assert.Null(DrawWallSizeInfo.current.currentObj);
+        TapOn(session, "F3", OnSide + new Vector3(0, 0.4f, 0));
+        Assert.Equal("F3", DrawWallSizeInfo.current.currentObj.name);
+        EndSelection(session);
     }
 
     [Fact]

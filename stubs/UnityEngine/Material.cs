@@ -15,6 +15,15 @@ namespace UnityEngine
 
         public Material(Shader shader) { this.shader = shader; }
 
+        /// <summary>A copy of source: its name, shader, queue and properties.</summary>
+        public Material(Material source)
+        {
+            name = source.name;
+            shader = source.shader;
+            renderQueue = source.renderQueue;
+            properties = new Dictionary<string, object>(source.properties);
+        }
+
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = 2000;
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }

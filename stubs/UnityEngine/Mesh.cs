@@ -39,6 +39,14 @@ namespace UnityEngine
         public Material material { get { return mats[0]; } set { mats[0] = value; } }
         public Material[] materials { get { return mats; } set { mats = value; } }
 
+        /// <summary>A copy (Instantiate) has materials of its own, as the engine gives it on use.</summary>
+        internal override Component CloneFor(GameObject g)
+        {
+            var c = (Renderer)base.CloneFor(g);
+            c.mats = System.Array.ConvertAll(mats, m => m == null ? null : new Material(m));
+            return c;
+        }
+
         /// <summary>The world box of the object's mesh.</summary>
         public Bounds bounds
         {

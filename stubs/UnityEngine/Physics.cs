@@ -45,28 +45,30 @@ namespace UnityEngine
             return RaycastAll(new Ray(origin, direction), maxDistance);
         }
 
-        /// <summary>Distance along the ray to the box, in the box's own space (slab test).</summary>
+        /// <summary>Distance along the ray to the box (slab test), which stands in the world as the
+        /// engine places it: the object's rotation, its size times the object's scale (a scale of
+        /// 0 flattens it to a rectangle).</summary>
         static float? HitBox(BoxCollider box, Ray ray)
         {
             Transform t = box.transform;
-            Vector3 o = t.InverseTransformPoint(ray.origin);
-            Vector3 d = t.InverseTransformPoint(ray.origin + ray.direction) - o;
-            Vector3 min = box.center - box.size * 0.5f, max = box.center + box.size * 0.5f;
+            Vector3 c = t.TransformPoint(box.center), scale = t.lossyScale;
+            Vector3[] axes = { t.rotation * Vector3.right, t.rotation * Vector3.up, t.rotation * Vector3.forward };
+            float[] half = { Math.Abs(scale.x * box.size.x) / 2, Math.Abs(scale.y * box.size.y) / 2, Math.Abs(scale.z * box.size.z) / 2 };
             float enter = 0, exit = float.PositiveInfinity;
-            float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, mins = { min.x, min.y, min.z }, maxs = { max.x, max.y, max.z };
             for (int i = 0; i < 3; i++)
             {
-                if (Math.Abs(ds[i]) < 1e-9f)
+                float o = Vector3.Dot(ray.origin - c, axes[i]), d = Vector3.Dot(ray.direction, axes[i]);
+                if (Math.Abs(d) < 1e-9f)
                 {
-                    if (os[i] < mins[i] || os[i] > maxs[i]) return null;
+                    if (o < -half[i] || o > half[i]) return null;
                     continue;
                 }
-                float a = (mins[i] - os[i]) / ds[i], b = (maxs[i] - os[i]) / ds[i];
+                float a = (-half[i] - o) / d, b = (half[i] - o) / d;
                 enter = Math.Max(enter, Math.Min(a, b));
                 exit = Math.Min(exit, Math.Max(a, b));
             }
             if (enter > exit) return null;
-            return Vector3.Distance(ray.origin, t.TransformPoint(o + d * enter));
+            return enter;
         }
 
         /// <summary>Distance along the ray to the nearest triangle of the mesh (Möller-Trumbore).</summary>

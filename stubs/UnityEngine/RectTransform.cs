@@ -12,6 +12,18 @@ namespace UnityEngine
         Vector2 piv = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100, 100);
 
+        /// <summary>A copy (Instantiate) keeps the anchors, pivot and size as well.</summary>
+        internal override void CopyFrom(Transform src)
+        {
+            base.CopyFrom(src);
+            var r = src as RectTransform;
+            if (r == null) return;
+            aMin = r.aMin;
+            aMax = r.aMax;
+            piv = r.piv;
+            sizeDelta = r.sizeDelta;
+        }
+
         public Vector2 anchorMin { get { return aMin; } set { Vector2 p = anchoredPosition; aMin = value; anchoredPosition = p; } }
         public Vector2 anchorMax { get { return aMax; } set { Vector2 p = anchoredPosition; aMax = value; anchoredPosition = p; } }
 

@@ -13,7 +13,7 @@ namespace UnityEngine
         Quaternion localRot = Quaternion.identity;
         Vector3 localScl = Vector3.one;
 
-        internal void CopyFrom(Transform src)
+        internal virtual void CopyFrom(Transform src)
         {
             localPos = src.localPos;
             localRot = src.localRot;
