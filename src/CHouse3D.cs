@@ -975,8 +975,8 @@ public partial class CHouse3D : MonoBehaviour
     /// <summary>
     /// A 3D tap. A tap on the UI (a distance button) is the UI's only, as a pinch over it is. In
     /// light-layout mode it selects the tapped light; otherwise it selects what it hits
-    /// (DrawWallSizeInfo), which becomes the object of the 3D edit commands, and a tapped skirting
-    /// or crown strip becomes the selected strip.
+    /// (DrawWallSizeInfo; a floor border through OnTapChooseBoDaXian), which becomes the object of
+    /// the 3D edit commands, and a tapped skirting or crown strip becomes the selected strip.
     /// </summary>
     void OnTap(TapGesture gesture)
     {
@@ -997,11 +997,16 @@ public partial class CHouse3D : MonoBehaviour
             }
             return;
         }
-        // A tap on empty space ends the selection; otherwise it is passed as finger 1: a second
-        // tap on the selected item deselects it.
+        // A tap on empty space ends the selection; a floor border (an edge or its area) is
+        // selected as one; otherwise it is passed as finger 1: a second tap on the selected item
+        // deselects it.
         if (hitGObj == null)
         {
             DrawWallSizeInfo.current.OnTapChooseEnd();
+        }
+        else if (hitGObj.CompareTag("boDaXian") || hitGObj.CompareTag("boDaXianFenQu"))
+        {
+            DrawWallSizeInfo.current.OnTapChooseBoDaXian(1, hitGObj);
         }
         else
         {

@@ -667,12 +667,16 @@ public class ChangeProduct
     }
 
     /// <summary>
-    /// Removes a skirting area (波打线分区).
+    /// Removes a skirting area (波打线分区) or edge from the 3D view; a selected one is deselected.
     /// </summary>
     public void modifyDeleteBoDaXian(ParamsAry p, GameObject obj, bool isRecord)
     {
         if (obj != null)
         {
+            if (obj == DrawWallSizeInfo.current.currentObj)
+            {
+                DrawWallSizeInfo.current.OnTapChooseEnd();
+            }
             Object.Destroy(obj);
         }
     }

@@ -658,13 +658,14 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     }
 
     /// <summary>
-    /// A blank model sized by realSize ("length_width_height", mm): an object named name (with
-    /// FurnitureInfo3D), its child 0 the model (named by the product ID) holding the box mesh
-    /// "Furniture" (tag "Furniture", collider); with isXNT also the box collider "Furniture_XNT" of
-    /// a built-in wardrobe, with its mesh collider (the cabinet's collision body) on layer 15, which
-    /// 3D taps pass through. Length runs along x, height along y, width along z; the base is at 0.
-    /// The XNT box lies in a model's own z-up frame (x length, y width, z height), as
-    /// MakeWallHoleMeshCreateGObj reads its size.
+    /// A blank model sized by realSize ("length_width_height", mm), shaped as the program reads a
+    /// product model: an object named name (tag "Furniture", with FurnitureInfo3D), its child 0 the
+    /// model (named by the product ID) holding the box mesh "Furniture" (tag "Furniture",
+    /// collider) and the box mesh "Furniture_XNT" (the outline other products' distance lines
+    /// stop at) on layer 15, which 3D taps pass through. With isXNT the XNT box is also a
+    /// cabinet's collision body: a box collider and a mesh collider. Length runs along x, height
+    /// along y, width along z; the base is at 0. The XNT box lies in a model's own z-up frame (x
+    /// length, y width, z height), as MakeWallHoleMeshCreateGObj reads its size.
     /// </summary>
     GameObject CreateModelPlaceholder(string name, Products pro, string realSize, int myType, bool isXNT, out GameObject xntGObj)
     {
@@ -673,6 +674,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         Vector3 s = new Vector3(float.Parse(size[0]) / scale, float.Parse(size[2]) / scale, float.Parse(size[1]) / scale);
 
         GameObject root = new GameObject(name);
+        root.tag = "Furniture";
         GameObject model = new GameObject(pro.ID);
         model.transform.SetParent(root.transform, false);
         GameObject body = BoxObject("Furniture", model, s);
@@ -687,24 +689,18 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             info.myProSort = pro.proSort;
             info.dtoParms = pro;
         }
-        xntGObj = null;
+        List<Vector3> corners = new List<Vector3>();
+        for (int i = 0; i < 8; i++)
+        {
+            corners.Add(new Vector3((i & 1) == 0 ? -s.x / 2 : s.x / 2, (i & 2) == 0 ? -s.z / 2 : s.z / 2, (i & 4) == 0 ? 0 : s.y));
+        }
+        xntGObj = BoxObject("Furniture_XNT", model, corners);
+        xntGObj.transform.localRotation = Quaternion.Euler(-90, 0, 0);
+        xntGObj.layer = 15;
         if (isXNT)
         {
-            xntGObj = new GameObject("Furniture_XNT");
-            xntGObj.transform.SetParent(model.transform, false);
-            xntGObj.transform.localRotation = Quaternion.Euler(-90, 0, 0);
-            BoxCollider box = xntGObj.AddComponent<BoxCollider>();
-            box.size = new Vector3(s.x, s.z, s.y);
-            box.center = new Vector3(0, 0, s.y / 2);
-            List<Vector3> corners = new List<Vector3>();
-            for (int i = 0; i < 8; i++)
-            {
-                corners.Add(new Vector3((i & 1) == 0 ? -s.x / 2 : s.x / 2, (i & 2) == 0 ? -s.z / 2 : s.z / 2, (i & 4) == 0 ? 0 : s.y));
-            }
-            Mesh collisionBody = new Mesh();
-            collisionBody.SetVertices(corners);
-            xntGObj.AddComponent<MeshCollider>().sharedMesh = collisionBody;
-            xntGObj.layer = 15;
+            xntGObj.AddComponent<BoxCollider>();
+            xntGObj.AddComponent<MeshCollider>();
         }
         return root;
     }
@@ -714,13 +710,22 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     /// </summary>
     static GameObject BoxObject(string name, GameObject parent, Vector3 s)
     {
-        GameObject obj = new GameObject(name);
-        obj.transform.SetParent(parent.transform, false);
         List<Vector3> v = new List<Vector3>();
         for (int i = 0; i < 8; i++)
         {
             v.Add(new Vector3((i & 1) == 0 ? -s.x / 2 : s.x / 2, (i & 2) == 0 ? 0 : s.y, (i & 4) == 0 ? -s.z / 2 : s.z / 2));
         }
+        return BoxObject(name, parent, v);
+    }
+
+    /// <summary>
+    /// A child of parent with the box mesh of these eight corners (bit 0 of the index picks the
+    /// x side, bit 1 the y side, bit 2 the z side).
+    /// </summary>
+    static GameObject BoxObject(string name, GameObject parent, List<Vector3> v)
+    {
+        GameObject obj = new GameObject(name);
+        obj.transform.SetParent(parent.transform, false);
         Mesh mesh = obj.AddComponent<MeshFilter>().mesh;
         mesh.SetVertices(v);
         mesh.triangles = new int[]
@@ -876,7 +881,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     /// <summary>
     /// A product model has arrived: the product (data GUID guid) shows in the 2D plan, and in 3D
     /// its model stands at its coordinate, angle and height, in its wall when it hangs on one. A
-    /// built-in cabinet on a wall gets its Furniture_XNT box and cuts its hole in the wall.
+    /// cabinet gets its collision body, and on a wall it cuts its hole in the wall.
     /// </summary>
     IEnumerator CreateProductGobj(Products pro, string guid)
     {
@@ -906,13 +911,12 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             DestroyImmediate(old);
         }
         GameObject wall3D = string.IsNullOrEmpty(dto.wallGUID) ? null : Wall3D(dto.wallGUID);
-        bool isXNT = wall3D != null && dto.checkCustomCabinet();
         GameObject xnt;
-        GameObject obj = CreateModelPlaceholder(guid, pro, dto.realSize, 0, isXNT, out xnt);
+        GameObject obj = CreateModelPlaceholder(guid, pro, dto.realSize, 0, dto.checkCustomCabinet(), out xnt);
         obj.transform.position = PlanTo3D(ParseV2(dto.coordinate), dto.marginFloor);
         obj.transform.rotation = Quaternion.Euler(0, -(float)dto.angle, 0);
         obj.transform.SetParent(wall3D != null ? wall3D.transform : CHouse3D.cHouse3D.transform, true);
-        if (isXNT)
+        if (wall3D != null && dto.checkCustomCabinet())
         {
             StartCoroutine(MakeWallHoleMeshCreateGObj(obj, xnt, false));
         }
@@ -1042,9 +1046,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
     /// <summary>
     /// Skirting (踢脚线) and crown (顶线) around a column product, from its zhuZi* IDs and heights
-    /// (mm): strips named "GUID_a_tijiaoxian" / "GUID_a_dingxian" under GlobalObject
-    /// tijiaoxianParent / dingxianParent, as wide and deep as the column object (a little out)
-    /// and at its foot and top. Old strips of the product go first; an empty ID makes none.
+    /// (divided by exceptNum, as a wall's lines): strips named "GUID_a_tijiaoxian" /
+    /// "GUID_a_dingxian" under GlobalObject tijiaoxianParent / dingxianParent, each a box with its
+    /// collider (a tap selects it as a wall's line), as wide and deep as the column object (a
+    /// little out) and at its foot and top. Old strips of the product go first; an empty ID makes
+    /// none.
     /// </summary>
     public void CreateTiJiaoXianAndDingXianByRoomProDto(RoomProductDto roomPro, GameObject columnGObj)
     {
@@ -1053,7 +1059,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         {
             bounds.Encapsulate(r.bounds);
         }
-        float scale = ShareMethods.furnitureScale * ShareMethods.exceptNum;
+        float scale = ShareMethods.exceptNum;
         CreateColumnStrip(GlobalObject.tijiaoxianParent, roomPro.gUID + "_a_tijiaoxian", roomPro.zhuZiTiJiaoXianID, roomPro.zhuZiTiJiaoXianHeight / scale, bounds, bounds.min.y);
         CreateColumnStrip(GlobalObject.dingxianParent, roomPro.gUID + "_a_dingxian", roomPro.zhuZiDingXianID, roomPro.zhuZiDingXianHeight / scale, bounds, bounds.max.y - roomPro.zhuZiDingXianHeight / scale);
     }
@@ -1069,12 +1075,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         {
             return;
         }
-        GameObject strip = new GameObject(name);
-        strip.transform.SetParent(parent.transform, false);
+        GameObject strip = BoxObject(name, parent, new Vector3(column.size.x + 0.02f, height, column.size.z + 0.02f));
         strip.transform.position = new Vector3(column.center.x, bottom, column.center.z);
-        GameObject box = BoxObject("Furniture", strip, new Vector3(column.size.x + 0.02f, height, column.size.z + 0.02f));
-        box.AddComponent<BoxCollider>();
-        strip.AddComponent<MeshRenderer>();
+        strip.AddComponent<BoxCollider>();
     }
 
     /// <summary>

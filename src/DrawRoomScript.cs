@@ -648,9 +648,9 @@ public partial class DrawRoomScript : MonoBehaviour {
 
 	/// <summary>
 	/// Builds the floor borders (波打线) of a room in 3D under GlobalObject.boDaXianParent: each
-	/// area a flat outline tagged "boDaXianFenQu", each of its edges a strip named by the edge's
-	/// GUID; both carry the area's BoDaXianDto. With isClear the room's old ones go first; with
-	/// isCreateCollider they can be tapped.
+	/// area a flat outline tagged "boDaXianFenQu", each of its edges a flat strip (5 cm wide) named
+	/// by the edge's GUID; both carry the area's BoDaXianDto. With isClear the room's old ones go
+	/// first; with isCreateCollider they can be tapped.
 	/// </summary>
 	public void createCurrentRoomBoDaXian(RoomDto room, bool isClear, bool isCreateCollider)
 	{
@@ -709,6 +709,11 @@ public partial class DrawRoomScript : MonoBehaviour {
 				strip.transform.SetParent(roomParent.transform, false);
 				strip.transform.localPosition = (b + e) / 2;
 				strip.transform.localRotation = Quaternion.Euler(0, -Mathf.Atan2(e.z - b.z, e.x - b.x) * Mathf.Rad2Deg, 0);
+				float half = Vector3.Distance(b, e) / 2;
+				Mesh stripMesh = strip.AddComponent<MeshFilter>().mesh;
+				stripMesh.SetVertices(new System.Collections.Generic.List<Vector3> { new Vector3(-half, 0, -0.025f), new Vector3(half, 0, -0.025f), new Vector3(half, 0, 0.025f), new Vector3(-half, 0, 0.025f) });
+				stripMesh.triangles = new int[] { 0, 2, 1, 0, 3, 2 };
+				strip.AddComponent<MeshRenderer>();
 				strip.AddComponent<FurnitureInfo3D>().boDaXianDto = dto;
 				if (isCreateCollider)
 				{

@@ -1587,8 +1587,8 @@ public class DrawWallSizeInfo : MonoBehaviour
 
     /// <summary>
     /// Clears the whole selection: highlight, lines, buttons, number panel, drag arrow and
-    /// isBoDaXianDrawLine. Camera orbit and rotation are turned back on. With no currentXNT, it
-    /// only drops currentObj.
+    /// isBoDaXianDrawLine. Camera orbit and rotation are turned back on. With no currentXNT (a
+    /// floor-border area), it only drops currentObj and the area's box.
     /// </summary>
     public void OnTapChooseEnd()
     {
@@ -1599,6 +1599,7 @@ public class DrawWallSizeInfo : MonoBehaviour
             {
                 current.currentObj = null;
             }
+            isBoDaXianDrawLine = false;
 
             return;
         }

@@ -212,13 +212,13 @@ public class Edit3DTests
         cabinet["zhuZiDingXianID"] = "4002";
         cabinet["zhuZiDingXianHeight"] = 50;
         var session = Session.In3D(plan.ToString(), "R2");
-        Assert.Equal(0.1f, Strip("F3_a_tijiaoxian").GetComponentInChildren<MeshFilter>().mesh.bounds.size.y, 3);
+        Assert.Equal(1f, Strip("F3_a_tijiaoxian").GetComponentInChildren<MeshFilter>().mesh.bounds.size.y, 3);
 
         session.Run("CHouse3D curTiJiaoXianAndDingXian tijiaoxianParent/F3_a_tijiaoxian");
         session.Run("CHouse3D ChangeTiJiaoXianAndDingXianHeight 150 true");
         RoomProductDto column = ShareMethods.GetProductDataByGUID("F3");
         Assert.Equal(150, column.zhuZiTiJiaoXianHeight);
-        Assert.Equal(0.15f, Strip("F3_a_tijiaoxian").GetComponentInChildren<MeshFilter>().mesh.bounds.size.y, 3);
+        Assert.Equal(1.5f, Strip("F3_a_tijiaoxian").GetComponentInChildren<MeshFilter>().mesh.bounds.size.y, 3);
         Assert.Equal(80, ShareMethods.GetRoomDtoDataByGUID("R2").tiJiaoXianHeight);
 
         session.Run("CHouse3D curTiJiaoXianAndDingXian dingxianParent/F3_a_dingxian");

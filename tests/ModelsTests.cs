@@ -52,7 +52,7 @@ public class ModelsTests
         Assert.Same(Wall3D("W6").transform, ShareMethods.GetProduct3DGObj("F4").transform.parent);
         Assert.Equal(new Vector3(1.2f, 2.2f, 0.6f), Model("F4").Find("Furniture").GetComponent<BoxCollider>().size);
         Assert.Equal("2004", Model("F4").name);
-        Assert.Null(Model("F2").Find("Furniture_XNT"));
+        Assert.True(Vector3.Distance(new Vector3(2.2f, 0.8f, 0.9f), Model("F2").Find("Furniture_XNT").GetComponent<Renderer>().bounds.size) < 1e-4f);
     }
 
     [Fact]

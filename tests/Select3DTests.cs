@@ -64,6 +64,29 @@ public class Select3DTests
         return plan.ToString();
     }
 
+    /// <summary>The example plan with products added to room R2, each the sofa's entry with the
+    /// fields given (JSON).</summary>
+    static string PlanWith(params string[] products)
+    {
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        JObject house = (JObject)plan["HouseLayoutSolution"];
+        foreach (string fields in products)
+        {
+            JObject pro = (JObject)house["RoomProductDtoList"].Single(p => (string)p["gUID"] == "F2").DeepClone();
+            pro.Merge(JObject.Parse(fields));
+            ((JArray)house["RoomProductDtoList"]).Add(pro);
+            ((JArray)house["RoomList"].Single(r => (string)r["gUID"] == "R2")["RoomProductDtoGUIDList"]).Add(pro["gUID"]);
+        }
+        return plan.ToString();
+    }
+
+    /// <summary>The screen point of a world point.</summary>
+    static string At(Vector3 world)
+    {
+        Vector3 p = GlobalObject.camera3D.WorldToScreenPoint(world);
+        return (int)p.x + " " + (int)p.y;
+    }
+
     static string Shader(string guid)
     {
         return ShareMethods.GetProduct3DGObj(guid).transform.GetChild(0).Find("Furniture").GetComponent<Renderer>().material.shader?.name;
@@ -180,6 +203,65 @@ public class Select3DTests
 
         Assert.False(ShareMethods.GetSubGameObjectBySubName(ShareMethods.shareMethods.PCCanvasGObj, "CabinetColliderAlertPanel").activeSelf);
         Assert.DoesNotContain("ModelOutLine", Shader("F3"));
+    }
+
+    [Fact]
+    public void ATapOnAFloorBorderSelectsItAndDeleteBoDaXianRemovesIt()
+    {
+        // A border area 0.4 x 1 m on R2's floor beside the sofa, with its four edges.
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        plan["HouseLayoutSolution"]["RoomList"][1]["BoDaXianList"] = JArray.Parse(
+            "[{'GUID':'BD1','BoDaXianPoints':[{'GUID':'B1','X':300,'Y':-200},{'GUID':'B2','X':340,'Y':-200},{'GUID':'B3','X':340,'Y':-100},{'GUID':'B4','X':300,'Y':-100}]," +
+            "'BoDaXianWalls':[{'GUID':'E1','BeginPointGUID':'B1','EndPointGUID':'B2'},{'GUID':'E2','BeginPointGUID':'B2','EndPointGUID':'B3'},{'GUID':'E3','BeginPointGUID':'B3','EndPointGUID':'B4'},{'GUID':'E4','BeginPointGUID':'B4','EndPointGUID':'B1'}]}]");
+        var session = In3D(plan.ToString());
+
+        session.Run("tap " + At(new Vector3(3.2f, 0, -1.5f)));
+
+        // The area is the selection, outlined by its floor box (x 3 to 3.4, z -2 to -1).
+        Assert.Equal("BD1", CHouse3D.cHouse3D.currentChooseProduct.name);
+        Assert.Contains("OnTapChooseBoDaXian boDaXianFenQu", System.IO.File.ReadAllText(System.IO.Path.Combine(session.DataPath, "Diagnosis.txt")));
+        Assert.Contains("GL QUADS (3.4, 0.05, -2.047)-(3.4, 0.05, -1.953)-(3, 0.05, -1.953)-(3, 0.05, -2.047)", session.Run("draw"));
+
+        session.Run("CHouse3D Modification3DHouseParams {\"methodType\":\"deleteBoDaXian\"}");
+        Assert.Null(GameObject.Find("BD1"));
+        Assert.DoesNotContain("GL QUADS", session.Run("draw"));
+
+        // An edge (E4, along x = 3) is selected as its own and outlined.
+        string told = session.Run("tap " + At(new Vector3(3f, 0, -1.5f)));
+        Assert.DoesNotContain("error", told);
+        Assert.Equal("E4", CHouse3D.cHouse3D.currentChooseProduct.name);
+        Assert.Contains("GL QUADS", session.Run("draw"));
+        EndSelection(session);
+    }
+
+    [Fact]
+    public void ATapOnAColumnsSkirtingSelectsItAndAHeightOf120RaisesItAsOnAWall()
+    {
+        // A column 0.4 m square left of the sofa, with skirting 80 high, as R2's walls have.
+        var session = In3D(PlanWith("{'gUID':'F5','realSize':'400_400_2800','coordinate':'-20_100','zhuZiTiJiaoXianID':'4001','zhuZiTiJiaoXianHeight':80}"));
+        Transform skirting = GlobalObject.tijiaoxianParent.transform.Find("F5_a_tijiaoxian");
+        Assert.Equal(GlobalObject.tijiaoxianParent.transform.Find("W7_a_tijiaoxian").localScale.y, skirting.GetComponent<Renderer>().bounds.size.y, 3);
+
+        session.Run("tap " + At(new Vector3(-0.2f, 0.4f, 0.79f)));
+        Assert.Same(skirting.gameObject, CHouse3D.cHouse3D.curTiJiaoXianAndDingXian);
+
+        session.Run("CHouse3D ChangeTiJiaoXianAndDingXianHeight 120 true");
+        Bounds raised = GlobalObject.tijiaoxianParent.transform.Find("F5_a_tijiaoxian").GetComponent<Renderer>().bounds;
+        Assert.Equal((0f, 1.2f), (raised.min.y, raised.size.y));
+        EndSelection(session);
+    }
+
+    [Fact]
+    public void AFreeStandingCabinetsDistanceLineStopsAtTheSofa()
+    {
+        // A cabinet 0.6 x 0.4 m, 2 m high, free-standing behind the sofa (whose back is at z -1.05).
+        var session = In3D(PlanWith("{'gUID':'F5','categoryID':1045,'realSize':'600_400_2000','coordinate':'175_0'}"));
+
+        TapOn(session, "F5", new Vector3(0, 1.5f, -0.2f));
+
+        Assert.Equal("F5", DrawWallSizeInfo.current.currentObj.name);
+        Assert.Equal(0.85f, DrawWallSizeInfo.wallLineJoint.down.length, 3);
+        EndSelection(session);
     }
 
     [Fact]
