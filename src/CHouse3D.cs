@@ -1071,23 +1071,38 @@ public partial class CHouse3D : MonoBehaviour
 
     /// <summary>
     /// A 3D drag: its start, moves and end go to DrawWallSizeInfo, which keeps the selection's
-    /// distance lines; at the end the selection's pose is saved (moveEndReflushData).
+    /// distance lines; at the end the selection's pose is saved (moveEndReflushData). A drag that
+    /// starts on the drag arrow is a drag of the selection: the arrow moves it with the finger.
     /// </summary>
     void OnDrag(DragGesture gesture)
     {
+        My3DDragArrow arrow = ShareMethods.shareMethods.my3DDragArrow;
         if (gesture.Phase == ContinuousGesturePhase.Started)
         {
             GameObject hitGObj;
             Vector3 hitPoint;
             OnTap3DSelectGameObject.Get3DHitGameObject(gesture.StartPosition, out hitGObj, out hitPoint);
+            if (arrow.isOpen && arrow.isOverArrow)
+            {
+                hitGObj = DrawWallSizeInfo.current.currentXNT;
+                arrow.dragBegin(gesture.StartPosition);
+            }
             DrawWallSizeInfo.current.OnDragMoveBegin(gesture.Fingers[0].Index, gesture.StartPosition, hitGObj);
         }
         else if (gesture.Phase == ContinuousGesturePhase.Updated)
         {
+            if (arrow.isDragging)
+            {
+                arrow.dragMove(gesture.Position);
+            }
             DrawWallSizeInfo.current.OnDragMoveUpDate(gesture.Fingers[0].Index, gesture.Position, gesture.DeltaMove);
         }
         else
         {
+            if (arrow.isDragging)
+            {
+                arrow.dragEnd();
+            }
             DrawWallSizeInfo.current.OnDragMoveEnd();
             // The dragged selection's pose is saved into the plan.
             DrawWallSizeInfo info = DrawWallSizeInfo.current;

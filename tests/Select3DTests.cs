@@ -265,6 +265,76 @@ public class Select3DTests
     }
 
     [Fact]
+    public void FreeStandingCabinetsApartDoNotCollideButOneDraggedIntoTheWallCabinetDoes()
+    {
+        // Two cabinets 0.6 x 0.4 m, 2 m apart in the middle of R2.
+        var session = In3D(PlanWith(
+            "{'gUID':'F5','categoryID':1045,'realSize':'600_400_800','coordinate':'250_150'}",
+            "{'gUID':'F6','categoryID':1045,'realSize':'600_400_800','coordinate':'50_150'}"), "SolriTia");
+        GameObject alert = ShareMethods.GetSubGameObjectBySubName(ShareMethods.shareMethods.PCCanvasGObj, "CabinetColliderAlertPanel");
+        Assert.False(alert.activeSelf);
+        Assert.Empty(CheckCabinetCollider.changeMatPro);
+
+        // F5 dragged by its arrow 1 m along x, into the wall cabinet F3 (x 3.43 to 3.88).
+        TapOn(session, "F5", new Vector3(0, 0.7f, -0.2f));
+        Vector3 f5 = ShareMethods.GetProduct3DGObj("F5").transform.position;
+        session.Run("drag " + At(f5) + " " + At(f5 + Vector3.right));
+
+        Assert.Equal(3.5f, ShareMethods.GetProduct3DGObj("F5").transform.position.x, 1);
+        Assert.True(alert.activeSelf);
+        Assert.Equal(new[] { "F3", "F5" }, CheckCabinetCollider.changeMatPro.Select(p => p.gUID).OrderBy(g => g).ToArray());
+        EndSelection(session);
+    }
+
+    [Fact]
+    public void ADragThatStartsOnTheSofasArrowMovesTheSofaWhileTheCameraStaysStill()
+    {
+        var session = In3D();
+        TapOn(session, "F2", new Vector3(0, 0.4f, 0));
+        Transform camera = GlobalObject.camera3D.transform;
+        (Vector3, Quaternion) pose = (camera.position, camera.rotation);
+        Vector3 arrow = GlobalObject.camera3D.WorldToScreenPoint(ShareMethods.shareMethods.my3DDragArrow.transform.position);
+        int x = (int)arrow.x, y = (int)arrow.y;
+        float to = GlobalObject.camera3D.WorldToScreenPoint(ShareMethods.GetProduct3DGObj("F2").transform.position + new Vector3(0.5f, 0, 0)).x;
+
+        // The finger goes down on the arrow and moves halfway: the sofa follows on the floor with
+        // its distance lines and the distance moved so far; the 2D plan waits.
+        session.Run("press " + x + " " + y);
+        for (int i = 1; i <= 4; i++)
+        {
+            Input.Move(x + (to - x) * i / 8, y);
+            session.Run("frame");
+        }
+        float moved = ShareMethods.GetProduct3DGObj("F2").transform.position.x - 1.75f;
+        Assert.InRange(moved, 0.24f, 0.26f);
+        Assert.Equal(0.91f - moved, DrawWallSizeInfo.wallLineJoint.right.length, 3);
+        Assert.True(GlobalObject.weiTiao3DLine.activeSelf);
+        string label = session.Run("draw").Split('\n').Single(l => l.Contains(" mm\" RGBA(1.000, 0.000, 0.000"));
+        Assert.Equal((int)(moved * 1000), int.Parse(label.Split('"')[1].Split(' ')[0]), 1.0);
+        Assert.Equal(175f, ShareMethods.GetProductGObj("F2").transform.localPosition.x, 0);
+
+        for (int i = 5; i <= 8; i++)
+        {
+            Input.Move(x + (to - x) * i / 8, y);
+            session.Run("frame");
+        }
+        Input.Release(to, y);
+        session.Run("frame");
+
+        float x3D = ShareMethods.GetProduct3DGObj("F2").transform.position.x;
+        Assert.InRange(x3D, 2.24f, 2.26f);
+        Assert.Equal(x3D * 100, ChangeProduct.GetCoordinate(ShareMethods.GetProductDataByGUID("F2").coordinate).x, 1);
+        Assert.Equal(x3D * 100, ShareMethods.GetProductGObj("F2").transform.localPosition.x, 1);
+        Assert.False(GlobalObject.weiTiao3DLine.activeSelf);
+        Assert.Equal(pose, (camera.position, camera.rotation));
+
+        // A drag elsewhere turns the camera.
+        session.Run("drag 300 900 400 900");
+        Assert.NotEqual(pose.Item2, camera.rotation);
+        EndSelection(session);
+    }
+
+    [Fact]
     public void TheWallCabinetsDistanceButtonsKeepTheirSizeAndLeaveItTappable()
     {
         var session = In3D();

@@ -117,7 +117,9 @@ public static class Scene
         Child("MargineLine", null, typeof(FurnitureMarginLine));
         GameObject wallSize = Child("WallSizeController", null, typeof(WallSizeController));
         wallSize.GetComponent<WallSizeController>().myLabel = Child("Label", wallSize.transform, typeof(UILabel)).GetComponent<UILabel>();
-        Child("my3DDragArrow", null, typeof(My3DDragArrow));
+        // The drag arrow's art: a flat body at its target that a press lands on.
+        GameObject arrowBody = Child("arrowBody", Child("my3DDragArrow", null, typeof(My3DDragArrow)).transform, typeof(BoxCollider));
+        arrowBody.GetComponent<BoxCollider>().size = new Vector3(0.6f, 0.02f, 0.6f);
         Child("OnTap3DSelectGameObject", null, typeof(OnTap3DSelectGameObject));
 
         new GameObject("GlobalObject", typeof(GlobalObject));

@@ -126,6 +126,7 @@ namespace UnityEngine
         }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
