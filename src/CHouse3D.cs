@@ -976,9 +976,10 @@ public partial class CHouse3D : MonoBehaviour
     /// A 3D tap. A tap on the UI (a distance button) is the UI's only, as a pinch over it is. In
     /// group mode the tapped product joins or leaves the multi-selection, as in 2D. In
     /// light-layout mode it selects the tapped light; otherwise it selects what it hits
-    /// (DrawWallSizeInfo), which becomes the object of the 3D edit commands, and a tapped skirting
-    /// or crown strip becomes the selected strip. A tapped wall face, floor or waist line becomes
-    /// the object of the commands without a product selection.
+    /// (DrawWallSizeInfo; a floor border through OnTapChooseBoDaXian), which becomes the object of
+    /// the 3D edit commands, and a tapped skirting or crown strip becomes the selected strip. A
+    /// tapped wall face, floor or waist line becomes the object of the commands without a product
+    /// selection.
     /// </summary>
     void OnTap(TapGesture gesture)
     {
@@ -1012,11 +1013,16 @@ public partial class CHouse3D : MonoBehaviour
             curTiJiaoXianAndDingXian = null;
             return;
         }
-        // A tap on empty space ends the selection; otherwise it is passed as finger 1: a second
-        // tap on the selected item deselects it.
+        // A tap on empty space ends the selection; a floor border (an edge or its area) is
+        // selected as one; otherwise it is passed as finger 1: a second tap on the selected item
+        // deselects it.
         if (hitGObj == null)
         {
             DrawWallSizeInfo.current.OnTapChooseEnd();
+        }
+        else if (hitGObj.CompareTag("boDaXian") || hitGObj.CompareTag("boDaXianFenQu"))
+        {
+            DrawWallSizeInfo.current.OnTapChooseBoDaXian(1, hitGObj);
         }
         else
         {
@@ -1081,23 +1087,38 @@ public partial class CHouse3D : MonoBehaviour
 
     /// <summary>
     /// A 3D drag: its start, moves and end go to DrawWallSizeInfo, which keeps the selection's
-    /// distance lines; at the end the selection's pose is saved (moveEndReflushData).
+    /// distance lines; at the end the selection's pose is saved (moveEndReflushData). A drag that
+    /// starts on the drag arrow is a drag of the selection: the arrow moves it with the finger.
     /// </summary>
     void OnDrag(DragGesture gesture)
     {
+        My3DDragArrow arrow = ShareMethods.shareMethods.my3DDragArrow;
         if (gesture.Phase == ContinuousGesturePhase.Started)
         {
             GameObject hitGObj;
             Vector3 hitPoint;
             OnTap3DSelectGameObject.Get3DHitGameObject(gesture.StartPosition, out hitGObj, out hitPoint);
+            if (arrow.isOpen && arrow.isOverArrow)
+            {
+                hitGObj = DrawWallSizeInfo.current.currentXNT;
+                arrow.dragBegin(gesture.StartPosition);
+            }
             DrawWallSizeInfo.current.OnDragMoveBegin(gesture.Fingers[0].Index, gesture.StartPosition, hitGObj);
         }
         else if (gesture.Phase == ContinuousGesturePhase.Updated)
         {
+            if (arrow.isDragging)
+            {
+                arrow.dragMove(gesture.Position);
+            }
             DrawWallSizeInfo.current.OnDragMoveUpDate(gesture.Fingers[0].Index, gesture.Position, gesture.DeltaMove);
         }
         else
         {
+            if (arrow.isDragging)
+            {
+                arrow.dragEnd();
+            }
             DrawWallSizeInfo.current.OnDragMoveEnd();
             // The dragged selection's pose is saved into the plan.
             DrawWallSizeInfo info = DrawWallSizeInfo.current;

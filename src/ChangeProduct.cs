@@ -708,8 +708,8 @@ public class ChangeProduct
     }
 
     /// <summary>
-    /// Removes a floor border area (波打线分区): marked deleted in its room's data, its area and
-    /// edges gone from the scene.
+    /// Removes a floor border area (波打线分区) or edge: marked deleted in its room's data, its area
+    /// and edges gone from the scene; a selected one is deselected.
     /// </summary>
     public void modifyDeleteBoDaXian(ParamsAry p, GameObject obj, bool isRecord)
     {
@@ -717,6 +717,10 @@ public class ChangeProduct
         if (info == null || info.boDaXianDto == null)
         {
             return;
+        }
+        if (obj == DrawWallSizeInfo.current.currentObj)
+        {
+            DrawWallSizeInfo.current.OnTapChooseEnd();
         }
         info.boDaXianDto.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
         foreach (FurnitureInfo3D part in obj.transform.parent.GetComponentsInChildren<FurnitureInfo3D>())

@@ -53,7 +53,7 @@ public class ModelsTests
         Assert.Same(Wall3D("W6").transform, ShareMethods.GetProduct3DGObj("F4").transform.parent);
         Assert.Equal(new Vector3(1.2f, 2.2f, 0.6f), Model("F4").Find("Furniture").GetComponent<BoxCollider>().size);
         Assert.Equal("2004", Model("F4").name);
-        Assert.Null(Model("F2").Find("Furniture_XNT"));
+        Assert.True(Vector3.Distance(new Vector3(2.2f, 0.8f, 0.9f), Model("F2").Find("Furniture_XNT").GetComponent<Renderer>().bounds.size) < 1e-4f);
     }
 
     [Fact]
@@ -110,6 +110,30 @@ public class ModelsTests
         session.Run("frame 2");
         Assert.Single(model.Cast<Transform>(), t => t.name == "GetMeshPar");
         Assert.Equal(next, DownloadAndCreateAssect.Stencil);
+    }
+
+    [Fact]
+    public void AWardrobesBodyKeepsItsOwnMaterialWhenItsHoleIsCut()
+    {
+        Session.In3D();
+
+        // Only the flat copy of the body in the hole takes the mask's shader and stencil.
+        Material body = Mat(Model("F4").Find("Furniture").gameObject), copy = Mat(Model("F4").Find("GetMeshPar/OrginMeshObj").gameObject);
+        Assert.Equal(("Custom/Glass", DownloadAndCreateAssect.Stencil - 1), (copy.shader.name, copy.GetInt("_Stencil")));
+        Assert.NotEqual("Custom/Glass", body.shader?.name);
+        Assert.False(body.HasProperty("_Stencil"));
+        Assert.Equal(copy.renderQueue + 1, body.renderQueue);
+    }
+
+    [Fact]
+    public void ATapWhereNoProductShowsMissesTheWardrobesFlatCopyInItsHole()
+    {
+        var session = Session.In3D();
+
+        session.Run("tap 500 1000");
+
+        Assert.Null(DrawWallSizeInfo.current.currentObj);
+        Assert.Null(CHouse3D.cHouse3D.currentChooseProduct);
     }
 
     [Fact]

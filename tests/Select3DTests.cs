@@ -64,9 +64,32 @@ public class Select3DTests
         return plan.ToString();
     }
 
+    /// <summary>The example plan with products added to room R2, each the sofa's entry with the
+    /// fields given (JSON).</summary>
+    static string PlanWith(params string[] products)
+    {
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        JObject house = (JObject)plan["HouseLayoutSolution"];
+        foreach (string fields in products)
+        {
+            JObject pro = (JObject)house["RoomProductDtoList"].Single(p => (string)p["gUID"] == "F2").DeepClone();
+            pro.Merge(JObject.Parse(fields));
+            ((JArray)house["RoomProductDtoList"]).Add(pro);
+            ((JArray)house["RoomList"].Single(r => (string)r["gUID"] == "R2")["RoomProductDtoGUIDList"]).Add(pro["gUID"]);
+        }
+        return plan.ToString();
+    }
+
+    /// <summary>The screen point of a world point.</summary>
+    static string At(Vector3 world)
+    {
+        Vector3 p = GlobalObject.camera3D.WorldToScreenPoint(world);
+        return (int)p.x + " " + (int)p.y;
+    }
+
     static string Shader(string guid)
     {
-        return ShareMethods.GetProduct3DGObj(guid).transform.GetChild(0).Find("Furniture").GetComponent<Renderer>().material.shader.name;
+        return ShareMethods.GetProduct3DGObj(guid).transform.GetChild(0).Find("Furniture").GetComponent<Renderer>().material.shader?.name;
     }
 
     [Fact]
@@ -185,6 +208,151 @@ public class Select3DTests
 
         Assert.False(ShareMethods.GetSubGameObjectBySubName(ShareMethods.shareMethods.PCCanvasGObj, "CabinetColliderAlertPanel").activeSelf);
         Assert.DoesNotContain("ModelOutLine", Shader("F3"));
+    }
+
+    [Fact]
+    public void ATapOnAFloorBorderSelectsItAndDeleteBoDaXianRemovesIt()
+    {
+        // A border area 0.4 x 1 m on R2's floor beside the sofa, with its four edges.
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        plan["HouseLayoutSolution"]["RoomList"][1]["BoDaXianList"] = JArray.Parse(
+            "[{'GUID':'BD1','BoDaXianPoints':[{'GUID':'B1','X':300,'Y':-200},{'GUID':'B2','X':340,'Y':-200},{'GUID':'B3','X':340,'Y':-100},{'GUID':'B4','X':300,'Y':-100}]," +
+            "'BoDaXianWalls':[{'GUID':'E1','BeginPointGUID':'B1','EndPointGUID':'B2'},{'GUID':'E2','BeginPointGUID':'B2','EndPointGUID':'B3'},{'GUID':'E3','BeginPointGUID':'B3','EndPointGUID':'B4'},{'GUID':'E4','BeginPointGUID':'B4','EndPointGUID':'B1'}]}]");
+        var session = In3D(plan.ToString());
+
+        session.Run("tap " + At(new Vector3(3.2f, 0, -1.5f)));
+
+        // The area is the selection, outlined by its floor box (x 3 to 3.4, z -2 to -1).
+        Assert.Equal("BD1", CHouse3D.cHouse3D.currentChooseProduct.name);
+        Assert.Contains("OnTapChooseBoDaXian boDaXianFenQu", System.IO.File.ReadAllText(System.IO.Path.Combine(session.DataPath, "Diagnosis.txt")));
+        Assert.Contains("GL QUADS (3.4, 0.05, -2.047)-(3.4, 0.05, -1.953)-(3, 0.05, -1.953)-(3, 0.05, -2.047)", session.Run("draw"));
+
+        // An edge (E4, along x = 3) is selected as its own and outlined.
+        string told = session.Run("tap " + At(new Vector3(3f, 0, -1.5f)));
+        Assert.DoesNotContain("error", told);
+        Assert.Equal("E4", CHouse3D.cHouse3D.currentChooseProduct.name);
+        Assert.Contains("GL QUADS", session.Run("draw"));
+
+        // The delete takes the border, its area and edges.
+        session.Run("CHouse3D Modification3DHouseParams {\"methodType\":\"deleteBoDaXian\"}");
+        Assert.Null(GameObject.Find("BD1"));
+        Assert.Null(GameObject.Find("E4"));
+        Assert.DoesNotContain("GL QUADS", session.Run("draw"));
+    }
+
+    [Fact]
+    public void ATapOnAColumnsSkirtingSelectsItAndAHeightOf120RaisesItAsOnAWall()
+    {
+        // A column 0.4 m square left of the sofa, with skirting 80 high, as R2's walls have.
+        var session = In3D(PlanWith("{'gUID':'F5','realSize':'400_400_2800','coordinate':'-20_100','zhuZiTiJiaoXianID':'4001','zhuZiTiJiaoXianHeight':80}"));
+        Transform skirting = GlobalObject.tijiaoxianParent.transform.Find("F5_a_tijiaoxian");
+        Assert.Equal(GlobalObject.tijiaoxianParent.transform.Find("W7_a_tijiaoxian").localScale.y, skirting.GetComponent<Renderer>().bounds.size.y, 3);
+
+        session.Run("tap " + At(new Vector3(-0.2f, 0.4f, 0.79f)));
+        Assert.Same(skirting.gameObject, CHouse3D.cHouse3D.curTiJiaoXianAndDingXian);
+
+        session.Run("CHouse3D ChangeTiJiaoXianAndDingXianHeight 120 true");
+        Bounds raised = GlobalObject.tijiaoxianParent.transform.Find("F5_a_tijiaoxian").GetComponent<Renderer>().bounds;
+        Assert.Equal((0f, 1.2f), (raised.min.y, raised.size.y));
+        EndSelection(session);
+    }
+
+    [Fact]
+    public void AFreeStandingCabinetsDistanceLineStopsAtTheSofa()
+    {
+        // A cabinet 0.6 x 0.4 m, 2 m high, free-standing behind the sofa (whose back is at z -1.05).
+        var session = In3D(PlanWith("{'gUID':'F5','categoryID':1045,'realSize':'600_400_2000','coordinate':'175_0'}"));
+
+        TapOn(session, "F5", new Vector3(0, 1.5f, -0.2f));
+
+        Assert.Equal("F5", DrawWallSizeInfo.current.currentObj.name);
+        Assert.Equal(0.85f, DrawWallSizeInfo.wallLineJoint.down.length, 3);
+        EndSelection(session);
+    }
+
+    [Fact]
+    public void FreeStandingCabinetsApartDoNotCollideButOneDraggedIntoTheWallCabinetDoes()
+    {
+        // Two cabinets 0.6 x 0.4 m, 2 m apart in the middle of R2.
+        var session = In3D(PlanWith(
+            "{'gUID':'F5','categoryID':1045,'realSize':'600_400_800','coordinate':'250_150'}",
+            "{'gUID':'F6','categoryID':1045,'realSize':'600_400_800','coordinate':'50_150'}"), "SolriTia");
+        GameObject alert = ShareMethods.GetSubGameObjectBySubName(ShareMethods.shareMethods.PCCanvasGObj, "CabinetColliderAlertPanel");
+        Assert.False(alert.activeSelf);
+        Assert.Empty(CheckCabinetCollider.changeMatPro);
+
+        // F5 dragged by its arrow 1 m along x, into the wall cabinet F3 (x 3.43 to 3.88).
+        TapOn(session, "F5", new Vector3(0, 0.7f, -0.2f));
+        Vector3 f5 = ShareMethods.GetProduct3DGObj("F5").transform.position;
+        session.Run("drag " + At(f5) + " " + At(f5 + Vector3.right));
+
+        Assert.Equal(3.5f, ShareMethods.GetProduct3DGObj("F5").transform.position.x, 1);
+        Assert.True(alert.activeSelf);
+        Assert.Equal(new[] { "F3", "F5" }, CheckCabinetCollider.changeMatPro.Select(p => p.gUID).OrderBy(g => g).ToArray());
+        EndSelection(session);
+    }
+
+    [Fact]
+    public void ADragThatStartsOnTheSofasArrowMovesTheSofaWhileTheCameraStaysStill()
+    {
+        var session = In3D();
+        TapOn(session, "F2", new Vector3(0, 0.4f, 0));
+        Transform camera = GlobalObject.camera3D.transform;
+        (Vector3, Quaternion) pose = (camera.position, camera.rotation);
+        Vector3 arrow = GlobalObject.camera3D.WorldToScreenPoint(ShareMethods.shareMethods.my3DDragArrow.transform.position);
+        int x = (int)arrow.x, y = (int)arrow.y;
+        float to = GlobalObject.camera3D.WorldToScreenPoint(ShareMethods.GetProduct3DGObj("F2").transform.position + new Vector3(0.5f, 0, 0)).x;
+
+        // The finger goes down on the arrow and moves halfway: the sofa follows on the floor with
+        // its distance lines and the distance moved so far; the 2D plan waits.
+        session.Run("press " + x + " " + y);
+        for (int i = 1; i <= 4; i++)
+        {
+            Input.Move(x + (to - x) * i / 8, y);
+            session.Run("frame");
+        }
+        float moved = ShareMethods.GetProduct3DGObj("F2").transform.position.x - 1.75f;
+        Assert.InRange(moved, 0.24f, 0.26f);
+        Assert.Equal(0.91f - moved, DrawWallSizeInfo.wallLineJoint.right.length, 3);
+        Assert.True(GlobalObject.weiTiao3DLine.activeSelf);
+        string label = session.Run("draw").Split('\n').Single(l => l.Contains(" mm\" RGBA(1.000, 0.000, 0.000"));
+        Assert.Equal((int)(moved * 1000), int.Parse(label.Split('"')[1].Split(' ')[0]), 1.0);
+        Assert.Equal(175f, ShareMethods.GetProductGObj("F2").transform.localPosition.x, 0);
+
+        for (int i = 5; i <= 8; i++)
+        {
+            Input.Move(x + (to - x) * i / 8, y);
+            session.Run("frame");
+        }
+        Input.Release(to, y);
+        session.Run("frame");
+
+        float x3D = ShareMethods.GetProduct3DGObj("F2").transform.position.x;
+        Assert.InRange(x3D, 2.24f, 2.26f);
+        Assert.Equal(x3D * 100, ChangeProduct.GetCoordinate(ShareMethods.GetProductDataByGUID("F2").coordinate).x, 1);
+        Assert.Equal(x3D * 100, ShareMethods.GetProductGObj("F2").transform.localPosition.x, 1);
+        Assert.False(GlobalObject.weiTiao3DLine.activeSelf);
+        Assert.Equal(pose, (camera.position, camera.rotation));
+
+        // A drag elsewhere turns the camera.
+        session.Run("drag 300 900 400 900");
+        Assert.NotEqual(pose.Item2, camera.rotation);
+        EndSelection(session);
+    }
+
+    [Fact]
+    public void TheWallCabinetsDistanceButtonsKeepTheirSizeAndLeaveItTappable()
+    {
+        var session = In3D();
+        TapOn(session, "F3", OnSide);
+        Assert.All(new[] { "up", "down", "left", "right" }, n => Assert.Equal((80f, 30f), (((RectTransform)Button(n)).rect.width, ((RectTransform)Button(n)).rect.height)));
+
+        // Between its buttons a tap reaches F3: a second tap on it deselects it, a third selects it.
+        TapOn(session, "F3", OnSide + new Vector3(0, 0.4f, 0));
+        Assert.Null(DrawWallSizeInfo.current.currentObj);
+        TapOn(session, "F3", OnSide + new Vector3(0, 0.4f, 0));
+        Assert.Equal("F3", DrawWallSizeInfo.current.currentObj.name);
+        EndSelection(session);
     }
 
     [Fact]

@@ -13,7 +13,7 @@ namespace UnityEngine
         Quaternion localRot = Quaternion.identity;
         Vector3 localScl = Vector3.one;
 
-        internal void CopyFrom(Transform src)
+        internal virtual void CopyFrom(Transform src)
         {
             localPos = src.localPos;
             localRot = src.localRot;
@@ -137,6 +137,7 @@ namespace UnityEngine
         }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
