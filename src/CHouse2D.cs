@@ -12,8 +12,10 @@ public class CHouse2D : MonoBehaviour
     /// <summary>The product being rotated and its angle when the rotation began.</summary>
     GameObject rotatingProduct;
     float rotateBeginAngle;
-    /// <summary>The product a 2D drag moves, and the finger's last point on the plan.</summary>
+    /// <summary>The product or the door, window or hole a 2D drag moves, and the finger's last
+    /// point on the plan.</summary>
     GameObject draggedProduct;
+    GameObject draggedOpening;
     Vector2 dragLastPlanPoint;
 
     /// <summary>
@@ -254,6 +256,9 @@ public class CHouse2D : MonoBehaviour
     /// <summary>
     /// A product: at its coordinate ("x_y") and angle, sized by its realSize ("length_width_height"
     /// in mm), mirrored as its FlipStatus says, with a collider, an image and its FurnitureInfo3D.
+    /// A product on the floor lies in front of the walls; one on a wall at the floor's level,
+    /// its collider through the floor, so that the ray along its back (DrawLineTo2D.refreshWallSize)
+    /// meets its room's floor.
     /// </summary>
     GameObject CreateProductGObj(RoomProductDto product)
     {
@@ -262,7 +267,7 @@ public class CHouse2D : MonoBehaviour
         string[] size = product.realSize.Split('_');
         float length = float.Parse(size[0]) / ShareMethods.furnitureScale;
         float width = float.Parse(size[1]) / ShareMethods.furnitureScale;
-        obj.transform.localPosition = new Vector3(float.Parse(coordinate[0]), float.Parse(coordinate[1]), PlatformDefaultValue.wallZNum - 2);
+        obj.transform.localPosition = new Vector3(float.Parse(coordinate[0]), float.Parse(coordinate[1]), string.IsNullOrEmpty(product.wallGUID) ? PlatformDefaultValue.wallZNum - 2 : 0);
         obj.transform.localEulerAngles = new Vector3(0, 0, (float)product.angle);
         Vector2 flip = ChangeProduct.FlipSigns(product.FlipStatus);
         obj.transform.localScale = new Vector3(flip.x, flip.y, 1);
@@ -357,7 +362,9 @@ public class CHouse2D : MonoBehaviour
     /// A 2D drag (DragRecognizer on houseAnchor): it begins on what the finger went down on; a
     /// product there becomes the selection and follows the finger (a member of a group with its
     /// whole top-level group: the group's 2D node), its coordinate kept in its data and its
-    /// distance lines (and rulers in measure mode) following; the drag's end hides the lines.
+    /// distance lines (and rulers in measure mode) following; a door, window or hole there moves
+    /// along its own wall (MoveOpening), its two distances following; the drag's end hides the
+    /// lines.
     /// </summary>
     void OnDrag(DragGesture gesture)
     {
@@ -366,6 +373,7 @@ public class CHouse2D : MonoBehaviour
         if (gesture.Phase == ContinuousGesturePhase.Started)
         {
             draggedProduct = null;
+            draggedOpening = null;
             GameObject hit = HitObject(gesture.StartPosition);
             if ((hit != null && hit.GetComponent<UIButtonMessage>() != null) || ShareMethods.shareMethods.isAddProductGroup || CSencesController.Instance.IsLock2Dand3D)
             {
@@ -389,17 +397,28 @@ public class CHouse2D : MonoBehaviour
                 }
                 dragLastPlanPoint = PlanPoint(gesture.StartPosition);
             }
+            else if (hit != null && hit == draw.currentDrawLine2DProductObj && (hit.CompareTag("Door") || hit.CompareTag("Window") || hit.CompareTag("Hole")))
+            {
+                draggedOpening = hit;
+                dragLastPlanPoint = PlanPoint(gesture.StartPosition);
+            }
         }
         else if (gesture.Phase == ContinuousGesturePhase.Updated)
         {
-            if (draggedProduct == null)
+            if (draggedProduct == null && draggedOpening == null)
             {
                 return;
             }
             Vector2 planPoint = PlanPoint(gesture.Position);
             Vector2 move = planPoint - dragLastPlanPoint;
-            Vector3 pos = draggedProduct.transform.localPosition + (Vector3)move;
             dragLastPlanPoint = planPoint;
+            if (draggedOpening != null)
+            {
+                MoveOpening(draggedOpening, move);
+                draw.OnDragMoveUpDate(finger, gesture.Position, gesture.DeltaMove);
+                return;
+            }
+            Vector3 pos = draggedProduct.transform.localPosition + (Vector3)move;
             draggedProduct.transform.localPosition = pos;
             RoomProductDto dto = ShareMethods.GetProductDataByGUID(draggedProduct.name);
             if (dto != null)
@@ -425,8 +444,26 @@ public class CHouse2D : MonoBehaviour
         else
         {
             draggedProduct = null;
+            draggedOpening = null;
             draw.OnDragMoveEnd();
         }
+    }
+
+    /// <summary>
+    /// Moves a door, window or hole along its wall's line by the move's part along it, kept within
+    /// the wall (its half width from either end), its distanceFromStart kept in its data.
+    /// </summary>
+    static void MoveOpening(GameObject opening, Vector2 move)
+    {
+        RoomWallDto wall = ShareMethods.GetWallDataByGUID(opening.transform.parent.name);
+        Vector2 begin = wall.MyBPV2(), end = wall.MyEPV2();
+        Vector2 dir = (end - begin).normalized;
+        Vector3 pos = opening.transform.localPosition;
+        float half = opening.GetComponent<BoxCollider>().size.x / 2;
+        float distance = Mathf.Clamp(Vector2.Dot((Vector2)pos - begin + move, dir), half, Vector2.Distance(begin, end) - half);
+        Vector2 center = begin + dir * distance;
+        opening.transform.localPosition = new Vector3(center.x, center.y, pos.z);
+        FurnitureMarginLine.SetDistanceFromStart(opening.GetComponent<FurnitureInfo3D>(), distance);
     }
 
     /// <summary>

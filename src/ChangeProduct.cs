@@ -343,7 +343,8 @@ public class ChangeProduct
     }
 
     /// <summary>
-    /// Marks the product (or every product of the group) deleted and removes its objects.
+    /// Marks the product (or every product of the group) deleted and removes its objects and its
+    /// rulers (the group's too).
     /// </summary>
     public void DeleteFurniture(GameObject obj, bool isRecord = true, bool is3D = true)
     {
@@ -351,9 +352,14 @@ public class ChangeProduct
         Record(isRecord, is3D, products);
         HouseGroupProduct group = obj != null ? GroupController.Instance.GetHouseGroupProductByGUID(obj.name) : null;
         Edit(products, dto => dto.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign);
+        foreach (RoomProductDto dto in products)
+        {
+            ShareMethods.shareMethods.distanceLineController.deleteBiaoChi(dto.gUID, true);
+        }
         if (group != null)
         {
             group.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
+            ShareMethods.shareMethods.distanceLineController.deleteBiaoChi(group.GUID, true);
             Object.Destroy(obj);
         }
     }

@@ -1730,7 +1730,7 @@ public class DrawLineTo2D : MonoBehaviour
                 }
                 else
                 {
-                    ray = new Ray(mainLinePos, mainLinePos + boxParent.TransformDirection(Vector3.back *10));
+                    ray = new Ray(mainLinePos, boxParent.TransformDirection(Vector3.back *10));
                 }
                 GameObject targWall = null;
                 RaycastHit[] hits = Physics.RaycastAll(ray);

@@ -501,7 +501,8 @@ public partial class DrawRoomScript : MonoBehaviour {
 
 	/// <summary>
 	/// Deletes a wall with its doors, windows and holes, and the points no other wall uses; with
-	/// isDeleteRoom the rooms it bounds are deleted too; with isRefresh the plan is drawn anew.
+	/// isDeleteRoom the rooms it bounds are deleted too, with their products; with isRefresh the
+	/// plan is drawn anew.
 	/// </summary>
 	public void DeleteWall(GameObject wallObj, bool isDeleteRoom, bool isRefresh)
 	{
@@ -522,6 +523,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 				if (room.WallGUIDList.Contains(wall.gUID))
 				{
 					room.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
+					DeleteRoomProducts(room);
 					if (room.gUID == ShareMethods.currentClickRoomGUID)
 					{
 						ShareMethods.currentClickRoomGUID = string.Empty;
@@ -533,6 +535,20 @@ public partial class DrawRoomScript : MonoBehaviour {
 		if (isRefresh)
 		{
 			Redraw2D(null);
+		}
+	}
+
+	/// <summary>
+	/// The room's products are deleted.
+	/// </summary>
+	void DeleteRoomProducts(RoomDto room)
+	{
+		foreach (RoomProductDto pro in ShareMethods.currentProgramData.RoomProductDtoList)
+		{
+			if (pro.RoomDtoGuid == room.gUID)
+			{
+				pro.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
+			}
 		}
 	}
 
@@ -631,13 +647,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 			return;
 		}
 		room.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
-		foreach (RoomProductDto pro in data.RoomProductDtoList)
-		{
-			if (pro.RoomDtoGuid == room.gUID)
-			{
-				pro.DeleteStatus = (int)Enum_DeleteStatus.delete_personSign;
-			}
-		}
+		DeleteRoomProducts(room);
 		foreach (string guid in room.WallGUIDList)
 		{
 			RoomWallDto wall = ShareMethods.GetWallDataByGUID(guid);

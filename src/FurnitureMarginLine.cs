@@ -160,7 +160,15 @@ public class FurnitureMarginLine : MonoBehaviour
         Vector3 pos = selected.transform.localPosition;
         selected.transform.localPosition = new Vector3(pos.x + move.x, pos.y + move.y, pos.z);
         RoomWallDto wall = ShareMethods.GetWallDataByGUID(selected.transform.parent.name);
-        double distance = wall != null ? Vector2.Distance(wall.MyBPV2(), selected.transform.localPosition) : 0;
+        SetDistanceFromStart(info, wall != null ? Vector2.Distance(wall.MyBPV2(), selected.transform.localPosition) : 0);
+        DrawLineTo2D.current.refreshDoorWallSize();
+    }
+
+    /// <summary>
+    /// Keeps a door's, window's or hole's place along its wall in its data.
+    /// </summary>
+    public static void SetDistanceFromStart(FurnitureInfo3D info, double distance)
+    {
         switch (info.myType)
         {
             case 1:
@@ -173,12 +181,12 @@ public class FurnitureMarginLine : MonoBehaviour
                 ShareMethods.GetHoleDataByGUID(info.myProGUID).distanceFromStart = distance;
                 break;
         }
-        DrawLineTo2D.current.refreshDoorWallSize();
     }
 
     /// <summary>
-    /// The item of the ruler being edited moves square to its wall so that the ruler (from the wall
-    /// line to the item's outline) becomes value (mm).
+    /// The item of the ruler being edited moves square to its wall so that the ruler (from 5 off the
+    /// wall's line, where DistanceLineController.FurnitureDistanceFloor starts it, to the item's
+    /// outline) becomes value (mm).
     /// </summary>
     public void SureRaingingValue(string value)
     {
@@ -190,6 +198,7 @@ public class FurnitureMarginLine : MonoBehaviour
         Vector2 center = rangingObj.transform.localPosition;
         bool onSegment;
         Vector2 foot = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(wall.MyBPV2(), wall.MyEPV2(), center, out onSegment);
+        foot = Vector2.MoveTowards(foot, center, 5f);
         Vector2 dir = (center - foot).normalized;
         Vector2 edge = center;
         var corners = ShareMethods.get2DGObjBoxColliderFourCorners(rangingObj);

@@ -766,21 +766,17 @@ public class ShareMethods : MonoBehaviour
     }
 
     /// <summary>
-    /// The four corners of a 2D object's BoxCollider on the plan (houseAnchor's space): [0]
-    /// (-x,-y), [1] (-x,+y), [2] (+x,-y), [3] (+x,+y) of the box, so 0-1, 1-3, 3-2 and 2-0 are its
-    /// edges, 0-2 its length (x) and 0-1 its width (y), as ZFTools.ReCaculateFurnitureSize reads
-    /// them.
+    /// The four corners of a 2D object's BoxCollider bounds on the plan (houseAnchor's space, in
+    /// plan axes, a turned box's bounds): [0] (min x, min y), [1] (min x, max y), [2] (max x,
+    /// min y), [3] (max x, max y), so 0-1, 1-3, 3-2 and 2-0 are its edges, 0-2 its size along the
+    /// plan's x and 0-1 along its y, as ZFTools.ReCaculateFurnitureSize reads them.
     /// </summary>
     public static List<Vector2> get2DGObjBoxColliderFourCorners(GameObject obj)
     {
-        BoxCollider box = obj.GetComponent<BoxCollider>();
-        List<Vector2> corners = new List<Vector2>();
-        Vector3 c = box.center, h = box.size / 2f;
-        foreach (Vector3 local in new[] { new Vector3(c.x - h.x, c.y - h.y, c.z), new Vector3(c.x - h.x, c.y + h.y, c.z), new Vector3(c.x + h.x, c.y - h.y, c.z), new Vector3(c.x + h.x, c.y + h.y, c.z) })
-        {
-            corners.Add(GlobalObject.houseAnchor.transform.InverseTransformPoint(obj.transform.TransformPoint(local)));
-        }
-        return corners;
+        Bounds bounds = obj.GetComponent<BoxCollider>().bounds;
+        Vector2 min = GlobalObject.houseAnchor.transform.InverseTransformPoint(bounds.min);
+        Vector2 max = GlobalObject.houseAnchor.transform.InverseTransformPoint(bounds.max);
+        return new List<Vector2> { min, new Vector2(min.x, max.y), new Vector2(max.x, min.y), max };
     }
 
     /// <summary>

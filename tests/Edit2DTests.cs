@@ -118,8 +118,10 @@ public class Edit2DTests
         Edit(session, "delete_WallAndPoint");
         Assert.Equal(1, ShareMethods.GetWallDataByGUID("W2").DeleteStatus);
         Assert.Equal(1, ShareMethods.GetRoomDtoDataByGUID("R2").DeleteStatus);
+        Assert.Equal(1, ShareMethods.GetProductDataByGUID("F2").DeleteStatus);
         Assert.Null(Find("W2"));
         Assert.Null(Find("R2"));
+        Assert.Null(Find("F3"));
     }
 
     [Fact]
@@ -186,8 +188,10 @@ public class Edit2DTests
     public void TheUndoAndRedoMessagesStepBackAndForthThroughThe2DEdits()
     {
         Session session = Start();
-        // The plan shows in 2D (an earlier session may have left the static view flag on 3D).
+        // The plan shows in 2D with no steps to undo (an earlier session may have left the static
+        // view flag on 3D and its 2D edits in the shared history).
         ShareMethods.is3D = false;
+        CHouse2D_UndoAndRedo.cHouse2D_UndoAndRedo.ClearUndoAndRedo();
         session.Run("Camera2D fnSetCurrenXNT F2");
         Edit(session, "rotation_2DProduct", "{\"angle\":90}");
 

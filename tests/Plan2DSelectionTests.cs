@@ -1,4 +1,5 @@
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -61,6 +62,37 @@ public class Plan2DSelectionTests
     }
 
     [Fact]
+    public void ATapOnTheWallCabinetShowsItsDistancesWhichFollowADragAlongItsWall()
+    {
+        // The walls and F3 540 further right (the ray along F3's back starts far from the origin).
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        foreach (JToken point in plan["HouseLayoutSolution"]["PointList"])
+            point["x"] = (double)point["x"] + 540;
+        plan["HouseLayoutSolution"]["RoomProductDtoList"][2]["coordinate"] = "893.5_150";
+        var session = new Session();
+        session.Player.SendPlan(plan.ToString());
+        session.Run("tap 1853 690");
+        // F3 (x 871..916, y 90..210) to W4's and W2's faces (y 226, -226), W7's (x 514), W3's (x 916).
+        Assert.Equal(new[] { "160", "3160", "3570", "0" }, ShownDistances());
+        session.Run("drag 1840 720 1840 670");
+        session.Run("tap 1840 670");
+        Assert.Equal(new[] { "660", "2660", "3570", "0" }, ShownDistances());
+    }
+
+    [Fact]
+    public void ADragOnTheDoorMovesItAlongItsWallWithinItAndItsDistancesFollow()
+    {
+        var session = Start();
+        session.Run("drag 925 540 925 600");
+        Assert.Equal(310, ShareMethods.GetDoorDataByGUID("D1").distanceFromStart, 3);
+        session.Run("tap 925 600");
+        Assert.Equal(new[] { "2650", "1450" }, ShownDistances());
+        session.Run("drag 925 600 925 800");
+        Assert.Equal(455, ShareMethods.GetDoorDataByGUID("D1").distanceFromStart, 3);
+        Assert.Equal(new Vector2(-50, 205), (Vector2)Find("D1").transform.localPosition);
+    }
+
+    [Fact]
     public void GroupModeCollectsProductsOfOneRoomAndRefusesAnotherRoom()
     {
         var session = Start();
@@ -98,6 +130,34 @@ public class Plan2DSelectionTests
     }
 
     [Fact]
+    public void ADistanceTypedOnAWallRulerMakesTheRulerReadIt()
+    {
+        var session = Start();
+        session.Run("ShareMethods SetMeasuringDistance true");
+        session.Run("tap 735 540");
+        session.Run("tap 572 640");
+        session.Run("tap 700 700");
+        Assert.Contains("\"Distance\":800.0", session.Run("tap 590 540"));
+        session.Run("Camera2D fnSetFurniturAndWallDistance 500");
+        Assert.Equal("500", Rulers().Single().text);
+        Assert.Equal(-255, Find("F1").transform.localPosition.x, 3);
+    }
+
+    [Fact]
+    public void DeletingAProductRemovesItsRulers()
+    {
+        var session = Start();
+        session.Run("ShareMethods SetMeasuringDistance true");
+        session.Run("tap 735 540");
+        session.Run("tap 614 370");
+        Assert.Equal(new[] { "100" }, Rulers().Select(l => l.text).ToArray());
+        session.Run("DrawRoomScript Modification2DHouseParams {\"methodType\":\"delete_2DProduct\",\"paramsAry\":{}}");
+        Assert.Equal(1, ShareMethods.GetProductDataByGUID("F4").DeleteStatus);
+        Assert.Empty(Rulers());
+        Assert.Empty(ShareMethods.currentProgramData.preceptBiaoChiDto);
+    }
+
+    [Fact]
     public void AWallOfAnotherRoomIsRefusedAndLeavesNoRuler()
     {
         var session = Start();
@@ -117,10 +177,10 @@ public class Plan2DSelectionTests
         session.Run("tap 1135 390");
         const string data = "{\"Direction\":2,\"Distance\":1500,\"SelectGUID\":\"F2\",\"LineData\":[{\"GUID\":\"F2\",\"ID\":\"2002\"},{\"GUID\":\"F1\",\"ID\":\"2001\"}]}";
         Assert.Contains("native: fnTwoClickCloseIOSUI(\"2\")", session.Run("Camera2D SetProductMeasureMent " + data));
-        // bed (200 long) at -225, gap 150, sofa (220 long): -225 + 100 + 150 + 110
-        Assert.Equal(135, Find("F2").transform.localPosition.x, 3);
-        Assert.Equal("135_-150", ShareMethods.GetProductDataByGUID("F2").coordinate);
-        Assert.NotEqual("2000", Rulers().Single().text);
+        // bed (turned: 180 along x) at -225, gap 150, sofa (220 long): -225 + 90 + 150 + 110
+        Assert.Equal(125, Find("F2").transform.localPosition.x, 3);
+        Assert.Equal("125_-150", ShareMethods.GetProductDataByGUID("F2").coordinate);
+        Assert.Equal("1500", Rulers().Single().text);
     }
 
     [Fact]

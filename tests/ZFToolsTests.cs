@@ -197,15 +197,15 @@ public class ZFToolsTests
     }
 
     [Fact]
-    public void FurnitureSizeOfARotatedProductIsItsOwnWidthAndDepth()
+    public void FurnitureSizeOfARotatedProductIsItsSizeAlongThePlanAxes()
     {
         var session = new Session();
         session.Player.SendPlan(Session.ExamplePlan);
         GameObject bed = ShareMethods.GetProductGObj("F1");
         Assert.Equal(90, bed.transform.localEulerAngles.z, 1);
         ZFTools.ReCaculateFurnitureSize(bed, out float width, out float height);
-        Assert.Equal(200, width, 1);
-        Assert.Equal(180, height, 1);
+        Assert.Equal(180, width, 1);
+        Assert.Equal(200, height, 1);
         ZFTools.ReCaculateFurnitureSize(null, out width, out height);
         Assert.Equal(0, width);
     }
