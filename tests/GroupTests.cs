@@ -6,8 +6,8 @@ using Xunit;
 /// <summary>Groups (J1, J4, J5, J10): the multi-selection made a group by the native app's group
 /// button, then selected, moved, resized and measured as one. On the example plan the bed F1
 /// (2000 x 1800, turned 90) stands at plan (-225, 0), screen (735, 540), and the built-in wardrobe
-/// F4 (1200 x 600, turned 270) at (-346, -170), screen (614, 370): turned, they span x -376 to -135
-/// and y -230 to 100.</summary>
+/// F4 (1200 x 600, turned 270) at (-346, -166), screen (614, 370): turned, they span x -376 to -135
+/// and y -226 to 100.</summary>
 public class GroupTests : IDisposable
 {
     /// <summary>The groups live in GroupController, which outlives the scene: each test's go.</summary>
@@ -52,8 +52,8 @@ public class GroupTests : IDisposable
         HouseGroupProduct group = GroupOf("F1");
         Assert.Same(group, GroupOf("F4"));
         Assert.Equal(new[] { "F1", "F4" }, GroupController.Instance.GetGroupAllSubProduct(group).OrderBy(g => g).ToArray());
-        Assert.Equal("-255.5_-65", group.coordinate);
-        Assert.Equal("241_330_220", group.realSize);
+        Assert.Equal("-255.5_-63", group.coordinate);
+        Assert.Equal("241_326_220", group.realSize);
         Assert.Same(GroupController.Instance.getGroupNodeObjIn2D(group.GUID).transform, ShareMethods.GetProductGObj("F4").transform.parent);
 
         Assert.Contains("native: fnZuHeBtnShowOrHidden(False)", told);
@@ -66,14 +66,14 @@ public class GroupTests : IDisposable
     {
         var session = WithGroup();
         session.Run("tap 735 540");
-        Assert.Contains(session.Run("draw").Split('\n'), l => l.StartsWith("GL QUADS (-376, -229.99, -8)-(-376, -230.01, -8)-(-135, -230.01, -8)") && l.Contains("RGBA(0.000, 1.000, 0.000"));
+        Assert.Contains(session.Run("draw").Split('\n'), l => l.StartsWith("GL QUADS (-376, -225.99, -8)-(-376, -226.01, -8)-(-135, -226.01, -8)") && l.Contains("RGBA(0.000, 1.000, 0.000"));
 
         session.Run("drag 735 540 785 540");
         Assert.Equal(-175, PlanPosition("F1").x, 3);
         Assert.Equal(-296, PlanPosition("F4").x, 3);
         Assert.Equal("-175_0", ShareMethods.GetProductDataByGUID("F1").coordinate);
-        Assert.Equal("-296_-170", ShareMethods.GetProductDataByGUID("F4").coordinate);
-        Assert.Equal("-205.5_-65", GroupOf("F1").coordinate);
+        Assert.Equal("-296_-166", ShareMethods.GetProductDataByGUID("F4").coordinate);
+        Assert.Equal("-205.5_-63", GroupOf("F1").coordinate);
     }
 
     [Fact]
@@ -81,17 +81,17 @@ public class GroupTests : IDisposable
     {
         var session = WithGroup();
         session.Run("tap 735 540");
-        session.Run("DrawRoomScript Modification2DHouseParams {\"methodType\":\"sure_2DGroup\",\"paramsAry\":{\"length\":1205,\"width\":3300,\"height\":2200,\"margin\":0}}");
+        session.Run("DrawRoomScript Modification2DHouseParams {\"methodType\":\"sure_2DGroup\",\"paramsAry\":{\"length\":1205,\"width\":3260,\"height\":2200,\"margin\":0}}");
 
         // Half as long about x -255.5: each member half as far from it and half as wide along x
         // (the turned products' width).
         Assert.Equal("-240.25_0", ShareMethods.GetProductDataByGUID("F1").coordinate);
-        Assert.Equal("-300.75_-170", ShareMethods.GetProductDataByGUID("F4").coordinate);
+        Assert.Equal("-300.75_-166", ShareMethods.GetProductDataByGUID("F4").coordinate);
         Assert.Equal("2000_900_450", ShareMethods.GetProductDataByGUID("F1").realSize);
         Assert.Equal("1200_300_2200", ShareMethods.GetProductDataByGUID("F4").realSize);
         Assert.Equal(-240.25f, PlanPosition("F1").x, 3);
         Assert.Equal(-300.75f, PlanPosition("F4").x, 3);
-        Assert.Equal("120.5_330_220", GroupOf("F1").realSize);
+        Assert.Equal("120.5_326_220", GroupOf("F1").realSize);
     }
 
     [Fact]
@@ -105,9 +105,9 @@ public class GroupTests : IDisposable
         BiaoChi ruler = ShareMethods.currentProgramData.preceptBiaoChiDto.Single();
         Assert.Equal(new[] { "F2", GroupOf("F1").GUID }, new[] { ruler.OBJ1GUID, ruler.OBJ2GUID });
         // The sofa (175, -150), 2200 x 900: left edge 65, bottom edge -195. The group: right edge
-        // -135 (the bed's), bottom edge -230 (the turned wardrobe's; the bed alone ends at -100).
+        // -135 (the bed's), bottom edge -226 (the turned wardrobe's; the bed alone ends at -100).
         float across = (65 - (-135)) * ShareMethods.furnitureScale;
-        float down = (-195 - (-230)) * ShareMethods.furnitureScale;
+        float down = (-195 - (-226)) * ShareMethods.furnitureScale;
         Assert.Equal(new[] { across.ToString("0"), down.ToString("0") }, DrawRoomScript.drawRoomScript.biaoChi.GetComponentsInChildren<UILabel>().Select(l => l.text).OrderByDescending(t => t.Length).ToArray());
     }
 

@@ -36,7 +36,7 @@ public class ModelsTests
         Assert.Equal(all.Select(g => g + "_3D"), Downloads.waitingLoadDic.Keys);
         Assert.Equal("2004", Downloads.waitingLoadDic["F4_3D"]);
         BoxCollider box = Downloads._3DLoadingBoxDic["F4"].GetComponent<BoxCollider>();
-        Assert.Equal(new Vector3(-3.46f, 0, -1.7f), box.transform.position);
+        Assert.Equal(new Vector3(-3.46f, 0, -1.66f), box.transform.position);
         Assert.Equal(new Vector3(1.2f, 2.2f, 0.6f), box.size);
 
         session.Run("frame 3");
@@ -45,7 +45,7 @@ public class ModelsTests
         Assert.Empty(Downloads.waitingLoadDic);
         Assert.DoesNotContain(EngineHost.SceneObjects(), g => g.name == "LoadingBox");
         Assert.Equal(new Vector3(-2.25f, 0, 0), ShareMethods.GetProduct3DGObj("F1").transform.position);
-        Assert.Equal(new Vector3(-3.46f, 0, -1.7f), ShareMethods.GetProduct3DGObj("F4").transform.position);
+        Assert.Equal(new Vector3(-3.46f, 0, -1.66f), ShareMethods.GetProduct3DGObj("F4").transform.position);
         // The window and the hole stand in their walls' bodies (W3: x 3.76 to 4, W1: y -2.5 to -2.26).
         Assert.Equal(new Vector3(3.88f, 0.9f, 0), ShareMethods.GetProduct3DGObj("N1").transform.position);
         Assert.Equal(new Vector3(-2.25f, 0, -2.38f), Wall3D("W1").transform.Find("H1").position);
@@ -210,13 +210,13 @@ public class ModelsTests
         session.Run("CHouse3D Modification3DHouseParams {\"methodType\":\"sure_GuiZaoNi\",\"paramsAry\":{\"length\":1800,\"width\":600,\"height\":2400,\"margin\":0}}");
         session.Run("frame 3");
 
-        // The wardrobe stands at (-3.46, 0, -1.7) along W6 (z): now 1.8 wide and 2.4 high, its fan
+        // The wardrobe stands at (-3.46, 0, -1.66) along W6 (z): now 1.8 wide and 2.4 high, its fan
         // traced anew in world space, not the old one stretched by the wardrobe's scale.
         Transform mask = Model("F4").Find("GetMeshPar/MaskMesh");
         Vector3[] fan = mask.GetComponent<MeshFilter>().mesh.vertices;
         Assert.All(fan, v => Assert.True(Vector3.Distance(v, mask.TransformPoint(v)) < 0.001f));
         Assert.Equal(1.2f, fan[0].y, 3);
-        Assert.All(fan.Skip(1), v => Assert.True(Mathf.Abs(Mathf.Abs(v.z + 1.7f) - 0.9f) < 0.01f || Mathf.Abs(v.y) < 0.01f || Mathf.Abs(v.y - 2.4f) < 0.01f));
+        Assert.All(fan.Skip(1), v => Assert.True(Mathf.Abs(Mathf.Abs(v.z + 1.66f) - 0.9f) < 0.01f || Mathf.Abs(v.y) < 0.01f || Mathf.Abs(v.y - 2.4f) < 0.01f));
 
         session.Run("CHouse3D Modification3DHouseParams {\"methodType\":\"rotation_GuiZaoNi\",\"paramsAry\":{\"angle\":0}}");
         session.Run("frame 3");

@@ -150,7 +150,7 @@ public class Plan2DSelectionTests
         session.Run("ShareMethods SetMeasuringDistance true");
         session.Run("tap 735 540");
         session.Run("tap 614 370");
-        Assert.Equal(new[] { "100" }, Rulers().Select(l => l.text).ToArray());
+        Assert.Equal(new[] { "60" }, Rulers().Select(l => l.text).ToArray());
         session.Run("DrawRoomScript Modification2DHouseParams {\"methodType\":\"delete_2DProduct\",\"paramsAry\":{}}");
         Assert.Equal(1, ShareMethods.GetProductDataByGUID("F4").DeleteStatus);
         Assert.Empty(Rulers());
