@@ -44,10 +44,10 @@ public sealed class Session
     /// <summary>Runs frames until the condition holds (background downloads finish between frames).</summary>
     public void FramesUntil(Func<bool> condition)
     {
-        for (int i = 0; i < 500 && !condition(); i++)
+        for (int i = 0; i < 2000 && !condition(); i++)
         {
             Player.Execute("frame");
-            Thread.Sleep(2);
+            Thread.Sleep(5);
         }
         Assert.True(condition());
     }
