@@ -387,14 +387,7 @@ public class CHouse2D : MonoBehaviour
                     draw.setCurDrawLine2DObj(hit, gesture.StartPosition);
                 }
                 DrawRoomScript.drawRoomScript.ontapGObj = hit;
-                draggedProduct = hit;
-                HouseGroupProduct group;
-                HouseGroupProduct level1Group;
-                GroupController.Instance.GetProductInGroupAndLevel1Group(hit.name, out group, out level1Group);
-                if (level1Group != null)
-                {
-                    draggedProduct = GroupController.Instance.getGroupNodeObjIn2D(level1Group.GUID);
-                }
+                draggedProduct = ChangeProduct.GroupNodeOf(hit, false);
                 dragLastPlanPoint = PlanPoint(gesture.StartPosition);
             }
             else if (hit != null && hit == draw.currentDrawLine2DProductObj && (hit.CompareTag("Door") || hit.CompareTag("Window") || hit.CompareTag("Hole")))

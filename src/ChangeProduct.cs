@@ -444,7 +444,7 @@ public class ChangeProduct
     /// The node of the top-level group of the product obj shows (found as DrawLineTo2D finds a
     /// tapped member's group), or obj when its product is in no group.
     /// </summary>
-    static GameObject GroupNodeOf(GameObject obj, bool is3D)
+    public static GameObject GroupNodeOf(GameObject obj, bool is3D)
     {
         RoomProductDto dto = obj != null ? GetProductDto(obj) : null;
         if (dto == null)
@@ -739,12 +739,13 @@ public class ChangeProduct
     }
 
     /// <summary>
-    /// The waist line a 3D object is (one under GlobalObject.yaoXianParent named by its GUID) and
-    /// its wall, or null.
+    /// The waist line a 3D object is (one under GlobalObject.yaoXianParent named by its GUID), its
+    /// wall and its texture strip, or null.
     /// </summary>
-    static YaoXianDto GetYaoXian(GameObject obj, out RoomWallDto wall)
+    static YaoXianDto GetYaoXian(GameObject obj, out RoomWallDto wall, out GameObject texture)
     {
         wall = null;
+        texture = null;
         if (obj == null || obj.transform.parent == null || obj.transform.parent.gameObject != GlobalObject.yaoXianParent)
         {
             return null;
@@ -755,6 +756,7 @@ public class ChangeProduct
             if (yaoXian != null)
             {
                 wall = w;
+                texture = yaoXian.WallTex != null ? ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, yaoXian.WallTex.GUID) : null;
                 return yaoXian;
             }
         }
@@ -768,13 +770,13 @@ public class ChangeProduct
     public void ModifyDeleteYaoXian(ParamsAry p, GameObject obj)
     {
         RoomWallDto wall;
-        YaoXianDto yaoXian = GetYaoXian(obj, out wall);
+        GameObject texture;
+        YaoXianDto yaoXian = GetYaoXian(obj, out wall, out texture);
         if (yaoXian == null)
         {
             return;
         }
         wall.YaoXianList.Remove(yaoXian);
-        GameObject texture = yaoXian.WallTex != null ? ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, yaoXian.WallTex.GUID) : null;
         if (texture != null)
         {
             Object.Destroy(texture);
@@ -789,7 +791,8 @@ public class ChangeProduct
     public void ModifyYaoXian(ParamsAry p, GameObject obj)
     {
         RoomWallDto wall;
-        YaoXianDto yaoXian = GetYaoXian(obj, out wall);
+        GameObject texture;
+        YaoXianDto yaoXian = GetYaoXian(obj, out wall, out texture);
         if (yaoXian == null)
         {
             return;
@@ -798,7 +801,6 @@ public class ChangeProduct
         yaoXian.marginFloor = p.margin / 10d;
         float height = (float)p.height / ShareMethods.furnitureScale / ShareMethods.exceptNum;
         float bottom = (float)p.margin / ShareMethods.furnitureScale / ShareMethods.exceptNum;
-        GameObject texture = yaoXian.WallTex != null ? ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, yaoXian.WallTex.GUID) : null;
         foreach (GameObject band in new[] { obj, texture })
         {
             if (band != null)

@@ -948,10 +948,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         {
             return;
         }
+        RoomWallDto wall = ShareMethods.GetWallDataByGUID(roomPro.wallGUID);
         foreach (string face in new[] { "WallMesh_A", "WallMesh_B" })
         {
             Transform t = wall3D.transform.Find(face);
-            RoomDto faceRoom = t == null ? null : ShareMethods.GetWallMeshInRoom(ShareMethods.GetWallDataByGUID(roomPro.wallGUID), t.gameObject);
+            RoomDto faceRoom = t == null ? null : ShareMethods.GetWallMeshInRoom(wall, t.gameObject);
             if (faceRoom != null && faceRoom.gUID == roomPro.RoomDtoGuid && t.GetComponent<Renderer>() != null)
             {
                 // The covering's own material takes the face's: a wall material without a hole.
@@ -965,7 +966,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         {
             if (child.childCount > 0 && child.GetChild(0).Find("GetMeshPar") != null)
             {
-                RefreshWallHoleObj(ShareMethods.GetWallDataByGUID(roomPro.wallGUID), child.name);
+                RefreshWallHoleObj(wall, child.name);
             }
         }
     }
