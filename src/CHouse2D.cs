@@ -178,7 +178,12 @@ public class CHouse2D : MonoBehaviour
         List<Vector2> bounding, boundingToDrawPanel;
         RoomPointDto beginPoint, endPoint;
         List<Vector2> vertexs = ShareMethods.GetWallVertexs(wall, out bounding, out boundingToDrawPanel, out beginPoint, out endPoint);
-        List<Vector2> corners = new List<Vector2> { vertexs[3], vertexs[0], vertexs[1], vertexs[2] };
+        List<Vector2> corners = new List<Vector2> { vertexs[3] };
+        AddJointPoint(corners, vertexs[3], vertexs[0], begin, end);
+        corners.Add(vertexs[0]);
+        corners.Add(vertexs[1]);
+        AddJointPoint(corners, vertexs[1], vertexs[2], end, begin);
+        corners.Add(vertexs[2]);
         List<Vector3> outline = new List<Vector3>();
         foreach (Vector2 c in corners)
         {
@@ -215,6 +220,19 @@ public class CHouse2D : MonoBehaviour
             }
         }
         return obj;
+    }
+
+    /// <summary>
+    /// Where the wall's end edge (a to b) leaves its point outside (at a T, or beside a wall of
+    /// another thickness), the outline goes round by the point, so that the junction is filled
+    /// and the end's edges meet the point (CreateCADdata drops them there).
+    /// </summary>
+    static void AddJointPoint(List<Vector2> outline, Vector2 a, Vector2 b, Vector2 point, Vector2 otherPoint)
+    {
+        if (Cross(a, b, point) * Cross(a, b, otherPoint) < -0.01f)
+        {
+            outline.Add(point);
+        }
     }
 
     /// <summary>

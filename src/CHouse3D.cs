@@ -1133,8 +1133,8 @@ public partial class CHouse3D : MonoBehaviour
     /// Builds the 3D object of a wall from its outline (ShareMethods.GetWallVertexs, plan units:
     /// [0] begin and [1] end on one side, [2] end and [3] begin on the other), replacing the wall's
     /// old 3D object. The faces are WallMesh_A (side [0]-[1], running from the begin point) and
-    /// WallMesh_B (side [2]-[3], running from the end point), as high as the wall's room, tagged
-    /// "Wall", with WallMeshInfo; mesh vertices 0 and 1 are the top edge from the face's left end
+    /// WallMesh_B (side [2]-[3], running from the end point), and its two ends (WallMesh_End), as
+    /// high as the wall's room, tagged "Wall", with WallMeshInfo; mesh vertices 0 and 1 are the top edge from the face's left end
     /// (seen from in front of it), 2 and 3 the bottom edge back to it.
     /// </summary>
     /// <param name="isCreateCollider">the faces get MeshColliders (taps and rays hit them)</param>
@@ -1168,6 +1168,9 @@ public partial class CHouse3D : MonoBehaviour
         Vector2 center = (vertexs[0] + vertexs[1] + vertexs[2] + vertexs[3]) / 4f / exceptNum;
         CreateWallFace(wallParent, "WallMesh_A", vertexs[0] / exceptNum, vertexs[1] / exceptNum, center, height, isCreateCollider);
         CreateWallFace(wallParent, "WallMesh_B", vertexs[2] / exceptNum, vertexs[3] / exceptNum, center, height, isCreateCollider);
+        // Its ends, with no collider: where it goes on in line as a thinner wall, the step shows.
+        CreateWallFace(wallParent, "WallMesh_End", vertexs[3] / exceptNum, vertexs[0] / exceptNum, center, height, false);
+        CreateWallFace(wallParent, "WallMesh_End", vertexs[1] / exceptNum, vertexs[2] / exceptNum, center, height, false);
         all3DWallParent.Add(wallParent);
     }
 

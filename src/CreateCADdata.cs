@@ -50,6 +50,30 @@ public class CreateCADdata : MonoBehaviour {
 		public bool IsOutside { get; set; }
 	}
 
+	/// <summary>
+	/// Whether p lies in another wall's 2D outline, or within 1 unit of its edges.
+	/// </summary>
+	static bool InOtherWall(List<RoomWallDto> WallList, RoomWallDto wall, Vector2 p) {
+		foreach(RoomWallDto other in WallList) {
+			GameObject obj = other == wall || other == null || other.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign ? null : ShareMethods.GetWallGObj(other);
+			if(obj == null || obj.GetComponent<MeshFilter>() == null) {
+				continue;
+			}
+			List<Vector2> outline = obj.GetComponent<MeshFilter>().mesh.vertices.Select(v => (Vector2)v).ToList();
+			if(!DrawRoomScript.drawRoomScript.shareMathD.TriangleInPolygonOuterOther(outline, p)) {
+				return true;
+			}
+			for(int i = 0; i < outline.Count; i++) {
+				bool onEdge;
+				Vector2 foot = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(outline[i], outline[(i + 1) % outline.Count], p, out onEdge);
+				if((onEdge && Vector2.Distance(p, foot) < 1) || Vector2.Distance(p, outline[i]) < 1) {
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+
 	public static void Calculate_Wall(List<RoomWallDto> WallList, ref List<RoomWallDto> OutWallList, ref List<CAD_LineData> LineList, ref List<CAD_LineData> CommentsLineInRoomList, ref Dictionary<string, List<CAD_LineData>> CommentsLineList) {
 		List<line> mainLine = new List<line>();
 		List<Vector2> mainPoints = new List<Vector2>();
@@ -123,6 +147,13 @@ public class CreateCADdata : MonoBehaviour {
 						if(distance < 1 && DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(item.point1, item.point2, BP.MyV2()) >= 1) {
 							needRemove.Add(item);
 						}
+					}
+				}
+				// An end edge on or in another wall's outline (at a T, or where a wall goes on in
+				// line) lies inside the junction too.
+				foreach(var item in LineList_FS) {
+					if(InOtherWall(WallList, wall, (item.point1 + item.point2) / 2)) {
+						needRemove.Add(item);
 					}
 				}
 				foreach(var item in needRemove) {

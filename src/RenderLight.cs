@@ -482,17 +482,18 @@ public class RenderLight : MonoBehaviour
                     }
                     LightDto mainLight = ShareMethods.createDefaultWindowLight();
                     mainLight.productGUID = dto.gUID;
-                    // When the wall's "wallmesh_a" side belongs to this room, the light is turned
-                    // 180 degrees so it faces into the room.
+                    // The light faces 90 degrees left of its angle (a product's angle); when the
+                    // wall's "wallmesh_b" side belongs to this room, it is turned 180 degrees so
+                    // that it faces into the room.
                     if (wallNeiFlag)
                     {
-                        mainLight.angle = -DrawRoomScript.drawRoomScript.
-                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2()) + 180;
+                        mainLight.angle = DrawRoomScript.drawRoomScript.
+                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2());
                     }
                     else
                     {
-                        mainLight.angle = -DrawRoomScript.drawRoomScript.
-                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2());
+                        mainLight.angle = DrawRoomScript.drawRoomScript.
+                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2()) + 180;
                     }
                     mainLight.size = l + "_" + w;
                     mainLight.coordinate = light2.x + "_" + light2.y;
@@ -519,13 +520,13 @@ public class RenderLight : MonoBehaviour
                     otherLight.productGUID = dto.gUID;
                     if (wallNeiFlag)
                     {
-                        otherLight.angle = -DrawRoomScript.drawRoomScript.
-                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2()) + 180;
+                        otherLight.angle = DrawRoomScript.drawRoomScript.
+                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2());
                     }
                     else
                     {
-                        otherLight.angle = -DrawRoomScript.drawRoomScript.
-                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2());
+                        otherLight.angle = DrawRoomScript.drawRoomScript.
+                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2()) + 180;
                     }
                     otherLight.size = ((l * 3) / 4) + "_" + ((w * 3) / 4);
                     otherLight.coordinate = light1.x + "_" + light1.y;
@@ -2117,13 +2118,13 @@ public class RenderLight : MonoBehaviour
                     mainLight.productGUID = dto.gUID;
                     if (wallNeiFlag)
                     {
-                        mainLight.angle = -DrawRoomScript.drawRoomScript.
-                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2()) + 180;
+                        mainLight.angle = DrawRoomScript.drawRoomScript.
+                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2());
                     }
                     else
                     {
-                        mainLight.angle = -DrawRoomScript.drawRoomScript.
-                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2());
+                        mainLight.angle = DrawRoomScript.drawRoomScript.
+                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2()) + 180;
                     }
                     mainLight.size = l + "_" + w;
                     mainLight.coordinate = light2.x + "_" + light2.y;
@@ -3587,13 +3588,13 @@ public class RenderLight : MonoBehaviour
                     mainLight.color = "211_227_255";
                     if (wallNeiFlag)
                     {
-                        mainLight.angle = -DrawRoomScript.drawRoomScript.
-                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2()) + 180;
+                        mainLight.angle = DrawRoomScript.drawRoomScript.
+                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2());
                     }
                     else
                     {
-                        mainLight.angle = -DrawRoomScript.drawRoomScript.
-                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2());
+                        mainLight.angle = DrawRoomScript.drawRoomScript.
+                            shareMathD.anglefromLine(beginPointDto.MyV2(), endPointDto.MyV2()) + 180;
                     }
                     mainLight.size = l + "_" + w;
                     mainLight.coordinate = light2.x + "_" + light2.y;

@@ -44,6 +44,32 @@ public class Go3DTests
     }
 
     [Fact]
+    public void AWallGoingOnInLineAsAThinnerWallShowsAFaceAcrossTheStepIn3D()
+    {
+        // W3 (x 400, P4 -> P3) split at P7 (400, 0): 30 thick to P7, then W8 10 thick.
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        JToken house = plan["HouseLayoutSolution"];
+        ((JArray)house["PointList"]).Add(JObject.Parse("{gUID:'P7',x:400,y:0}"));
+        JToken w3 = house["WallList"].First(w => (string)w["gUID"] == "W3");
+        JObject w8 = (JObject)w3.DeepClone();
+        w8["gUID"] = "W8";
+        w8["BeginPointGUID"] = "P7";
+        w8["thickness"] = 10;
+        w8["WallWindowList"] = new JArray();
+        w3["EndPointGUID"] = "P7";
+        w3["thickness"] = 30;
+        w3["WallWindowList"][0]["distanceFromStart"] = 125;
+        ((JArray)house["WallList"]).Add(w8);
+        ((JArray)house["RoomList"][1]["PointGUIDList"]).Insert(2, "P7");
+        ((JArray)house["RoomList"][1]["WallGUIDList"]).Add("W8");
+        Session.In3D(plan.ToString());
+
+        // W3's face in R2 stands at x 3.7, W8's at 3.9: a face of W3 at z 0 spans them.
+        Assert.Contains(Wall3D("W3").GetComponentsInChildren<MeshFilter>().Select(f => f.mesh.vertices), v =>
+            v.All(p => Mathf.Abs(p.z) < 0.001f) && v.Min(p => p.x) <= 3.7f + 0.001f && v.Max(p => p.x) >= 3.9f);
+    }
+
+    [Fact]
     public void The3DWallFacesMeetAtEveryCornerWithWallsOfTwoThicknesses()
     {
         JObject plan = JObject.Parse(Session.ExamplePlan);

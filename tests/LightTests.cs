@@ -70,6 +70,31 @@ public class LightTests
     }
 
     [Fact]
+    public void WindowLightsFaceIntoTheirRoomOnWallsAlongXAlongYAndSlanted()
+    {
+        // P3 moved to (400, -300): W2 slanted; windows N2 on it and N3 on W4 (along x), N1 on W3.
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        JToken house = plan["HouseLayoutSolution"];
+        house["PointList"][2]["y"] = -300;
+        foreach (string wall in new[] { "W2", "W4" })
+        {
+            JObject window = (JObject)house["WallList"][2]["WallWindowList"][0].DeepClone();
+            window["gUID"] = wall == "W2" ? "N2" : "N3";
+            window["wallGUID"] = wall;
+            ((JArray)house["WallList"].First(w => (string)w["gUID"] == wall)["WallWindowList"]).Add(window);
+        }
+        var session = In3DWithRoom(plan.ToString(), "R2");
+        session.Run("CHouse3D OpenOrCloseCloudLight true");
+
+        foreach (string window in new[] { "N1", "N2", "N3" })
+        {
+            Transform light = GlobalObject.lightsParent.transform.Find(window);
+            Vector3 toRoom = new Vector3(1.75f, light.position.y, 0) - light.position;
+            Assert.True(Vector3.Dot(light.TransformDirection(Vector3.up), toRoom.normalized) > 0.95f, window);
+        }
+    }
+
+    [Fact]
     public void EachSchemeLightsTheWindowTheCeilingAndTheProductsItsCategoriesName()
     {
         var session = In3DWithRoom(Session.ExamplePlan, "R2");

@@ -1,3 +1,4 @@
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -15,8 +16,9 @@ public class PlanTests
         Assert.Equal("17.50㎡", Find("R1").transform.Find("AreaLabel").GetComponent<UILabel>().text);
         Assert.Equal("22.50㎡", Find("R2").transform.Find("AreaLabel").GetComponent<UILabel>().text);
         Assert.Equal(7, GlobalObject.lines.transform.childCount);
-        // W7 from its line (x -50) over its body to x -26, between the faces of W2 and W4.
-        Assert.Equal(new Vector3[] { new Vector3(-50, -226, -30), new Vector3(-26, -226, -30), new Vector3(-26, 226, -30), new Vector3(-50, 226, -30) },
+        // W7 from its line (x -50) over its body to x -26, between the faces of W2 and W4, its ends
+        // round by P2 and P5 (the T-junctions).
+        Assert.Equal(new Vector3[] { new Vector3(-50, -226, -30), new Vector3(-50, -250, -30), new Vector3(-26, -226, -30), new Vector3(-26, 226, -30), new Vector3(-50, 250, -30), new Vector3(-50, 226, -30) },
             ShareMethods.GetWallGObj(ShareMethods.GetWallDataByGUID("W7")).GetComponent<MeshFilter>().mesh.vertices);
 
         GameObject door = Find("D1");
@@ -28,6 +30,38 @@ public class PlanTests
         Assert.Equal(new Vector3(200, 180, 1), bed.GetComponent<BoxCollider>().size);
         Assert.Equal(ProduceSortList.defaultBedID, bed.GetComponent<FurnitureInfo3D>().myProSort);
         Assert.Same(Find("R1"), bed.GetComponent<FurnitureInfo3D>().parentWall);
+    }
+
+    static bool WallMeshAt(float x, float y)
+    {
+        return Physics.RaycastAll(new Ray(new Vector3(x, y, -1000), Vector3.forward)).Any(h => h.collider is MeshCollider && h.collider.CompareTag("Wall"));
+    }
+
+    [Fact]
+    public void TheWallMeshesCoverTheTJunctionsWhole()
+    {
+        var session = new Session();
+        session.Player.SendPlan(Session.ExamplePlan);
+        // At P2 and P5 W7 ends on W1 and W2 (W4 and W5) in line: the triangles between W1's end,
+        // W2's mitred end and W7's end.
+        Assert.True(WallMeshAt(-42, -234));
+        Assert.True(WallMeshAt(-42, 234));
+
+        session.Player.SendPlan(TJunctionPlan());
+        Assert.True(WallMeshAt(304, -8));
+    }
+
+    /// <summary>A 12-thick wall X3 from (300, 0) to (300, 400) on the line's side of two 24-thick
+    /// walls in line, X1 from (0, 0) and X2 to (600, 0) (bodies y -24..0).</summary>
+    public static string TJunctionPlan()
+    {
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        JToken house = plan["HouseLayoutSolution"];
+        house["PointList"] = JArray.Parse("[{gUID:'Q1',x:0,y:0},{gUID:'Q2',x:300,y:0},{gUID:'Q3',x:600,y:0},{gUID:'Q4',x:300,y:400}]");
+        house["WallList"] = JArray.Parse("[{gUID:'X1',BeginPointGUID:'Q1',EndPointGUID:'Q2',thickness:24},{gUID:'X2',BeginPointGUID:'Q2',EndPointGUID:'Q3',thickness:24},{gUID:'X3',BeginPointGUID:'Q2',EndPointGUID:'Q4',thickness:12}]");
+        house["RoomList"] = new JArray();
+        house["RoomProductDtoList"] = new JArray();
+        return plan.ToString();
     }
 
     [Fact]

@@ -31,6 +31,24 @@ public class ServerTests
     }
 
     [Fact]
+    public void TheCadExportSendsTheWallsFaceLinesAndNoneInsideAJoint()
+    {
+        foreach (string plan in new[] { Session.ExamplePlan, PlanTests.TJunctionPlan() })
+        {
+            var session = new Session();
+            session.Player.SendPlan(plan);
+            session.Run(Export);
+            session.FramesUntil(() => session.Printed.Contains("native: fnCADExportCommitComplete"));
+            JToken lines = JObject.Parse((string)Request(session, "api/ExportCAD")["SolutionJsonContent"])["WallLineList"];
+            // The example's 20 face lines, none across W7's ends at the T-junctions nor of zero
+            // length; the T plan's 9, with X2's end (at Q2) not slanted into the joint.
+            Assert.Equal(plan == Session.ExamplePlan ? 20 : 9, lines.Count());
+            Assert.DoesNotContain(lines, l => (float)l["StartPointX"] != (float)l["EndPointX"] && (float)l["StartPointY"] != (float)l["EndPointY"]);
+            Assert.DoesNotContain(lines, l => Math.Abs((float)l["StartPointY"]) == 226 && Math.Abs((float)l["EndPointY"]) == 226 && (float)l["StartPointX"] + (float)l["EndPointX"] == -76);
+        }
+    }
+
+    [Fact]
     public void ExportSendsThePlansCadDataAndTellsTheNativeAppItSucceeded()
     {
         Session session = LoadedPlan();
