@@ -154,8 +154,9 @@ public class GroupController
     }
 
     /// <summary>
-    /// The 3D node of the group, beside the members' 3D objects at the group's coordinate,
-    /// holding them; null if none of them is in the scene.
+    /// The 3D node of the group, where floor products stand (under CHouse3D, not under a wall the
+    /// camera may hide) at the group's coordinate, holding the members' 3D objects; null if none of
+    /// them is in the scene.
     /// </summary>
     public GameObject getGroupNodeObjIn3D(string groupGUID)
     {
@@ -186,7 +187,7 @@ public class GroupController
         if (!nodes.TryGetValue(groupGUID, out node) || node == null)
         {
             node = new GameObject(groupGUID);
-            Transform parent = is3D ? members[0].transform.parent : GlobalObject.houseAnchor.transform;
+            Transform parent = is3D ? CHouse3D.cHouse3D.transform : GlobalObject.houseAnchor.transform;
             node.transform.SetParent(parent, false);
             Vector2 c = ChangeProduct.GetCoordinate(group.coordinate);
             if (is3D)

@@ -261,11 +261,20 @@ public class ShareMethods : MonoBehaviour
     }
 
     /// <summary>
-    /// The 3D object of a product (named by its GUID, with FurnitureInfo3D, outside the 2D plan).
+    /// The 3D object of a product (named by its GUID, with FurnitureInfo3D, outside the 2D plan),
+    /// also on a wall the camera hides (inactive).
     /// </summary>
     public static GameObject GetProduct3DGObj(string guid)
     {
-        foreach (FurnitureInfo3D info in FindObjectsOfType<FurnitureInfo3D>())
+        List<FurnitureInfo3D> infos = new List<FurnitureInfo3D>(FindObjectsOfType<FurnitureInfo3D>());
+        foreach (GameObject wall in CHouse3D.all3DWallParent)
+        {
+            if (wall != null)
+            {
+                infos.AddRange(wall.GetComponentsInChildren<FurnitureInfo3D>(true));
+            }
+        }
+        foreach (FurnitureInfo3D info in infos)
         {
             if (info.gameObject.name == guid && !IsUnder(info.transform, GlobalObject.houseAnchor))
             {

@@ -450,4 +450,25 @@ public class Edit3DTests
         Assert.Equal("10", ShareMethods.GetDoorDataByGUID("D1").FlipStatus);
         Assert.Equal(-1f, ShareMethods.GetProduct3DGObj("D1").transform.localScale.x, 3);
     }
+
+    [Fact]
+    public void AHoleOnAWallTheCameraHidesIsResizedMirroredAndDeletedIn3D()
+    {
+        var session = Session.In3D();
+        GameObject wall = ShareMethods.getWallObjectByGUID("W1");
+        Assert.False(wall.activeSelf);
+        session.Run("CHouse3D Modification3DHouseWinDoor " + Json("sure_3DWallHole", "{\"length\":1000,\"width\":240,\"height\":2100,\"margin\":0}") + " H1");
+        session.Run("CHouse3D Modification3DHouseWinDoor " + Json("mirror_3DDoorAndWindow", "{\"MirrorValue\":\"01\"}") + " H1");
+        session.Run("CHouse3D isShowHideWallSwitch false");
+        session.Run("CHouse3D RefulshWall false");
+        // 800 x 2000 made 1000 x 2100, mirrored across the wall.
+        Assert.Equal(new Vector3(1.25f, 1.05f, -1f), wall.transform.Find("H1").localScale);
+
+        session.Run("CHouse3D isShowHideWallSwitch true");
+        session.Run("CHouse3D RefulshWall false");
+        Assert.False(wall.activeSelf);
+        session.Run("CHouse3D Modification3DHouseWinDoor " + Json("delete_3DWallHole") + " H1");
+        session.Run("frame");
+        Assert.Null(wall.transform.Find("H1"));
+    }
 }

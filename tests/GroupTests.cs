@@ -143,4 +143,21 @@ public class GroupTests : IDisposable
         Assert.Equal(new[] { "F3" }, ShareMethods.shareMethods.currentGroupObjs3D.Select(g => g.name).ToArray());
         Assert.Equal(new[] { "F3" }, ShareMethods.shareMethods.currentGroupObjs.Select(g => g.name).ToArray());
     }
+
+    [Fact]
+    public void A3DGroupOfTheWallCabinetAndTheSofaKeepsTheSofaShownWhenTheCameraHidesTheWall()
+    {
+        var session = Session.In3D(null, "R2");
+        session.Run("ShareMethods SetAddProductGroup true");
+        session.Run("tap 1113 505");
+        session.Run("tap 960 430");
+        session.Run("CSencesController CreateGroup");
+        session.Run("drag 1200 800 700 800");
+        session.Run("CHouse3D RefulshWall false");
+
+        GameObject sofa = ShareMethods.GetProduct3DGObj("F2");
+        Assert.Equal(GroupOf("F3").GUID, sofa.transform.parent.name);
+        Assert.False(ShareMethods.getWallObjectByGUID("W3").activeSelf);
+        Assert.True(sofa.activeInHierarchy);
+    }
 }
