@@ -1052,6 +1052,12 @@ public partial class CHouse3D : MonoBehaviour
         {
             return;
         }
+        // A double tap on the open drag arrow is one on the product it stands on, as a drag from it is.
+        My3DDragArrow arrow = ShareMethods.shareMethods.my3DDragArrow;
+        if (arrow.isOpen && arrow.target != null && hitGObj.transform.IsChildOf(arrow.transform))
+        {
+            hitGObj = arrow.target;
+        }
         if (hitGObj.CompareTag("CustomImage"))
         {
             HouseUsedCustomImage image = ShareMethods.GetUserCustomImageDataByGUID(hitGObj.name);

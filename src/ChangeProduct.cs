@@ -518,8 +518,9 @@ public class ChangeProduct
     }
 
     /// <summary>
-    /// Stretches a sculpture wall over its whole wall: as long as the wall, as high as the room,
-    /// from the floor, centred on the wall.
+    /// Stretches a sculpture wall over its whole wall: as long as its room's face of the wall
+    /// (between the neighbouring walls' faces), as high as the room, from the floor, centred on
+    /// that face.
     /// </summary>
     public void chongMan3DZaoXingQiang(GameObject obj)
     {
@@ -538,6 +539,13 @@ public class ChangeProduct
         Vector2 end = wall.MyEPV2();
         bool onSegment;
         Vector2 coordinate = GetCoordinate(dto.coordinate);
+        // The face on the product's side: the body's [0]-[1] right of begin->end, else the line's [3]-[2].
+        List<Vector2> bounding, boundingToDrawPanel;
+        RoomPointDto beginPoint, endPoint;
+        List<Vector2> faces = ShareMethods.GetWallVertexs(wall, out bounding, out boundingToDrawPanel, out beginPoint, out endPoint);
+        bool bodySide = (end.x - begin.x) * (coordinate.y - begin.y) - (end.y - begin.y) * (coordinate.x - begin.x) < 0;
+        begin = bodySide ? faces[0] : faces[3];
+        end = bodySide ? faces[1] : faces[2];
         Vector2 foot = shareMathD.GetVerticalIntersectionPoint(begin, end, coordinate, out onSegment);
         Vector2 center = shareMathD.GetCenterPoint(begin, end);
         double height = ShareMethods.returnRoomHeight(ShareMethods.GetRoomDtoDataByGUID(dto.RoomDtoGuid)) * 1000d;

@@ -135,6 +135,48 @@ public class Edit3DTests
         Assert.Contains("\"isPingPu\":1,\"isZhengPu\":0,\"isJuZhong\":0,\"Customindex\":0", image);
     }
 
+    /// <summary>The example plan with a product (its fields, JSON) in its room and its catalogue entry.</summary>
+    static string PlanWith(string product, string catalogue)
+    {
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        JObject pro = JObject.Parse(product);
+        ((JArray)plan["HouseLayoutSolution"]["RoomProductDtoList"]).Add(pro);
+        ((JArray)plan["HouseLayoutSolution"]["RoomList"].Single(r => (string)r["gUID"] == (string)pro["RoomDtoGuid"])["RoomProductDtoGUIDList"]).Add(pro["gUID"]);
+        ((JArray)plan["Products"]).Add(JObject.Parse(catalogue));
+        return plan.ToString();
+    }
+
+    [Fact]
+    public void DoubleTappingACeilingLightOnItsDragArrowSendsItsSettings()
+    {
+        var session = Session.In3D(PlanWith("{\"gUID\":\"F6\",\"productID\":\"3002\",\"RoomDtoGuid\":\"R1\",\"categoryID\":22300,\"realSize\":\"600_600_100\","
+            + "\"coordinate\":\"-225_-100\",\"angle\":0,\"marginFloor\":260,\"lightRange\":4,\"lightness\":1.2,\"DeleteStatus\":0}",
+            "{\"ID\":\"3002\",\"CategoryID\":22300,\"proSort\":\"defaultXiDingDengID\",\"SmallImageURL\":\"\"}"), "R1");
+        // Seen from below, the drag arrow the first tap opens at the light's base covers it.
+        string told = DoubleTap(session, ShareMethods.GetProduct3DGObj("F6"));
+
+        Assert.True(ShareMethods.shareMethods.my3DDragArrow.isOpen);
+        Assert.Contains("native: fnTwoClickCloseIOSUI(", told);
+        Assert.Contains("native: fnUserChickEventCeilingLight3D(", told);
+        Assert.Contains("\"rangeValue\":4.0,\"intensityValue\":1.2,\"length\":600.0,\"width\":600.0,\"height\":100.0,\"margin\":2600.0,\"productID\":\"3002\"", told);
+    }
+
+    [Fact]
+    public void ASculptureWallFilledOnItsWallSpansItsRoomsFaceOfTheWall()
+    {
+        var session = Session.In3D(PlanWith("{\"gUID\":\"F8\",\"productID\":\"2008\",\"RoomDtoGuid\":\"R2\",\"wallGUID\":\"W4\",\"categoryID\":1300,"
+            + "\"realSize\":\"2000_100_2400\",\"coordinate\":\"100_221\",\"angle\":180,\"marginFloor\":0,\"DeleteStatus\":0}",
+            "{\"ID\":\"2008\",\"CategoryID\":1300,\"proSort\":\"defaultCommon\",\"SmallImageURL\":\"\"}"));
+        session.Run("CSencesController SetCategoryLists {\"ZaoXingQiang\":[\"1300\"]}");
+        session.Run("CHouse3D currentChooseProduct W4/F8");
+        session.Run("CHouse3D Modification3DHouseParams " + Json("full_3DZaoXingQiang"));
+
+        // R2's face of W4 runs from W7's face (x -26) to W3's (x 376).
+        RoomProductDto dto = ShareMethods.GetProductDataByGUID("F8");
+        Assert.StartsWith("4020_100_", dto.realSize);
+        Assert.Equal("175_221", dto.coordinate);
+    }
+
     [Fact]
     public void TheSameMaterialFlagIsSetOnlyWhenAnotherLiveItemOfTheRoomHasTheSameModel()
     {

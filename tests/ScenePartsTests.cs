@@ -43,6 +43,15 @@ public class ScenePartsTests
     }
 
     [Fact]
+    public void ADragOverTheClosedAddressPickerIn3DTurnsTheCamera()
+    {
+        var session = Session.In3D();
+        Vector3 before = GlobalObject.camera3D.transform.position;
+        Assert.DoesNotContain("error", session.Run("drag 1200 100 700 100"));
+        Assert.NotEqual(before, GlobalObject.camera3D.transform.position);
+    }
+
+    [Fact]
     public void AddressPickerKeepsItsChoiceOnUnknownOrShortInput()
     {
         var session = new Session();

@@ -165,7 +165,8 @@ public static class Scene
 
     /// <summary>The province / city / district picker: each list is a drag-scrolled content
     /// (ProvicialSelector, tall enough to be pressed anywhere in its view) over a hidden Text
-    /// template.</summary>
+    /// template. A panel the program shows when it opens it: closed (taking no pointers) until a
+    /// message to it opens it (Player.Send).</summary>
     static void BuildAddressPicker(Transform parent)
     {
         RectTransform picker = UI("AddressPicker", parent, new Vector2(0, -440), new Vector2(900, 150));
@@ -173,6 +174,7 @@ public static class Scene
         selector.provice = List("Province", picker, -300);
         selector.city = List("City", picker, 0);
         selector.country = List("District", picker, 300);
+        picker.gameObject.SetActive(false);
     }
 
     static ProvicialSelector List(string name, Transform parent, float x)
