@@ -30,6 +30,7 @@ public class ScenePartsTests
     public void AddressPickerSelectsByNameAndByDragging()
     {
         var session = new Session();
+        session.Run("PanelManger LoadPanel AddressPicker");
         session.Run("AddressPicker Init");
         Assert.Contains("\"北京-北京\"", session.Run("AddressPicker LocalPos"));
 
@@ -55,6 +56,7 @@ public class ScenePartsTests
     public void AddressPickerKeepsItsChoiceOnUnknownOrShortInput()
     {
         var session = new Session();
+        session.Run("PanelManger LoadPanel AddressPicker");
         session.Run("AddressPicker Init");
         session.Run("AddressPicker SetSelectPos 广东省-深圳市");
         session.Run("AddressPicker SetSelectPos 广东省");

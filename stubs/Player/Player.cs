@@ -4,8 +4,7 @@
 //   <object> <method> [args]   a message to a scene object (as UnitySendMessage or a scene button),
 //                              or to a static class of the program (ZFTools); a property's or
 //                              field's name prints its value, a field's name and a value set it
-//                              (a GameObject by its name); out parameters are printed after a call;
-//                              a closed panel of the canvas (the address picker) is opened first
+//                              (a GameObject by its name); out parameters are printed after a call
 //   tap X Y | drag X1 Y1 X2 Y2 | pinch D | press X Y | release X Y | key NAME   touch and keys, in pixels
 //   frame [N] | dump [object] | draw | quit
 using System;
@@ -138,12 +137,10 @@ public class Player
         return true;
     }
 
-    /// <summary>Calls the method on the first component of the named object that has it; a closed
-    /// (inactive) panel of the canvas is opened first, as the program shows a panel it uses.</summary>
+    /// <summary>Calls the method on the first component of the named object that has it.</summary>
     void Send(string objectName, string method, string line)
     {
-        GameObject target = GameObject.Find(objectName) ?? EngineHost.SceneObjects().FirstOrDefault(g => g.name == objectName && g.transform is RectTransform);
-        if (target != null) target.SetActive(true);
+        GameObject target = GameObject.Find(objectName);
         // A static class of the program (ZFTools) takes a message to its static members.
         Type staticType = target == null ? Type.GetType(objectName + ", Assembly-CSharp") : null;
         if ((target == null && staticType == null) || method == null)

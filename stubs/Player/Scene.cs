@@ -165,11 +165,11 @@ public static class Scene
 
     /// <summary>The province / city / district picker: each list is a drag-scrolled content
     /// (ProvicialSelector, tall enough to be pressed anywhere in its view) over a hidden Text
-    /// template. A panel the program shows when it opens it: closed (taking no pointers) until a
-    /// message to it opens it (Player.Send).</summary>
+    /// template, at the foot of a panel that is closed (taking no pointers) until
+    /// PanelManger.LoadPanel opens it full screen.</summary>
     static void BuildAddressPicker(Transform parent)
     {
-        RectTransform picker = UI("AddressPicker", parent, new Vector2(0, -440), new Vector2(900, 150));
+        RectTransform picker = UI("AddressPicker", parent, Vector2.zero, new Vector2(Screen.width, Screen.height));
         var selector = picker.gameObject.AddComponent<OptionSelector>();
         selector.provice = List("Province", picker, -300);
         selector.city = List("City", picker, 0);
@@ -179,7 +179,7 @@ public static class Scene
 
     static ProvicialSelector List(string name, Transform parent, float x)
     {
-        RectTransform view = UI(name + "View", parent, new Vector2(x, 0), new Vector2(280, 150));
+        RectTransform view = UI(name + "View", parent, new Vector2(x, -440), new Vector2(280, 150));
         view.gameObject.AddComponent<RectMask2D>();
         RectTransform content = UI(name, view, Vector2.zero, new Vector2(280, 1200));
         content.gameObject.AddComponent<Image>();
