@@ -1140,8 +1140,9 @@ public partial class CHouse3D : MonoBehaviour
     /// [0] begin and [1] end on one side, [2] end and [3] begin on the other), replacing the wall's
     /// old 3D object. The faces are WallMesh_A (side [0]-[1], running from the begin point) and
     /// WallMesh_B (side [2]-[3], running from the end point), and its two ends (WallMesh_End), as
-    /// high as the wall's room, tagged "Wall", with WallMeshInfo; mesh vertices 0 and 1 are the top edge from the face's left end
-    /// (seen from in front of it), 2 and 3 the bottom edge back to it.
+    /// high as the wall's room, tagged "Wall", with WallMeshInfo; mesh vertices 0 and 1 are the
+    /// top edge from the face's left end (seen from in front of it), 2 and 3 the bottom edge back
+    /// to it.
     /// </summary>
     /// <param name="isCreateCollider">the faces get MeshColliders (taps and rays hit them)</param>
     public void Create3DWall(RoomWallDto wallDto, List<Vector2> vertexs, List<Vector2> wallBoundingPoint, List<Vector2> wallBoundingPointToDrawPanel, bool isCreateCollider)
