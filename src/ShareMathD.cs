@@ -203,16 +203,7 @@ public class ShareMathD
     /// </summary>
     public bool TriangleInPolygonOuterOther(List<Vector2> polygon, Vector2 p)
     {
-        bool inside = false;
-        for (int i = 0, j = polygon.Count - 1; i < polygon.Count; j = i++)
-        {
-            Vector2 a = polygon[i], b = polygon[j];
-            if ((a.y > p.y) != (b.y > p.y) && p.x < (b.x - a.x) * (p.y - a.y) / (b.y - a.y) + a.x)
-            {
-                inside = !inside;
-            }
-        }
-        return !inside;
+        return ShareMethods.isInPolygonOuterByVecs(polygon, p);
     }
 
     /// <summary>
