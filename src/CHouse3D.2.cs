@@ -320,7 +320,10 @@ public partial class CHouse3D : MonoBehaviour
 				}
 			}else{
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage ("DeleteTiJiaoXianAndDingXian 4 ");
-				RoomDto curRoomDto = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+				// With no room clicked, the room is the one the strip's face looks into, as a
+				// height change finds it.
+				RoomDto curRoomDto = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID)
+					?? ShareMethods.GetWallMeshInRoom(curWallDto, ShareMethods.GetSubGameObjectBySubName(ShareMethods.getWallObjectByGUID(wallGUID), "wallmesh_" + AorBStr));
 				// Deleting from a wall removes the strip of that kind from every wall in the
 				// current room, not only from the clicked one.
 				foreach (RoomWallDto tempWallData in ShareMethods.currentProgramData.WallList)
@@ -555,8 +558,11 @@ public partial class CHouse3D : MonoBehaviour
 		{
 			// The selected object's name is taken to be the custom image GUID.
 			HouseUsedCustomImage parms = ShareMethods.GetUserCustomImageDataByGUID(currentChooseProduct.name);
-			// The undo entry is stored before the state changes. If no image matches the name,
-			// parms is null and the line after this one throws.
+			// A selection that is no custom image is left as it is. The undo entry is stored
+			// before the state changes.
+			if(parms == null){
+				return;
+			}
 			CHous3D_UndoAndRedo.Instance.InsertOperation(ThreeDUndoOrRedoType.ChangeCustomerImage,parms,null,null,null,null,null);
 			// State 1 marks the image as deleted in the data, while its scene object is destroyed.
 			parms.State = 1;

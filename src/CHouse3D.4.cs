@@ -616,13 +616,13 @@ public partial class CHouse3D : MonoBehaviour
                             if (block != null)
                             {
                                 // Each light is cloned into the program-wide list. Clearing the
-                                // copy's list on the next line therefore leaves the collected
+                                // copy's list after the loop therefore leaves the collected
                                 // lights in place.
                                 ShareMethods.currentProgramData.addLightList.Add(block.Clone());
                             }
                         }
+                        copyRoomDto.addLightList.Clear();
                     }
-                    copyRoomDto.addLightList.Clear();
                     copyRoomDto = null;
                 }
 

@@ -189,8 +189,8 @@ public class CheckCabinetCollider
         if (curPro != null)
         {
             curProGobj = ShareMethods.GetProduct3DGObj(curPro.gUID);
-            // If the dragged object has no 3D object, curProGobj stays null and no pair is tested,
-            // so every earlier highlight is cleared below.
+            // If the dragged object has no 3D object or no collider yet, no pair is tested, so
+            // every earlier highlight is cleared below.
             curBox3 = getBox3By3DGobj(curProGobj);
         }
 
@@ -209,7 +209,7 @@ public class CheckCabinetCollider
             {
                 // Only the dragged cabinet is tested against the others, and the guid check skips
                 // testing it against its own entry in the list.
-                if (curProGobj != null && curPro.gUID != pro.gUID)
+                if (hasBox3(curProGobj) && hasBox3(proGobj) && curPro.gUID != pro.gUID)
                 {
                     bool result = Intersection.TestBox3Box3(ref curBox3, ref box3);
                     if (result)
@@ -242,7 +242,7 @@ public class CheckCabinetCollider
                 {
                     RoomProductDto proB = allCustomCabinetPros[j];
                     GameObject proBGobj = ShareMethods.GetProduct3DGObj(proB.gUID);
-                    if (proBGobj == null)
+                    if (!hasBox3(proBGobj) || !hasBox3(proGobj))
                     {
                         continue;
                     }
@@ -504,8 +504,14 @@ public class CheckCabinetCollider
             Box3 box3 = new Box3(aab3);
             return box3;
         }
-        // With no collider a default Box3 is returned, and it is still tested against the other
-        // boxes.
+        // With no collider a default Box3 is returned, which callers leave untested (hasBox3).
         return new Box3();
+    }
+
+    /// <summary>Whether the 3D object has the collider its box is built from.</summary>
+    private static bool hasBox3(GameObject _3DGobj)
+    {
+        GameObject xnt = CHouse3D_Drag.getXNT(_3DGobj);
+        return xnt != null && xnt.GetComponent<MeshCollider>() != null;
     }
 }

@@ -84,6 +84,7 @@ public class DrawWallSizeInfo : MonoBehaviour
     {
         if (showObjectBounds || accurateShowObjectBounds)
         {
+            GUI.skin = skin;
             // Each line is matched by reference against wallLineJoint. The four sides and the two
             // heights get input buttons named after their type under MarginInputParent. Any other
             // line gets a plain text label.
@@ -1702,6 +1703,9 @@ public class DrawWallSizeInfo : MonoBehaviour
         wallLineJoint.down.setValue(down);
         wallLineJoint.left.setValue(left);
         wallLineJoint.right.setValue(right);
+        // A border edge has no height lines; those of an earlier selection are not drawn.
+        wallLineJoint.HeightUp.showLabel = false;
+        wallLineJoint.HeightDown.showLabel = false;
 
         wallSizeLines.Add(wallLineJoint.up);
         wallSizeLines.Add(wallLineJoint.down);
@@ -2062,9 +2066,10 @@ public class DrawWallSizeInfo : MonoBehaviour
         {
             if (Direct != "HeightUp" && Direct != "HeightDown")
             {
-                // Starting value if no wall is crossed: StartPos scaled back by exceptNum. Its y
-                // still holds the plan y, not a world height.
-                retV3 = StartPos / ShareMethods.exceptNum;
+                // Starting value if no wall is crossed: StartPos back in world units (plan y goes
+                // to world z).
+                retV3 = new Vector3(StartPos.x, 0, StartPos.y) / ShareMethods.exceptNum;
+                float nearest = float.MaxValue;
                 foreach (string wallGUID in _room.WallGUIDList)
                 {
                     RoomWallDto tmpWall = ShareMethods.GetWallDataByGUID(wallGUID);
@@ -2129,15 +2134,12 @@ public class DrawWallSizeInfo : MonoBehaviour
                         // gives y1 equal to the thickness.
                         y1 = (float)tmpWall.thickness / Mathf.Cos(0.017453292f * wallAngle);
                     }
-                    // Only the first wall in WallGUIDList that reports an intersection is used,
-                    // not the nearest one. The list order therefore decides the result when
-                    // several walls cross the ray.
-                    if (findIntersection == 1)
+                    // When several walls cross the ray, the nearest one is used.
+                    if (findIntersection == 1 && Vector2.Distance(centerV2, StartPos) < nearest)
                     {
-                        // Plan (x, y) becomes world (x, ?, z). The y keeps the value from line
-                        // 1845 and is divided by exceptNum a second time here.
+                        nearest = Vector2.Distance(centerV2, StartPos);
+                        // Plan (x, y) becomes world (x, 0, z).
                         retV3 = new Vector3(centerV2.x - x1, retV3.y, centerV2.y + y1) / ShareMethods.exceptNum;
-                        break;
                     }
                 }
             }
@@ -2267,9 +2269,8 @@ public class DrawWallSizeInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the first hit in RaycastAll order that is a wall, not necessarily the nearest one.
-    /// It returns a default RaycastHit, whose transform is null, when nothing matches. Callers
-    /// treat a null transform as "no wall in that direction".
+    /// Returns the nearest hit that is a wall. It returns a default RaycastHit, whose transform is
+    /// null, when nothing matches. Callers treat a null transform as "no wall in that direction".
     /// </summary>
     private RaycastHit raycastWall(Vector3 start, Vector3 dir)
     {
@@ -2277,6 +2278,7 @@ public class DrawWallSizeInfo : MonoBehaviour
         Ray ray = new Ray(start, dir);
 
         RaycastHit[] raycastAll = Physics.RaycastAll(ray);
+        Array.Sort(raycastAll, (x, y) => x.distance.CompareTo(y.distance));
         RaycastHit tmpHit = new RaycastHit();
         for (int i = 0; i < raycastAll.Length; i++)
         {

@@ -961,9 +961,9 @@ public class RenderLight : MonoBehaviour
                             || DrawRoomScript.drawRoomScript.shareMathD.Angle(
                             endPointDtoThis.MyV2(), beginPointDtoThis.MyV2(), endPointDtoNext1.MyV2()) <= 90)
                         {
-                            // Here a hole is removed when the nearby door has the smaller area.
-                            // This is the reverse comparison from the door pass above.
-                            if (nextL * nextW < thisL * thisW)
+                            // Here a hole is removed when the nearby door has the larger area,
+                            // as in the door pass above.
+                            if (thisL * thisW < nextL * nextW)
                             {
                                 tempHoles.RemoveAt(holeIndex);
                                 isSee = true;
@@ -973,7 +973,7 @@ public class RenderLight : MonoBehaviour
                     }
                     else
                     {
-                        if (nextL * nextW < thisL * thisW)
+                        if (thisL * thisW < nextL * nextW)
                         {
                             tempHoles.RemoveAt(holeIndex);
                             isSee = true;

@@ -89,6 +89,15 @@ public class Edit3DTests
         Assert.Equal(CustomImageType.JuZhong, data.ShowType);
         Assert.Equal(new Vector3(1f, 0.5f, 1f), image.transform.localScale);
 
+        // A delete while the sofa is chosen deletes nothing and records no undo step.
+        session.Run("CHouse3D currentChooseProduct CHouse3D/F2");
+        told = session.Run("CHouse3D DeleteCustomImageTransitionData");
+        session.Run("frame");
+        Assert.DoesNotContain("error:", told);
+        Assert.DoesNotContain("canUndo", told);
+        Assert.NotNull(GameObject.Find("CHouse3D/F2"));
+
+        session.Run("CHouse3D currentChooseProduct CHouse3D/I1");
         session.Run("CHouse3D DeleteCustomImageTransitionData");
         session.Run("frame");
         Assert.Equal(1, data.State);
@@ -242,6 +251,20 @@ public class Edit3DTests
         session.Run("Go3DScript Go3DSetDefault false");
         Assert.Null(Strip("W4_a_dingxian"));
         Assert.Equal(1.2f, Strip("W4_a_tijiaoxian").localScale.y, 3);
+    }
+
+    [Fact]
+    public void WithNoRoomChosenADeletedCrownLineGoesFromTheRoomItsFaceLooksInto()
+    {
+        var session = Session.In3D();
+        session.Run("DrawRoomScript UnselectedRoom");
+        session.Run("CHouse3D curTiJiaoXianAndDingXian dingxianParent/W7_b_dingxian");
+        Assert.DoesNotContain("error:", session.Run("CHouse3D DeleteTiJiaoXianAndDingXian true"));
+        session.Run("frame");
+        foreach (string name in new[] { "W7_b_dingxian", "W1_a_dingxian", "W5_a_dingxian", "W6_a_dingxian" })
+            Assert.Null(Strip(name));
+        Assert.NotNull(Strip("W7_a_dingxian"));
+        Assert.NotNull(Strip("W3_a_dingxian"));
     }
 
     [Fact]

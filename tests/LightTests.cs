@@ -156,6 +156,23 @@ public class LightTests
     }
 
     [Fact]
+    public void InHomeModeTheEmptyPackageBuildsNoLightsAlsoForARoomWithoutALightList()
+    {
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        plan["HouseLayoutSolution"]["RoomList"][0]["addLightList"] = null;
+        var session = new Session();
+        session.Player.SendPlan(plan.ToString());
+        session.Run("DrawRoomScript UnselectedRoom");
+        session.Run("DrawRoomScript AppCurrentMode HomeMode");
+        session.Run("Go3DScript Go3DSetDefault false");
+        CHouse3D.cHouse3D.curSelectRenderLightPackage = RenderLightPackage.Empty;
+
+        Assert.DoesNotContain("error:", session.Run("CHouse3D OpenOrCloseCloudLight true"));
+        Assert.Empty(ShareMethods.currentProgramData.addLightList);
+        session.Run("DrawRoomScript AppCurrentMode AreaMode");
+    }
+
+    [Fact]
     public void AutoSunPutsTheSunOnTheMainWindowsSide()
     {
         // The example plan moved 100 cm along +y: R2's centre is (175, 100), its window (400, 100).
@@ -178,6 +195,16 @@ public class LightTests
         Assert.Equal(100f, sun.y, 1);
         Assert.Equal(175f + 1500f, sun.x, 1);
         Assert.Equal(new Vector3(16.75f, 10f, 1f), GlobalObject.taiYang.transform.position);
+
+        // SolriTia's two schemes put their sun out from the window too.
+        session.Run("CSencesController SetCustomerInfo {\"CustomerID\":1,\"CompanyID\":2,\"CompanyName\":\"SolriTia\"}");
+        foreach (RenderLightPackage package in new[] { RenderLightPackage.SolriTia, RenderLightPackage.SolriTia2 })
+        {
+            CHouse3D.cHouse3D.curSelectRenderLightPackage = package;
+            session.Run("CHouse3D resetAddLight");
+            Assert.Equal(100f, At(room.sunDto.coordinate).y, 1);
+            Assert.True(At(room.sunDto.coordinate).x > 400, package.ToString());
+        }
     }
 
     [Fact]

@@ -119,6 +119,34 @@ public class Select3DTests
     }
 
     [Fact]
+    public void TheSofasDistanceLineStopsAtTheNearestWallOfARoomWithANotch()
+    {
+        // R2's side y -250 steps in round a notch from x 320 to 370, 150 deep: the sofa's right
+        // line (from x 2.85) meets the notch's wall W10 (face x 2.96) before W3, listed first.
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        JObject house = (JObject)plan["HouseLayoutSolution"];
+        foreach (JToken point in JArray.Parse("[{'gUID':'P7','x':320,'y':-250},{'gUID':'P8','x':320,'y':-100},{'gUID':'P9','x':370,'y':-100},{'gUID':'P10','x':370,'y':-250}]"))
+            ((JArray)house["PointList"]).Add(point);
+        house["WallList"][1]["EndPointGUID"] = "P10";
+        foreach (string wall in new[] { "W8 P10 P9", "W9 P9 P8", "W10 P8 P7", "W11 P7 P2" })
+        {
+            JToken copy = house["WallList"][1].DeepClone();
+            string[] w = wall.Split(' ');
+            (copy["gUID"], copy["BeginPointGUID"], copy["EndPointGUID"]) = (w[0], w[1], w[2]);
+            ((JArray)house["WallList"]).Add(copy);
+        }
+        JToken room = house["RoomList"][1];
+        room["PointGUIDList"] = JArray.Parse("['P2','P7','P8','P9','P10','P3','P4','P5']");
+        room["WallGUIDList"] = JArray.Parse("['W2','W3','W4','W7','W8','W9','W10','W11']");
+        var session = In3D(plan.ToString());
+
+        TapOn(session, "F2", new Vector3(0, 0.4f, 0));
+        Assert.Equal("F2", DrawWallSizeInfo.current.currentObj.name);
+        Assert.Equal(0.11f, DrawWallSizeInfo.wallLineJoint.right.length, 3);
+        EndSelection(session);
+    }
+
+    [Fact]
     public void ATapOnTheWallCabinetShowsItsDistancesAlongTheWallToTheDrawnFacesWithTheirButtons()
     {
         var session = In3D();
@@ -232,6 +260,11 @@ public class Select3DTests
         Assert.DoesNotContain("error", told);
         Assert.Equal("E4", CHouse3D.cHouse3D.currentChooseProduct.name);
         Assert.Contains("GL QUADS", session.Run("draw"));
+        // A drag on it measures to the nearest walls: on the left W7's face (x -0.26), not W6 behind it.
+        session.Run("drag " + At(new Vector3(3f, 0, -1.5f)) + " " + At(new Vector3(3f, 0, -1.1f)));
+        Assert.Equal(-0.26f, DrawWallSizeInfo.wallLineJoint.left.end.x, 3);
+        session.Run("tap " + At(new Vector3(3f, 0, -1.5f)));
+        Assert.Equal("E4", CHouse3D.cHouse3D.currentChooseProduct.name);
 
         // The delete takes the border, its area and edges.
         session.Run("CHouse3D Modification3DHouseParams {\"methodType\":\"deleteBoDaXian\"}");
