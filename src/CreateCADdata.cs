@@ -308,9 +308,9 @@ public class CreateCADdata : MonoBehaviour {
 				mainPoints_down.Add(item);
 			}
 		}
-		// An empty outline returns before indexing [0] below. Non-empty sides are still required
-		// from here on.
-		if(mainLine.Count == 0 && mainPoints.Count == 0) {
+		// An empty outline (no outer wall, though openings may have added their spans to mainLine)
+		// returns before indexing [0] below. Non-empty sides are still required from here on.
+		if(mainPoints.Count == 0) {
 			return;
 		}
 		mainPoints_left = mainPoints_left.OrderByDescending(p => p.y).ToList();
@@ -429,7 +429,8 @@ public class CreateCADdata : MonoBehaviour {
 
 	/// <summary>
 	/// Mutates and returns the same list. A piece holding both edge feet is split in two around the
-	/// gap; a piece holding one foot is trimmed to it.
+	/// gap; a piece holding one foot is trimmed to it. Feet 1 and 2 are taken in the piece's own
+	/// direction, so a piece running from ep toward bp is cut the same way.
 	/// </summary>
 	public static List<line> Calculate_spliteWall(Vector2 bp, Vector2 ep, double distanceFromStart, double _length, List<line> lines, out List<Vector2> doorwinholeDots, out line doorwinholeline) {
 		Vector2 leftPoint = new Vector2(), rightPoint = new Vector2();
@@ -445,6 +446,10 @@ public class CreateCADdata : MonoBehaviour {
 			bool isfoot1 = false, isfoot2 = false;
 			Vector2 tempfoot_1 = GetVerticalIntersectionPoint(lines[i].point1.x, lines[i].point1.y, lines[i].point2.x, lines[i].point2.y, leftPoint.x, leftPoint.y, out isfoot1); //左腿是否在线段上
 			Vector2 tempfoot_2 = GetVerticalIntersectionPoint(lines[i].point1.x, lines[i].point1.y, lines[i].point2.x, lines[i].point2.y, rightPoint.x, rightPoint.y, out isfoot2);
+			if(Vector2.Dot(lines[i].point2 - lines[i].point1, ep - bp) < 0) { //a piece running from ep toward bp meets the right edge first
+				Vector2 tempfoot = tempfoot_1; tempfoot_1 = tempfoot_2; tempfoot_2 = tempfoot;
+				bool isfoot = isfoot1; isfoot1 = isfoot2; isfoot2 = isfoot;
+			}
 			if(isfoot1 && isfoot2) { //都在
 				line new_line_1 = new line();
 				new_line_1.point1 = lines[i].point1;
@@ -559,7 +564,7 @@ public class CreateCADdata : MonoBehaviour {
 				result.Angle = angle;
 				// A missing or short flip code is written back as "00" on the door record itself.
 				// Each digit reads 0 for not mirrored and 1 for mirrored.
-				if(door.FlipStatus.Length < 2) {
+				if(string.IsNullOrEmpty(door.FlipStatus) || door.FlipStatus.Length < 2) {
 					door.FlipStatus = "00";
 				}
 				result.MirrorX = double.Parse(door.FlipStatus.Substring(0, 1)); //0:false,1,true
@@ -616,7 +621,7 @@ public class CreateCADdata : MonoBehaviour {
 				// Windows are turned 180 degrees relative to doors and holes along the same wall
 				// direction.
 				result.Angle = angle + 180;
-				if(door.FlipStatus.Length < 2) {
+				if(string.IsNullOrEmpty(door.FlipStatus) || door.FlipStatus.Length < 2) {
 					door.FlipStatus = "00";
 				}
 				result.MirrorX = double.Parse(door.FlipStatus.Substring(0, 1)); //0:false,1,true
@@ -670,7 +675,7 @@ public class CreateCADdata : MonoBehaviour {
 				result.PointY = _cetnerPoint.y;
 				float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(BP.MyV2(), EP.MyV2());
 				result.Angle = angle;
-				if(door.FlipStatus.Length < 2) {
+				if(string.IsNullOrEmpty(door.FlipStatus) || door.FlipStatus.Length < 2) {
 					door.FlipStatus = "00";
 				}
 				result.MirrorX = double.Parse(door.FlipStatus.Substring(0, 1)); //0:false,1,true

@@ -94,6 +94,28 @@ public class ServerTests
     }
 
     [Fact]
+    public void APlanWithNoOuterWallAndADoorWithoutFlipCodeIsExported()
+    {
+        // The rooms list no walls, so every wall counts as inner; the door has no flip code.
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        foreach (JToken room in plan["HouseLayoutSolution"]["RoomList"])
+            room["WallGUIDList"] = new JArray();
+        ((JObject)plan["HouseLayoutSolution"]["WallList"][6]["WallDoorList"][0]).Remove("FlipStatus");
+        var session = new Session();
+        session.Player.SendPlan(plan.ToString());
+        session.Run(Export);
+        session.FramesUntil(() => session.Printed.Contains("native: fnCADExportCommitComplete"));
+
+        Assert.Contains("native: fnCADExportCommitComplete(\"{\"status\":true,\"ErrorMessage\":null}\")", session.Printed);
+        JObject cad = JObject.Parse((string)Request(session, "api/ExportCAD")["SolutionJsonContent"]);
+        Assert.Equal(20, cad["WallLineList"].Count());
+        Assert.Empty(cad["CommentsLineList"]["down"]);
+        JToken door = cad["DoorWinHoleList"].Single(o => (int)o["Type"] == (int)CAD_DoorWinHoleType.ShuangKaiMen);
+        Assert.Equal((0d, 0d), ((double)door["MirrorX"], (double)door["MirrorZ"]));
+        Assert.Equal("00", ShareMethods.GetDoorDataByGUID("D1").FlipStatus);
+    }
+
+    [Fact]
     public void ExportWithoutEmailReachesTheNativeAppAsFailureWithTheServersMessage()
     {
         Session session = LoadedPlan();
