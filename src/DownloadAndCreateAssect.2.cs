@@ -42,6 +42,7 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 				// local XY plane, where the rays below travel. The original Z is restored after
 				// the ray pass.
 				parentTransform.transform.localScale = new UnityEngine.Vector3(parentTransform.transform.localScale.x, parentTransform.transform.localScale.y, 0.001f);
+				System.Collections.Generic.List<UnityEngine.MeshCollider> rayColliders = new System.Collections.Generic.List<UnityEngine.MeshCollider>();
 				for (int i = 0; i < parentTransform.childCount; i++)
 				{
 					if (!(parentTransform.GetChild(i) != null) || !(parentTransform.GetChild(i).name == "Furniture_XNT"))
@@ -51,7 +52,7 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 						// colliders are removed again after the ray pass.
 						if (!(parentTransform.GetChild(i).GetComponent<UnityEngine.MeshFilter>().mesh != null) || parentTransform.GetChild(i).GetComponent<UnityEngine.MeshFilter>().mesh.triangles.Length > 3)
 						{
-							parentTransform.GetChild(i).gameObject.AddComponent<UnityEngine.MeshCollider>();
+							rayColliders.Add(parentTransform.GetChild(i).gameObject.AddComponent<UnityEngine.MeshCollider>());
 						}
 						continue;
 					}
@@ -107,8 +108,8 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 					UnityEngine.RaycastHit[] hits = UnityEngine.Physics.RaycastAll(ray, UnityEngine.Vector3.Distance(centerPos, rotationObj.transform.position));
 					// Hit distances are compared with Vector2.Distance, so only X and Y count,
 					// within this bound.
-					float maxDistance = UnityEngine.Vector3.Distance(rotationObj.transform.position, centerObj.transform.localPosition);
-					float nearestDistance = UnityEngine.Vector3.Distance(rotationObj.transform.position, centerObj.transform.localPosition);
+					float maxDistance = UnityEngine.Vector3.Distance(rotationObj.transform.position, centerPos);
+					float nearestDistance = UnityEngine.Vector3.Distance(rotationObj.transform.position, centerPos);
 					UnityEngine.Vector3 hitPoint = UnityEngine.Vector3.zero;
 					if (hits.Length <= 0)
 					{
@@ -184,9 +185,11 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 				{
 					if (!(parentTransform.GetChild(l).name == "Furniture_XNT"))
 					{
-						if (parentTransform.GetChild(l).gameObject.GetComponent<UnityEngine.MeshCollider>() != null)
+						// Only the collider added for the ray pass goes; a child's own one stays.
+						UnityEngine.MeshCollider rayCollider = rayColliders.Find(c => c.gameObject == parentTransform.GetChild(l).gameObject);
+						if (rayCollider != null)
 						{
-							UnityEngine.Object.DestroyImmediate(parentTransform.GetChild(l).gameObject.GetComponent<UnityEngine.MeshCollider>());
+							UnityEngine.Object.DestroyImmediate(rayCollider);
 						}
 						continue;
 					}
@@ -206,13 +209,13 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 					triangleList.Add(k + 2);
 					triangleList.Add(k + 1);
 				}
-				// The closing pair of triangles joins index Count-2 back to point 1.
+				// The closing pair of triangles joins the last point, index Count-1, back to point 1.
 				triangleList.Add(0);
-				triangleList.Add(actuallyReceivedContent.Count - 2);
+				triangleList.Add(actuallyReceivedContent.Count - 1);
 				triangleList.Add(1);
 				triangleList.Add(0);
 				triangleList.Add(1);
-				triangleList.Add(actuallyReceivedContent.Count - 2);
+				triangleList.Add(actuallyReceivedContent.Count - 1);
 				int[] triangles = triangleList.ToArray();
 				ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 55 ");
 				UnityEngine.Mesh maskMesh = new UnityEngine.Mesh();
@@ -403,7 +406,7 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 			}
 		}
 		ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 88 ");
-		if (isDefModel)
+		if (isDefModel && XNTGObj != null)
 		{
 			// For a default model, the XNT object is active only while the mask is built and is
 			// hidden again here.

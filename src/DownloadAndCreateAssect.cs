@@ -56,6 +56,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
             if (Parent.Find("GetMeshPar") == null)//GetMeshPar存储了套户型家具模型副本和射线击中点生成的Mesh
             {
+                List<MeshCollider> BJMeshs = new List<MeshCollider>();
                 for (int i = 0; i < Parent.childCount; i++)
                 {
                     if (Parent.GetChild(i) != null && Parent.GetChild(i).name == "Furniture_XNT")
@@ -73,6 +74,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     MeshCollider BJMesh = Parent.GetChild(i).gameObject.AddComponent<MeshCollider>();//这行不去判断是否为空，不管有没有碰撞强行加碰撞
                     BJMesh.inflateMesh = true;
                     BJMesh.convex = true;
+                    BJMeshs.Add(BJMesh);
                 }
                 // One frame is waited so the new colliders take part in the raycasts that follow.
                 yield return new WaitForEndOfFrame();//等待一帧，让加上的碰撞体生效
@@ -212,16 +214,17 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 {
                     Parent.transform.localPosition = Vector3.zero;
                 }
-                // The colliders added for the trace are removed; Furniture_XNT keeps its own.
+                // The colliders added for the trace are removed; the children keep their own.
                 for (int i = 0; i < Parent.childCount; i++)//把加衣柜碰撞体删掉
                 {
                     if (Parent.GetChild(i).name == "Furniture_XNT")
                     {
                         continue;
                     }
-                    if ((Parent.GetChild(i).gameObject).GetComponent<MeshCollider>() != null)
+                    MeshCollider BJMesh = BJMeshs.Find(c => c.gameObject == Parent.GetChild(i).gameObject);
+                    if (BJMesh != null)
                     {
-                        DestroyImmediate((Parent.GetChild(i).gameObject).GetComponent<MeshCollider>());
+                        DestroyImmediate(BJMesh);
                     }
                 }
                 List<int> tri = new List<int>();
@@ -236,15 +239,15 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     tri.Add(i + 2);
                     tri.Add(i + 1);
                 }
-                // The closing triangle joins the second-to-last list index back to point 1. With
-                // fewer than two points this writes indices that do not exist, which is why the
-                // mesh is filled only when there is more than one vertex.
-                tri.Add(0);//为什么Index1和索引List长度 - 2要放在循环外执行呢，是因为在根据射线检测绘制Mesh的时候是有重叠点的就是说有些地方的三角面是多余的，比如在衣柜最右侧出现了复数个三角面叠在一起，放在循环外执行的话就能减少复数个 Index == 1的三角面占位，避免出现多余的三角面
-                tri.Add(RecordVertices.Count - 2);
+                // The closing triangle joins the last point, list index Count-1, back to point 1.
+                // With fewer than two points this writes indices that do not exist, which is why
+                // the mesh is filled only when there is more than one vertex.
+                tri.Add(0);//为什么Index1和索引List长度 - 1要放在循环外执行呢，是因为在根据射线检测绘制Mesh的时候是有重叠点的就是说有些地方的三角面是多余的，比如在衣柜最右侧出现了复数个三角面叠在一起，放在循环外执行的话就能减少复数个 Index == 1的三角面占位，避免出现多余的三角面
+                tri.Add(RecordVertices.Count - 1);
                 tri.Add(1);
                 tri.Add(0);
                 tri.Add(1);
-                tri.Add(RecordVertices.Count - 2);
+                tri.Add(RecordVertices.Count - 1);
                 int[] triangles = tri.ToArray();
                 ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 55 ");
                 Mesh MaskMesh = new Mesh();

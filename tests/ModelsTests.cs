@@ -102,6 +102,8 @@ public class ModelsTests
         Assert.Equal(1.1f, fan[0].y, 3);
         Assert.All(fan.Skip(1), v => Assert.True(Mathf.Abs(Mathf.Abs(v.x) - 0.6f) < 0.01f || Mathf.Abs(v.y) < 0.01f || Mathf.Abs(v.y - 2.2f) < 0.01f));
         Assert.Equal(new[] { 0, 1, 2, 0, 2, 1 }, mask.GetComponent<MeshFilter>().mesh.triangles.Take(6));
+        // The fan closes from its last point back to its first, leaving no wedge open.
+        Assert.Equal(new[] { 0, 360, 1, 0, 1, 360 }, mask.GetComponent<MeshFilter>().mesh.triangles.TakeLast(6));
 
         // A second pass over the same wardrobe finds GetMeshPar and leaves it as it is.
         int next = DownloadAndCreateAssect.Stencil;
