@@ -74,7 +74,7 @@ public class RenderCameraController : MonoBehaviour
         while (!File.Exists(url.Replace("file://", string.Empty)) && overTime > 0)
         {
             yield return new WaitForSeconds(0.1f);
-            overTime -= Time.deltaTime;
+            overTime -= 0.1f;
         }
         bts = null;
         Destroy(cutImage);
