@@ -430,7 +430,8 @@ public class CreateCADdata : MonoBehaviour {
 	/// <summary>
 	/// Mutates and returns the same list. A piece holding both edge feet is split in two around the
 	/// gap; a piece holding one foot is trimmed to it. Feet 1 and 2 are taken in the piece's own
-	/// direction, so a piece running from ep toward bp is cut the same way.
+	/// direction, so a piece running from ep toward bp is cut the same way. An end edge across the
+	/// wall, where both feet fall on its corner, is left whole.
 	/// </summary>
 	public static List<line> Calculate_spliteWall(Vector2 bp, Vector2 ep, double distanceFromStart, double _length, List<line> lines, out List<Vector2> doorwinholeDots, out line doorwinholeline) {
 		Vector2 leftPoint = new Vector2(), rightPoint = new Vector2();
@@ -443,6 +444,9 @@ public class CreateCADdata : MonoBehaviour {
 		List<Vector2> _doorWinHoleDots = new List<Vector2>();
 		List<line> addLine = new List<line>();
 		for(int i = 0; i < lines.Count; i++) {
+			if(Mathf.Abs(Vector2.Dot((lines[i].point2 - lines[i].point1).normalized, (ep - bp).normalized)) < 0.5f) { //an end edge across the wall lies under no opening
+				continue;
+			}
 			bool isfoot1 = false, isfoot2 = false;
 			Vector2 tempfoot_1 = GetVerticalIntersectionPoint(lines[i].point1.x, lines[i].point1.y, lines[i].point2.x, lines[i].point2.y, leftPoint.x, leftPoint.y, out isfoot1); //左腿是否在线段上
 			Vector2 tempfoot_2 = GetVerticalIntersectionPoint(lines[i].point1.x, lines[i].point1.y, lines[i].point2.x, lines[i].point2.y, rightPoint.x, rightPoint.y, out isfoot2);

@@ -116,6 +116,25 @@ public class ServerTests
     }
 
     [Fact]
+    public void AWallStandingAloneWithADoorIsExportedWithItsEndEdgesWhole()
+    {
+        JObject plan = JObject.Parse(PlanTests.TJunctionPlan());
+        JToken wall = plan["HouseLayoutSolution"]["WallList"][0];
+        wall["WallDoorList"] = new JArray(JObject.Parse(Session.ExamplePlan)["HouseLayoutSolution"]["WallList"][6]["WallDoorList"][0]);
+        plan["HouseLayoutSolution"]["WallList"] = new JArray(wall);
+        var session = new Session();
+        session.Player.SendPlan(plan.ToString());
+        session.Run(Export);
+        session.FramesUntil(() => session.Printed.Contains("native: fnCADExportCommitComplete"));
+
+        Assert.Contains("native: fnCADExportCommitComplete(\"{\"status\":true,\"ErrorMessage\":null}\")", session.Printed);
+        JToken lines = JObject.Parse((string)Request(session, "api/ExportCAD")["SolutionJsonContent"])["WallLineList"];
+        // Its two faces cut at the door (x 205 to 295), its ends (x 0 and 300) whole.
+        Assert.Equal(6, lines.Count());
+        Assert.True(Has(lines, 0, 0, 0, -24) && Has(lines, 300, -24, 300, 0) && Has(lines, 0, 0, 205, 0) && Has(lines, 295, -24, 300, -24));
+    }
+
+    [Fact]
     public void ExportWithoutEmailReachesTheNativeAppAsFailureWithTheServersMessage()
     {
         Session session = LoadedPlan();
