@@ -94,6 +94,47 @@ public class ServerTests
     }
 
     [Fact]
+    public void APlanWithNoOuterWallAndADoorWithoutFlipCodeIsExported()
+    {
+        // The rooms list no walls, so every wall counts as inner; the door has no flip code.
+        JObject plan = JObject.Parse(Session.ExamplePlan);
+        foreach (JToken room in plan["HouseLayoutSolution"]["RoomList"])
+            room["WallGUIDList"] = new JArray();
+        ((JObject)plan["HouseLayoutSolution"]["WallList"][6]["WallDoorList"][0]).Remove("FlipStatus");
+        var session = new Session();
+        session.Player.SendPlan(plan.ToString());
+        session.Run(Export);
+        session.FramesUntil(() => session.Printed.Contains("native: fnCADExportCommitComplete"));
+
+        Assert.Contains("native: fnCADExportCommitComplete(\"{\"status\":true,\"ErrorMessage\":null}\")", session.Printed);
+        JObject cad = JObject.Parse((string)Request(session, "api/ExportCAD")["SolutionJsonContent"]);
+        Assert.Equal(20, cad["WallLineList"].Count());
+        Assert.Empty(cad["CommentsLineList"]["down"]);
+        JToken door = cad["DoorWinHoleList"].Single(o => (int)o["Type"] == (int)CAD_DoorWinHoleType.ShuangKaiMen);
+        Assert.Equal((0d, 0d), ((double)door["MirrorX"], (double)door["MirrorZ"]));
+        Assert.Equal("00", ShareMethods.GetDoorDataByGUID("D1").FlipStatus);
+    }
+
+    [Fact]
+    public void AWallStandingAloneWithADoorIsExportedWithItsEndEdgesWhole()
+    {
+        JObject plan = JObject.Parse(PlanTests.TJunctionPlan());
+        JToken wall = plan["HouseLayoutSolution"]["WallList"][0];
+        wall["WallDoorList"] = new JArray(JObject.Parse(Session.ExamplePlan)["HouseLayoutSolution"]["WallList"][6]["WallDoorList"][0]);
+        plan["HouseLayoutSolution"]["WallList"] = new JArray(wall);
+        var session = new Session();
+        session.Player.SendPlan(plan.ToString());
+        session.Run(Export);
+        session.FramesUntil(() => session.Printed.Contains("native: fnCADExportCommitComplete"));
+
+        Assert.Contains("native: fnCADExportCommitComplete(\"{\"status\":true,\"ErrorMessage\":null}\")", session.Printed);
+        JToken lines = JObject.Parse((string)Request(session, "api/ExportCAD")["SolutionJsonContent"])["WallLineList"];
+        // Its two faces cut at the door (x 205 to 295), its ends (x 0 and 300) whole.
+        Assert.Equal(6, lines.Count());
+        Assert.True(Has(lines, 0, 0, 0, -24) && Has(lines, 300, -24, 300, 0) && Has(lines, 0, 0, 205, 0) && Has(lines, 295, -24, 300, -24));
+    }
+
+    [Fact]
     public void ExportWithoutEmailReachesTheNativeAppAsFailureWithTheServersMessage()
     {
         Session session = LoadedPlan();
