@@ -48,13 +48,12 @@ public partial class DrawRoomScript : MonoBehaviour {
 		//AP SDK
 		if (ShareMethods.currentProgramData.ProviderVersion == 2)
 		{
-			if (AccurateDrawCreateGObj.current.curGaiaRoom != null)
+			// Provider type 1 (measuring finished) keeps the room and only shows the toast.
+			if (AccurateDrawCreateGObj.current.curGaiaRoom != null && ShareMethods.currentProgramData.ProviderType != 1)
 			{
 				ShareMethods.shareMethods.AddLogStrMessage("DeleteRoom 1", false);
 				AccurateDrawCreateGObj.current.deleteGaiaRoom();
 			}
-			// Provider type 1 shows the toast even after the Gaia room was deleted above, so both
-			// can happen in one call.
 			if (ShareMethods.currentProgramData.ProviderType == 1)
 			{
 				ShareMethods.shareMethods.AddLogStrMessage("DeleteRoom 2", false);

@@ -179,7 +179,7 @@ public class Edit2DTests
         ShareMethods.currentProgramData.ProviderType = 1;
         DrawRoomScript.drawRoomScript.TapSelectRoom(ShareMethods.GetRoomDtoDataByGUID("R1"));
         deleted = Edit(session, "delete_Room");
-        Assert.Empty(rooms);
+        Assert.Equal(new[] { "R1" }, rooms.ConvertAll(r => r.GUID));
         Assert.Contains("native: fnNewAlertCommonToast3DToIOS(\"您已完成量尺，无法删除房间\", 0)", deleted);
         Assert.Equal(0, ShareMethods.GetRoomDtoDataByGUID("R1").DeleteStatus);
     }
