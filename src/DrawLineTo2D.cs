@@ -662,9 +662,6 @@ public class DrawLineTo2D : MonoBehaviour
                     HouseGroupProduct proGroup = null;
                     GroupController.Instance.GetProductInGroupAndLevel1Group(tapObj.name, out sigleProductGDto, out proGroup);
 
-                    // Group members are added to the 2D list without a Contains check, so picking
-                    // a member whose 2D object is already in the list through another path can add
-                    // it twice; the 3D list is deduplicated.
                     if (sigleProductGDto != null)
                     {
                         List<string> subProGUIDs = GroupController.Instance.GetGroupAllSubProduct(proGroup);
@@ -678,7 +675,10 @@ public class DrawLineTo2D : MonoBehaviour
                             }
                             if (c2DGObj != null)
                             {
-                                ShareMethods.shareMethods.currentGroupObjs.Add(c2DGObj);
+                                if (!ShareMethods.shareMethods.currentGroupObjs.Contains(c2DGObj))
+                                {
+                                    ShareMethods.shareMethods.currentGroupObjs.Add(c2DGObj);
+                                }
 
                                 GameObject _3DChildObj = ShareMethods.GetProduct3DGObj(c2DGObj.name);
                                 if (_3DChildObj != null && !ShareMethods.shareMethods.currentGroupObjs3D.Contains(_3DChildObj))
@@ -697,7 +697,10 @@ public class DrawLineTo2D : MonoBehaviour
                                     GameObject onProductGObj = ShareMethods.GetProductGObj(cProDto.OnProductGUIDList[j]);
                                     if (onProductGObj != null && onProductGObj.activeSelf)
                                     {
-                                        ShareMethods.shareMethods.currentGroupObjs.Add(onProductGObj);
+                                        if (!ShareMethods.shareMethods.currentGroupObjs.Contains(onProductGObj))
+                                        {
+                                            ShareMethods.shareMethods.currentGroupObjs.Add(onProductGObj);
+                                        }
 
                                         GameObject _3DOnProductGObj = ShareMethods.GetProduct3DGObj(onProductGObj.name);
                                         if (_3DOnProductGObj != null && !ShareMethods.shareMethods.currentGroupObjs3D.Contains(_3DOnProductGObj))
@@ -744,7 +747,10 @@ public class DrawLineTo2D : MonoBehaviour
                                 GameObject onProductGObj = ShareMethods.GetProductGObj(curProDto.OnProductGUIDList[i]);
                                 if (onProductGObj != null && onProductGObj.activeSelf)
                                 {
-                                    ShareMethods.shareMethods.currentGroupObjs.Add(onProductGObj);
+                                    if (!ShareMethods.shareMethods.currentGroupObjs.Contains(onProductGObj))
+                                    {
+                                        ShareMethods.shareMethods.currentGroupObjs.Add(onProductGObj);
+                                    }
 
                                     GameObject _3DOnProductGObj = ShareMethods.GetProduct3DGObj(onProductGObj.name);
                                     if (_3DOnProductGObj != null && !ShareMethods.shareMethods.currentGroupObjs3D.Contains(_3DOnProductGObj))
@@ -977,7 +983,7 @@ public class DrawLineTo2D : MonoBehaviour
         GL.Begin(GL.QUADS);//这个是画面的
         for (int i = 0; i < pointCount / 2; i++)//改成画面
         {
-            Vector3 normVect = (new Vector3(boundCorners[i * 2].y, boundCorners[i * 2].x, boundCorners[i * 2].z) - new Vector3(boundCorners[i * 2 + 1].y, boundCorners[i * 2 + 1].x, boundCorners[i * 2 + 1].z)).normalized * drawLineWidth;
+            Vector3 normVect = (new Vector3(boundCorners[i * 2].y, -boundCorners[i * 2].x, boundCorners[i * 2].z) - new Vector3(boundCorners[i * 2 + 1].y, -boundCorners[i * 2 + 1].x, boundCorners[i * 2 + 1].z)).normalized * drawLineWidth;
             Vector3 v1a = new Vector3(boundCorners[i * 2].x, boundCorners[i * 2].y, -8f);//获取z值为-8的位置
             Vector3 v2a = new Vector3(boundCorners[i * 2 + 1].x, boundCorners[i * 2 + 1].y, -8f);
 
@@ -1028,7 +1034,7 @@ public class DrawLineTo2D : MonoBehaviour
         GL.Begin(GL.QUADS);//这个是画面的
         for (int i = 0; i < pointCount / 2; i++)//改成画面
         {
-            Vector3 normVect = (new Vector3(boundCorners[i * 2].y, boundCorners[i * 2].x, boundCorners[i * 2].z) - new Vector3(boundCorners[i * 2 + 1].y, boundCorners[i * 2 + 1].x, boundCorners[i * 2 + 1].z)).normalized * drawLineWidth;
+            Vector3 normVect = (new Vector3(boundCorners[i * 2].y, -boundCorners[i * 2].x, boundCorners[i * 2].z) - new Vector3(boundCorners[i * 2 + 1].y, -boundCorners[i * 2 + 1].x, boundCorners[i * 2 + 1].z)).normalized * drawLineWidth;
             Vector3 v1a = new Vector3(boundCorners[i * 2].x, boundCorners[i * 2].y, -8f);//获取z值为-8的位置
             Vector3 v2a = new Vector3(boundCorners[i * 2 + 1].x, boundCorners[i * 2 + 1].y, -8f);
 
@@ -1328,7 +1334,7 @@ public class DrawLineTo2D : MonoBehaviour
     {
         ShareMethods.shareMethods.AddLogStrMessage("DrawLineTo2D OnDragMoveBegin Door", false);
         //先获取对应的门窗开洞踢脚是什么，再去房间的具体数据找正确的房间数据
-        if (currentDrawLine2DProductObj != null && currentDrawLine2DProductObj.name == hit.collider.name)
+        if (currentDrawLine2DProductObj != null && currentDrawLine2DProductObj.name != hit.collider.name)
         {
             if (currentDrawLine2DProductObj.CompareTag("Furniture"))
             {
@@ -1726,7 +1732,7 @@ public class DrawLineTo2D : MonoBehaviour
                 {
                     //产品分层因为有顶层
                     mainLinePos.z+= currentDrawLine2DProductObj.GetComponent<BoxCollider>().bounds.center.z;
-                    ray = new Ray(mainLinePos, mainLinePos + new Vector3(0, 0, 10000));
+                    ray = new Ray(mainLinePos, new Vector3(0, 0, 10000));
                 }
                 else
                 {
