@@ -743,7 +743,7 @@ public class ZFTools {
         string IP = "未获取到外网ip";
         try
         {
-            System.Net.WebClient client = new System.Net.WebClient();
+            using System.Net.WebClient client = new System.Net.WebClient();
 
             client.Encoding = System.Text.Encoding.Default;
 
@@ -1014,7 +1014,7 @@ public class ZFTools {
         {
             return t1;
         }
-        FileStream fileStream = new FileStream(url, FileMode.Open);
+        FileStream fileStream = new FileStream(url, FileMode.Open, FileAccess.Read);
         fileStream.Seek(0, SeekOrigin.Begin);
         byte[] bytes = new byte[fileStream.Length];
         fileStream.Read(bytes, 0, (int)bytes.Length);
