@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Light layout (J20), the default light schemes (J21) and the auto sun (J22) on the
+/// <summary>Light layout, the default light schemes and the auto sun on the
 /// living room R2 of the example plan (x -50..400, y -250..250 cm; window N1 at (400, 0), 1.5 m
 /// wide and high, 0.9 m above the floor; sofa F2 at (175, -150); wall cabinet F3 at (353.5, 150)).</summary>
 public class LightTests
