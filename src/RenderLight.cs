@@ -1283,18 +1283,18 @@ public class RenderLight : MonoBehaviour
         }
         List<string> inPointList, inWallList;
         ShareMethods.shareMethods.clearInRoomPointAndWall(roomDto, out inPointList, out inWallList);
-        int i = 0, j = 0, num = 0;
+        int i = 0, j = 0, lineIndex = 0;
         List<RoomWallDto> wallDtos = ShareMethods.shareMethods.getCurrentRoomAllWallData(roomDto);
-        Vector2[][] vector2Linesones = new Vector2[wallDtos.Count][];
+        Vector2[][] wallLines = new Vector2[wallDtos.Count][];
         foreach (RoomWallDto wall in wallDtos)
         {
             Vector2 begin = allPointDic[wall.BeginPointGUID].MyV2();
             Vector2 end = allPointDic[wall.EndPointGUID].MyV2();
-            vector2Linesones[i] = new Vector2[] { begin, end };
+            wallLines[i] = new Vector2[] { begin, end };
             i++;
         }
         List<Vector2> newWallGuis = new List<Vector2>();
-        List<Vector2[]> newVector2Lisetwoes = vector2Linesones.ToList();
+        List<Vector2[]> mergedLines = wallLines.ToList();
         foreach (string temp in inPointList)
         {
             if (allPointDic.ContainsKey(temp))
@@ -1302,7 +1302,7 @@ public class RenderLight : MonoBehaviour
                 RoomPointDto roomPoint = allPointDic[temp];
                 Vector2 tempV2 = roomPoint.MyV2();
                 Vector2[] vector2 = new Vector2[2];
-                foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                foreach (Vector2[] tempTemp in mergedLines)
                 {
                     if (tempTemp.Contains(tempV2))
                     {
@@ -1328,7 +1328,7 @@ public class RenderLight : MonoBehaviour
                 else
                 {
                     List<Vector2[]> pressTwo = new List<Vector2[]>();
-                    foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                    foreach (Vector2[] tempTemp in mergedLines)
                     {
                         if (tempTemp.Contains(tempV2))
                         {
@@ -1340,13 +1340,13 @@ public class RenderLight : MonoBehaviour
                     }
                     foreach (Vector2[] temp2 in pressTwo)
                     {
-                        newVector2Lisetwoes.Remove(temp2);
+                        mergedLines.Remove(temp2);
                     }
-                    newVector2Lisetwoes.Add(new Vector2[] { two[0], two[1] });
+                    mergedLines.Add(new Vector2[] { two[0], two[1] });
                 }
             }
         }
-        vector2Linesones = newVector2Lisetwoes.ToArray();
+        wallLines = mergedLines.ToArray();
         List<float> X_coordinates = new List<float>();
         List<float> Z_coordinates = new List<float>();
         foreach (Vector2 s in newWallGuis)
@@ -1410,16 +1410,16 @@ public class RenderLight : MonoBehaviour
                 tempLines.Add(new Vector2[] { vector[i][j + 1], vector[i + 1][j + 1] });
                 List<Vector2[]> moreDots = new List<Vector2[]>();
                 bool isAdd = true;
-                num = 0;
-                for (; num <= vector2Linesones.Length - 1; num++)
+                lineIndex = 0;
+                for (; lineIndex <= wallLines.Length - 1; lineIndex++)
                 {
                     //如果轮廓内线2点均在shangpin点内
-                    if (temp.Contains(vector2Linesones[num][0])
-                        && temp.Contains(vector2Linesones[num][1]))
+                    if (temp.Contains(wallLines[lineIndex][0])
+                        && temp.Contains(wallLines[lineIndex][1]))
                     {
                         //判断线是否是竖直的或水平的 是 则不继续
-                        if (vector2Linesones[num][0].x == vector2Linesones[num][1].x
-                            || vector2Linesones[num][0].y == vector2Linesones[num][1].y)
+                        if (wallLines[lineIndex][0].x == wallLines[lineIndex][1].x
+                            || wallLines[lineIndex][0].y == wallLines[lineIndex][1].y)
                         {
 
                         }
@@ -1429,7 +1429,7 @@ public class RenderLight : MonoBehaviour
                             float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]) / 2;
                             float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]) / 2;
                             //计算偏移 则此点设为灯光位置
-                            if (vector2Linesones[num].Contains(vector[i][j]))
+                            if (wallLines[lineIndex].Contains(vector[i][j]))
                             {
                                 //更换计算  因为方向发生变化 X a b  X Y 0 所以bor_temp*(1/2 变为垂直
                                 Vector2 v2 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2 + long_temp);
@@ -1456,15 +1456,15 @@ public class RenderLight : MonoBehaviour
                         //遍历轮廓内线是否与轮廓线有碰 如果有碰则是否在房间线上 是则更换点位
                         foreach (Vector2[] sone in tempLines)
                         {
-                            if (sone.Contains(vector2Linesones[num][0]) || sone.Contains(vector2Linesones[num][1]))
+                            if (sone.Contains(wallLines[lineIndex][0]) || sone.Contains(wallLines[lineIndex][1]))
                                 continue;
                             Vector2 vector2intmp = new Vector2();
                             int inter = DrawRoomScript.drawRoomScript.
                                     shareMathD.GetIntersections(
                                      sone[0],
                                      sone[1],
-                                     vector2Linesones[num][0],
-                                      vector2Linesones[num][1], out vector2intmp);
+                                     wallLines[lineIndex][0],
+                                      wallLines[lineIndex][1], out vector2intmp);
                             if (inter == 1 && !isSees.Contains(vector2intmp))
                             {
                                 bool isAddCen = true;
@@ -2233,7 +2233,7 @@ public class RenderLight : MonoBehaviour
         }
         List<string> inPointList, inWallList;
         ShareMethods.shareMethods.clearInRoomPointAndWall(roomDto, out inPointList, out inWallList);
-        int i = 0, j = 0, num = 0;
+        int i = 0, j = 0, lineIndex = 0;
         List<RoomWallDto> wallDtos = new List<RoomWallDto>();
         foreach (string guid in inWallList)
         {
@@ -2243,16 +2243,16 @@ public class RenderLight : MonoBehaviour
                 wallDtos.Add(wall);
             }
         }
-        Vector2[][] vector2Linesones = new Vector2[wallDtos.Count][];
+        Vector2[][] wallLines = new Vector2[wallDtos.Count][];
         foreach (RoomWallDto wall in wallDtos)
         {
             Vector2 begin = allPointDic[wall.BeginPointGUID].MyV2();
             Vector2 end = allPointDic[wall.EndPointGUID].MyV2();
-            vector2Linesones[i] = new Vector2[] { begin, end };
+            wallLines[i] = new Vector2[] { begin, end };
             i++;
         }
         List<Vector2> newWallGuis = new List<Vector2>();
-        List<Vector2[]> newVector2Lisetwoes = vector2Linesones.ToList();
+        List<Vector2[]> mergedLines = wallLines.ToList();
         foreach (string temp in inPointList)
         {
             if (allPointDic.ContainsKey(temp))
@@ -2260,7 +2260,7 @@ public class RenderLight : MonoBehaviour
                 RoomPointDto roomPoint = allPointDic[temp];
                 Vector2 tempV2 = roomPoint.MyV2();
                 Vector2[] vector2 = new Vector2[2];
-                foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                foreach (Vector2[] tempTemp in mergedLines)
                 {
                     if (tempTemp.Contains(tempV2))
                     {
@@ -2283,7 +2283,7 @@ public class RenderLight : MonoBehaviour
                 else
                 {
                     List<Vector2[]> pressTwo = new List<Vector2[]>();
-                    foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                    foreach (Vector2[] tempTemp in mergedLines)
                     {
                         if (tempTemp.Contains(tempV2))
                         {
@@ -2295,13 +2295,13 @@ public class RenderLight : MonoBehaviour
                     }
                     foreach (Vector2[] temp2 in pressTwo)
                     {
-                        newVector2Lisetwoes.Remove(temp2);
+                        mergedLines.Remove(temp2);
                     }
-                    newVector2Lisetwoes.Add(new Vector2[] { two[0], two[1] });
+                    mergedLines.Add(new Vector2[] { two[0], two[1] });
                 }
             }
         }
-        vector2Linesones = newVector2Lisetwoes.ToArray();
+        wallLines = mergedLines.ToArray();
         List<float> X_coordinates = new List<float>();
         List<float> Z_coordinates = new List<float>();
         foreach (Vector2 s in newWallGuis)
@@ -2342,25 +2342,25 @@ public class RenderLight : MonoBehaviour
         Z_coordinates.Sort((x, y) => { return x.CompareTo(y); });
         Vector2[][] vector = new Vector2[X_coordinates.Count][];
         //除去近线的点
-        for (int ki = 0; ki <= vector2Linesones.Length - 1; ki++)
+        for (int ki = 0; ki <= wallLines.Length - 1; ki++)
         {
             bool isx1 = true, isx2 = true, isz1 = true, isz2 = true;
             foreach (float temp in X_coordinates)
             {
                 if (isx1)
                 {
-                    if (Mathf.Abs(temp - vector2Linesones[ki][0].x) < 1)
+                    if (Mathf.Abs(temp - wallLines[ki][0].x) < 1)
                     {
-                        vector2Linesones[ki][0] = new Vector2(temp, vector2Linesones[ki][0].y);
+                        wallLines[ki][0] = new Vector2(temp, wallLines[ki][0].y);
                         isx1 = false;
 
                     }
                 }
                 if (isx2)
                 {
-                    if (Mathf.Abs(temp - vector2Linesones[ki][1].x) < 1)
+                    if (Mathf.Abs(temp - wallLines[ki][1].x) < 1)
                     {
-                        vector2Linesones[ki][1] = new Vector2(temp, vector2Linesones[ki][1].y);
+                        wallLines[ki][1] = new Vector2(temp, wallLines[ki][1].y);
                         isx2 = false;
                     }
                 }
@@ -2371,18 +2371,18 @@ public class RenderLight : MonoBehaviour
             {
                 if (isz1)
                 {
-                    if (Mathf.Abs(temp - vector2Linesones[ki][0].y) < 1)
+                    if (Mathf.Abs(temp - wallLines[ki][0].y) < 1)
                     {
-                        vector2Linesones[ki][0] = new Vector2(vector2Linesones[ki][0].x, temp);
+                        wallLines[ki][0] = new Vector2(wallLines[ki][0].x, temp);
                         isz1 = false;
 
                     }
                 }
                 if (isz2)
                 {
-                    if (Mathf.Abs(temp - vector2Linesones[ki][1].y) < 1)
+                    if (Mathf.Abs(temp - wallLines[ki][1].y) < 1)
                     {
-                        vector2Linesones[ki][1] = new Vector2(vector2Linesones[ki][1].x, temp);
+                        wallLines[ki][1] = new Vector2(wallLines[ki][1].x, temp);
                         isz2 = false;
                     }
                 }
@@ -2424,16 +2424,16 @@ public class RenderLight : MonoBehaviour
                 tempLines.Add(new Vector2[] { vector[i][j + 1], vector[i + 1][j + 1] });
                 List<Vector2[]> moreDots = new List<Vector2[]>();
                 bool isAdd = true;
-                num = 0;
-                for (; num <= vector2Linesones.Length - 1; num++)
+                lineIndex = 0;
+                for (; lineIndex <= wallLines.Length - 1; lineIndex++)
                 {
                     //如果轮廓内线2点均在shangpin点内
-                    if (temp.Contains(vector2Linesones[num][0])
-                        && temp.Contains(vector2Linesones[num][1]))
+                    if (temp.Contains(wallLines[lineIndex][0])
+                        && temp.Contains(wallLines[lineIndex][1]))
                     {
                         //判断线是否是竖直的或水平的 是 则不继续
-                        if (vector2Linesones[num][0].x == vector2Linesones[num][1].x
-                            || vector2Linesones[num][0].y == vector2Linesones[num][1].y)
+                        if (wallLines[lineIndex][0].x == wallLines[lineIndex][1].x
+                            || wallLines[lineIndex][0].y == wallLines[lineIndex][1].y)
                         {
 
                         }
@@ -2443,7 +2443,7 @@ public class RenderLight : MonoBehaviour
                             float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]) / 2;
                             float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]) / 2;
                             //计算偏移 则此点设为灯光位置
-                            if (vector2Linesones[num].Contains(vector[i][j]))
+                            if (wallLines[lineIndex].Contains(vector[i][j]))
                             {
                                 //更换计算  因为方向发生变化 X a b  X Y 0 所以bor_temp*(1/2 变为垂直
                                 Vector2 v2 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2 + long_temp);
@@ -2485,15 +2485,15 @@ public class RenderLight : MonoBehaviour
                         //遍历轮廓内线是否与轮廓线有碰 如果有碰则是否在房间线上 是则更换点位
                         foreach (Vector2[] sone in tempLines)
                         {
-                            if (sone.Contains(vector2Linesones[num][0]) || sone.Contains(vector2Linesones[num][1]))
+                            if (sone.Contains(wallLines[lineIndex][0]) || sone.Contains(wallLines[lineIndex][1]))
                                 continue;
                             Vector2 vector2intmp = new Vector2();
                             int inter = DrawRoomScript.drawRoomScript.
                                     shareMathD.GetIntersections(
                                      sone[0],
                                      sone[1],
-                                     vector2Linesones[num][0],
-                                      vector2Linesones[num][1], out vector2intmp);
+                                     wallLines[lineIndex][0],
+                                      wallLines[lineIndex][1], out vector2intmp);
                             if (inter == 1 && !isSees.Contains(vector2intmp))
                             {
                                 bool isAddCen = true;
@@ -3655,7 +3655,7 @@ public class RenderLight : MonoBehaviour
         }
         List<string> inPointList, inWallList;
         ShareMethods.shareMethods.clearInRoomPointAndWall(roomDto, out inPointList, out inWallList);
-        int i = 0, j = 0, num = 0;
+        int i = 0, j = 0, lineIndex = 0;
         List<RoomWallDto> wallDtos = new List<RoomWallDto>();
         foreach (string guid in inWallList)
         {
@@ -3665,16 +3665,16 @@ public class RenderLight : MonoBehaviour
                 wallDtos.Add(wall);
             }
         }
-        Vector2[][] vector2Linesones = new Vector2[wallDtos.Count][];
+        Vector2[][] wallLines = new Vector2[wallDtos.Count][];
         foreach (RoomWallDto wall in wallDtos)
         {
             Vector2 begin = allPointDic[wall.BeginPointGUID].MyV2();
             Vector2 end = allPointDic[wall.EndPointGUID].MyV2();
-            vector2Linesones[i] = new Vector2[] { begin, end };
+            wallLines[i] = new Vector2[] { begin, end };
             i++;
         }
         List<Vector2> newWallGuis = new List<Vector2>();
-        List<Vector2[]> newVector2Lisetwoes = vector2Linesones.ToList();
+        List<Vector2[]> mergedLines = wallLines.ToList();
         foreach (string temp in inPointList)
         {
             if (allPointDic.ContainsKey(temp))
@@ -3682,7 +3682,7 @@ public class RenderLight : MonoBehaviour
                 RoomPointDto roomPoint = allPointDic[temp];
                 Vector2 tempV2 = roomPoint.MyV2();
                 Vector2[] vector2 = new Vector2[2];
-                foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                foreach (Vector2[] tempTemp in mergedLines)
                 {
                     if (tempTemp.Contains(tempV2))
                     {
@@ -3705,7 +3705,7 @@ public class RenderLight : MonoBehaviour
                 else
                 {
                     List<Vector2[]> pressTwo = new List<Vector2[]>();
-                    foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                    foreach (Vector2[] tempTemp in mergedLines)
                     {
                         if (tempTemp.Contains(tempV2))
                         {
@@ -3717,17 +3717,17 @@ public class RenderLight : MonoBehaviour
                     }
                     foreach (Vector2[] temp2 in pressTwo)
                     {
-                        newVector2Lisetwoes.Remove(temp2);
+                        mergedLines.Remove(temp2);
                     }
-                    newVector2Lisetwoes.Add(new Vector2[] { two[0], two[1] });
+                    mergedLines.Add(new Vector2[] { two[0], two[1] });
                 }
             }
         }
-        vector2Linesones = newVector2Lisetwoes.ToArray();
+        wallLines = mergedLines.ToArray();
         //斜线上补充与轮廓点对齐的交点
         List<Vector2> crossDots = new List<Vector2>();
-        List<Vector2[]> crossLines = vector2Linesones.ToList();
-        foreach (Vector2[] line in vector2Linesones)
+        List<Vector2[]> crossLines = wallLines.ToList();
+        foreach (Vector2[] line in wallLines)
         {
             if (line[0].x == line[1].x || line[0].y == line[1].y)
                 continue;
@@ -3780,7 +3780,7 @@ public class RenderLight : MonoBehaviour
         if (crossDots.Count < 10)
         {
             newWallGuis.AddRange(crossDots);
-            vector2Linesones = crossLines.ToArray();
+            wallLines = crossLines.ToArray();
         }
         List<float> X_coordinates = new List<float>();
         List<float> Z_coordinates = new List<float>();
@@ -3819,19 +3819,19 @@ public class RenderLight : MonoBehaviour
         Z_coordinates.Sort((x, y) => { return x.CompareTo(y); });
         Vector2[][] vector = new Vector2[X_coordinates.Count][];
         //除去近线的点
-        for (int ki = 0; ki <= vector2Linesones.Length - 1; ki++)
+        for (int ki = 0; ki <= wallLines.Length - 1; ki++)
         {
             bool isx1 = true, isx2 = true, isz1 = true, isz2 = true;
             foreach (float temp in X_coordinates)
             {
-                if (isx1 && Mathf.Abs(temp - vector2Linesones[ki][0].x) < 1)
+                if (isx1 && Mathf.Abs(temp - wallLines[ki][0].x) < 1)
                 {
-                    vector2Linesones[ki][0] = new Vector2(temp, vector2Linesones[ki][0].y);
+                    wallLines[ki][0] = new Vector2(temp, wallLines[ki][0].y);
                     isx1 = false;
                 }
-                if (isx2 && Mathf.Abs(temp - vector2Linesones[ki][1].x) < 1)
+                if (isx2 && Mathf.Abs(temp - wallLines[ki][1].x) < 1)
                 {
-                    vector2Linesones[ki][1] = new Vector2(temp, vector2Linesones[ki][1].y);
+                    wallLines[ki][1] = new Vector2(temp, wallLines[ki][1].y);
                     isx2 = false;
                 }
                 if (!isx1 && !isx2)
@@ -3839,14 +3839,14 @@ public class RenderLight : MonoBehaviour
             }
             foreach (float temp in Z_coordinates)
             {
-                if (isz1 && Mathf.Abs(temp - vector2Linesones[ki][0].y) < 1)
+                if (isz1 && Mathf.Abs(temp - wallLines[ki][0].y) < 1)
                 {
-                    vector2Linesones[ki][0] = new Vector2(vector2Linesones[ki][0].x, temp);
+                    wallLines[ki][0] = new Vector2(wallLines[ki][0].x, temp);
                     isz1 = false;
                 }
-                if (isz2 && Mathf.Abs(temp - vector2Linesones[ki][1].y) < 1)
+                if (isz2 && Mathf.Abs(temp - wallLines[ki][1].y) < 1)
                 {
-                    vector2Linesones[ki][1] = new Vector2(vector2Linesones[ki][1].x, temp);
+                    wallLines[ki][1] = new Vector2(wallLines[ki][1].x, temp);
                     isz2 = false;
                 }
                 if (!isz1 && !isz2)
@@ -3899,14 +3899,14 @@ public class RenderLight : MonoBehaviour
                 tempLines.Add(new Vector2[] { vector[i][j + 1], vector[i + 1][j + 1] });
                 List<Vector2[]> moreDots = new List<Vector2[]>();
                 bool isAdd = true;
-                num = 0;
-                for (; num <= vector2Linesones.Length - 1; num++)
+                lineIndex = 0;
+                for (; lineIndex <= wallLines.Length - 1; lineIndex++)
                 {
-                    if (temp.Contains(vector2Linesones[num][0])
-                        && temp.Contains(vector2Linesones[num][1]))
+                    if (temp.Contains(wallLines[lineIndex][0])
+                        && temp.Contains(wallLines[lineIndex][1]))
                     {
-                        if (vector2Linesones[num][0].x == vector2Linesones[num][1].x
-                            || vector2Linesones[num][0].y == vector2Linesones[num][1].y)
+                        if (wallLines[lineIndex][0].x == wallLines[lineIndex][1].x
+                            || wallLines[lineIndex][0].y == wallLines[lineIndex][1].y)
                         {
 
                         }
@@ -3915,7 +3915,7 @@ public class RenderLight : MonoBehaviour
                             float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]) / 2;
                             float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]) / 2;
                             int brightness = SetBrightness_balance(long_temp * bor_temp / 10000, areaNum);
-                            if (vector2Linesones[num].Contains(vector[i][j]))
+                            if (wallLines[lineIndex].Contains(vector[i][j]))
                             {
                                 Vector2 v2 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2 + long_temp);
                                 Vector2 v3 = new Vector2(vector[i][j].x + bor_temp / 2 + bor_temp, vector[i][j].y + long_temp / 2);
@@ -3950,15 +3950,15 @@ public class RenderLight : MonoBehaviour
                         List<Vector2> isSees = new List<Vector2>();
                         foreach (Vector2[] sone in tempLines)
                         {
-                            if (sone.Contains(vector2Linesones[num][0]) || sone.Contains(vector2Linesones[num][1]))
+                            if (sone.Contains(wallLines[lineIndex][0]) || sone.Contains(wallLines[lineIndex][1]))
                                 continue;
                             Vector2 vector2intmp = new Vector2();
                             int inter = DrawRoomScript.drawRoomScript.
                                     shareMathD.GetIntersections(
                                      sone[0],
                                      sone[1],
-                                     vector2Linesones[num][0],
-                                      vector2Linesones[num][1], out vector2intmp);
+                                     wallLines[lineIndex][0],
+                                      wallLines[lineIndex][1], out vector2intmp);
                             if (inter == 1 && !isSees.Contains(vector2intmp))
                             {
                                 bool isAddCen = true;
@@ -4091,7 +4091,7 @@ public class RenderLight : MonoBehaviour
         }
         List<string> inPointList, inWallList;
         ShareMethods.shareMethods.clearInRoomPointAndWall(roomDto, out inPointList, out inWallList);
-        int i = 0, j = 0, num = 0;
+        int i = 0, j = 0, lineIndex = 0;
         List<RoomWallDto> wallDtos = new List<RoomWallDto>();
         foreach (string guid in inWallList)
         {
@@ -4101,16 +4101,16 @@ public class RenderLight : MonoBehaviour
                 wallDtos.Add(wall);
             }
         }
-        Vector2[][] vector2Linesones = new Vector2[wallDtos.Count][];
+        Vector2[][] wallLines = new Vector2[wallDtos.Count][];
         foreach (RoomWallDto wall in wallDtos)
         {
             Vector2 begin = allPointDic[wall.BeginPointGUID].MyV2();
             Vector2 end = allPointDic[wall.EndPointGUID].MyV2();
-            vector2Linesones[i] = new Vector2[] { begin, end };
+            wallLines[i] = new Vector2[] { begin, end };
             i++;
         }
         List<Vector2> newWallGuis = new List<Vector2>();
-        List<Vector2[]> newVector2Lisetwoes = vector2Linesones.ToList();
+        List<Vector2[]> mergedLines = wallLines.ToList();
         foreach (string temp in inPointList)
         {
             if (allPointDic.ContainsKey(temp))
@@ -4118,7 +4118,7 @@ public class RenderLight : MonoBehaviour
                 RoomPointDto roomPoint = allPointDic[temp];
                 Vector2 tempV2 = roomPoint.MyV2();
                 Vector2[] vector2 = new Vector2[2];
-                foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                foreach (Vector2[] tempTemp in mergedLines)
                 {
                     if (tempTemp.Contains(tempV2))
                     {
@@ -4141,7 +4141,7 @@ public class RenderLight : MonoBehaviour
                 else
                 {
                     List<Vector2[]> pressTwo = new List<Vector2[]>();
-                    foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                    foreach (Vector2[] tempTemp in mergedLines)
                     {
                         if (tempTemp.Contains(tempV2))
                         {
@@ -4153,13 +4153,13 @@ public class RenderLight : MonoBehaviour
                     }
                     foreach (Vector2[] temp2 in pressTwo)
                     {
-                        newVector2Lisetwoes.Remove(temp2);
+                        mergedLines.Remove(temp2);
                     }
-                    newVector2Lisetwoes.Add(new Vector2[] { two[0], two[1] });
+                    mergedLines.Add(new Vector2[] { two[0], two[1] });
                 }
             }
         }
-        vector2Linesones = newVector2Lisetwoes.ToArray();
+        wallLines = mergedLines.ToArray();
         List<float> X_coordinates = new List<float>();
         List<float> Z_coordinates = new List<float>();
         foreach (Vector2 s in newWallGuis)
@@ -4197,19 +4197,19 @@ public class RenderLight : MonoBehaviour
         Z_coordinates.Sort((x, y) => { return x.CompareTo(y); });
         Vector2[][] vector = new Vector2[X_coordinates.Count][];
         //除去近线的点
-        for (int ki = 0; ki <= vector2Linesones.Length - 1; ki++)
+        for (int ki = 0; ki <= wallLines.Length - 1; ki++)
         {
             bool isx1 = true, isx2 = true, isz1 = true, isz2 = true;
             foreach (float temp in X_coordinates)
             {
-                if (isx1 && Mathf.Abs(temp - vector2Linesones[ki][0].x) < 1)
+                if (isx1 && Mathf.Abs(temp - wallLines[ki][0].x) < 1)
                 {
-                    vector2Linesones[ki][0] = new Vector2(temp, vector2Linesones[ki][0].y);
+                    wallLines[ki][0] = new Vector2(temp, wallLines[ki][0].y);
                     isx1 = false;
                 }
-                if (isx2 && Mathf.Abs(temp - vector2Linesones[ki][1].x) < 1)
+                if (isx2 && Mathf.Abs(temp - wallLines[ki][1].x) < 1)
                 {
-                    vector2Linesones[ki][1] = new Vector2(temp, vector2Linesones[ki][1].y);
+                    wallLines[ki][1] = new Vector2(temp, wallLines[ki][1].y);
                     isx2 = false;
                 }
                 if (!isx1 && !isx2)
@@ -4217,14 +4217,14 @@ public class RenderLight : MonoBehaviour
             }
             foreach (float temp in Z_coordinates)
             {
-                if (isz1 && Mathf.Abs(temp - vector2Linesones[ki][0].y) < 1)
+                if (isz1 && Mathf.Abs(temp - wallLines[ki][0].y) < 1)
                 {
-                    vector2Linesones[ki][0] = new Vector2(vector2Linesones[ki][0].x, temp);
+                    wallLines[ki][0] = new Vector2(wallLines[ki][0].x, temp);
                     isz1 = false;
                 }
-                if (isz2 && Mathf.Abs(temp - vector2Linesones[ki][1].y) < 1)
+                if (isz2 && Mathf.Abs(temp - wallLines[ki][1].y) < 1)
                 {
-                    vector2Linesones[ki][1] = new Vector2(vector2Linesones[ki][1].x, temp);
+                    wallLines[ki][1] = new Vector2(wallLines[ki][1].x, temp);
                     isz2 = false;
                 }
                 if (!isz1 && !isz2)
@@ -4271,14 +4271,14 @@ public class RenderLight : MonoBehaviour
                 tempLines.Add(new Vector2[] { vector[i][j + 1], vector[i + 1][j + 1] });
                 List<Vector2[]> moreDots = new List<Vector2[]>();
                 bool isAdd = true;
-                num = 0;
-                for (; num <= vector2Linesones.Length - 1; num++)
+                lineIndex = 0;
+                for (; lineIndex <= wallLines.Length - 1; lineIndex++)
                 {
-                    if (temp.Contains(vector2Linesones[num][0])
-                        && temp.Contains(vector2Linesones[num][1]))
+                    if (temp.Contains(wallLines[lineIndex][0])
+                        && temp.Contains(wallLines[lineIndex][1]))
                     {
-                        if (vector2Linesones[num][0].x == vector2Linesones[num][1].x
-                            || vector2Linesones[num][0].y == vector2Linesones[num][1].y)
+                        if (wallLines[lineIndex][0].x == wallLines[lineIndex][1].x
+                            || wallLines[lineIndex][0].y == wallLines[lineIndex][1].y)
                         {
 
                         }
@@ -4287,7 +4287,7 @@ public class RenderLight : MonoBehaviour
                             float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]) / 2;
                             float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]) / 2;
                             int brightness = SetBrightness(baseBrightness, long_temp * bor_temp / 10000, areaNum, lightPackage);
-                            if (vector2Linesones[num].Contains(vector[i][j]))
+                            if (wallLines[lineIndex].Contains(vector[i][j]))
                             {
                                 Vector2 v2 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2 + long_temp);
                                 Vector2 v3 = new Vector2(vector[i][j].x + bor_temp / 2 + bor_temp, vector[i][j].y + long_temp / 2);
@@ -4322,15 +4322,15 @@ public class RenderLight : MonoBehaviour
                         List<Vector2> isSees = new List<Vector2>();
                         foreach (Vector2[] sone in tempLines)
                         {
-                            if (sone.Contains(vector2Linesones[num][0]) || sone.Contains(vector2Linesones[num][1]))
+                            if (sone.Contains(wallLines[lineIndex][0]) || sone.Contains(wallLines[lineIndex][1]))
                                 continue;
                             Vector2 vector2intmp = new Vector2();
                             int inter = DrawRoomScript.drawRoomScript.
                                     shareMathD.GetIntersections(
                                      sone[0],
                                      sone[1],
-                                     vector2Linesones[num][0],
-                                      vector2Linesones[num][1], out vector2intmp);
+                                     wallLines[lineIndex][0],
+                                      wallLines[lineIndex][1], out vector2intmp);
                             if (inter == 1 && !isSees.Contains(vector2intmp))
                             {
                                 bool isAddCen = true;
