@@ -1300,49 +1300,49 @@ public class RenderLight : MonoBehaviour
             if (allPointDic.ContainsKey(temp))
             {
                 RoomPointDto roomPoint = allPointDic[temp];
-                Vector2 tempV2 = roomPoint.MyV2();
-                Vector2[] vector2 = new Vector2[2];
-                foreach (Vector2[] tempTemp in mergedLines)
+                Vector2 corner = roomPoint.MyV2();
+                Vector2[] otherEnds = new Vector2[2];
+                foreach (Vector2[] line in mergedLines)
                 {
-                    if (tempTemp.Contains(tempV2))
+                    if (line.Contains(corner))
                     {
-                        if (tempTemp[0] != tempV2)
+                        if (line[0] != corner)
                         {
-                            vector2[0] = tempTemp[0];
+                            otherEnds[0] = line[0];
                         }
-                        else if (tempTemp[1] != tempV2)
+                        else if (line[1] != corner)
                         {
-                            vector2[1] = tempTemp[1];
+                            otherEnds[1] = line[1];
                         }
                     }
                 }
-                Vector2[] two = vector2.ToArray();
+                Vector2[] neighbours = otherEnds.ToArray();
                 // A corner stays in the grid only if its two neighbours are not collinear with it
                 // and the angle is over 1. Otherwise the two wall pieces through it are merged
                 // into one segment.
-                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(two[0], two[1], tempV2)
-                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(two[0], two[1], tempV2) > 1)
+                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(neighbours[0], neighbours[1], corner)
+                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(neighbours[0], neighbours[1], corner) > 1)
                 {
-                    newWallGuis.Add(tempV2);
+                    newWallGuis.Add(corner);
                 }
                 else
                 {
-                    List<Vector2[]> pressTwo = new List<Vector2[]>();
-                    foreach (Vector2[] tempTemp in mergedLines)
+                    List<Vector2[]> pieces = new List<Vector2[]>();
+                    foreach (Vector2[] line in mergedLines)
                     {
-                        if (tempTemp.Contains(tempV2))
+                        if (line.Contains(corner))
                         {
-                            if (tempTemp.Contains(two[0]) || tempTemp.Contains(two[1]))
+                            if (line.Contains(neighbours[0]) || line.Contains(neighbours[1]))
                             {
-                                pressTwo.Add(tempTemp);
+                                pieces.Add(line);
                             }
                         }
                     }
-                    foreach (Vector2[] temp2 in pressTwo)
+                    foreach (Vector2[] piece in pieces)
                     {
-                        mergedLines.Remove(temp2);
+                        mergedLines.Remove(piece);
                     }
-                    mergedLines.Add(new Vector2[] { two[0], two[1] });
+                    mergedLines.Add(new Vector2[] { neighbours[0], neighbours[1] });
                 }
             }
         }
@@ -2258,46 +2258,46 @@ public class RenderLight : MonoBehaviour
             if (allPointDic.ContainsKey(temp))
             {
                 RoomPointDto roomPoint = allPointDic[temp];
-                Vector2 tempV2 = roomPoint.MyV2();
-                Vector2[] vector2 = new Vector2[2];
-                foreach (Vector2[] tempTemp in mergedLines)
+                Vector2 corner = roomPoint.MyV2();
+                Vector2[] otherEnds = new Vector2[2];
+                foreach (Vector2[] line in mergedLines)
                 {
-                    if (tempTemp.Contains(tempV2))
+                    if (line.Contains(corner))
                     {
-                        if (tempTemp[0] != tempV2)
+                        if (line[0] != corner)
                         {
-                            vector2[0] = tempTemp[0];
+                            otherEnds[0] = line[0];
                         }
-                        else if (tempTemp[1] != tempV2)
+                        else if (line[1] != corner)
                         {
-                            vector2[1] = tempTemp[1];
+                            otherEnds[1] = line[1];
                         }
                     }
                 }
-                Vector2[] two = vector2.ToArray();
-                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(two[0], two[1], tempV2)
-                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(two[0], two[1], tempV2) > 1)
+                Vector2[] neighbours = otherEnds.ToArray();
+                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(neighbours[0], neighbours[1], corner)
+                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(neighbours[0], neighbours[1], corner) > 1)
                 {
-                    newWallGuis.Add(tempV2);
+                    newWallGuis.Add(corner);
                 }
                 else
                 {
-                    List<Vector2[]> pressTwo = new List<Vector2[]>();
-                    foreach (Vector2[] tempTemp in mergedLines)
+                    List<Vector2[]> pieces = new List<Vector2[]>();
+                    foreach (Vector2[] line in mergedLines)
                     {
-                        if (tempTemp.Contains(tempV2))
+                        if (line.Contains(corner))
                         {
-                            if (tempTemp.Contains(two[0]) || tempTemp.Contains(two[1]))
+                            if (line.Contains(neighbours[0]) || line.Contains(neighbours[1]))
                             {
-                                pressTwo.Add(tempTemp);
+                                pieces.Add(line);
                             }
                         }
                     }
-                    foreach (Vector2[] temp2 in pressTwo)
+                    foreach (Vector2[] piece in pieces)
                     {
-                        mergedLines.Remove(temp2);
+                        mergedLines.Remove(piece);
                     }
-                    mergedLines.Add(new Vector2[] { two[0], two[1] });
+                    mergedLines.Add(new Vector2[] { neighbours[0], neighbours[1] });
                 }
             }
         }
@@ -2312,9 +2312,9 @@ public class RenderLight : MonoBehaviour
             if (!X_coordinates.Contains(s.x))
             {
                 bool isRong = true;
-                foreach (float tempTemp in X_coordinates)
+                foreach (float kept in X_coordinates)
                 {
-                    if (Mathf.Abs(tempTemp - s.x) < 1)
+                    if (Mathf.Abs(kept - s.x) < 1)
                     {
                         isRong = false;
                         break;
@@ -2326,9 +2326,9 @@ public class RenderLight : MonoBehaviour
             if (!Z_coordinates.Contains(s.y))
             {
                 bool isRong = true;
-                foreach (float tempTemp in Z_coordinates)
+                foreach (float kept in Z_coordinates)
                 {
-                    if (Mathf.Abs(tempTemp - s.y) < 1)
+                    if (Mathf.Abs(kept - s.y) < 1)
                     {
                         isRong = false;
                         break;
@@ -3680,46 +3680,46 @@ public class RenderLight : MonoBehaviour
             if (allPointDic.ContainsKey(temp))
             {
                 RoomPointDto roomPoint = allPointDic[temp];
-                Vector2 tempV2 = roomPoint.MyV2();
-                Vector2[] vector2 = new Vector2[2];
-                foreach (Vector2[] tempTemp in mergedLines)
+                Vector2 corner = roomPoint.MyV2();
+                Vector2[] otherEnds = new Vector2[2];
+                foreach (Vector2[] line in mergedLines)
                 {
-                    if (tempTemp.Contains(tempV2))
+                    if (line.Contains(corner))
                     {
-                        if (tempTemp[0] != tempV2)
+                        if (line[0] != corner)
                         {
-                            vector2[0] = tempTemp[0];
+                            otherEnds[0] = line[0];
                         }
-                        else if (tempTemp[1] != tempV2)
+                        else if (line[1] != corner)
                         {
-                            vector2[1] = tempTemp[1];
+                            otherEnds[1] = line[1];
                         }
                     }
                 }
-                Vector2[] two = vector2.ToArray();
-                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(two[0], two[1], tempV2)
-                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(two[0], two[1], tempV2) > 1)
+                Vector2[] neighbours = otherEnds.ToArray();
+                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(neighbours[0], neighbours[1], corner)
+                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(neighbours[0], neighbours[1], corner) > 1)
                 {
-                    newWallGuis.Add(tempV2);
+                    newWallGuis.Add(corner);
                 }
                 else
                 {
-                    List<Vector2[]> pressTwo = new List<Vector2[]>();
-                    foreach (Vector2[] tempTemp in mergedLines)
+                    List<Vector2[]> pieces = new List<Vector2[]>();
+                    foreach (Vector2[] line in mergedLines)
                     {
-                        if (tempTemp.Contains(tempV2))
+                        if (line.Contains(corner))
                         {
-                            if (tempTemp.Contains(two[0]) || tempTemp.Contains(two[1]))
+                            if (line.Contains(neighbours[0]) || line.Contains(neighbours[1]))
                             {
-                                pressTwo.Add(tempTemp);
+                                pieces.Add(line);
                             }
                         }
                     }
-                    foreach (Vector2[] temp2 in pressTwo)
+                    foreach (Vector2[] piece in pieces)
                     {
-                        mergedLines.Remove(temp2);
+                        mergedLines.Remove(piece);
                     }
-                    mergedLines.Add(new Vector2[] { two[0], two[1] });
+                    mergedLines.Add(new Vector2[] { neighbours[0], neighbours[1] });
                 }
             }
         }
@@ -3789,9 +3789,9 @@ public class RenderLight : MonoBehaviour
             if (!X_coordinates.Contains(s.x))
             {
                 bool isRong = true;
-                foreach (float tempTemp in X_coordinates)
+                foreach (float kept in X_coordinates)
                 {
-                    if (Mathf.Abs(tempTemp - s.x) < 1)
+                    if (Mathf.Abs(kept - s.x) < 1)
                     {
                         isRong = false;
                         break;
@@ -3803,9 +3803,9 @@ public class RenderLight : MonoBehaviour
             if (!Z_coordinates.Contains(s.y))
             {
                 bool isRong = true;
-                foreach (float tempTemp in Z_coordinates)
+                foreach (float kept in Z_coordinates)
                 {
-                    if (Mathf.Abs(tempTemp - s.y) < 1)
+                    if (Mathf.Abs(kept - s.y) < 1)
                     {
                         isRong = false;
                         break;
@@ -4116,46 +4116,46 @@ public class RenderLight : MonoBehaviour
             if (allPointDic.ContainsKey(temp))
             {
                 RoomPointDto roomPoint = allPointDic[temp];
-                Vector2 tempV2 = roomPoint.MyV2();
-                Vector2[] vector2 = new Vector2[2];
-                foreach (Vector2[] tempTemp in mergedLines)
+                Vector2 corner = roomPoint.MyV2();
+                Vector2[] otherEnds = new Vector2[2];
+                foreach (Vector2[] line in mergedLines)
                 {
-                    if (tempTemp.Contains(tempV2))
+                    if (line.Contains(corner))
                     {
-                        if (tempTemp[0] != tempV2)
+                        if (line[0] != corner)
                         {
-                            vector2[0] = tempTemp[0];
+                            otherEnds[0] = line[0];
                         }
-                        else if (tempTemp[1] != tempV2)
+                        else if (line[1] != corner)
                         {
-                            vector2[1] = tempTemp[1];
+                            otherEnds[1] = line[1];
                         }
                     }
                 }
-                Vector2[] two = vector2.ToArray();
-                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(two[0], two[1], tempV2)
-                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(two[0], two[1], tempV2) > 1)
+                Vector2[] neighbours = otherEnds.ToArray();
+                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(neighbours[0], neighbours[1], corner)
+                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(neighbours[0], neighbours[1], corner) > 1)
                 {
-                    newWallGuis.Add(tempV2);
+                    newWallGuis.Add(corner);
                 }
                 else
                 {
-                    List<Vector2[]> pressTwo = new List<Vector2[]>();
-                    foreach (Vector2[] tempTemp in mergedLines)
+                    List<Vector2[]> pieces = new List<Vector2[]>();
+                    foreach (Vector2[] line in mergedLines)
                     {
-                        if (tempTemp.Contains(tempV2))
+                        if (line.Contains(corner))
                         {
-                            if (tempTemp.Contains(two[0]) || tempTemp.Contains(two[1]))
+                            if (line.Contains(neighbours[0]) || line.Contains(neighbours[1]))
                             {
-                                pressTwo.Add(tempTemp);
+                                pieces.Add(line);
                             }
                         }
                     }
-                    foreach (Vector2[] temp2 in pressTwo)
+                    foreach (Vector2[] piece in pieces)
                     {
-                        mergedLines.Remove(temp2);
+                        mergedLines.Remove(piece);
                     }
-                    mergedLines.Add(new Vector2[] { two[0], two[1] });
+                    mergedLines.Add(new Vector2[] { neighbours[0], neighbours[1] });
                 }
             }
         }
@@ -4167,9 +4167,9 @@ public class RenderLight : MonoBehaviour
             if (!X_coordinates.Contains(s.x))
             {
                 bool isRong = true;
-                foreach (float tempTemp in X_coordinates)
+                foreach (float kept in X_coordinates)
                 {
-                    if (Mathf.Abs(tempTemp - s.x) < 1)
+                    if (Mathf.Abs(kept - s.x) < 1)
                     {
                         isRong = false;
                         break;
@@ -4181,9 +4181,9 @@ public class RenderLight : MonoBehaviour
             if (!Z_coordinates.Contains(s.y))
             {
                 bool isRong = true;
-                foreach (float tempTemp in Z_coordinates)
+                foreach (float kept in Z_coordinates)
                 {
-                    if (Mathf.Abs(tempTemp - s.y) < 1)
+                    if (Mathf.Abs(kept - s.y) < 1)
                     {
                         isRong = false;
                         break;
