@@ -1293,7 +1293,7 @@ public class RenderLight : MonoBehaviour
             wallLines[i] = new Vector2[] { begin, end };
             i++;
         }
-        List<Vector2> newWallGuis = new List<Vector2>();
+        List<Vector2> outline = new List<Vector2>();
         List<Vector2[]> mergedLines = wallLines.ToList();
         foreach (string temp in inPointList)
         {
@@ -1323,7 +1323,7 @@ public class RenderLight : MonoBehaviour
                 if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(neighbours[0], neighbours[1], corner)
                     && DrawRoomScript.drawRoomScript.shareMathD.Angle(neighbours[0], neighbours[1], corner) > 1)
                 {
-                    newWallGuis.Add(corner);
+                    outline.Add(corner);
                 }
                 else
                 {
@@ -1349,7 +1349,7 @@ public class RenderLight : MonoBehaviour
         wallLines = mergedLines.ToArray();
         List<float> X_coordinates = new List<float>();
         List<float> Z_coordinates = new List<float>();
-        foreach (Vector2 s in newWallGuis)
+        foreach (Vector2 s in outline)
         {
             if (!X_coordinates.Contains(s.x))
             {
@@ -1378,7 +1378,7 @@ public class RenderLight : MonoBehaviour
             i++;
         }
 
-        float areaNum = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(newWallGuis.ToArray()) / ShareMethods.exceptNum / ShareMethods.exceptNum + 0.01f;
+        float areaNum = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(outline.ToArray()) / ShareMethods.exceptNum / ShareMethods.exceptNum + 0.01f;
         int brightness = 0;
         if (areaNum <= 15)
         {
@@ -2251,7 +2251,7 @@ public class RenderLight : MonoBehaviour
             wallLines[i] = new Vector2[] { begin, end };
             i++;
         }
-        List<Vector2> newWallGuis = new List<Vector2>();
+        List<Vector2> outline = new List<Vector2>();
         List<Vector2[]> mergedLines = wallLines.ToList();
         foreach (string temp in inPointList)
         {
@@ -2278,7 +2278,7 @@ public class RenderLight : MonoBehaviour
                 if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(neighbours[0], neighbours[1], corner)
                     && DrawRoomScript.drawRoomScript.shareMathD.Angle(neighbours[0], neighbours[1], corner) > 1)
                 {
-                    newWallGuis.Add(corner);
+                    outline.Add(corner);
                 }
                 else
                 {
@@ -2304,7 +2304,7 @@ public class RenderLight : MonoBehaviour
         wallLines = mergedLines.ToArray();
         List<float> X_coordinates = new List<float>();
         List<float> Z_coordinates = new List<float>();
-        foreach (Vector2 s in newWallGuis)
+        foreach (Vector2 s in outline)
         {
             // X and Y values within 1 of a value already kept are dropped, so the first value seen
             // wins. The snapping loop below moves wall end points onto these values so that the
@@ -2453,11 +2453,11 @@ public class RenderLight : MonoBehaviour
                                 // both.
                                 if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v2, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v2, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_SolriTia2(roomDto,v2, long_temp, bor_temp, maxfloor,newWallGuis);
+                                    calculationCeilLight_SolriTia2(roomDto,v2, long_temp, bor_temp, maxfloor,outline);
                                 }
                                 else if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v3, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v3, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, newWallGuis);
+                                    calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, outline);
                                 }
 
                             }
@@ -2467,11 +2467,11 @@ public class RenderLight : MonoBehaviour
                                 Vector2 v3 = new Vector2(vector[i][j].x + bor_temp / 2 + bor_temp, vector[i][j].y + long_temp / 2 + long_temp);
                                 if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v1, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v1, allPointDic, allWallDic))
                                 {
-                                    List<LightDto> dil1 = calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, newWallGuis);
+                                    List<LightDto> dil1 = calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, outline);
                                 }
                                 else if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v3, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v3, allPointDic, allWallDic))
                                 {
-                                    List<LightDto> dil3 = calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, newWallGuis);
+                                    List<LightDto> dil3 = calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, outline);
                                 }
 
                             }
@@ -2523,7 +2523,7 @@ public class RenderLight : MonoBehaviour
                     float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]);
                     float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]);
                     Vector2 v1 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2);
-                    region.lights = calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, newWallGuis);
+                    region.lights = calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, outline);
                     // A null return, which happens only for negative spans, would throw here.
                     if (region.lights.Count>0)
                     {
@@ -2591,7 +2591,7 @@ public class RenderLight : MonoBehaviour
                     float long_temp = Vector2.Distance(new Vector2(0, v12.y), new Vector2(0, v22.y));
                     float bor_temp = Vector2.Distance(new Vector2(v12.x, 0), new Vector2(v22.x, 0));
                     Vector2 v3 = new Vector2(v12.x + bor_temp / 2, v12.y + long_temp / 2);
-                    region1.lights = calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, newWallGuis);
+                    region1.lights = calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, outline);
                     regions.RemoveAt(j);
                     regions.RemoveAt(i);
                     regions.Add(region1);
@@ -3673,7 +3673,7 @@ public class RenderLight : MonoBehaviour
             wallLines[i] = new Vector2[] { begin, end };
             i++;
         }
-        List<Vector2> newWallGuis = new List<Vector2>();
+        List<Vector2> outline = new List<Vector2>();
         List<Vector2[]> mergedLines = wallLines.ToList();
         foreach (string temp in inPointList)
         {
@@ -3700,7 +3700,7 @@ public class RenderLight : MonoBehaviour
                 if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(neighbours[0], neighbours[1], corner)
                     && DrawRoomScript.drawRoomScript.shareMathD.Angle(neighbours[0], neighbours[1], corner) > 1)
                 {
-                    newWallGuis.Add(corner);
+                    outline.Add(corner);
                 }
                 else
                 {
@@ -3731,7 +3731,7 @@ public class RenderLight : MonoBehaviour
         {
             if (line[0].x == line[1].x || line[0].y == line[1].y)
                 continue;
-            foreach (Vector2 dot in newWallGuis)
+            foreach (Vector2 dot in outline)
             {
                 float xmin, xmax, ymin, ymax;
                 if (line[0].x > line[1].x)
@@ -3779,12 +3779,12 @@ public class RenderLight : MonoBehaviour
         // slanted walls stay as they are.
         if (crossDots.Count < 10)
         {
-            newWallGuis.AddRange(crossDots);
+            outline.AddRange(crossDots);
             wallLines = crossLines.ToArray();
         }
         List<float> X_coordinates = new List<float>();
         List<float> Z_coordinates = new List<float>();
-        foreach (Vector2 s in newWallGuis)
+        foreach (Vector2 s in outline)
         {
             if (!X_coordinates.Contains(s.x))
             {
@@ -3865,7 +3865,7 @@ public class RenderLight : MonoBehaviour
             vector[i] = vs.ToArray();
             i++;
         }
-        float areaNum = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(newWallGuis.ToArray()) / ShareMethods.exceptNum / ShareMethods.exceptNum + 0.01f;
+        float areaNum = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(outline.ToArray()) / ShareMethods.exceptNum / ShareMethods.exceptNum + 0.01f;
         //窗多的小房间 降低曝光
         if (WinArea > 10 && areaNum < 100)
         {
@@ -3921,11 +3921,11 @@ public class RenderLight : MonoBehaviour
                                 Vector2 v3 = new Vector2(vector[i][j].x + bor_temp / 2 + bor_temp, vector[i][j].y + long_temp / 2);
                                 if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v2, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v2, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_SolriTia2(roomDto, v2, long_temp, bor_temp, maxfloor, newWallGuis, 50, brightness);
+                                    calculationCeilLight_SolriTia2(roomDto, v2, long_temp, bor_temp, maxfloor, outline, 50, brightness);
                                 }
                                 else if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v3, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v3, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, newWallGuis, 50, brightness);
+                                    calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, outline, 50, brightness);
                                 }
                             }
                             else
@@ -3934,11 +3934,11 @@ public class RenderLight : MonoBehaviour
                                 Vector2 v3 = new Vector2(vector[i][j].x + bor_temp / 2 + bor_temp, vector[i][j].y + long_temp / 2 + long_temp);
                                 if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v1, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v1, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, newWallGuis, 50, brightness);
+                                    calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, outline, 50, brightness);
                                 }
                                 else if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v3, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v3, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, newWallGuis, 50, brightness);
+                                    calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, outline, 50, brightness);
                                 }
                             }
                             isAdd = false;
@@ -3988,7 +3988,7 @@ public class RenderLight : MonoBehaviour
                     float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]);
                     float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]);
                     Vector2 v1 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2);
-                    region.lights = calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, newWallGuis, 50, SetBrightness_balance(long_temp * bor_temp / 10000, areaNum));
+                    region.lights = calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, outline, 50, SetBrightness_balance(long_temp * bor_temp / 10000, areaNum));
                     if (region.lights.Count > 0)
                     {
                         region.Dots = temp;
@@ -4055,7 +4055,7 @@ public class RenderLight : MonoBehaviour
                     float long_temp = Vector2.Distance(new Vector2(0, v12.y), new Vector2(0, v22.y));
                     float bor_temp = Vector2.Distance(new Vector2(v12.x, 0), new Vector2(v22.x, 0));
                     Vector2 v3 = new Vector2(v12.x + bor_temp / 2, v12.y + long_temp / 2);
-                    region1.lights = calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, newWallGuis, 50, SetBrightness_balance(long_temp * bor_temp / 10000, areaNum));
+                    region1.lights = calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, outline, 50, SetBrightness_balance(long_temp * bor_temp / 10000, areaNum));
                     regions.RemoveAt(j);
                     regions.RemoveAt(i);
                     regions.Add(region1);
@@ -4109,7 +4109,7 @@ public class RenderLight : MonoBehaviour
             wallLines[i] = new Vector2[] { begin, end };
             i++;
         }
-        List<Vector2> newWallGuis = new List<Vector2>();
+        List<Vector2> outline = new List<Vector2>();
         List<Vector2[]> mergedLines = wallLines.ToList();
         foreach (string temp in inPointList)
         {
@@ -4136,7 +4136,7 @@ public class RenderLight : MonoBehaviour
                 if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(neighbours[0], neighbours[1], corner)
                     && DrawRoomScript.drawRoomScript.shareMathD.Angle(neighbours[0], neighbours[1], corner) > 1)
                 {
-                    newWallGuis.Add(corner);
+                    outline.Add(corner);
                 }
                 else
                 {
@@ -4162,7 +4162,7 @@ public class RenderLight : MonoBehaviour
         wallLines = mergedLines.ToArray();
         List<float> X_coordinates = new List<float>();
         List<float> Z_coordinates = new List<float>();
-        foreach (Vector2 s in newWallGuis)
+        foreach (Vector2 s in outline)
         {
             if (!X_coordinates.Contains(s.x))
             {
@@ -4243,7 +4243,7 @@ public class RenderLight : MonoBehaviour
             vector[i] = vs.ToArray();
             i++;
         }
-        float areaNum = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(newWallGuis.ToArray()) / ShareMethods.exceptNum / ShareMethods.exceptNum + 0.01f;
+        float areaNum = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(outline.ToArray()) / ShareMethods.exceptNum / ShareMethods.exceptNum + 0.01f;
         //无窗房间亮度更高
         int baseBrightness = WinArea == 0 ? 16 : 14;
         if (lightPackage == RenderLightPackage.Paint)
@@ -4293,11 +4293,11 @@ public class RenderLight : MonoBehaviour
                                 Vector2 v3 = new Vector2(vector[i][j].x + bor_temp / 2 + bor_temp, vector[i][j].y + long_temp / 2);
                                 if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v2, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v2, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_PlywoodOrPaint(roomDto, v2, long_temp, bor_temp, brightness, maxfloor, newWallGuis);
+                                    calculationCeilLight_PlywoodOrPaint(roomDto, v2, long_temp, bor_temp, brightness, maxfloor, outline);
                                 }
                                 else if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v3, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v3, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_PlywoodOrPaint(roomDto, v3, long_temp, bor_temp, brightness, maxfloor, newWallGuis);
+                                    calculationCeilLight_PlywoodOrPaint(roomDto, v3, long_temp, bor_temp, brightness, maxfloor, outline);
                                 }
                             }
                             else
@@ -4306,11 +4306,11 @@ public class RenderLight : MonoBehaviour
                                 Vector2 v3 = new Vector2(vector[i][j].x + bor_temp / 2 + bor_temp, vector[i][j].y + long_temp / 2 + long_temp);
                                 if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v1, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v1, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_PlywoodOrPaint(roomDto, v1, long_temp, bor_temp, brightness, maxfloor, newWallGuis);
+                                    calculationCeilLight_PlywoodOrPaint(roomDto, v1, long_temp, bor_temp, brightness, maxfloor, outline);
                                 }
                                 else if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v3, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v3, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_PlywoodOrPaint(roomDto, v3, long_temp, bor_temp, brightness, maxfloor, newWallGuis);
+                                    calculationCeilLight_PlywoodOrPaint(roomDto, v3, long_temp, bor_temp, brightness, maxfloor, outline);
                                 }
                             }
                             isAdd = false;
@@ -4360,7 +4360,7 @@ public class RenderLight : MonoBehaviour
                     float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]);
                     float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]);
                     Vector2 v1 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2);
-                    region.lights = calculationCeilLight_PlywoodOrPaint(roomDto, v1, long_temp, bor_temp, SetBrightness(baseBrightness, long_temp * bor_temp / 10000, areaNum, lightPackage), maxfloor, newWallGuis);
+                    region.lights = calculationCeilLight_PlywoodOrPaint(roomDto, v1, long_temp, bor_temp, SetBrightness(baseBrightness, long_temp * bor_temp / 10000, areaNum, lightPackage), maxfloor, outline);
                     if (region.lights.Count > 0)
                     {
                         region.Dots = temp;
@@ -4427,7 +4427,7 @@ public class RenderLight : MonoBehaviour
                     float long_temp = Vector2.Distance(new Vector2(0, v12.y), new Vector2(0, v22.y));
                     float bor_temp = Vector2.Distance(new Vector2(v12.x, 0), new Vector2(v22.x, 0));
                     Vector2 v3 = new Vector2(v12.x + bor_temp / 2, v12.y + long_temp / 2);
-                    region1.lights = calculationCeilLight_PlywoodOrPaint(roomDto, v3, long_temp, bor_temp, SetBrightness(baseBrightness, long_temp * bor_temp / 10000, areaNum, lightPackage), maxfloor, newWallGuis);
+                    region1.lights = calculationCeilLight_PlywoodOrPaint(roomDto, v3, long_temp, bor_temp, SetBrightness(baseBrightness, long_temp * bor_temp / 10000, areaNum, lightPackage), maxfloor, outline);
                     regions.RemoveAt(j);
                     regions.RemoveAt(i);
                     regions.Add(region1);
