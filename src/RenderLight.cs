@@ -1454,31 +1454,31 @@ public class RenderLight : MonoBehaviour
                         // as cut, so it gets no full-size light.
                         List<Vector2> isSees = new List<Vector2>();
                         //遍历轮廓内线是否与轮廓线有碰 如果有碰则是否在房间线上 是则更换点位
-                        foreach (Vector2[] sone in tempLines)
+                        foreach (Vector2[] edge in tempLines)
                         {
-                            if (sone.Contains(wallLines[lineIndex][0]) || sone.Contains(wallLines[lineIndex][1]))
+                            if (edge.Contains(wallLines[lineIndex][0]) || edge.Contains(wallLines[lineIndex][1]))
                                 continue;
-                            Vector2 vector2intmp = new Vector2();
+                            Vector2 crossing = new Vector2();
                             int inter = DrawRoomScript.drawRoomScript.
                                     shareMathD.GetIntersections(
-                                     sone[0],
-                                     sone[1],
+                                     edge[0],
+                                     edge[1],
                                      wallLines[lineIndex][0],
-                                      wallLines[lineIndex][1], out vector2intmp);
-                            if (inter == 1 && !isSees.Contains(vector2intmp))
+                                      wallLines[lineIndex][1], out crossing);
+                            if (inter == 1 && !isSees.Contains(crossing))
                             {
                                 bool isAddCen = true;
                                 foreach (Vector2 s in temp)
                                 {
                                     // The crossing is compared with the cell corners by normalized
                                     // direction, not by exact position.
-                                    if (s.normalized == vector2intmp.normalized)
+                                    if (s.normalized == crossing.normalized)
                                     {
                                         isAddCen = false;
                                     }
                                 }
                                 if (isAddCen)
-                                    isSees.Add(vector2intmp);
+                                    isSees.Add(crossing);
                             }
                         }
                         if (isSees.Count > 0)
@@ -2483,29 +2483,29 @@ public class RenderLight : MonoBehaviour
                     {
                         List<Vector2> isSees = new List<Vector2>();
                         //遍历轮廓内线是否与轮廓线有碰 如果有碰则是否在房间线上 是则更换点位
-                        foreach (Vector2[] sone in tempLines)
+                        foreach (Vector2[] edge in tempLines)
                         {
-                            if (sone.Contains(wallLines[lineIndex][0]) || sone.Contains(wallLines[lineIndex][1]))
+                            if (edge.Contains(wallLines[lineIndex][0]) || edge.Contains(wallLines[lineIndex][1]))
                                 continue;
-                            Vector2 vector2intmp = new Vector2();
+                            Vector2 crossing = new Vector2();
                             int inter = DrawRoomScript.drawRoomScript.
                                     shareMathD.GetIntersections(
-                                     sone[0],
-                                     sone[1],
+                                     edge[0],
+                                     edge[1],
                                      wallLines[lineIndex][0],
-                                      wallLines[lineIndex][1], out vector2intmp);
-                            if (inter == 1 && !isSees.Contains(vector2intmp))
+                                      wallLines[lineIndex][1], out crossing);
+                            if (inter == 1 && !isSees.Contains(crossing))
                             {
                                 bool isAddCen = true;
                                 foreach (Vector2 s in temp)
                                 {
-                                    if (s.normalized == vector2intmp.normalized)
+                                    if (s.normalized == crossing.normalized)
                                     {
                                         isAddCen = false;
                                     }
                                 }
                                 if (isAddCen)
-                                    isSees.Add(vector2intmp);
+                                    isSees.Add(crossing);
                             }
                         }
                         if (isSees.Count > 0)
@@ -3948,29 +3948,29 @@ public class RenderLight : MonoBehaviour
                     else
                     {
                         List<Vector2> isSees = new List<Vector2>();
-                        foreach (Vector2[] sone in tempLines)
+                        foreach (Vector2[] edge in tempLines)
                         {
-                            if (sone.Contains(wallLines[lineIndex][0]) || sone.Contains(wallLines[lineIndex][1]))
+                            if (edge.Contains(wallLines[lineIndex][0]) || edge.Contains(wallLines[lineIndex][1]))
                                 continue;
-                            Vector2 vector2intmp = new Vector2();
+                            Vector2 crossing = new Vector2();
                             int inter = DrawRoomScript.drawRoomScript.
                                     shareMathD.GetIntersections(
-                                     sone[0],
-                                     sone[1],
+                                     edge[0],
+                                     edge[1],
                                      wallLines[lineIndex][0],
-                                      wallLines[lineIndex][1], out vector2intmp);
-                            if (inter == 1 && !isSees.Contains(vector2intmp))
+                                      wallLines[lineIndex][1], out crossing);
+                            if (inter == 1 && !isSees.Contains(crossing))
                             {
                                 bool isAddCen = true;
                                 foreach (Vector2 s in temp)
                                 {
-                                    if (s.normalized == vector2intmp.normalized)
+                                    if (s.normalized == crossing.normalized)
                                     {
                                         isAddCen = false;
                                     }
                                 }
                                 if (isAddCen)
-                                    isSees.Add(vector2intmp);
+                                    isSees.Add(crossing);
                             }
                         }
                         if (isSees.Count > 0)
@@ -4320,29 +4320,29 @@ public class RenderLight : MonoBehaviour
                     else
                     {
                         List<Vector2> isSees = new List<Vector2>();
-                        foreach (Vector2[] sone in tempLines)
+                        foreach (Vector2[] edge in tempLines)
                         {
-                            if (sone.Contains(wallLines[lineIndex][0]) || sone.Contains(wallLines[lineIndex][1]))
+                            if (edge.Contains(wallLines[lineIndex][0]) || edge.Contains(wallLines[lineIndex][1]))
                                 continue;
-                            Vector2 vector2intmp = new Vector2();
+                            Vector2 crossing = new Vector2();
                             int inter = DrawRoomScript.drawRoomScript.
                                     shareMathD.GetIntersections(
-                                     sone[0],
-                                     sone[1],
+                                     edge[0],
+                                     edge[1],
                                      wallLines[lineIndex][0],
-                                      wallLines[lineIndex][1], out vector2intmp);
-                            if (inter == 1 && !isSees.Contains(vector2intmp))
+                                      wallLines[lineIndex][1], out crossing);
+                            if (inter == 1 && !isSees.Contains(crossing))
                             {
                                 bool isAddCen = true;
                                 foreach (Vector2 s in temp)
                                 {
-                                    if (s.normalized == vector2intmp.normalized)
+                                    if (s.normalized == crossing.normalized)
                                     {
                                         isAddCen = false;
                                     }
                                 }
                                 if (isAddCen)
-                                    isSees.Add(vector2intmp);
+                                    isSees.Add(crossing);
                             }
                         }
                         if (isSees.Count > 0)
