@@ -369,17 +369,17 @@ public class RenderLight : MonoBehaviour
         //这部分自动生成灯光
         roomDto.sunDto.SunType = 0;
         //计算房间中心点
-        float height = 0;
-        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out height);
+        float roomSize = 0;
+        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out roomSize);
         GlobalObject.lightRange.transform.localPosition = new Vector3(
             centerV2.x / ShareMethods.exceptNum, -0.010f, centerV2.y / ShareMethods.exceptNum);
         float bor_temp = 0;
-        // The sun offset uses whichever is larger: the height from GetRoomCenter or the room
+        // The sun offset uses whichever is larger: the room size from GetRoomCenter or the room
         // height times exceptNum. The sun is then placed 1.5 times that value along +x from the
         // centre.
-        if (height > ShareMethods.returnRoomHeight(roomDto) * ShareMethods.exceptNum)
+        if (roomSize > ShareMethods.returnRoomHeight(roomDto) * ShareMethods.exceptNum)
         {
-            bor_temp = height;
+            bor_temp = roomSize;
         }
         else
         {
@@ -402,17 +402,17 @@ public class RenderLight : MonoBehaviour
                 if (beginPointDto != null && endPointDto != null
                     && beginPointDto.DeleteStatus == 0 && endPointDto.DeleteStatus == 0)
                 {
-                    Vector2 vector2point = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(beginPointDto.MyV2(), endPointDto.MyV2(),
+                    Vector2 winPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(beginPointDto.MyV2(), endPointDto.MyV2(),
                         (float)mainLight.distanceFromStart);
                     //vector2 转为vector3
-                    Vector3 v32 = new Vector3(vector2point.x, vector2point.y, 0);
-                    Vector3 v321 = new Vector3(centerV2.x + bor_temp + (bor_temp / 2), centerV2.y, 0);
-                    float distance2 = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), v321);
-                    float distance4 = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), v32);
+                    Vector3 winV3 = new Vector3(winPoint.x, winPoint.y, 0);
+                    Vector3 sunV3 = new Vector3(centerV2.x + bor_temp + (bor_temp / 2), centerV2.y, 0);
+                    float sunToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), sunV3);
+                    float winToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), winV3);
                     // Moves the point at the main window toward the centre by the difference
                     // between the window distance and the default sun distance. This places the
                     // sun on the main window's side.
-                    Vector3 temp = Vector3.MoveTowards(v32, new Vector3(centerV2.x, centerV2.y, 0), distance4 - distance2);
+                    Vector3 temp = Vector3.MoveTowards(winV3, new Vector3(centerV2.x, centerV2.y, 0), winToCenter - sunToCenter);
                     roomDto.sunDto.coordinate = temp.x.ToString() + "_" + temp.y.ToString();
                 }
             }
@@ -460,14 +460,14 @@ public class RenderLight : MonoBehaviour
                     float l = float.Parse(tempWalls[0]);
                     float w = float.Parse(tempWalls[2]);
 
-                    Vector2 vector2 = DrawRoomScript.drawRoomScript.
+                    Vector2 winPoint = DrawRoomScript.drawRoomScript.
                         shareMathD.GetPointByMarginSegmentBeginPointTo2D(
                             beginPointDto.MyV2(), endPointDto.MyV2(), (float)dto.distanceFromStart);
-                    allWinPoint.Add(vector2);
+                    allWinPoint.Add(winPoint);
                     //增加灯光
                     //（   ,的两端有2灯光
                     Vector2[] vectors = DrawRoomScript.drawRoomScript.shareMathD.
-                        getp(beginPointDto.MyV2(), vector2, 20f);
+                        getp(beginPointDto.MyV2(), winPoint, 20f);
                     Vector2 light1 = Vector2.zero;
                     Vector2 light2 = Vector2.zero;
                     if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(vectors[0], vectors[1]), allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(vectors[0], vectors[1]), allPointDic, allWallDic))
@@ -1095,7 +1095,7 @@ public class RenderLight : MonoBehaviour
     /// </summary>
     static Vector2 getDoorWinHoelV2(RoomWallDoorDto _door, RoomWallWindowDto _win, RoomWallHoleDto _hole)
     {
-        Vector2 vector2 = Vector2.zero;
+        Vector2 center = Vector2.zero;
         string guid = null;
         float distance = 0;
         if (_door != null)
@@ -1129,12 +1129,12 @@ public class RenderLight : MonoBehaviour
                     endPointDto = allPointDic[wallDto.EndPointGUID];
                 if (beginPointDto != null && endPointDto != null)
                 {
-                    vector2 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(
+                    center = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(
                             beginPointDto.MyV2(), endPointDto.MyV2(), distance);
                 }
             }
         }
-        return vector2;
+        return center;
     }
     #endregion
 
@@ -1774,10 +1774,10 @@ public class RenderLight : MonoBehaviour
     #region 墙壁部分
     static void createWallLight_Home(RoomDto roomDto, Dictionary<string, List<RoomProductDto>> zaoXingQiang, RoomWallWindowDto mainLight, double roomArea)
     {
-        List<string> flag = new List<string>();
+        List<string> visitedWalls = new List<string>();
         foreach (string wallGuid in roomDto.WallGUIDList)
         {
-            if (flag.Contains(wallGuid))
+            if (visitedWalls.Contains(wallGuid))
                 continue;
             RoomWallDto wallDto = null;
             if (allWallDic.ContainsKey(wallGuid) == true)
@@ -1806,7 +1806,7 @@ public class RenderLight : MonoBehaviour
             }
             if (isSee)
                 continue;
-            flag.Add(wallGuid);
+            visitedWalls.Add(wallGuid);
             List<homeTempWall> homeTempWalls = new List<homeTempWall>();
             if (zaoXingQiang.ContainsKey(wallGuid))
             {
@@ -2091,7 +2091,7 @@ public class RenderLight : MonoBehaviour
                     float h = float.Parse(tempWalls[1]);
                     float w = float.Parse(tempWalls[2]);
 
-                    Vector2 vector2 = DrawRoomScript.drawRoomScript.
+                    Vector2 winPoint = DrawRoomScript.drawRoomScript.
                         shareMathD.GetPointByMarginSegmentBeginPointTo2D(
                             beginPointDto.MyV2(), endPointDto.MyV2(), (float)dto.distanceFromStart);
                     //增加灯光
@@ -2100,7 +2100,7 @@ public class RenderLight : MonoBehaviour
                     if (h < 10)
                         tempMin = 10;
                     Vector2[] vectors = DrawRoomScript.drawRoomScript.shareMathD.
-                        getp(beginPointDto.MyV2(), vector2, tempMin);
+                        getp(beginPointDto.MyV2(), winPoint, tempMin);
                     Vector2 light1 = Vector2.zero;
                     Vector2 light2 = Vector2.zero;
                     if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(vectors[0], vectors[1]), allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(vectors[0], vectors[1]), allPointDic, allWallDic))
@@ -2157,14 +2157,14 @@ public class RenderLight : MonoBehaviour
         // Type 2 together with this rps file marks the SolriTia2 sun; the UI path reuses it.
         roomDto.sunDto.rpsFileName = "SolriTia2.rps";
         //计算房间中心点
-        float height = 0;
-        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out height);
+        float roomSize = 0;
+        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out roomSize);
         GlobalObject.lightRange.transform.localPosition = new Vector3(
             centerV2.x / ShareMethods.exceptNum, -0.010f, centerV2.y / ShareMethods.exceptNum);
         float bor_temp = 0;
-        if (height > ShareMethods.returnRoomHeight(roomDto) * ShareMethods.exceptNum)
+        if (roomSize > ShareMethods.returnRoomHeight(roomDto) * ShareMethods.exceptNum)
         {
-            bor_temp = height;
+            bor_temp = roomSize;
         }
         else
         {
@@ -2187,16 +2187,16 @@ public class RenderLight : MonoBehaviour
                 if (beginPointDto != null && endPointDto != null
                     && beginPointDto.DeleteStatus == 0 && endPointDto.DeleteStatus == 0)
                 {
-                    Vector2 vector2point = DrawRoomScript.drawRoomScript.shareMathD.
+                    Vector2 winPoint = DrawRoomScript.drawRoomScript.shareMathD.
                         GetPointByMarginSegmentBeginPointTo2D(
                         beginPointDto.MyV2(), endPointDto.MyV2(),
                         (float)mainLight.distanceFromStart);
                     //vector2 转为vector3
-                    Vector3 v32 = new Vector3(vector2point.x, vector2point.y, 0);
-                    Vector3 v321 = new Vector3(centerV2.x + bor_temp + (bor_temp / 2), centerV2.y, 0);
-                    float distance2 = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), v321);
-                    float distance4 = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), v32);
-                    Vector3 temp = Vector3.MoveTowards(v32, new Vector3(centerV2.x, centerV2.y, 0), distance4 - distance2);
+                    Vector3 winV3 = new Vector3(winPoint.x, winPoint.y, 0);
+                    Vector3 sunV3 = new Vector3(centerV2.x + bor_temp + (bor_temp / 2), centerV2.y, 0);
+                    float sunToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), sunV3);
+                    float winToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), winV3);
+                    Vector3 temp = Vector3.MoveTowards(winV3, new Vector3(centerV2.x, centerV2.y, 0), winToCenter - sunToCenter);
                     roomDto.sunDto.coordinate = temp.x.ToString() + "_" + temp.y.ToString();
                 }
             }
@@ -2712,8 +2712,8 @@ public class RenderLight : MonoBehaviour
             roomDto.addLightList = new List<LightDto>();
         }
         roomDto.addLightList.Clear();
-        float height = 0;
-        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out height);
+        float roomSize = 0;
+        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out roomSize);
         float maxLength = 0, maxWidth = 0;
         ShareMethods.GetRoomMaxLengthAndWidth(roomDto, out maxLength, out maxWidth);
         int roomHeight = Mathf.CeilToInt(ShareMethods.returnRoomHeight(roomDto) * 1000);
@@ -3382,13 +3382,13 @@ public class RenderLight : MonoBehaviour
             sunDto.b = 231;
             sunDto.isAutoSet = true;
             //计算房间中心点
-            float height = 0;
-            Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out height);
+            float roomSize = 0;
+            Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out roomSize);
             GlobalObject.lightRange.transform.localPosition = new Vector3(
                 centerV2.x / ShareMethods.exceptNum, -0.010f, centerV2.y / ShareMethods.exceptNum);
             // This rounds up to the next multiple of 15, and an exact multiple still moves up one
             // step. Example: 20 gives 30, and 30 gives 45.
-            float sunDistance = ((int)(height / ShareMethods.exceptNum / 15f) + 1) * 15;
+            float sunDistance = ((int)(roomSize / ShareMethods.exceptNum / 15f) + 1) * 15;
             sunDto.coordinate = (centerV2.x + sunDistance * ShareMethods.exceptNum) + "_" + centerV2.y;
         }
         else
@@ -3476,13 +3476,13 @@ public class RenderLight : MonoBehaviour
         roomDto.sunDto.isAutoSet = true;
         roomDto.sunDto.SunType = 0;
         //计算房间中心点
-        float height = 0;
-        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out height);
+        float roomSize = 0;
+        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out roomSize);
         GlobalObject.lightRange.transform.localPosition = new Vector3(
             centerV2.x / ShareMethods.exceptNum, -0.010f, centerV2.y / ShareMethods.exceptNum);
         // This uses the same rounding as the UI sun: the distance to the room centre, in exceptNum
         // units, is rounded up to the next multiple of 15.
-        float sunDistance = ((int)(height / ShareMethods.exceptNum / 15f) + 1) * 15;
+        float sunDistance = ((int)(roomSize / ShareMethods.exceptNum / 15f) + 1) * 15;
         roomDto.sunDto.coordinate = (centerV2.x + sunDistance * ShareMethods.exceptNum) + "_" + centerV2.y;
         if (mainLight != null)
         {
@@ -3500,12 +3500,12 @@ public class RenderLight : MonoBehaviour
                 if (beginPointDto != null && endPointDto != null
                     && beginPointDto.DeleteStatus == 0 && endPointDto.DeleteStatus == 0)
                 {
-                    Vector2 vector2point = DrawRoomScript.drawRoomScript.shareMathD.
+                    Vector2 winPoint = DrawRoomScript.drawRoomScript.shareMathD.
                         GetPointByMarginSegmentBeginPointTo2D(
                         beginPointDto.MyV2(), endPointDto.MyV2(),
                         (float)mainLight.distanceFromStart);
                     //太阳放在主窗方向
-                    Vector3 winV3 = new Vector3(vector2point.x, vector2point.y, 0);
+                    Vector3 winV3 = new Vector3(winPoint.x, winPoint.y, 0);
                     Vector3 sunV3 = new Vector3(centerV2.x + sunDistance * ShareMethods.exceptNum, centerV2.y, 0);
                     float sunToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), sunV3);
                     float winToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), winV3);
@@ -3562,14 +3562,14 @@ public class RenderLight : MonoBehaviour
                     float h = float.Parse(tempWalls[1]);
                     float w = float.Parse(tempWalls[2]);
 
-                    Vector2 vector2 = DrawRoomScript.drawRoomScript.
+                    Vector2 winPoint = DrawRoomScript.drawRoomScript.
                         shareMathD.GetPointByMarginSegmentBeginPointTo2D(
                             beginPointDto.MyV2(), endPointDto.MyV2(), (float)dto.distanceFromStart);
                     float tempMin = h / 10;
                     if (h < 10)
                         tempMin = 10;
                     Vector2[] vectors = DrawRoomScript.drawRoomScript.shareMathD.
-                        getp(beginPointDto.MyV2(), vector2, tempMin);
+                        getp(beginPointDto.MyV2(), winPoint, tempMin);
                     Vector2 light1 = Vector2.zero;
                     Vector2 light2 = Vector2.zero;
                     if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(vectors[0], vectors[1]), allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(vectors[0], vectors[1]), allPointDic, allWallDic))
