@@ -682,12 +682,12 @@ public class RenderLight : MonoBehaviour
                     float nextL = float.Parse(nextDoorSize[0]);
                     float nextW = float.Parse(nextDoorSize[2]);
                     Vector2 v2 = Vector2.zero;
-                    bool b1 = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
+                    bool wallsCross = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
                         beginPointDtoThis.MyV2(), endPointDtoThis.MyV2(),
                         beginPointDtoNext.MyV2(), endPointDtoNext.MyV2(),
                         out v2);
                     //是向量值非商值 
-                    if (b1)
+                    if (wallsCross)
                     {
                         // When the two walls cross, the door is dropped only if one of the three
                         // angle tests is at most 90. When the walls do not cross, for example when
@@ -725,12 +725,12 @@ public class RenderLight : MonoBehaviour
                     float leftL = float.Parse(leftDoorSize[0]);
                     float leftW = float.Parse(leftDoorSize[2]);
                     Vector2 v2 = Vector2.zero;
-                    bool b1 = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
+                    bool wallsCross = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
     beginPointDtoThis.MyV2(), endPointDtoThis.MyV2(),
     beginPointDtoLeft.MyV2(), endPointDtoLeft.MyV2(),
     out v2);
                     //是向量值非商值 
-                    if (b1)
+                    if (wallsCross)
                     {
                         if (DrawRoomScript.drawRoomScript.shareMathD.Angle(v2,
                             beginPointDtoThis.MyV2(), beginPointDtoLeft.MyV2()) <= 90
@@ -773,12 +773,12 @@ public class RenderLight : MonoBehaviour
                     float nextL = float.Parse(nextDoorSize[0]);
                     float nextW = float.Parse(nextDoorSize[2]);
                     Vector2 v2 = Vector2.zero;
-                    bool b1 = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
+                    bool wallsCross = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
                             beginPointDtoThis.MyV2(), endPointDtoThis.MyV2(),
                             beginPointDtoNext1.MyV2(), endPointDtoNext1.MyV2(),
                             out v2);
                     //是向量值非商值 
-                    if (b1)
+                    if (wallsCross)
                     {
                         if (DrawRoomScript.drawRoomScript.shareMathD.Angle(v2,
                             beginPointDtoThis.MyV2(), beginPointDtoNext1.MyV2()) <= 90
@@ -861,12 +861,12 @@ public class RenderLight : MonoBehaviour
                     float nextL = float.Parse(nextDoorSize[0]);
                     float nextW = float.Parse(nextDoorSize[2]);
                     Vector2 v2 = Vector2.zero;
-                    bool b1 = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
+                    bool wallsCross = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
                         beginPointDtoThis.MyV2(), endPointDtoThis.MyV2(),
                         beginPointDtoNext.MyV2(), endPointDtoNext.MyV2(),
                         out v2);
                     //是向量值非商值 
-                    if (b1)
+                    if (wallsCross)
                     {
                         if (DrawRoomScript.drawRoomScript.shareMathD.Angle(v2,
                             beginPointDtoThis.MyV2(), beginPointDtoNext.MyV2()) <= 90
@@ -901,12 +901,12 @@ public class RenderLight : MonoBehaviour
                     float leftL = float.Parse(leftDoorSize[0]);
                     float leftW = float.Parse(leftDoorSize[2]);
                     Vector2 v2 = Vector2.zero;
-                    bool b1 = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
+                    bool wallsCross = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
                         beginPointDtoThis.MyV2(), endPointDtoThis.MyV2(),
                         beginPointDtoLeft.MyV2(), endPointDtoLeft.MyV2(),
                         out v2);
                     //是向量值非商值 
-                    if (b1)
+                    if (wallsCross)
                     {
                         if (DrawRoomScript.drawRoomScript.shareMathD.Angle(v2,
                             beginPointDtoThis.MyV2(), beginPointDtoLeft.MyV2()) <= 90
@@ -947,12 +947,12 @@ public class RenderLight : MonoBehaviour
                     float nextL = float.Parse(nextDoorSize[0]);
                     float nextW = float.Parse(nextDoorSize[2]);
                     Vector2 v2 = Vector2.zero;
-                    bool b1 = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
+                    bool wallsCross = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
                         beginPointDtoThis.MyV2(), endPointDtoThis.MyV2(),
                         beginPointDtoNext1.MyV2(), endPointDtoNext1.MyV2(),
                         out v2);
                     //是向量值非商值 
-                    if (b1)
+                    if (wallsCross)
                     {
                         if (DrawRoomScript.drawRoomScript.shareMathD.Angle(v2,
                             beginPointDtoThis.MyV2(), beginPointDtoNext1.MyV2()) <= 90
@@ -1696,19 +1696,19 @@ public class RenderLight : MonoBehaviour
                     && !DrawRoomScript.drawRoomScript.floorShiPinCategorys.Contains(pro.categoryID + string.Empty))
                 {
                     //离窗太近不创建
-                    bool kkkk = true;
+                    bool farFromWindows = true;
                     // No light is made within 300 of any window centre.
                     foreach (Vector2 winPoint in allWinPoint)
                     {
                         if (Vector2.Distance(winPoint, new Vector2(x, y)) < 300)
                         {
-                            kkkk = false;
+                            farFromWindows = false;
                             break;
                         }
                     }
                     //只创建吊灯位置
                     // 产品尺寸 小雨1平
-                    if (h < 1500 && kkkk)
+                    if (h < 1500 && farFromWindows)
                     {
                         // Footprints under 1 (thousandths squared) get a small light at 2200.
                         // Footprints over 1.5 get a 500 panel, brightness 6, set 100 below the
@@ -1995,13 +1995,13 @@ public class RenderLight : MonoBehaviour
                                     && info.myProSort != ProduceSortList.defaultDiaoDengID
                                     && info.myProSort != ProduceSortList.defaultXiDingDengID)
                                 {
-                                    Vector3 temp111 = new Vector3(tempOneV2.x / ShareMethods.exceptNum, 2.2f, tempOneV2.y / ShareMethods.exceptNum);
+                                    Vector3 probe = new Vector3(tempOneV2.x / ShareMethods.exceptNum, 2.2f, tempOneV2.y / ShareMethods.exceptNum);
                                     MeshCollider mesh = rayHit.transform.GetComponent<MeshCollider>();
                                     if (mesh != null)
                                     {
                                         GameObject hitObject = rayHit.transform.gameObject;
                                         Box3 tempBox3 = new Box3(new AAB3(mesh.bounds.min, mesh.bounds.max));
-                                        bool b = tempBox3.Contains(temp111);
+                                        bool b = tempBox3.Contains(probe);
                                         if (b)
                                         {
                                             canPlace = false;
