@@ -133,7 +133,7 @@ public partial class CHouse3D : MonoBehaviour
     private bool checkCurRoomhasWin()
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("checkCurRoomhasWin start", false);
-        bool bR = false;
+        bool hasWindow = false;
         RoomDto roomDto = null;
         foreach (RoomDto roomData in ShareMethods.currentProgramData.RoomList)
         {
@@ -160,18 +160,18 @@ public partial class CHouse3D : MonoBehaviour
             {
                 if (wallData == null || wallData.DeleteStatus == 1 || wallData.WallWindowList == null) continue;
                 // Only walls listed in the room count. A single non-deleted window is enough. The
-                // inner break leaves only the window loop, but bR stays true.
+                // inner break leaves only the window loop, but hasWindow stays true.
                 if (!roomDto.WallGUIDList.Contains(wallData.gUID)) continue;
                 foreach (RoomWallWindowDto wallWindowData in wallData.WallWindowList)
                 {
                     if (wallWindowData == null || wallWindowData.DeleteStatus == 1) continue;
-                    bR = true;
+                    hasWindow = true;
                     break;
                 }
             }
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("checkCurRoomhasWin end", false);
-        return bR;
+        return hasWindow;
     }
 
     /// <summary>
@@ -627,23 +627,23 @@ public partial class CHouse3D : MonoBehaviour
                 }
 
                 ShareMethods.shareMethods.AddLogStrMessage("SetLightGObj 333", false);
-                float angle1 = 0;
-                // In home mode roomDto is always null here, so the center and angle come from
+                float roomSize = 0;
+                // In home mode roomDto is always null here, so the center and size come from
                 // whatever GetRoomCenter returns for a null room.
-                var center1 = ShareMethods.GetRoomCenter(roomDto, out angle1);
+                var center1 = ShareMethods.GetRoomCenter(roomDto, out roomSize);
                 if (GlobalObject.lightRange != null && GlobalObject.lightRange.transform != null)
                 {
                     GlobalObject.lightRange.transform.localPosition = new Vector3(center1.x / ShareMethods.exceptNum, -0.01f, center1.y / ShareMethods.exceptNum);
                 }
-                // Worked example: if angle1 is 2000, then 2000 / 100 / 15 = 1.33, which truncates
-                // to 1; adding 1 and multiplying by 15 gives SunAngle = 30. The result is always a
-                // multiple of 15 and is at least 15 for non-negative angles.
-                float SunAngle = ((int)(angle1 / 100f / 15f) + 1) * 15;
+                // Worked example: if roomSize is 2000, then 2000 / 100 / 15 = 1.33, which truncates
+                // to 1; adding 1 and multiplying by 15 gives sunDistance = 30. The result is always a
+                // multiple of 15 and is at least 15 for non-negative sizes.
+                float sunDistance = ((int)(roomSize / ShareMethods.exceptNum / 15f) + 1) * 15;
                 if (ShareMethods.currentProgramData != null && ShareMethods.currentProgramData.sunDto != null)
                 {
-                    // The sun's x is moved from the room center by SunAngle scaled by exceptNum,
+                    // The sun's x is moved from the room center by sunDistance scaled by exceptNum,
                     // and y is kept. The result is stored as the text "x_y".
-                    ShareMethods.currentProgramData.sunDto.coordinate = (center1.x + SunAngle * ShareMethods.exceptNum) + "_" + center1.y;
+                    ShareMethods.currentProgramData.sunDto.coordinate = (center1.x + sunDistance * ShareMethods.exceptNum) + "_" + center1.y;
                 }
             }
             ShareMethods.shareMethods.AddLogStrMessage("SetLightGObj 444", false);
