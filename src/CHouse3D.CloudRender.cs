@@ -566,8 +566,7 @@ public partial class CHouse3D : MonoBehaviour
 
                     // The room is copied through a JSON round trip, so the RenderLight defaults
                     // below are written to the copy and not to the real room in RoomList.
-                    string jsonStr = JsonConvert.SerializeObject(copyRoomDtoData);
-                    RoomDto copyRoomDto = JsonConvert.DeserializeObject<RoomDto>(jsonStr);
+                    RoomDto copyRoomDto = JsonConvert.DeserializeObject<RoomDto>(JsonConvert.SerializeObject(copyRoomDtoData));
 
                     switch (curSelectRenderLightPackage)
                     {
@@ -679,8 +678,7 @@ public partial class CHouse3D : MonoBehaviour
                 // Point coordinates are divided by exceptNum to convert them to scene units.
                 // Points that cannot be found are skipped, so cornerPos can hold fewer points than
                 // PointGUIDList.
-                Vector2 vector = new Vector2((float)point.x / exceptNum, (float)point.y / exceptNum);
-                cornerPos.Add(vector);
+                cornerPos.Add(new Vector2((float)point.x / exceptNum, (float)point.y / exceptNum));
             }
 
             ShareMethods.shareMethods.AddLogStrMessage("SetLightGObj 777", false);

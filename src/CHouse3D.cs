@@ -37,8 +37,7 @@ public partial class CHouse3D : MonoBehaviour
         UndoRedoDisplayStatusData undoRedoDisplayStatusData = new UndoRedoDisplayStatusData();
         undoRedoDisplayStatusData.canUndo = false;
         undoRedoDisplayStatusData.canRedo = false;
-        string undoRedoDisplayStatusDataStr = JsonMapper.ToJson(undoRedoDisplayStatusData);
-        CSencesController.Instance.fnUndoOrRedoDisplayStatus(undoRedoDisplayStatusDataStr);
+        CSencesController.Instance.fnUndoOrRedoDisplayStatus(JsonMapper.ToJson(undoRedoDisplayStatusData));
         if (DrawWallSizeInfo.current != null && DrawWallSizeInfo.current.currentXNT != null)
         {
             DrawWallSizeInfo.current.setCurrentXNTNull();
@@ -572,8 +571,7 @@ public partial class CHouse3D : MonoBehaviour
             if (curRoomProductDto != null)
             {
                 ct.methodType = "finetuning_3DProduct";
-                string json = JsonMapper.ToJson(ct);
-                CUserInterface.userInterface.fnModifyProduce3D(json);
+                CUserInterface.userInterface.fnModifyProduce3D(JsonMapper.ToJson(ct));
             }
         }
         else if (DrawWallSizeInfo.current.currentObj != null
@@ -748,8 +746,7 @@ public partial class CHouse3D : MonoBehaviour
         // the right shifts the camera 0.5 to the left.
         Vector3 screenPos = new Vector3(fingerPos.x, 0, fingerPos.y) / ShareMethods.exceptNum;
         // 计算行走偏移量
-        Vector3 changeVector3 = (screenPos) - mouseLastPoint;
-        _3DCamera.transform.localPosition -= changeVector3;
+        _3DCamera.transform.localPosition -= screenPos - mouseLastPoint;
         mouseLastPoint = new Vector3(fingerPos.x, 0, fingerPos.y) / ShareMethods.exceptNum;
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyDragMove  end ");
     }

@@ -29,8 +29,7 @@ public class CheckCabinetCollider
             {
                 if (item != null)
                 {
-                    GameObject _3dGobj = ShareMethods.GetProduct3DGObj(item.gUID);
-                    set3DGobjDefTex(_3dGobj);
+                    set3DGobjDefTex(ShareMethods.GetProduct3DGObj(item.gUID));
                 }
             }
 
@@ -61,8 +60,7 @@ public class CheckCabinetCollider
             {
                 if (item != null)
                 {
-                    GameObject _3dGobj = ShareMethods.GetProduct3DGObj(item.gUID);
-                    set3DGobjHighlightTex(_3dGobj);
+                    set3DGobjHighlightTex(ShareMethods.GetProduct3DGObj(item.gUID));
                 }
             }
 
@@ -211,8 +209,7 @@ public class CheckCabinetCollider
                 // testing it against its own entry in the list.
                 if (hasBox3(curProGobj) && hasBox3(proGobj) && curPro.gUID != pro.gUID)
                 {
-                    bool result = Intersection.TestBox3Box3(ref curBox3, ref box3);
-                    if (result)
+                    if (Intersection.TestBox3Box3(ref curBox3, ref box3))
                     {
                         //有碰撞
                         Debug.Log("Intersection curPro =" + curPro.gUID + " _iPro = " + pro.gUID);
@@ -247,8 +244,7 @@ public class CheckCabinetCollider
                         continue;
                     }
                     Box3 box3B = getBox3By3DGobj(proBGobj);
-                    bool result = Intersection.TestBox3Box3(ref box3B, ref box3);
-                    if (result)
+                    if (Intersection.TestBox3Box3(ref box3B, ref box3))
                     {
                         //有碰撞
                         Debug.Log("Intersection _nPro =" + proB.gUID + " _iPro = " + pro.gUID);
@@ -280,8 +276,7 @@ public class CheckCabinetCollider
             // are not reset and re-highlighted.
             if (item != null && !collisionGUIDList.Contains(item.gUID))
             {
-                GameObject _3dGobj = ShareMethods.GetProduct3DGObj(item.gUID);
-                set3DGobjDefTex(_3dGobj);
+                set3DGobjDefTex(ShareMethods.GetProduct3DGObj(item.gUID));
             }
         }
         // The list is rebuilt from this pass's collisions only, so after this point it holds
@@ -501,8 +496,7 @@ public class CheckCabinetCollider
             // The box is built from the world-space bounds of the MeshCollider, so it is
             // axis-aligned and can be larger than a rotated cabinet.
             AAB3 aab3 = new AAB3(xnt.GetComponent<MeshCollider>().bounds.min, xnt.GetComponent<MeshCollider>().bounds.max);
-            Box3 box3 = new Box3(aab3);
-            return box3;
+            return new Box3(aab3);
         }
         // With no collider a default Box3 is returned, which callers leave untested (hasBox3).
         return new Box3();

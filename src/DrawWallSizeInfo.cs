@@ -183,8 +183,7 @@ public class DrawWallSizeInfo : MonoBehaviour
                     {
                         if (MarginInputParent.Find(jointType) != null)
                         {
-                            GameObject inputObj = MarginInputParent.Find(jointType).gameObject;
-                            inputObj.SetActive(false);
+                            MarginInputParent.Find(jointType).gameObject.SetActive(false);
                         }
                     }
                 }
@@ -1072,8 +1071,7 @@ public class DrawWallSizeInfo : MonoBehaviour
                         ShareMethods.shareMethods.AddLogStrMessage("on Tap Choose Begin cHouseLeve1Group!=null end");
 
                         ShareMethods.shareMethods.my3DDragArrow.openOrCloseDragArrow(true, currentObj, rpControll, null, cHouseLeve1Group);
-                        GameObject drawProductObj = ShareMethods.GetProductGObj(fur3D.myProGUID);
-                        DrawLineTo2D.current.currentDrawLine2DProductObj = drawProductObj;
+                        DrawLineTo2D.current.currentDrawLine2DProductObj = ShareMethods.GetProductGObj(fur3D.myProGUID);
                         //重新赋值drawline对象到最新的组的obj，用以2d画组
                     }
                     else
@@ -1147,8 +1145,7 @@ public class DrawWallSizeInfo : MonoBehaviour
                             {
                                 if (parentWall != null && !parentWall.name.Contains("WallMesh"))
                                 {
-                                    Transform parentWallTemp = parentWall.transform.Find("WallMesh_A");
-                                    parentWall = parentWallTemp.gameObject;
+                                    parentWall = parentWall.transform.Find("WallMesh_A").gameObject;
                                 }
                             }
 

@@ -2001,8 +2001,7 @@ public class RenderLight : MonoBehaviour
                                     {
                                         GameObject hitObject = rayHit.transform.gameObject;
                                         Box3 tempBox3 = new Box3(new AAB3(mesh.bounds.min, mesh.bounds.max));
-                                        bool b = tempBox3.Contains(probe);
-                                        if (b)
+                                        if (tempBox3.Contains(probe))
                                         {
                                             canPlace = false;
                                             break;
