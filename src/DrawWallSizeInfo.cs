@@ -153,7 +153,7 @@ public class DrawWallSizeInfo : MonoBehaviour
                         {
                             // A button is created the first time a type is shown, named after the
                             // type. Later frames find it by that name and reuse it.
-                            GameObject _marginInputPrefab = (GameObject)Instantiate(MarginInputPrefab, MarginInputParent);
+                            GameObject _marginInputPrefab = Instantiate(MarginInputPrefab, MarginInputParent);
                             _marginInputPrefab.name = jointType;
                             showUIInputText(_marginInputPrefab, v1, jointType, wallSizeLines[i].length);
                         }
