@@ -2119,17 +2119,17 @@ public class DrawWallSizeInfo : MonoBehaviour
                     float y1 = 0;
                     if (Direct == "left" || Direct == "right")
                     {
-                        // 0.017453292 converts degrees to radians. Wall thickness is turned into
+                        // Mathf.Deg2Rad converts degrees to radians. Wall thickness is turned into
                         // an offset along the ray: thickness/sin(angle) along x. For example,
                         // thickness 240 on a 90 degree wall gives x1 = 240. The sign assumes the
                         // wall line lies on one face of the wall.
-                        x1 = (float)tmpWall.thickness / Mathf.Sin(0.017453292f * wallAngle);
+                        x1 = (float)tmpWall.thickness / Mathf.Sin(Mathf.Deg2Rad * wallAngle);
                     }
                     else
                     {
                         // Same for up/down: thickness/cos(angle) along y. A wall at 0 degrees
                         // gives y1 equal to the thickness.
-                        y1 = (float)tmpWall.thickness / Mathf.Cos(0.017453292f * wallAngle);
+                        y1 = (float)tmpWall.thickness / Mathf.Cos(Mathf.Deg2Rad * wallAngle);
                     }
                     // When several walls cross the ray, the nearest one is used.
                     if (findIntersection == 1 && Vector2.Distance(centerV2, StartPos) < nearest)
