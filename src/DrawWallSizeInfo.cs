@@ -140,22 +140,22 @@ public class DrawWallSizeInfo : MonoBehaviour
                 if (wallSizeLines[i].isShow && wallSizeLines[i].showLabel)
                 {
                     // WorldToScreenPoint uses a bottom-left origin and GUI uses top-left, so the
-                    // label y is Screen.height minus v1.y.
-                    Vector3 v1 = GlobalObject.camera3D.WorldToScreenPoint(wallSizeLines[i].center);
+                    // label y is Screen.height minus screenPos.y.
+                    Vector3 screenPos = GlobalObject.camera3D.WorldToScreenPoint(wallSizeLines[i].center);
                     if (!string.IsNullOrEmpty(jointType))
                     {
                         if (MarginInputParent.Find(jointType) != null)
                         {
                             GameObject inputObj = MarginInputParent.Find(jointType).gameObject;
-                            showUIInputText(inputObj, v1, jointType, wallSizeLines[i].length);
+                            showUIInputText(inputObj, screenPos, jointType, wallSizeLines[i].length);
                         }
                         else
                         {
                             // A button is created the first time a type is shown, named after the
                             // type. Later frames find it by that name and reuse it.
-                            GameObject _marginInputPrefab = Instantiate(MarginInputPrefab, MarginInputParent);
-                            _marginInputPrefab.name = jointType;
-                            showUIInputText(_marginInputPrefab, v1, jointType, wallSizeLines[i].length);
+                            GameObject inputObj = Instantiate(MarginInputPrefab, MarginInputParent);
+                            inputObj.name = jointType;
+                            showUIInputText(inputObj, screenPos, jointType, wallSizeLines[i].length);
                         }
                     }
                     else
@@ -167,14 +167,14 @@ public class DrawWallSizeInfo : MonoBehaviour
                         displaylength *= 10;
                         // Four copies offset by one pixel diagonally form a white outline, and the
                         // black copy on top stays readable on any background.
-                        GUI.Label(new Rect(v1.x - labelWidth / 2 - 1, Screen.height - v1.y - labelHeight / 2 - 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));   //左上  
-                        GUI.Label(new Rect(v1.x - labelWidth / 2 + 1, Screen.height - v1.y - labelHeight / 2 + 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));   //右下  
-                        GUI.Label(new Rect(v1.x - labelWidth / 2 + 1, Screen.height - v1.y - labelHeight / 2 - 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));     //右上  
-                        GUI.Label(new Rect(v1.x - labelWidth / 2 - 1, Screen.height - v1.y - labelHeight / 2 + 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));
+                        GUI.Label(new Rect(screenPos.x - labelWidth / 2 - 1, Screen.height - screenPos.y - labelHeight / 2 - 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));   //左上  
+                        GUI.Label(new Rect(screenPos.x - labelWidth / 2 + 1, Screen.height - screenPos.y - labelHeight / 2 + 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));   //右下  
+                        GUI.Label(new Rect(screenPos.x - labelWidth / 2 + 1, Screen.height - screenPos.y - labelHeight / 2 - 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));     //右上  
+                        GUI.Label(new Rect(screenPos.x - labelWidth / 2 - 1, Screen.height - screenPos.y - labelHeight / 2 + 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));
                         // Each label group ends by setting the skin colour again, because the skin
                         // is shared and the colour stays in place across calls.
                         skin.label.normal.textColor = black;
-                        GUI.Label(new Rect(v1.x - labelWidth / 2, Screen.height - v1.y - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));
+                        GUI.Label(new Rect(screenPos.x - labelWidth / 2, Screen.height - screenPos.y - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));
                     }
                 }
                 else
@@ -386,10 +386,10 @@ public class DrawWallSizeInfo : MonoBehaviour
     /// Places the tappable distance label for one measuring line and wires it to the number input
     /// panel. It runs on every OnGUI pass while the line is shown.
     /// </summary>
-    private void showUIInputText(GameObject inputObj, Vector3 v1, string typestring, float value)
+    private void showUIInputText(GameObject inputObj, Vector3 screenPos, string typestring, float value)
     {
         inputObj.SetActive(true);
-        inputObj.transform.position = v1;
+        inputObj.transform.position = screenPos;
 
         int MaxValue = 100000;
         if (typestring == "up" || typestring == "down")
@@ -1916,17 +1916,17 @@ public class DrawWallSizeInfo : MonoBehaviour
                 // otherwise, so the lines sit just off that surface.
                 mousePos.y = t.CompareTag("Celling") ? mousePos.y - 0.1f : mousePos.y + 0.02f;
 
-                GameObject tmpTransform = null;
+                GameObject unrotated = null;
                 // Groups are measured along world axes. A temporary unrotated child of the same
                 // parent replaces the shared Transform, and it is destroyed once the ends are
                 // built.
                 if (tempIsGroup)
                 {
-                    tmpTransform = new GameObject();
-                    tmpTransform.transform.parent = tempTransform.parent;
-                    tmpTransform.transform.localPosition = tempTransform.localPosition;
-                    tmpTransform.transform.localEulerAngles = new Vector3(0, 0, 0);
-                    tempTransform = tmpTransform.transform;
+                    unrotated = new GameObject();
+                    unrotated.transform.parent = tempTransform.parent;
+                    unrotated.transform.localPosition = tempTransform.localPosition;
+                    unrotated.transform.localEulerAngles = new Vector3(0, 0, 0);
+                    tempTransform = unrotated.transform;
                 }
 
 
@@ -1978,9 +1978,9 @@ public class DrawWallSizeInfo : MonoBehaviour
                 left = new LineJoint(leftPos, new Vector3(left1.x, objHeight, left1.z), IsLeft);
                 right = new LineJoint(rightPos, new Vector3(right1.x, objHeight, right1.z), IsRight);
 
-                if (tmpTransform != null)
+                if (unrotated != null)
                 {
-                    Destroy(tmpTransform);
+                    Destroy(unrotated);
                 }
 
                 ShareMethods.shareMethods.AddLogStrMessage("refreshWallSize 4 222");
