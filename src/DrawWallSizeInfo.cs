@@ -446,7 +446,7 @@ public class DrawWallSizeInfo : MonoBehaviour
         // offset is the current gap minus the wanted gap, less 0.0001. For example, a gap of 1.2
         // with an input of 1.0 moves the object 0.1999 toward that side and leaves a gap of
         // 1.0001.
-        float offsetX = NowLength - InputLength - 0.0001f;
+        float offset = NowLength - InputLength - 0.0001f;
         if (currentObj != null && currentXNT != null)
         {
             // On a wall up/down are the gaps to ceiling and floor and left/right run along the
@@ -459,24 +459,24 @@ public class DrawWallSizeInfo : MonoBehaviour
                     // up/right move along +z/+x and down/left along -z/-x (on a wall the axes
                     // above), so each move shrinks the gap on its own side by offset. The heights
                     // move along y.
-                    currentObj.transform.position += upDir * offsetX;
+                    currentObj.transform.position += upDir * offset;
                     break;
                 case "down":
-                    currentObj.transform.position -= upDir * offsetX;
+                    currentObj.transform.position -= upDir * offset;
                     break;
                 case "left":
-                    currentObj.transform.position -= rightDir * offsetX;
+                    currentObj.transform.position -= rightDir * offset;
                     break;
                 case "right":
-                    currentObj.transform.position += rightDir * offsetX;
+                    currentObj.transform.position += rightDir * offset;
                     break;
                 case "HeightUp":
                     currentObj.transform.position = new Vector3(currentObj.transform.position.x,
-                        currentObj.transform.position.y + offsetX, currentObj.transform.position.z);
+                        currentObj.transform.position.y + offset, currentObj.transform.position.z);
                     break;
                 case "HeightDown":
                     currentObj.transform.position = new Vector3(currentObj.transform.position.x,
-                        currentObj.transform.position.y - offsetX, currentObj.transform.position.z);
+                        currentObj.transform.position.y - offset, currentObj.transform.position.z);
                     break;
                 default:
                     break;
