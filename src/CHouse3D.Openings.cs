@@ -509,21 +509,21 @@ public partial class CHouse3D : MonoBehaviour
                         {
                             if (tempDoor.wallGUID == _wall.gUID)
                             {
-                                Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempDoor.distanceFromStart);
-                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1);
+                                Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempDoor.distanceFromStart);
+                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint);
                             }
                             else if (tempDoor.backWallGUID == _wall.gUID)
                             {
-                                Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempDoor.backWallDistanceFromStart);
-                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1);
+                                Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempDoor.backWallDistanceFromStart);
+                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint);
                             }
                         }
                         else
                         {
-                            Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempDoor.distanceFromStart);
+                            Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempDoor.distanceFromStart);
                             // Outside ProviderVersion 2 the front distance is always used, reduced
                             // by lineWidth.
-                            myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1) - ShareMethods.lineWidth;
+                            myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint) - ShareMethods.lineWidth;
                         }
                         doorWinInWall.Add(myDoorWinInWall);
                     }
@@ -543,19 +543,19 @@ public partial class CHouse3D : MonoBehaviour
                         {
                             if (tempWin.wallGUID == _wall.gUID)
                             {
-                                Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempWin.distanceFromStart);
-                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1);
+                                Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempWin.distanceFromStart);
+                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint);
                             }
                             else if (tempWin.backWallGUID == _wall.gUID)
                             {
-                                Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempWin.backWallDistanceFromStart);
-                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1);
+                                Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempWin.backWallDistanceFromStart);
+                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint);
                             }
                         }
                         else
                         {
-                            Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempWin.distanceFromStart);
-                            myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1) - ShareMethods.lineWidth;
+                            Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempWin.distanceFromStart);
+                            myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint) - ShareMethods.lineWidth;
                         }
                         doorWinInWall.Add(myDoorWinInWall);
                     }
@@ -577,19 +577,19 @@ public partial class CHouse3D : MonoBehaviour
                         {
                             if (roomwallhole.wallGUID == _wall.gUID)
                             {
-                                Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, roomwallhole.distanceFromStart);
-                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1);
+                                Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, roomwallhole.distanceFromStart);
+                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint);
                             }
                             else if (roomwallhole.backWallGUID == _wall.gUID)
                             {
-                                Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, roomwallhole.backWallDistanceFromStart);
-                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1);
+                                Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, roomwallhole.backWallDistanceFromStart);
+                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint);
                             }
                         }
                         else
                         {
-                            Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, roomwallhole.distanceFromStart);
-                            myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1) - ShareMethods.lineWidth;
+                            Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, roomwallhole.distanceFromStart);
+                            myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint) - ShareMethods.lineWidth;
                         }
                         doorWinInWall.Add(myDoorWinInWall);
                     }
