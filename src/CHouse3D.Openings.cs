@@ -424,7 +424,7 @@ public partial class CHouse3D : MonoBehaviour
             string[] tempSplitSize = _doorWinInWall._myDoor.realSize.Split('_');
             length = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempSplitSize[0]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
             height = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempSplitSize[2]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
-            marginFloor = _doorWinInWall._myDoor.marginFloor / ShareMethods.exceptNum; ;
+            marginFloor = _doorWinInWall._myDoor.marginFloor / ShareMethods.exceptNum;
             guid = _doorWinInWall._myDoor.gUID;
         }
         else if (_doorWinInWall._myWin != null)
@@ -432,7 +432,7 @@ public partial class CHouse3D : MonoBehaviour
             string[] tempSplitSize = _doorWinInWall._myWin.realSize.Split('_');
             length = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempSplitSize[0]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
             height = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempSplitSize[2]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
-            marginFloor = _doorWinInWall._myWin.marginFloor / ShareMethods.exceptNum; ;
+            marginFloor = _doorWinInWall._myWin.marginFloor / ShareMethods.exceptNum;
             guid = _doorWinInWall._myWin.gUID;
         }
         else if (_doorWinInWall._myHole != null)
@@ -440,7 +440,7 @@ public partial class CHouse3D : MonoBehaviour
             string[] tempSplitSize = _doorWinInWall._myHole.realSize.Split('_');
             length = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempSplitSize[0]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
             height = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempSplitSize[2]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
-            marginFloor = _doorWinInWall._myHole.marginFloor / ShareMethods.exceptNum; ;
+            marginFloor = _doorWinInWall._myHole.marginFloor / ShareMethods.exceptNum;
             guid = _doorWinInWall._myHole.gUID;
         }
         else if (_doorWinInWall.doubleFaceAttachment != null)

@@ -1021,7 +1021,7 @@ public class RenderLight : MonoBehaviour
                             shareMathD.anglefromLine(theDoorWallBeginPoint.MyV2(), theDoorWallEndPoint.MyV2());
             // The glow is 200 smaller than the opening on both sides and is centred at half the
             // opening height.
-            doorNei.size = ((l - 200) + "_" + (w - 200)); ;
+            doorNei.size = ((l - 200) + "_" + (w - 200));
             doorNei.coordinate = light2.x + "_" + light2.y;
             doorNei.marginFloor = door.marginFloor * ShareMethods.currentProgramData.Scale + w / 2;
             doorNei.brightness = 2;
@@ -1033,7 +1033,7 @@ public class RenderLight : MonoBehaviour
             doorWai.productGUID = Guid.NewGuid().ToString();
             doorWai.angle = -DrawRoomScript.drawRoomScript.
                             shareMathD.anglefromLine(theDoorWallBeginPoint.MyV2(), theDoorWallEndPoint.MyV2()) + 180;
-            doorWai.size = ((l - 200) + "_" + (w - 200)); ;
+            doorWai.size = ((l - 200) + "_" + (w - 200));
             doorWai.coordinate = light1.x + "_" + light1.y;
             doorWai.marginFloor = door.marginFloor * ShareMethods.currentProgramData.Scale + w / 2;
             doorWai.brightness = 2;
@@ -1067,7 +1067,7 @@ public class RenderLight : MonoBehaviour
             doorNei.productGUID = hole.gUID;
             doorNei.angle = -DrawRoomScript.drawRoomScript.
                             shareMathD.anglefromLine(theDoorWallBeginPoint.MyV2(), theDoorWallEndPoint.MyV2());
-            doorNei.size = ((l - 200) + "_" + (w - 200)); ;
+            doorNei.size = ((l - 200) + "_" + (w - 200));
             doorNei.coordinate = light2.x + "_" + light2.y;
             doorNei.marginFloor = hole.marginFloor * ShareMethods.currentProgramData.Scale + w / 2;
             doorNei.brightness = 2;
@@ -1079,7 +1079,7 @@ public class RenderLight : MonoBehaviour
             doorWai.productGUID = hole.gUID;
             doorWai.angle = -DrawRoomScript.drawRoomScript.
                             shareMathD.anglefromLine(theDoorWallBeginPoint.MyV2(), theDoorWallEndPoint.MyV2()) + 180;
-            doorWai.size = ((l - 200) + "_" + (w - 200)); ;
+            doorWai.size = ((l - 200) + "_" + (w - 200));
             doorWai.coordinate = light1.x + "_" + light1.y;
             doorWai.marginFloor = hole.marginFloor * ShareMethods.currentProgramData.Scale + w / 2;
             doorWai.brightness = 2;
@@ -2019,18 +2019,18 @@ public class RenderLight : MonoBehaviour
                         // over 30 and 800 otherwise.
                         if (mainLight != null)
                         {
-                            ceilLightDto.brightness = 600; ;
+                            ceilLightDto.brightness = 600;
                         }
                         else
                         {
                             //==============造型墙算法==============
                             if (roomArea > 30)
                             {
-                                ceilLightDto.brightness = 2500; ;
+                                ceilLightDto.brightness = 2500;
                             }
                             else
                             {
-                                ceilLightDto.brightness = 800; ;
+                                ceilLightDto.brightness = 800;
                             }
                         }
 
