@@ -460,11 +460,11 @@ public class CheckCabinetCollider
                     {
                         // An outlined material goes back to the alpha shader if its saved alpha is
                         // below 1, otherwise to the opaque shader.
-                        float obAloha = _mat.GetFloat("_Alpha");
-                        if (obAloha < 1)
+                        float obAlpha = _mat.GetFloat("_Alpha");
+                        if (obAlpha < 1)
                         {
                             _mat.shader = Shader.Find("Custom/RotateUVs_Alpha");
-                            _mat.SetFloat("_Alpha", obAloha);
+                            _mat.SetFloat("_Alpha", obAlpha);
                         }
                         else
                         {
