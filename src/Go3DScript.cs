@@ -65,17 +65,17 @@ public class Go3DScript : MonoBehaviour {
         GlobalObject.houseAnchor.GetComponent<PinchRecognizer>().enabled = false;
 
        
-        GameObject _camera3DGameObject = DrawRoomScript.drawRoomScript.cHouse3D.gameObject;
-        foreach (TapRecognizer temp in _camera3DGameObject.GetComponents<TapRecognizer>()) {
+        GameObject cHouse3DObj = DrawRoomScript.drawRoomScript.cHouse3D.gameObject;
+        foreach (TapRecognizer temp in cHouse3DObj.GetComponents<TapRecognizer>()) {
             temp.enabled = true;
         }
-        foreach (DragRecognizer temp in _camera3DGameObject.GetComponents<DragRecognizer>()) {
+        foreach (DragRecognizer temp in cHouse3DObj.GetComponents<DragRecognizer>()) {
             temp.enabled = true;
         }
-        foreach (LongPressRecognizer temp in _camera3DGameObject.GetComponents<LongPressRecognizer>()) {
+        foreach (LongPressRecognizer temp in cHouse3DObj.GetComponents<LongPressRecognizer>()) {
             temp.enabled = true;
         }
-        foreach (PinchRecognizer temp in _camera3DGameObject.GetComponents<PinchRecognizer>()) {
+        foreach (PinchRecognizer temp in cHouse3DObj.GetComponents<PinchRecognizer>()) {
             temp.enabled = true;
         }
         ShareMethods.shareMethods.AddLogStrMessage("Go3DSetDefault  333" , false);
