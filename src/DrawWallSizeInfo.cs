@@ -140,22 +140,22 @@ public class DrawWallSizeInfo : MonoBehaviour
                 if (wallSizeLines[i].isShow && wallSizeLines[i].showLabel)
                 {
                     // WorldToScreenPoint uses a bottom-left origin and GUI uses top-left, so the
-                    // label y is Screen.height minus v1.y.
-                    Vector3 v1 = GlobalObject.camera3D.WorldToScreenPoint(wallSizeLines[i].center);
+                    // label y is Screen.height minus screenPos.y.
+                    Vector3 screenPos = GlobalObject.camera3D.WorldToScreenPoint(wallSizeLines[i].center);
                     if (!string.IsNullOrEmpty(jointType))
                     {
                         if (MarginInputParent.Find(jointType) != null)
                         {
                             GameObject inputObj = MarginInputParent.Find(jointType).gameObject;
-                            showUIInputText(inputObj, v1, jointType, wallSizeLines[i].length);
+                            showUIInputText(inputObj, screenPos, jointType, wallSizeLines[i].length);
                         }
                         else
                         {
                             // A button is created the first time a type is shown, named after the
                             // type. Later frames find it by that name and reuse it.
-                            GameObject _marginInputPrefab = (GameObject)Instantiate(MarginInputPrefab, MarginInputParent);
-                            _marginInputPrefab.name = jointType;
-                            showUIInputText(_marginInputPrefab, v1, jointType, wallSizeLines[i].length);
+                            GameObject inputObj = Instantiate(MarginInputPrefab, MarginInputParent);
+                            inputObj.name = jointType;
+                            showUIInputText(inputObj, screenPos, jointType, wallSizeLines[i].length);
                         }
                     }
                     else
@@ -167,14 +167,14 @@ public class DrawWallSizeInfo : MonoBehaviour
                         displaylength *= 10;
                         // Four copies offset by one pixel diagonally form a white outline, and the
                         // black copy on top stays readable on any background.
-                        GUI.Label(new Rect(v1.x - labelWidth / 2 - 1, Screen.height - v1.y - labelHeight / 2 - 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));   //左上  
-                        GUI.Label(new Rect(v1.x - labelWidth / 2 + 1, Screen.height - v1.y - labelHeight / 2 + 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));   //右下  
-                        GUI.Label(new Rect(v1.x - labelWidth / 2 + 1, Screen.height - v1.y - labelHeight / 2 - 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));     //右上  
-                        GUI.Label(new Rect(v1.x - labelWidth / 2 - 1, Screen.height - v1.y - labelHeight / 2 + 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));
+                        GUI.Label(new Rect(screenPos.x - labelWidth / 2 - 1, Screen.height - screenPos.y - labelHeight / 2 - 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));   //左上  
+                        GUI.Label(new Rect(screenPos.x - labelWidth / 2 + 1, Screen.height - screenPos.y - labelHeight / 2 + 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));   //右下  
+                        GUI.Label(new Rect(screenPos.x - labelWidth / 2 + 1, Screen.height - screenPos.y - labelHeight / 2 - 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));     //右上  
+                        GUI.Label(new Rect(screenPos.x - labelWidth / 2 - 1, Screen.height - screenPos.y - labelHeight / 2 + 1, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));
                         // Each label group ends by setting the skin colour again, because the skin
                         // is shared and the colour stays in place across calls.
                         skin.label.normal.textColor = black;
-                        GUI.Label(new Rect(v1.x - labelWidth / 2, Screen.height - v1.y - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));
+                        GUI.Label(new Rect(screenPos.x - labelWidth / 2, Screen.height - screenPos.y - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0} mm", displaylength));
                     }
                 }
                 else
@@ -183,8 +183,7 @@ public class DrawWallSizeInfo : MonoBehaviour
                     {
                         if (MarginInputParent.Find(jointType) != null)
                         {
-                            GameObject inputObj = MarginInputParent.Find(jointType).gameObject;
-                            inputObj.SetActive(false);
+                            MarginInputParent.Find(jointType).gameObject.SetActive(false);
                         }
                     }
                 }
@@ -387,10 +386,10 @@ public class DrawWallSizeInfo : MonoBehaviour
     /// Places the tappable distance label for one measuring line and wires it to the number input
     /// panel. It runs on every OnGUI pass while the line is shown.
     /// </summary>
-    private void showUIInputText(GameObject inputObj, Vector3 v1, string typestring, float value)
+    private void showUIInputText(GameObject inputObj, Vector3 screenPos, string typestring, float value)
     {
         inputObj.SetActive(true);
-        inputObj.transform.position = v1;
+        inputObj.transform.position = screenPos;
 
         int MaxValue = 100000;
         if (typestring == "up" || typestring == "down")
@@ -447,7 +446,7 @@ public class DrawWallSizeInfo : MonoBehaviour
         // offset is the current gap minus the wanted gap, less 0.0001. For example, a gap of 1.2
         // with an input of 1.0 moves the object 0.1999 toward that side and leaves a gap of
         // 1.0001.
-        float offsetX = NowLength - InputLength - 0.0001f;
+        float offset = NowLength - InputLength - 0.0001f;
         if (currentObj != null && currentXNT != null)
         {
             // On a wall up/down are the gaps to ceiling and floor and left/right run along the
@@ -460,24 +459,24 @@ public class DrawWallSizeInfo : MonoBehaviour
                     // up/right move along +z/+x and down/left along -z/-x (on a wall the axes
                     // above), so each move shrinks the gap on its own side by offset. The heights
                     // move along y.
-                    currentObj.transform.position += upDir * offsetX;
+                    currentObj.transform.position += upDir * offset;
                     break;
                 case "down":
-                    currentObj.transform.position -= upDir * offsetX;
+                    currentObj.transform.position -= upDir * offset;
                     break;
                 case "left":
-                    currentObj.transform.position -= rightDir * offsetX;
+                    currentObj.transform.position -= rightDir * offset;
                     break;
                 case "right":
-                    currentObj.transform.position += rightDir * offsetX;
+                    currentObj.transform.position += rightDir * offset;
                     break;
                 case "HeightUp":
                     currentObj.transform.position = new Vector3(currentObj.transform.position.x,
-                        currentObj.transform.position.y + offsetX, currentObj.transform.position.z);
+                        currentObj.transform.position.y + offset, currentObj.transform.position.z);
                     break;
                 case "HeightDown":
                     currentObj.transform.position = new Vector3(currentObj.transform.position.x,
-                        currentObj.transform.position.y - offsetX, currentObj.transform.position.z);
+                        currentObj.transform.position.y - offset, currentObj.transform.position.z);
                     break;
                 default:
                     break;
@@ -1072,8 +1071,7 @@ public class DrawWallSizeInfo : MonoBehaviour
                         ShareMethods.shareMethods.AddLogStrMessage("on Tap Choose Begin cHouseLeve1Group!=null end");
 
                         ShareMethods.shareMethods.my3DDragArrow.openOrCloseDragArrow(true, currentObj, rpControll, null, cHouseLeve1Group);
-                        GameObject drawProductObj = ShareMethods.GetProductGObj(fur3D.myProGUID);
-                        DrawLineTo2D.current.currentDrawLine2DProductObj = drawProductObj;
+                        DrawLineTo2D.current.currentDrawLine2DProductObj = ShareMethods.GetProductGObj(fur3D.myProGUID);
                         //重新赋值drawline对象到最新的组的obj，用以2d画组
                     }
                     else
@@ -1147,8 +1145,7 @@ public class DrawWallSizeInfo : MonoBehaviour
                             {
                                 if (parentWall != null && !parentWall.name.Contains("WallMesh"))
                                 {
-                                    Transform parentWallTemp = parentWall.transform.Find("WallMesh_A");
-                                    parentWall = parentWallTemp.gameObject;
+                                    parentWall = parentWall.transform.Find("WallMesh_A").gameObject;
                                 }
                             }
 
@@ -1919,17 +1916,17 @@ public class DrawWallSizeInfo : MonoBehaviour
                 // otherwise, so the lines sit just off that surface.
                 mousePos.y = t.CompareTag("Celling") ? mousePos.y - 0.1f : mousePos.y + 0.02f;
 
-                GameObject tmpTransform = null;
+                GameObject unrotated = null;
                 // Groups are measured along world axes. A temporary unrotated child of the same
                 // parent replaces the shared Transform, and it is destroyed once the ends are
                 // built.
                 if (tempIsGroup)
                 {
-                    tmpTransform = new GameObject();
-                    tmpTransform.transform.parent = tempTransform.parent;
-                    tmpTransform.transform.localPosition = tempTransform.localPosition;
-                    tmpTransform.transform.localEulerAngles = new Vector3(0, 0, 0);
-                    tempTransform = tmpTransform.transform;
+                    unrotated = new GameObject();
+                    unrotated.transform.parent = tempTransform.parent;
+                    unrotated.transform.localPosition = tempTransform.localPosition;
+                    unrotated.transform.localEulerAngles = new Vector3(0, 0, 0);
+                    tempTransform = unrotated.transform;
                 }
 
 
@@ -1981,9 +1978,9 @@ public class DrawWallSizeInfo : MonoBehaviour
                 left = new LineJoint(leftPos, new Vector3(left1.x, objHeight, left1.z), IsLeft);
                 right = new LineJoint(rightPos, new Vector3(right1.x, objHeight, right1.z), IsRight);
 
-                if (tmpTransform != null)
+                if (unrotated != null)
                 {
-                    Destroy(tmpTransform);
+                    Destroy(unrotated);
                 }
 
                 ShareMethods.shareMethods.AddLogStrMessage("refreshWallSize 4 222");
@@ -2122,17 +2119,17 @@ public class DrawWallSizeInfo : MonoBehaviour
                     float y1 = 0;
                     if (Direct == "left" || Direct == "right")
                     {
-                        // 0.017453292 converts degrees to radians. Wall thickness is turned into
+                        // Mathf.Deg2Rad converts degrees to radians. Wall thickness is turned into
                         // an offset along the ray: thickness/sin(angle) along x. For example,
                         // thickness 240 on a 90 degree wall gives x1 = 240. The sign assumes the
                         // wall line lies on one face of the wall.
-                        x1 = (float)tmpWall.thickness / Mathf.Sin(0.017453292f * wallAngle);
+                        x1 = (float)tmpWall.thickness / Mathf.Sin(Mathf.Deg2Rad * wallAngle);
                     }
                     else
                     {
                         // Same for up/down: thickness/cos(angle) along y. A wall at 0 degrees
                         // gives y1 equal to the thickness.
-                        y1 = (float)tmpWall.thickness / Mathf.Cos(0.017453292f * wallAngle);
+                        y1 = (float)tmpWall.thickness / Mathf.Cos(Mathf.Deg2Rad * wallAngle);
                     }
                     // When several walls cross the ray, the nearest one is used.
                     if (findIntersection == 1 && Vector2.Distance(centerV2, StartPos) < nearest)

@@ -369,17 +369,17 @@ public class RenderLight : MonoBehaviour
         //这部分自动生成灯光
         roomDto.sunDto.SunType = 0;
         //计算房间中心点
-        float height = 0;
-        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out height);
+        float roomSize = 0;
+        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out roomSize);
         GlobalObject.lightRange.transform.localPosition = new Vector3(
             centerV2.x / ShareMethods.exceptNum, -0.010f, centerV2.y / ShareMethods.exceptNum);
         float bor_temp = 0;
-        // The sun offset uses whichever is larger: the height from GetRoomCenter or the room
+        // The sun offset uses whichever is larger: the room size from GetRoomCenter or the room
         // height times exceptNum. The sun is then placed 1.5 times that value along +x from the
         // centre.
-        if (height > ShareMethods.returnRoomHeight(roomDto) * ShareMethods.exceptNum)
+        if (roomSize > ShareMethods.returnRoomHeight(roomDto) * ShareMethods.exceptNum)
         {
-            bor_temp = height;
+            bor_temp = roomSize;
         }
         else
         {
@@ -402,17 +402,17 @@ public class RenderLight : MonoBehaviour
                 if (beginPointDto != null && endPointDto != null
                     && beginPointDto.DeleteStatus == 0 && endPointDto.DeleteStatus == 0)
                 {
-                    Vector2 vector2point = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(beginPointDto.MyV2(), endPointDto.MyV2(),
+                    Vector2 winPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(beginPointDto.MyV2(), endPointDto.MyV2(),
                         (float)mainLight.distanceFromStart);
                     //vector2 转为vector3
-                    Vector3 v32 = new Vector3(vector2point.x, vector2point.y, 0);
-                    Vector3 v321 = new Vector3(centerV2.x + bor_temp + (bor_temp / 2), centerV2.y, 0);
-                    float distance2 = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), v321);
-                    float distance4 = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), v32);
+                    Vector3 winV3 = new Vector3(winPoint.x, winPoint.y, 0);
+                    Vector3 sunV3 = new Vector3(centerV2.x + bor_temp + (bor_temp / 2), centerV2.y, 0);
+                    float sunToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), sunV3);
+                    float winToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), winV3);
                     // Moves the point at the main window toward the centre by the difference
                     // between the window distance and the default sun distance. This places the
                     // sun on the main window's side.
-                    Vector3 temp = Vector3.MoveTowards(v32, new Vector3(centerV2.x, centerV2.y, 0), distance4 - distance2);
+                    Vector3 temp = Vector3.MoveTowards(winV3, new Vector3(centerV2.x, centerV2.y, 0), winToCenter - sunToCenter);
                     roomDto.sunDto.coordinate = temp.x.ToString() + "_" + temp.y.ToString();
                 }
             }
@@ -460,14 +460,14 @@ public class RenderLight : MonoBehaviour
                     float l = float.Parse(tempWalls[0]);
                     float w = float.Parse(tempWalls[2]);
 
-                    Vector2 vector2 = DrawRoomScript.drawRoomScript.
+                    Vector2 winPoint = DrawRoomScript.drawRoomScript.
                         shareMathD.GetPointByMarginSegmentBeginPointTo2D(
                             beginPointDto.MyV2(), endPointDto.MyV2(), (float)dto.distanceFromStart);
-                    allWinPoint.Add(vector2);
+                    allWinPoint.Add(winPoint);
                     //增加灯光
                     //（   ,的两端有2灯光
                     Vector2[] vectors = DrawRoomScript.drawRoomScript.shareMathD.
-                        getp(beginPointDto.MyV2(), vector2, 20f);
+                        getp(beginPointDto.MyV2(), winPoint, 20f);
                     Vector2 light1 = Vector2.zero;
                     Vector2 light2 = Vector2.zero;
                     if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(vectors[0], vectors[1]), allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(vectors[0], vectors[1]), allPointDic, allWallDic))
@@ -682,12 +682,12 @@ public class RenderLight : MonoBehaviour
                     float nextL = float.Parse(nextDoorSize[0]);
                     float nextW = float.Parse(nextDoorSize[2]);
                     Vector2 v2 = Vector2.zero;
-                    bool b1 = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
+                    bool wallsCross = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
                         beginPointDtoThis.MyV2(), endPointDtoThis.MyV2(),
                         beginPointDtoNext.MyV2(), endPointDtoNext.MyV2(),
                         out v2);
                     //是向量值非商值 
-                    if (b1)
+                    if (wallsCross)
                     {
                         // When the two walls cross, the door is dropped only if one of the three
                         // angle tests is at most 90. When the walls do not cross, for example when
@@ -725,12 +725,12 @@ public class RenderLight : MonoBehaviour
                     float leftL = float.Parse(leftDoorSize[0]);
                     float leftW = float.Parse(leftDoorSize[2]);
                     Vector2 v2 = Vector2.zero;
-                    bool b1 = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
+                    bool wallsCross = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
     beginPointDtoThis.MyV2(), endPointDtoThis.MyV2(),
     beginPointDtoLeft.MyV2(), endPointDtoLeft.MyV2(),
     out v2);
                     //是向量值非商值 
-                    if (b1)
+                    if (wallsCross)
                     {
                         if (DrawRoomScript.drawRoomScript.shareMathD.Angle(v2,
                             beginPointDtoThis.MyV2(), beginPointDtoLeft.MyV2()) <= 90
@@ -773,12 +773,12 @@ public class RenderLight : MonoBehaviour
                     float nextL = float.Parse(nextDoorSize[0]);
                     float nextW = float.Parse(nextDoorSize[2]);
                     Vector2 v2 = Vector2.zero;
-                    bool b1 = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
+                    bool wallsCross = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
                             beginPointDtoThis.MyV2(), endPointDtoThis.MyV2(),
                             beginPointDtoNext1.MyV2(), endPointDtoNext1.MyV2(),
                             out v2);
                     //是向量值非商值 
-                    if (b1)
+                    if (wallsCross)
                     {
                         if (DrawRoomScript.drawRoomScript.shareMathD.Angle(v2,
                             beginPointDtoThis.MyV2(), beginPointDtoNext1.MyV2()) <= 90
@@ -861,12 +861,12 @@ public class RenderLight : MonoBehaviour
                     float nextL = float.Parse(nextDoorSize[0]);
                     float nextW = float.Parse(nextDoorSize[2]);
                     Vector2 v2 = Vector2.zero;
-                    bool b1 = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
+                    bool wallsCross = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
                         beginPointDtoThis.MyV2(), endPointDtoThis.MyV2(),
                         beginPointDtoNext.MyV2(), endPointDtoNext.MyV2(),
                         out v2);
                     //是向量值非商值 
-                    if (b1)
+                    if (wallsCross)
                     {
                         if (DrawRoomScript.drawRoomScript.shareMathD.Angle(v2,
                             beginPointDtoThis.MyV2(), beginPointDtoNext.MyV2()) <= 90
@@ -901,12 +901,12 @@ public class RenderLight : MonoBehaviour
                     float leftL = float.Parse(leftDoorSize[0]);
                     float leftW = float.Parse(leftDoorSize[2]);
                     Vector2 v2 = Vector2.zero;
-                    bool b1 = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
+                    bool wallsCross = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
                         beginPointDtoThis.MyV2(), endPointDtoThis.MyV2(),
                         beginPointDtoLeft.MyV2(), endPointDtoLeft.MyV2(),
                         out v2);
                     //是向量值非商值 
-                    if (b1)
+                    if (wallsCross)
                     {
                         if (DrawRoomScript.drawRoomScript.shareMathD.Angle(v2,
                             beginPointDtoThis.MyV2(), beginPointDtoLeft.MyV2()) <= 90
@@ -947,12 +947,12 @@ public class RenderLight : MonoBehaviour
                     float nextL = float.Parse(nextDoorSize[0]);
                     float nextW = float.Parse(nextDoorSize[2]);
                     Vector2 v2 = Vector2.zero;
-                    bool b1 = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
+                    bool wallsCross = DrawRoomScript.drawRoomScript.shareMathD.GetCrossPoint(
                         beginPointDtoThis.MyV2(), endPointDtoThis.MyV2(),
                         beginPointDtoNext1.MyV2(), endPointDtoNext1.MyV2(),
                         out v2);
                     //是向量值非商值 
-                    if (b1)
+                    if (wallsCross)
                     {
                         if (DrawRoomScript.drawRoomScript.shareMathD.Angle(v2,
                             beginPointDtoThis.MyV2(), beginPointDtoNext1.MyV2()) <= 90
@@ -1021,7 +1021,7 @@ public class RenderLight : MonoBehaviour
                             shareMathD.anglefromLine(theDoorWallBeginPoint.MyV2(), theDoorWallEndPoint.MyV2());
             // The glow is 200 smaller than the opening on both sides and is centred at half the
             // opening height.
-            doorNei.size = ((l - 200) + "_" + (w - 200)); ;
+            doorNei.size = ((l - 200) + "_" + (w - 200));
             doorNei.coordinate = light2.x + "_" + light2.y;
             doorNei.marginFloor = door.marginFloor * ShareMethods.currentProgramData.Scale + w / 2;
             doorNei.brightness = 2;
@@ -1033,7 +1033,7 @@ public class RenderLight : MonoBehaviour
             doorWai.productGUID = Guid.NewGuid().ToString();
             doorWai.angle = -DrawRoomScript.drawRoomScript.
                             shareMathD.anglefromLine(theDoorWallBeginPoint.MyV2(), theDoorWallEndPoint.MyV2()) + 180;
-            doorWai.size = ((l - 200) + "_" + (w - 200)); ;
+            doorWai.size = ((l - 200) + "_" + (w - 200));
             doorWai.coordinate = light1.x + "_" + light1.y;
             doorWai.marginFloor = door.marginFloor * ShareMethods.currentProgramData.Scale + w / 2;
             doorWai.brightness = 2;
@@ -1067,7 +1067,7 @@ public class RenderLight : MonoBehaviour
             doorNei.productGUID = hole.gUID;
             doorNei.angle = -DrawRoomScript.drawRoomScript.
                             shareMathD.anglefromLine(theDoorWallBeginPoint.MyV2(), theDoorWallEndPoint.MyV2());
-            doorNei.size = ((l - 200) + "_" + (w - 200)); ;
+            doorNei.size = ((l - 200) + "_" + (w - 200));
             doorNei.coordinate = light2.x + "_" + light2.y;
             doorNei.marginFloor = hole.marginFloor * ShareMethods.currentProgramData.Scale + w / 2;
             doorNei.brightness = 2;
@@ -1079,7 +1079,7 @@ public class RenderLight : MonoBehaviour
             doorWai.productGUID = hole.gUID;
             doorWai.angle = -DrawRoomScript.drawRoomScript.
                             shareMathD.anglefromLine(theDoorWallBeginPoint.MyV2(), theDoorWallEndPoint.MyV2()) + 180;
-            doorWai.size = ((l - 200) + "_" + (w - 200)); ;
+            doorWai.size = ((l - 200) + "_" + (w - 200));
             doorWai.coordinate = light1.x + "_" + light1.y;
             doorWai.marginFloor = hole.marginFloor * ShareMethods.currentProgramData.Scale + w / 2;
             doorWai.brightness = 2;
@@ -1095,7 +1095,7 @@ public class RenderLight : MonoBehaviour
     /// </summary>
     static Vector2 getDoorWinHoelV2(RoomWallDoorDto _door, RoomWallWindowDto _win, RoomWallHoleDto _hole)
     {
-        Vector2 vector2 = Vector2.zero;
+        Vector2 center = Vector2.zero;
         string guid = null;
         float distance = 0;
         if (_door != null)
@@ -1129,12 +1129,12 @@ public class RenderLight : MonoBehaviour
                     endPointDto = allPointDic[wallDto.EndPointGUID];
                 if (beginPointDto != null && endPointDto != null)
                 {
-                    vector2 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(
+                    center = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(
                             beginPointDto.MyV2(), endPointDto.MyV2(), distance);
                 }
             }
         }
-        return vector2;
+        return center;
     }
     #endregion
 
@@ -1283,73 +1283,73 @@ public class RenderLight : MonoBehaviour
         }
         List<string> inPointList, inWallList;
         ShareMethods.shareMethods.clearInRoomPointAndWall(roomDto, out inPointList, out inWallList);
-        int i = 0, j = 0, num = 0;
+        int i = 0, j = 0, lineIndex = 0;
         List<RoomWallDto> wallDtos = ShareMethods.shareMethods.getCurrentRoomAllWallData(roomDto);
-        Vector2[][] vector2Linesones = new Vector2[wallDtos.Count][];
+        Vector2[][] wallLines = new Vector2[wallDtos.Count][];
         foreach (RoomWallDto wall in wallDtos)
         {
             Vector2 begin = allPointDic[wall.BeginPointGUID].MyV2();
             Vector2 end = allPointDic[wall.EndPointGUID].MyV2();
-            vector2Linesones[i] = new Vector2[] { begin, end };
+            wallLines[i] = new Vector2[] { begin, end };
             i++;
         }
-        List<Vector2> newWallGuis = new List<Vector2>();
-        List<Vector2[]> newVector2Lisetwoes = vector2Linesones.ToList();
+        List<Vector2> outline = new List<Vector2>();
+        List<Vector2[]> mergedLines = wallLines.ToList();
         foreach (string temp in inPointList)
         {
             if (allPointDic.ContainsKey(temp))
             {
                 RoomPointDto roomPoint = allPointDic[temp];
-                Vector2 tempV2 = roomPoint.MyV2();
-                Vector2[] vector2 = new Vector2[2];
-                foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                Vector2 corner = roomPoint.MyV2();
+                Vector2[] otherEnds = new Vector2[2];
+                foreach (Vector2[] line in mergedLines)
                 {
-                    if (tempTemp.Contains(tempV2))
+                    if (line.Contains(corner))
                     {
-                        if (tempTemp[0] != tempV2)
+                        if (line[0] != corner)
                         {
-                            vector2[0] = tempTemp[0];
+                            otherEnds[0] = line[0];
                         }
-                        else if (tempTemp[1] != tempV2)
+                        else if (line[1] != corner)
                         {
-                            vector2[1] = tempTemp[1];
+                            otherEnds[1] = line[1];
                         }
                     }
                 }
-                Vector2[] two = vector2.ToArray();
+                Vector2[] neighbours = otherEnds.ToArray();
                 // A corner stays in the grid only if its two neighbours are not collinear with it
                 // and the angle is over 1. Otherwise the two wall pieces through it are merged
                 // into one segment.
-                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(two[0], two[1], tempV2)
-                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(two[0], two[1], tempV2) > 1)
+                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(neighbours[0], neighbours[1], corner)
+                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(neighbours[0], neighbours[1], corner) > 1)
                 {
-                    newWallGuis.Add(tempV2);
+                    outline.Add(corner);
                 }
                 else
                 {
-                    List<Vector2[]> pressTwo = new List<Vector2[]>();
-                    foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                    List<Vector2[]> pieces = new List<Vector2[]>();
+                    foreach (Vector2[] line in mergedLines)
                     {
-                        if (tempTemp.Contains(tempV2))
+                        if (line.Contains(corner))
                         {
-                            if (tempTemp.Contains(two[0]) || tempTemp.Contains(two[1]))
+                            if (line.Contains(neighbours[0]) || line.Contains(neighbours[1]))
                             {
-                                pressTwo.Add(tempTemp);
+                                pieces.Add(line);
                             }
                         }
                     }
-                    foreach (Vector2[] temp2 in pressTwo)
+                    foreach (Vector2[] piece in pieces)
                     {
-                        newVector2Lisetwoes.Remove(temp2);
+                        mergedLines.Remove(piece);
                     }
-                    newVector2Lisetwoes.Add(new Vector2[] { two[0], two[1] });
+                    mergedLines.Add(new Vector2[] { neighbours[0], neighbours[1] });
                 }
             }
         }
-        vector2Linesones = newVector2Lisetwoes.ToArray();
+        wallLines = mergedLines.ToArray();
         List<float> X_coordinates = new List<float>();
         List<float> Z_coordinates = new List<float>();
-        foreach (Vector2 s in newWallGuis)
+        foreach (Vector2 s in outline)
         {
             if (!X_coordinates.Contains(s.x))
             {
@@ -1378,7 +1378,7 @@ public class RenderLight : MonoBehaviour
             i++;
         }
 
-        float areaNum = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(newWallGuis.ToArray()) / ShareMethods.exceptNum / ShareMethods.exceptNum + 0.01f;
+        float areaNum = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(outline.ToArray()) / ShareMethods.exceptNum / ShareMethods.exceptNum + 0.01f;
         int brightness = 0;
         if (areaNum <= 15)
         {
@@ -1410,16 +1410,16 @@ public class RenderLight : MonoBehaviour
                 tempLines.Add(new Vector2[] { vector[i][j + 1], vector[i + 1][j + 1] });
                 List<Vector2[]> moreDots = new List<Vector2[]>();
                 bool isAdd = true;
-                num = 0;
-                for (; num <= vector2Linesones.Length - 1; num++)
+                lineIndex = 0;
+                for (; lineIndex <= wallLines.Length - 1; lineIndex++)
                 {
                     //如果轮廓内线2点均在shangpin点内
-                    if (temp.Contains(vector2Linesones[num][0])
-                        && temp.Contains(vector2Linesones[num][1]))
+                    if (temp.Contains(wallLines[lineIndex][0])
+                        && temp.Contains(wallLines[lineIndex][1]))
                     {
                         //判断线是否是竖直的或水平的 是 则不继续
-                        if (vector2Linesones[num][0].x == vector2Linesones[num][1].x
-                            || vector2Linesones[num][0].y == vector2Linesones[num][1].y)
+                        if (wallLines[lineIndex][0].x == wallLines[lineIndex][1].x
+                            || wallLines[lineIndex][0].y == wallLines[lineIndex][1].y)
                         {
 
                         }
@@ -1429,7 +1429,7 @@ public class RenderLight : MonoBehaviour
                             float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]) / 2;
                             float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]) / 2;
                             //计算偏移 则此点设为灯光位置
-                            if (vector2Linesones[num].Contains(vector[i][j]))
+                            if (wallLines[lineIndex].Contains(vector[i][j]))
                             {
                                 //更换计算  因为方向发生变化 X a b  X Y 0 所以bor_temp*(1/2 变为垂直
                                 Vector2 v2 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2 + long_temp);
@@ -1454,31 +1454,31 @@ public class RenderLight : MonoBehaviour
                         // as cut, so it gets no full-size light.
                         List<Vector2> isSees = new List<Vector2>();
                         //遍历轮廓内线是否与轮廓线有碰 如果有碰则是否在房间线上 是则更换点位
-                        foreach (Vector2[] sone in tempLines)
+                        foreach (Vector2[] edge in tempLines)
                         {
-                            if (sone.Contains(vector2Linesones[num][0]) || sone.Contains(vector2Linesones[num][1]))
+                            if (edge.Contains(wallLines[lineIndex][0]) || edge.Contains(wallLines[lineIndex][1]))
                                 continue;
-                            Vector2 vector2intmp = new Vector2();
+                            Vector2 crossing = new Vector2();
                             int inter = DrawRoomScript.drawRoomScript.
                                     shareMathD.GetIntersections(
-                                     sone[0],
-                                     sone[1],
-                                     vector2Linesones[num][0],
-                                      vector2Linesones[num][1], out vector2intmp);
-                            if (inter == 1 && !isSees.Contains(vector2intmp))
+                                     edge[0],
+                                     edge[1],
+                                     wallLines[lineIndex][0],
+                                      wallLines[lineIndex][1], out crossing);
+                            if (inter == 1 && !isSees.Contains(crossing))
                             {
                                 bool isAddCen = true;
                                 foreach (Vector2 s in temp)
                                 {
                                     // The crossing is compared with the cell corners by normalized
                                     // direction, not by exact position.
-                                    if (s.normalized == vector2intmp.normalized)
+                                    if (s.normalized == crossing.normalized)
                                     {
                                         isAddCen = false;
                                     }
                                 }
                                 if (isAddCen)
-                                    isSees.Add(vector2intmp);
+                                    isSees.Add(crossing);
                             }
                         }
                         if (isSees.Count > 0)
@@ -1696,19 +1696,19 @@ public class RenderLight : MonoBehaviour
                     && !DrawRoomScript.drawRoomScript.floorShiPinCategorys.Contains(pro.categoryID + string.Empty))
                 {
                     //离窗太近不创建
-                    bool kkkk = true;
+                    bool farFromWindows = true;
                     // No light is made within 300 of any window centre.
                     foreach (Vector2 winPoint in allWinPoint)
                     {
                         if (Vector2.Distance(winPoint, new Vector2(x, y)) < 300)
                         {
-                            kkkk = false;
+                            farFromWindows = false;
                             break;
                         }
                     }
                     //只创建吊灯位置
                     // 产品尺寸 小雨1平
-                    if (h < 1500 && kkkk)
+                    if (h < 1500 && farFromWindows)
                     {
                         // Footprints under 1 (thousandths squared) get a small light at 2200.
                         // Footprints over 1.5 get a 500 panel, brightness 6, set 100 below the
@@ -1774,10 +1774,10 @@ public class RenderLight : MonoBehaviour
     #region 墙壁部分
     static void createWallLight_Home(RoomDto roomDto, Dictionary<string, List<RoomProductDto>> zaoXingQiang, RoomWallWindowDto mainLight, double roomArea)
     {
-        List<string> flag = new List<string>();
+        List<string> visitedWalls = new List<string>();
         foreach (string wallGuid in roomDto.WallGUIDList)
         {
-            if (flag.Contains(wallGuid))
+            if (visitedWalls.Contains(wallGuid))
                 continue;
             RoomWallDto wallDto = null;
             if (allWallDic.ContainsKey(wallGuid) == true)
@@ -1806,7 +1806,7 @@ public class RenderLight : MonoBehaviour
             }
             if (isSee)
                 continue;
-            flag.Add(wallGuid);
+            visitedWalls.Add(wallGuid);
             List<homeTempWall> homeTempWalls = new List<homeTempWall>();
             if (zaoXingQiang.ContainsKey(wallGuid))
             {
@@ -1995,14 +1995,13 @@ public class RenderLight : MonoBehaviour
                                     && info.myProSort != ProduceSortList.defaultDiaoDengID
                                     && info.myProSort != ProduceSortList.defaultXiDingDengID)
                                 {
-                                    Vector3 temp111 = new Vector3(tempOneV2.x / ShareMethods.exceptNum, 2.2f, tempOneV2.y / ShareMethods.exceptNum);
+                                    Vector3 probe = new Vector3(tempOneV2.x / ShareMethods.exceptNum, 2.2f, tempOneV2.y / ShareMethods.exceptNum);
                                     MeshCollider mesh = rayHit.transform.GetComponent<MeshCollider>();
                                     if (mesh != null)
                                     {
                                         GameObject hitObject = rayHit.transform.gameObject;
                                         Box3 tempBox3 = new Box3(new AAB3(mesh.bounds.min, mesh.bounds.max));
-                                        bool b = tempBox3.Contains(temp111);
-                                        if (b)
+                                        if (tempBox3.Contains(probe))
                                         {
                                             canPlace = false;
                                             break;
@@ -2020,18 +2019,18 @@ public class RenderLight : MonoBehaviour
                         // over 30 and 800 otherwise.
                         if (mainLight != null)
                         {
-                            ceilLightDto.brightness = 600; ;
+                            ceilLightDto.brightness = 600;
                         }
                         else
                         {
                             //==============造型墙算法==============
                             if (roomArea > 30)
                             {
-                                ceilLightDto.brightness = 2500; ;
+                                ceilLightDto.brightness = 2500;
                             }
                             else
                             {
-                                ceilLightDto.brightness = 800; ;
+                                ceilLightDto.brightness = 800;
                             }
                         }
 
@@ -2091,7 +2090,7 @@ public class RenderLight : MonoBehaviour
                     float h = float.Parse(tempWalls[1]);
                     float w = float.Parse(tempWalls[2]);
 
-                    Vector2 vector2 = DrawRoomScript.drawRoomScript.
+                    Vector2 winPoint = DrawRoomScript.drawRoomScript.
                         shareMathD.GetPointByMarginSegmentBeginPointTo2D(
                             beginPointDto.MyV2(), endPointDto.MyV2(), (float)dto.distanceFromStart);
                     //增加灯光
@@ -2100,7 +2099,7 @@ public class RenderLight : MonoBehaviour
                     if (h < 10)
                         tempMin = 10;
                     Vector2[] vectors = DrawRoomScript.drawRoomScript.shareMathD.
-                        getp(beginPointDto.MyV2(), vector2, tempMin);
+                        getp(beginPointDto.MyV2(), winPoint, tempMin);
                     Vector2 light1 = Vector2.zero;
                     Vector2 light2 = Vector2.zero;
                     if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(vectors[0], vectors[1]), allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(vectors[0], vectors[1]), allPointDic, allWallDic))
@@ -2157,14 +2156,14 @@ public class RenderLight : MonoBehaviour
         // Type 2 together with this rps file marks the SolriTia2 sun; the UI path reuses it.
         roomDto.sunDto.rpsFileName = "SolriTia2.rps";
         //计算房间中心点
-        float height = 0;
-        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out height);
+        float roomSize = 0;
+        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out roomSize);
         GlobalObject.lightRange.transform.localPosition = new Vector3(
             centerV2.x / ShareMethods.exceptNum, -0.010f, centerV2.y / ShareMethods.exceptNum);
         float bor_temp = 0;
-        if (height > ShareMethods.returnRoomHeight(roomDto) * ShareMethods.exceptNum)
+        if (roomSize > ShareMethods.returnRoomHeight(roomDto) * ShareMethods.exceptNum)
         {
-            bor_temp = height;
+            bor_temp = roomSize;
         }
         else
         {
@@ -2187,16 +2186,16 @@ public class RenderLight : MonoBehaviour
                 if (beginPointDto != null && endPointDto != null
                     && beginPointDto.DeleteStatus == 0 && endPointDto.DeleteStatus == 0)
                 {
-                    Vector2 vector2point = DrawRoomScript.drawRoomScript.shareMathD.
+                    Vector2 winPoint = DrawRoomScript.drawRoomScript.shareMathD.
                         GetPointByMarginSegmentBeginPointTo2D(
                         beginPointDto.MyV2(), endPointDto.MyV2(),
                         (float)mainLight.distanceFromStart);
                     //vector2 转为vector3
-                    Vector3 v32 = new Vector3(vector2point.x, vector2point.y, 0);
-                    Vector3 v321 = new Vector3(centerV2.x + bor_temp + (bor_temp / 2), centerV2.y, 0);
-                    float distance2 = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), v321);
-                    float distance4 = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), v32);
-                    Vector3 temp = Vector3.MoveTowards(v32, new Vector3(centerV2.x, centerV2.y, 0), distance4 - distance2);
+                    Vector3 winV3 = new Vector3(winPoint.x, winPoint.y, 0);
+                    Vector3 sunV3 = new Vector3(centerV2.x + bor_temp + (bor_temp / 2), centerV2.y, 0);
+                    float sunToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), sunV3);
+                    float winToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), winV3);
+                    Vector3 temp = Vector3.MoveTowards(winV3, new Vector3(centerV2.x, centerV2.y, 0), winToCenter - sunToCenter);
                     roomDto.sunDto.coordinate = temp.x.ToString() + "_" + temp.y.ToString();
                 }
             }
@@ -2233,7 +2232,7 @@ public class RenderLight : MonoBehaviour
         }
         List<string> inPointList, inWallList;
         ShareMethods.shareMethods.clearInRoomPointAndWall(roomDto, out inPointList, out inWallList);
-        int i = 0, j = 0, num = 0;
+        int i = 0, j = 0, lineIndex = 0;
         List<RoomWallDto> wallDtos = new List<RoomWallDto>();
         foreach (string guid in inWallList)
         {
@@ -2243,68 +2242,68 @@ public class RenderLight : MonoBehaviour
                 wallDtos.Add(wall);
             }
         }
-        Vector2[][] vector2Linesones = new Vector2[wallDtos.Count][];
+        Vector2[][] wallLines = new Vector2[wallDtos.Count][];
         foreach (RoomWallDto wall in wallDtos)
         {
             Vector2 begin = allPointDic[wall.BeginPointGUID].MyV2();
             Vector2 end = allPointDic[wall.EndPointGUID].MyV2();
-            vector2Linesones[i] = new Vector2[] { begin, end };
+            wallLines[i] = new Vector2[] { begin, end };
             i++;
         }
-        List<Vector2> newWallGuis = new List<Vector2>();
-        List<Vector2[]> newVector2Lisetwoes = vector2Linesones.ToList();
+        List<Vector2> outline = new List<Vector2>();
+        List<Vector2[]> mergedLines = wallLines.ToList();
         foreach (string temp in inPointList)
         {
             if (allPointDic.ContainsKey(temp))
             {
                 RoomPointDto roomPoint = allPointDic[temp];
-                Vector2 tempV2 = roomPoint.MyV2();
-                Vector2[] vector2 = new Vector2[2];
-                foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                Vector2 corner = roomPoint.MyV2();
+                Vector2[] otherEnds = new Vector2[2];
+                foreach (Vector2[] line in mergedLines)
                 {
-                    if (tempTemp.Contains(tempV2))
+                    if (line.Contains(corner))
                     {
-                        if (tempTemp[0] != tempV2)
+                        if (line[0] != corner)
                         {
-                            vector2[0] = tempTemp[0];
+                            otherEnds[0] = line[0];
                         }
-                        else if (tempTemp[1] != tempV2)
+                        else if (line[1] != corner)
                         {
-                            vector2[1] = tempTemp[1];
+                            otherEnds[1] = line[1];
                         }
                     }
                 }
-                Vector2[] two = vector2.ToArray();
-                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(two[0], two[1], tempV2)
-                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(two[0], two[1], tempV2) > 1)
+                Vector2[] neighbours = otherEnds.ToArray();
+                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(neighbours[0], neighbours[1], corner)
+                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(neighbours[0], neighbours[1], corner) > 1)
                 {
-                    newWallGuis.Add(tempV2);
+                    outline.Add(corner);
                 }
                 else
                 {
-                    List<Vector2[]> pressTwo = new List<Vector2[]>();
-                    foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                    List<Vector2[]> pieces = new List<Vector2[]>();
+                    foreach (Vector2[] line in mergedLines)
                     {
-                        if (tempTemp.Contains(tempV2))
+                        if (line.Contains(corner))
                         {
-                            if (tempTemp.Contains(two[0]) || tempTemp.Contains(two[1]))
+                            if (line.Contains(neighbours[0]) || line.Contains(neighbours[1]))
                             {
-                                pressTwo.Add(tempTemp);
+                                pieces.Add(line);
                             }
                         }
                     }
-                    foreach (Vector2[] temp2 in pressTwo)
+                    foreach (Vector2[] piece in pieces)
                     {
-                        newVector2Lisetwoes.Remove(temp2);
+                        mergedLines.Remove(piece);
                     }
-                    newVector2Lisetwoes.Add(new Vector2[] { two[0], two[1] });
+                    mergedLines.Add(new Vector2[] { neighbours[0], neighbours[1] });
                 }
             }
         }
-        vector2Linesones = newVector2Lisetwoes.ToArray();
+        wallLines = mergedLines.ToArray();
         List<float> X_coordinates = new List<float>();
         List<float> Z_coordinates = new List<float>();
-        foreach (Vector2 s in newWallGuis)
+        foreach (Vector2 s in outline)
         {
             // X and Y values within 1 of a value already kept are dropped, so the first value seen
             // wins. The snapping loop below moves wall end points onto these values so that the
@@ -2312,9 +2311,9 @@ public class RenderLight : MonoBehaviour
             if (!X_coordinates.Contains(s.x))
             {
                 bool isRong = true;
-                foreach (float tempTemp in X_coordinates)
+                foreach (float kept in X_coordinates)
                 {
-                    if (Mathf.Abs(tempTemp - s.x) < 1)
+                    if (Mathf.Abs(kept - s.x) < 1)
                     {
                         isRong = false;
                         break;
@@ -2326,9 +2325,9 @@ public class RenderLight : MonoBehaviour
             if (!Z_coordinates.Contains(s.y))
             {
                 bool isRong = true;
-                foreach (float tempTemp in Z_coordinates)
+                foreach (float kept in Z_coordinates)
                 {
-                    if (Mathf.Abs(tempTemp - s.y) < 1)
+                    if (Mathf.Abs(kept - s.y) < 1)
                     {
                         isRong = false;
                         break;
@@ -2342,25 +2341,25 @@ public class RenderLight : MonoBehaviour
         Z_coordinates.Sort((x, y) => { return x.CompareTo(y); });
         Vector2[][] vector = new Vector2[X_coordinates.Count][];
         //除去近线的点
-        for (int ki = 0; ki <= vector2Linesones.Length - 1; ki++)
+        for (int ki = 0; ki <= wallLines.Length - 1; ki++)
         {
             bool isx1 = true, isx2 = true, isz1 = true, isz2 = true;
             foreach (float temp in X_coordinates)
             {
                 if (isx1)
                 {
-                    if (Mathf.Abs(temp - vector2Linesones[ki][0].x) < 1)
+                    if (Mathf.Abs(temp - wallLines[ki][0].x) < 1)
                     {
-                        vector2Linesones[ki][0] = new Vector2(temp, vector2Linesones[ki][0].y);
+                        wallLines[ki][0] = new Vector2(temp, wallLines[ki][0].y);
                         isx1 = false;
 
                     }
                 }
                 if (isx2)
                 {
-                    if (Mathf.Abs(temp - vector2Linesones[ki][1].x) < 1)
+                    if (Mathf.Abs(temp - wallLines[ki][1].x) < 1)
                     {
-                        vector2Linesones[ki][1] = new Vector2(temp, vector2Linesones[ki][1].y);
+                        wallLines[ki][1] = new Vector2(temp, wallLines[ki][1].y);
                         isx2 = false;
                     }
                 }
@@ -2371,18 +2370,18 @@ public class RenderLight : MonoBehaviour
             {
                 if (isz1)
                 {
-                    if (Mathf.Abs(temp - vector2Linesones[ki][0].y) < 1)
+                    if (Mathf.Abs(temp - wallLines[ki][0].y) < 1)
                     {
-                        vector2Linesones[ki][0] = new Vector2(vector2Linesones[ki][0].x, temp);
+                        wallLines[ki][0] = new Vector2(wallLines[ki][0].x, temp);
                         isz1 = false;
 
                     }
                 }
                 if (isz2)
                 {
-                    if (Mathf.Abs(temp - vector2Linesones[ki][1].y) < 1)
+                    if (Mathf.Abs(temp - wallLines[ki][1].y) < 1)
                     {
-                        vector2Linesones[ki][1] = new Vector2(vector2Linesones[ki][1].x, temp);
+                        wallLines[ki][1] = new Vector2(wallLines[ki][1].x, temp);
                         isz2 = false;
                     }
                 }
@@ -2424,16 +2423,16 @@ public class RenderLight : MonoBehaviour
                 tempLines.Add(new Vector2[] { vector[i][j + 1], vector[i + 1][j + 1] });
                 List<Vector2[]> moreDots = new List<Vector2[]>();
                 bool isAdd = true;
-                num = 0;
-                for (; num <= vector2Linesones.Length - 1; num++)
+                lineIndex = 0;
+                for (; lineIndex <= wallLines.Length - 1; lineIndex++)
                 {
                     //如果轮廓内线2点均在shangpin点内
-                    if (temp.Contains(vector2Linesones[num][0])
-                        && temp.Contains(vector2Linesones[num][1]))
+                    if (temp.Contains(wallLines[lineIndex][0])
+                        && temp.Contains(wallLines[lineIndex][1]))
                     {
                         //判断线是否是竖直的或水平的 是 则不继续
-                        if (vector2Linesones[num][0].x == vector2Linesones[num][1].x
-                            || vector2Linesones[num][0].y == vector2Linesones[num][1].y)
+                        if (wallLines[lineIndex][0].x == wallLines[lineIndex][1].x
+                            || wallLines[lineIndex][0].y == wallLines[lineIndex][1].y)
                         {
 
                         }
@@ -2443,7 +2442,7 @@ public class RenderLight : MonoBehaviour
                             float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]) / 2;
                             float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]) / 2;
                             //计算偏移 则此点设为灯光位置
-                            if (vector2Linesones[num].Contains(vector[i][j]))
+                            if (wallLines[lineIndex].Contains(vector[i][j]))
                             {
                                 //更换计算  因为方向发生变化 X a b  X Y 0 所以bor_temp*(1/2 变为垂直
                                 Vector2 v2 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2 + long_temp);
@@ -2453,11 +2452,11 @@ public class RenderLight : MonoBehaviour
                                 // both.
                                 if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v2, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v2, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_SolriTia2(roomDto,v2, long_temp, bor_temp, maxfloor,newWallGuis);
+                                    calculationCeilLight_SolriTia2(roomDto,v2, long_temp, bor_temp, maxfloor,outline);
                                 }
                                 else if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v3, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v3, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, newWallGuis);
+                                    calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, outline);
                                 }
 
                             }
@@ -2467,11 +2466,11 @@ public class RenderLight : MonoBehaviour
                                 Vector2 v3 = new Vector2(vector[i][j].x + bor_temp / 2 + bor_temp, vector[i][j].y + long_temp / 2 + long_temp);
                                 if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v1, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v1, allPointDic, allWallDic))
                                 {
-                                    List<LightDto> dil1 = calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, newWallGuis);
+                                    List<LightDto> dil1 = calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, outline);
                                 }
                                 else if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v3, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v3, allPointDic, allWallDic))
                                 {
-                                    List<LightDto> dil3 = calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, newWallGuis);
+                                    List<LightDto> dil3 = calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, outline);
                                 }
 
                             }
@@ -2483,29 +2482,29 @@ public class RenderLight : MonoBehaviour
                     {
                         List<Vector2> isSees = new List<Vector2>();
                         //遍历轮廓内线是否与轮廓线有碰 如果有碰则是否在房间线上 是则更换点位
-                        foreach (Vector2[] sone in tempLines)
+                        foreach (Vector2[] edge in tempLines)
                         {
-                            if (sone.Contains(vector2Linesones[num][0]) || sone.Contains(vector2Linesones[num][1]))
+                            if (edge.Contains(wallLines[lineIndex][0]) || edge.Contains(wallLines[lineIndex][1]))
                                 continue;
-                            Vector2 vector2intmp = new Vector2();
+                            Vector2 crossing = new Vector2();
                             int inter = DrawRoomScript.drawRoomScript.
                                     shareMathD.GetIntersections(
-                                     sone[0],
-                                     sone[1],
-                                     vector2Linesones[num][0],
-                                      vector2Linesones[num][1], out vector2intmp);
-                            if (inter == 1 && !isSees.Contains(vector2intmp))
+                                     edge[0],
+                                     edge[1],
+                                     wallLines[lineIndex][0],
+                                      wallLines[lineIndex][1], out crossing);
+                            if (inter == 1 && !isSees.Contains(crossing))
                             {
                                 bool isAddCen = true;
                                 foreach (Vector2 s in temp)
                                 {
-                                    if (s.normalized == vector2intmp.normalized)
+                                    if (s.normalized == crossing.normalized)
                                     {
                                         isAddCen = false;
                                     }
                                 }
                                 if (isAddCen)
-                                    isSees.Add(vector2intmp);
+                                    isSees.Add(crossing);
                             }
                         }
                         if (isSees.Count > 0)
@@ -2523,7 +2522,7 @@ public class RenderLight : MonoBehaviour
                     float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]);
                     float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]);
                     Vector2 v1 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2);
-                    region.lights = calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, newWallGuis);
+                    region.lights = calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, outline);
                     // A null return, which happens only for negative spans, would throw here.
                     if (region.lights.Count>0)
                     {
@@ -2591,7 +2590,7 @@ public class RenderLight : MonoBehaviour
                     float long_temp = Vector2.Distance(new Vector2(0, v12.y), new Vector2(0, v22.y));
                     float bor_temp = Vector2.Distance(new Vector2(v12.x, 0), new Vector2(v22.x, 0));
                     Vector2 v3 = new Vector2(v12.x + bor_temp / 2, v12.y + long_temp / 2);
-                    region1.lights = calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, newWallGuis);
+                    region1.lights = calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, outline);
                     regions.RemoveAt(j);
                     regions.RemoveAt(i);
                     regions.Add(region1);
@@ -2712,8 +2711,8 @@ public class RenderLight : MonoBehaviour
             roomDto.addLightList = new List<LightDto>();
         }
         roomDto.addLightList.Clear();
-        float height = 0;
-        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out height);
+        float roomSize = 0;
+        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out roomSize);
         float maxLength = 0, maxWidth = 0;
         ShareMethods.GetRoomMaxLengthAndWidth(roomDto, out maxLength, out maxWidth);
         int roomHeight = Mathf.CeilToInt(ShareMethods.returnRoomHeight(roomDto) * 1000);
@@ -3382,13 +3381,13 @@ public class RenderLight : MonoBehaviour
             sunDto.b = 231;
             sunDto.isAutoSet = true;
             //计算房间中心点
-            float height = 0;
-            Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out height);
+            float roomSize = 0;
+            Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out roomSize);
             GlobalObject.lightRange.transform.localPosition = new Vector3(
                 centerV2.x / ShareMethods.exceptNum, -0.010f, centerV2.y / ShareMethods.exceptNum);
             // This rounds up to the next multiple of 15, and an exact multiple still moves up one
             // step. Example: 20 gives 30, and 30 gives 45.
-            float sunDistance = ((int)(height / ShareMethods.exceptNum / 15f) + 1) * 15;
+            float sunDistance = ((int)(roomSize / ShareMethods.exceptNum / 15f) + 1) * 15;
             sunDto.coordinate = (centerV2.x + sunDistance * ShareMethods.exceptNum) + "_" + centerV2.y;
         }
         else
@@ -3476,13 +3475,13 @@ public class RenderLight : MonoBehaviour
         roomDto.sunDto.isAutoSet = true;
         roomDto.sunDto.SunType = 0;
         //计算房间中心点
-        float height = 0;
-        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out height);
+        float roomSize = 0;
+        Vector2 centerV2 = ShareMethods.GetRoomCenter(roomDto, out roomSize);
         GlobalObject.lightRange.transform.localPosition = new Vector3(
             centerV2.x / ShareMethods.exceptNum, -0.010f, centerV2.y / ShareMethods.exceptNum);
         // This uses the same rounding as the UI sun: the distance to the room centre, in exceptNum
         // units, is rounded up to the next multiple of 15.
-        float sunDistance = ((int)(height / ShareMethods.exceptNum / 15f) + 1) * 15;
+        float sunDistance = ((int)(roomSize / ShareMethods.exceptNum / 15f) + 1) * 15;
         roomDto.sunDto.coordinate = (centerV2.x + sunDistance * ShareMethods.exceptNum) + "_" + centerV2.y;
         if (mainLight != null)
         {
@@ -3500,12 +3499,12 @@ public class RenderLight : MonoBehaviour
                 if (beginPointDto != null && endPointDto != null
                     && beginPointDto.DeleteStatus == 0 && endPointDto.DeleteStatus == 0)
                 {
-                    Vector2 vector2point = DrawRoomScript.drawRoomScript.shareMathD.
+                    Vector2 winPoint = DrawRoomScript.drawRoomScript.shareMathD.
                         GetPointByMarginSegmentBeginPointTo2D(
                         beginPointDto.MyV2(), endPointDto.MyV2(),
                         (float)mainLight.distanceFromStart);
                     //太阳放在主窗方向
-                    Vector3 winV3 = new Vector3(vector2point.x, vector2point.y, 0);
+                    Vector3 winV3 = new Vector3(winPoint.x, winPoint.y, 0);
                     Vector3 sunV3 = new Vector3(centerV2.x + sunDistance * ShareMethods.exceptNum, centerV2.y, 0);
                     float sunToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), sunV3);
                     float winToCenter = Vector3.Distance(new Vector3(centerV2.x, centerV2.y, 0), winV3);
@@ -3562,14 +3561,14 @@ public class RenderLight : MonoBehaviour
                     float h = float.Parse(tempWalls[1]);
                     float w = float.Parse(tempWalls[2]);
 
-                    Vector2 vector2 = DrawRoomScript.drawRoomScript.
+                    Vector2 winPoint = DrawRoomScript.drawRoomScript.
                         shareMathD.GetPointByMarginSegmentBeginPointTo2D(
                             beginPointDto.MyV2(), endPointDto.MyV2(), (float)dto.distanceFromStart);
                     float tempMin = h / 10;
                     if (h < 10)
                         tempMin = 10;
                     Vector2[] vectors = DrawRoomScript.drawRoomScript.shareMathD.
-                        getp(beginPointDto.MyV2(), vector2, tempMin);
+                        getp(beginPointDto.MyV2(), winPoint, tempMin);
                     Vector2 light1 = Vector2.zero;
                     Vector2 light2 = Vector2.zero;
                     if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(vectors[0], vectors[1]), allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(vectors[0], vectors[1]), allPointDic, allWallDic))
@@ -3655,7 +3654,7 @@ public class RenderLight : MonoBehaviour
         }
         List<string> inPointList, inWallList;
         ShareMethods.shareMethods.clearInRoomPointAndWall(roomDto, out inPointList, out inWallList);
-        int i = 0, j = 0, num = 0;
+        int i = 0, j = 0, lineIndex = 0;
         List<RoomWallDto> wallDtos = new List<RoomWallDto>();
         foreach (string guid in inWallList)
         {
@@ -3665,73 +3664,73 @@ public class RenderLight : MonoBehaviour
                 wallDtos.Add(wall);
             }
         }
-        Vector2[][] vector2Linesones = new Vector2[wallDtos.Count][];
+        Vector2[][] wallLines = new Vector2[wallDtos.Count][];
         foreach (RoomWallDto wall in wallDtos)
         {
             Vector2 begin = allPointDic[wall.BeginPointGUID].MyV2();
             Vector2 end = allPointDic[wall.EndPointGUID].MyV2();
-            vector2Linesones[i] = new Vector2[] { begin, end };
+            wallLines[i] = new Vector2[] { begin, end };
             i++;
         }
-        List<Vector2> newWallGuis = new List<Vector2>();
-        List<Vector2[]> newVector2Lisetwoes = vector2Linesones.ToList();
+        List<Vector2> outline = new List<Vector2>();
+        List<Vector2[]> mergedLines = wallLines.ToList();
         foreach (string temp in inPointList)
         {
             if (allPointDic.ContainsKey(temp))
             {
                 RoomPointDto roomPoint = allPointDic[temp];
-                Vector2 tempV2 = roomPoint.MyV2();
-                Vector2[] vector2 = new Vector2[2];
-                foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                Vector2 corner = roomPoint.MyV2();
+                Vector2[] otherEnds = new Vector2[2];
+                foreach (Vector2[] line in mergedLines)
                 {
-                    if (tempTemp.Contains(tempV2))
+                    if (line.Contains(corner))
                     {
-                        if (tempTemp[0] != tempV2)
+                        if (line[0] != corner)
                         {
-                            vector2[0] = tempTemp[0];
+                            otherEnds[0] = line[0];
                         }
-                        else if (tempTemp[1] != tempV2)
+                        else if (line[1] != corner)
                         {
-                            vector2[1] = tempTemp[1];
+                            otherEnds[1] = line[1];
                         }
                     }
                 }
-                Vector2[] two = vector2.ToArray();
-                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(two[0], two[1], tempV2)
-                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(two[0], two[1], tempV2) > 1)
+                Vector2[] neighbours = otherEnds.ToArray();
+                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(neighbours[0], neighbours[1], corner)
+                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(neighbours[0], neighbours[1], corner) > 1)
                 {
-                    newWallGuis.Add(tempV2);
+                    outline.Add(corner);
                 }
                 else
                 {
-                    List<Vector2[]> pressTwo = new List<Vector2[]>();
-                    foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                    List<Vector2[]> pieces = new List<Vector2[]>();
+                    foreach (Vector2[] line in mergedLines)
                     {
-                        if (tempTemp.Contains(tempV2))
+                        if (line.Contains(corner))
                         {
-                            if (tempTemp.Contains(two[0]) || tempTemp.Contains(two[1]))
+                            if (line.Contains(neighbours[0]) || line.Contains(neighbours[1]))
                             {
-                                pressTwo.Add(tempTemp);
+                                pieces.Add(line);
                             }
                         }
                     }
-                    foreach (Vector2[] temp2 in pressTwo)
+                    foreach (Vector2[] piece in pieces)
                     {
-                        newVector2Lisetwoes.Remove(temp2);
+                        mergedLines.Remove(piece);
                     }
-                    newVector2Lisetwoes.Add(new Vector2[] { two[0], two[1] });
+                    mergedLines.Add(new Vector2[] { neighbours[0], neighbours[1] });
                 }
             }
         }
-        vector2Linesones = newVector2Lisetwoes.ToArray();
+        wallLines = mergedLines.ToArray();
         //斜线上补充与轮廓点对齐的交点
         List<Vector2> crossDots = new List<Vector2>();
-        List<Vector2[]> crossLines = vector2Linesones.ToList();
-        foreach (Vector2[] line in vector2Linesones)
+        List<Vector2[]> crossLines = wallLines.ToList();
+        foreach (Vector2[] line in wallLines)
         {
             if (line[0].x == line[1].x || line[0].y == line[1].y)
                 continue;
-            foreach (Vector2 dot in newWallGuis)
+            foreach (Vector2 dot in outline)
             {
                 float xmin, xmax, ymin, ymax;
                 if (line[0].x > line[1].x)
@@ -3779,19 +3778,19 @@ public class RenderLight : MonoBehaviour
         // slanted walls stay as they are.
         if (crossDots.Count < 10)
         {
-            newWallGuis.AddRange(crossDots);
-            vector2Linesones = crossLines.ToArray();
+            outline.AddRange(crossDots);
+            wallLines = crossLines.ToArray();
         }
         List<float> X_coordinates = new List<float>();
         List<float> Z_coordinates = new List<float>();
-        foreach (Vector2 s in newWallGuis)
+        foreach (Vector2 s in outline)
         {
             if (!X_coordinates.Contains(s.x))
             {
                 bool isRong = true;
-                foreach (float tempTemp in X_coordinates)
+                foreach (float kept in X_coordinates)
                 {
-                    if (Mathf.Abs(tempTemp - s.x) < 1)
+                    if (Mathf.Abs(kept - s.x) < 1)
                     {
                         isRong = false;
                         break;
@@ -3803,9 +3802,9 @@ public class RenderLight : MonoBehaviour
             if (!Z_coordinates.Contains(s.y))
             {
                 bool isRong = true;
-                foreach (float tempTemp in Z_coordinates)
+                foreach (float kept in Z_coordinates)
                 {
-                    if (Mathf.Abs(tempTemp - s.y) < 1)
+                    if (Mathf.Abs(kept - s.y) < 1)
                     {
                         isRong = false;
                         break;
@@ -3819,19 +3818,19 @@ public class RenderLight : MonoBehaviour
         Z_coordinates.Sort((x, y) => { return x.CompareTo(y); });
         Vector2[][] vector = new Vector2[X_coordinates.Count][];
         //除去近线的点
-        for (int ki = 0; ki <= vector2Linesones.Length - 1; ki++)
+        for (int ki = 0; ki <= wallLines.Length - 1; ki++)
         {
             bool isx1 = true, isx2 = true, isz1 = true, isz2 = true;
             foreach (float temp in X_coordinates)
             {
-                if (isx1 && Mathf.Abs(temp - vector2Linesones[ki][0].x) < 1)
+                if (isx1 && Mathf.Abs(temp - wallLines[ki][0].x) < 1)
                 {
-                    vector2Linesones[ki][0] = new Vector2(temp, vector2Linesones[ki][0].y);
+                    wallLines[ki][0] = new Vector2(temp, wallLines[ki][0].y);
                     isx1 = false;
                 }
-                if (isx2 && Mathf.Abs(temp - vector2Linesones[ki][1].x) < 1)
+                if (isx2 && Mathf.Abs(temp - wallLines[ki][1].x) < 1)
                 {
-                    vector2Linesones[ki][1] = new Vector2(temp, vector2Linesones[ki][1].y);
+                    wallLines[ki][1] = new Vector2(temp, wallLines[ki][1].y);
                     isx2 = false;
                 }
                 if (!isx1 && !isx2)
@@ -3839,14 +3838,14 @@ public class RenderLight : MonoBehaviour
             }
             foreach (float temp in Z_coordinates)
             {
-                if (isz1 && Mathf.Abs(temp - vector2Linesones[ki][0].y) < 1)
+                if (isz1 && Mathf.Abs(temp - wallLines[ki][0].y) < 1)
                 {
-                    vector2Linesones[ki][0] = new Vector2(vector2Linesones[ki][0].x, temp);
+                    wallLines[ki][0] = new Vector2(wallLines[ki][0].x, temp);
                     isz1 = false;
                 }
-                if (isz2 && Mathf.Abs(temp - vector2Linesones[ki][1].y) < 1)
+                if (isz2 && Mathf.Abs(temp - wallLines[ki][1].y) < 1)
                 {
-                    vector2Linesones[ki][1] = new Vector2(vector2Linesones[ki][1].x, temp);
+                    wallLines[ki][1] = new Vector2(wallLines[ki][1].x, temp);
                     isz2 = false;
                 }
                 if (!isz1 && !isz2)
@@ -3865,7 +3864,7 @@ public class RenderLight : MonoBehaviour
             vector[i] = vs.ToArray();
             i++;
         }
-        float areaNum = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(newWallGuis.ToArray()) / ShareMethods.exceptNum / ShareMethods.exceptNum + 0.01f;
+        float areaNum = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(outline.ToArray()) / ShareMethods.exceptNum / ShareMethods.exceptNum + 0.01f;
         //窗多的小房间 降低曝光
         if (WinArea > 10 && areaNum < 100)
         {
@@ -3899,14 +3898,14 @@ public class RenderLight : MonoBehaviour
                 tempLines.Add(new Vector2[] { vector[i][j + 1], vector[i + 1][j + 1] });
                 List<Vector2[]> moreDots = new List<Vector2[]>();
                 bool isAdd = true;
-                num = 0;
-                for (; num <= vector2Linesones.Length - 1; num++)
+                lineIndex = 0;
+                for (; lineIndex <= wallLines.Length - 1; lineIndex++)
                 {
-                    if (temp.Contains(vector2Linesones[num][0])
-                        && temp.Contains(vector2Linesones[num][1]))
+                    if (temp.Contains(wallLines[lineIndex][0])
+                        && temp.Contains(wallLines[lineIndex][1]))
                     {
-                        if (vector2Linesones[num][0].x == vector2Linesones[num][1].x
-                            || vector2Linesones[num][0].y == vector2Linesones[num][1].y)
+                        if (wallLines[lineIndex][0].x == wallLines[lineIndex][1].x
+                            || wallLines[lineIndex][0].y == wallLines[lineIndex][1].y)
                         {
 
                         }
@@ -3915,17 +3914,17 @@ public class RenderLight : MonoBehaviour
                             float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]) / 2;
                             float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]) / 2;
                             int brightness = SetBrightness_balance(long_temp * bor_temp / 10000, areaNum);
-                            if (vector2Linesones[num].Contains(vector[i][j]))
+                            if (wallLines[lineIndex].Contains(vector[i][j]))
                             {
                                 Vector2 v2 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2 + long_temp);
                                 Vector2 v3 = new Vector2(vector[i][j].x + bor_temp / 2 + bor_temp, vector[i][j].y + long_temp / 2);
                                 if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v2, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v2, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_SolriTia2(roomDto, v2, long_temp, bor_temp, maxfloor, newWallGuis, 50, brightness);
+                                    calculationCeilLight_SolriTia2(roomDto, v2, long_temp, bor_temp, maxfloor, outline, 50, brightness);
                                 }
                                 else if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v3, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v3, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, newWallGuis, 50, brightness);
+                                    calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, outline, 50, brightness);
                                 }
                             }
                             else
@@ -3934,11 +3933,11 @@ public class RenderLight : MonoBehaviour
                                 Vector2 v3 = new Vector2(vector[i][j].x + bor_temp / 2 + bor_temp, vector[i][j].y + long_temp / 2 + long_temp);
                                 if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v1, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v1, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, newWallGuis, 50, brightness);
+                                    calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, outline, 50, brightness);
                                 }
                                 else if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v3, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v3, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, newWallGuis, 50, brightness);
+                                    calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, outline, 50, brightness);
                                 }
                             }
                             isAdd = false;
@@ -3948,29 +3947,29 @@ public class RenderLight : MonoBehaviour
                     else
                     {
                         List<Vector2> isSees = new List<Vector2>();
-                        foreach (Vector2[] sone in tempLines)
+                        foreach (Vector2[] edge in tempLines)
                         {
-                            if (sone.Contains(vector2Linesones[num][0]) || sone.Contains(vector2Linesones[num][1]))
+                            if (edge.Contains(wallLines[lineIndex][0]) || edge.Contains(wallLines[lineIndex][1]))
                                 continue;
-                            Vector2 vector2intmp = new Vector2();
+                            Vector2 crossing = new Vector2();
                             int inter = DrawRoomScript.drawRoomScript.
                                     shareMathD.GetIntersections(
-                                     sone[0],
-                                     sone[1],
-                                     vector2Linesones[num][0],
-                                      vector2Linesones[num][1], out vector2intmp);
-                            if (inter == 1 && !isSees.Contains(vector2intmp))
+                                     edge[0],
+                                     edge[1],
+                                     wallLines[lineIndex][0],
+                                      wallLines[lineIndex][1], out crossing);
+                            if (inter == 1 && !isSees.Contains(crossing))
                             {
                                 bool isAddCen = true;
                                 foreach (Vector2 s in temp)
                                 {
-                                    if (s.normalized == vector2intmp.normalized)
+                                    if (s.normalized == crossing.normalized)
                                     {
                                         isAddCen = false;
                                     }
                                 }
                                 if (isAddCen)
-                                    isSees.Add(vector2intmp);
+                                    isSees.Add(crossing);
                             }
                         }
                         if (isSees.Count > 0)
@@ -3988,7 +3987,7 @@ public class RenderLight : MonoBehaviour
                     float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]);
                     float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]);
                     Vector2 v1 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2);
-                    region.lights = calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, newWallGuis, 50, SetBrightness_balance(long_temp * bor_temp / 10000, areaNum));
+                    region.lights = calculationCeilLight_SolriTia2(roomDto, v1, long_temp, bor_temp, maxfloor, outline, 50, SetBrightness_balance(long_temp * bor_temp / 10000, areaNum));
                     if (region.lights.Count > 0)
                     {
                         region.Dots = temp;
@@ -4055,7 +4054,7 @@ public class RenderLight : MonoBehaviour
                     float long_temp = Vector2.Distance(new Vector2(0, v12.y), new Vector2(0, v22.y));
                     float bor_temp = Vector2.Distance(new Vector2(v12.x, 0), new Vector2(v22.x, 0));
                     Vector2 v3 = new Vector2(v12.x + bor_temp / 2, v12.y + long_temp / 2);
-                    region1.lights = calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, newWallGuis, 50, SetBrightness_balance(long_temp * bor_temp / 10000, areaNum));
+                    region1.lights = calculationCeilLight_SolriTia2(roomDto, v3, long_temp, bor_temp, maxfloor, outline, 50, SetBrightness_balance(long_temp * bor_temp / 10000, areaNum));
                     regions.RemoveAt(j);
                     regions.RemoveAt(i);
                     regions.Add(region1);
@@ -4091,7 +4090,7 @@ public class RenderLight : MonoBehaviour
         }
         List<string> inPointList, inWallList;
         ShareMethods.shareMethods.clearInRoomPointAndWall(roomDto, out inPointList, out inWallList);
-        int i = 0, j = 0, num = 0;
+        int i = 0, j = 0, lineIndex = 0;
         List<RoomWallDto> wallDtos = new List<RoomWallDto>();
         foreach (string guid in inWallList)
         {
@@ -4101,75 +4100,75 @@ public class RenderLight : MonoBehaviour
                 wallDtos.Add(wall);
             }
         }
-        Vector2[][] vector2Linesones = new Vector2[wallDtos.Count][];
+        Vector2[][] wallLines = new Vector2[wallDtos.Count][];
         foreach (RoomWallDto wall in wallDtos)
         {
             Vector2 begin = allPointDic[wall.BeginPointGUID].MyV2();
             Vector2 end = allPointDic[wall.EndPointGUID].MyV2();
-            vector2Linesones[i] = new Vector2[] { begin, end };
+            wallLines[i] = new Vector2[] { begin, end };
             i++;
         }
-        List<Vector2> newWallGuis = new List<Vector2>();
-        List<Vector2[]> newVector2Lisetwoes = vector2Linesones.ToList();
+        List<Vector2> outline = new List<Vector2>();
+        List<Vector2[]> mergedLines = wallLines.ToList();
         foreach (string temp in inPointList)
         {
             if (allPointDic.ContainsKey(temp))
             {
                 RoomPointDto roomPoint = allPointDic[temp];
-                Vector2 tempV2 = roomPoint.MyV2();
-                Vector2[] vector2 = new Vector2[2];
-                foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                Vector2 corner = roomPoint.MyV2();
+                Vector2[] otherEnds = new Vector2[2];
+                foreach (Vector2[] line in mergedLines)
                 {
-                    if (tempTemp.Contains(tempV2))
+                    if (line.Contains(corner))
                     {
-                        if (tempTemp[0] != tempV2)
+                        if (line[0] != corner)
                         {
-                            vector2[0] = tempTemp[0];
+                            otherEnds[0] = line[0];
                         }
-                        else if (tempTemp[1] != tempV2)
+                        else if (line[1] != corner)
                         {
-                            vector2[1] = tempTemp[1];
+                            otherEnds[1] = line[1];
                         }
                     }
                 }
-                Vector2[] two = vector2.ToArray();
-                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(two[0], two[1], tempV2)
-                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(two[0], two[1], tempV2) > 1)
+                Vector2[] neighbours = otherEnds.ToArray();
+                if (!DrawRoomScript.drawRoomScript.shareMathD.ThreePointInLine(neighbours[0], neighbours[1], corner)
+                    && DrawRoomScript.drawRoomScript.shareMathD.Angle(neighbours[0], neighbours[1], corner) > 1)
                 {
-                    newWallGuis.Add(tempV2);
+                    outline.Add(corner);
                 }
                 else
                 {
-                    List<Vector2[]> pressTwo = new List<Vector2[]>();
-                    foreach (Vector2[] tempTemp in newVector2Lisetwoes)
+                    List<Vector2[]> pieces = new List<Vector2[]>();
+                    foreach (Vector2[] line in mergedLines)
                     {
-                        if (tempTemp.Contains(tempV2))
+                        if (line.Contains(corner))
                         {
-                            if (tempTemp.Contains(two[0]) || tempTemp.Contains(two[1]))
+                            if (line.Contains(neighbours[0]) || line.Contains(neighbours[1]))
                             {
-                                pressTwo.Add(tempTemp);
+                                pieces.Add(line);
                             }
                         }
                     }
-                    foreach (Vector2[] temp2 in pressTwo)
+                    foreach (Vector2[] piece in pieces)
                     {
-                        newVector2Lisetwoes.Remove(temp2);
+                        mergedLines.Remove(piece);
                     }
-                    newVector2Lisetwoes.Add(new Vector2[] { two[0], two[1] });
+                    mergedLines.Add(new Vector2[] { neighbours[0], neighbours[1] });
                 }
             }
         }
-        vector2Linesones = newVector2Lisetwoes.ToArray();
+        wallLines = mergedLines.ToArray();
         List<float> X_coordinates = new List<float>();
         List<float> Z_coordinates = new List<float>();
-        foreach (Vector2 s in newWallGuis)
+        foreach (Vector2 s in outline)
         {
             if (!X_coordinates.Contains(s.x))
             {
                 bool isRong = true;
-                foreach (float tempTemp in X_coordinates)
+                foreach (float kept in X_coordinates)
                 {
-                    if (Mathf.Abs(tempTemp - s.x) < 1)
+                    if (Mathf.Abs(kept - s.x) < 1)
                     {
                         isRong = false;
                         break;
@@ -4181,9 +4180,9 @@ public class RenderLight : MonoBehaviour
             if (!Z_coordinates.Contains(s.y))
             {
                 bool isRong = true;
-                foreach (float tempTemp in Z_coordinates)
+                foreach (float kept in Z_coordinates)
                 {
-                    if (Mathf.Abs(tempTemp - s.y) < 1)
+                    if (Mathf.Abs(kept - s.y) < 1)
                     {
                         isRong = false;
                         break;
@@ -4197,19 +4196,19 @@ public class RenderLight : MonoBehaviour
         Z_coordinates.Sort((x, y) => { return x.CompareTo(y); });
         Vector2[][] vector = new Vector2[X_coordinates.Count][];
         //除去近线的点
-        for (int ki = 0; ki <= vector2Linesones.Length - 1; ki++)
+        for (int ki = 0; ki <= wallLines.Length - 1; ki++)
         {
             bool isx1 = true, isx2 = true, isz1 = true, isz2 = true;
             foreach (float temp in X_coordinates)
             {
-                if (isx1 && Mathf.Abs(temp - vector2Linesones[ki][0].x) < 1)
+                if (isx1 && Mathf.Abs(temp - wallLines[ki][0].x) < 1)
                 {
-                    vector2Linesones[ki][0] = new Vector2(temp, vector2Linesones[ki][0].y);
+                    wallLines[ki][0] = new Vector2(temp, wallLines[ki][0].y);
                     isx1 = false;
                 }
-                if (isx2 && Mathf.Abs(temp - vector2Linesones[ki][1].x) < 1)
+                if (isx2 && Mathf.Abs(temp - wallLines[ki][1].x) < 1)
                 {
-                    vector2Linesones[ki][1] = new Vector2(temp, vector2Linesones[ki][1].y);
+                    wallLines[ki][1] = new Vector2(temp, wallLines[ki][1].y);
                     isx2 = false;
                 }
                 if (!isx1 && !isx2)
@@ -4217,14 +4216,14 @@ public class RenderLight : MonoBehaviour
             }
             foreach (float temp in Z_coordinates)
             {
-                if (isz1 && Mathf.Abs(temp - vector2Linesones[ki][0].y) < 1)
+                if (isz1 && Mathf.Abs(temp - wallLines[ki][0].y) < 1)
                 {
-                    vector2Linesones[ki][0] = new Vector2(vector2Linesones[ki][0].x, temp);
+                    wallLines[ki][0] = new Vector2(wallLines[ki][0].x, temp);
                     isz1 = false;
                 }
-                if (isz2 && Mathf.Abs(temp - vector2Linesones[ki][1].y) < 1)
+                if (isz2 && Mathf.Abs(temp - wallLines[ki][1].y) < 1)
                 {
-                    vector2Linesones[ki][1] = new Vector2(vector2Linesones[ki][1].x, temp);
+                    wallLines[ki][1] = new Vector2(wallLines[ki][1].x, temp);
                     isz2 = false;
                 }
                 if (!isz1 && !isz2)
@@ -4243,7 +4242,7 @@ public class RenderLight : MonoBehaviour
             vector[i] = vs.ToArray();
             i++;
         }
-        float areaNum = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(newWallGuis.ToArray()) / ShareMethods.exceptNum / ShareMethods.exceptNum + 0.01f;
+        float areaNum = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(outline.ToArray()) / ShareMethods.exceptNum / ShareMethods.exceptNum + 0.01f;
         //无窗房间亮度更高
         int baseBrightness = WinArea == 0 ? 16 : 14;
         if (lightPackage == RenderLightPackage.Paint)
@@ -4271,14 +4270,14 @@ public class RenderLight : MonoBehaviour
                 tempLines.Add(new Vector2[] { vector[i][j + 1], vector[i + 1][j + 1] });
                 List<Vector2[]> moreDots = new List<Vector2[]>();
                 bool isAdd = true;
-                num = 0;
-                for (; num <= vector2Linesones.Length - 1; num++)
+                lineIndex = 0;
+                for (; lineIndex <= wallLines.Length - 1; lineIndex++)
                 {
-                    if (temp.Contains(vector2Linesones[num][0])
-                        && temp.Contains(vector2Linesones[num][1]))
+                    if (temp.Contains(wallLines[lineIndex][0])
+                        && temp.Contains(wallLines[lineIndex][1]))
                     {
-                        if (vector2Linesones[num][0].x == vector2Linesones[num][1].x
-                            || vector2Linesones[num][0].y == vector2Linesones[num][1].y)
+                        if (wallLines[lineIndex][0].x == wallLines[lineIndex][1].x
+                            || wallLines[lineIndex][0].y == wallLines[lineIndex][1].y)
                         {
 
                         }
@@ -4287,17 +4286,17 @@ public class RenderLight : MonoBehaviour
                             float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]) / 2;
                             float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]) / 2;
                             int brightness = SetBrightness(baseBrightness, long_temp * bor_temp / 10000, areaNum, lightPackage);
-                            if (vector2Linesones[num].Contains(vector[i][j]))
+                            if (wallLines[lineIndex].Contains(vector[i][j]))
                             {
                                 Vector2 v2 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2 + long_temp);
                                 Vector2 v3 = new Vector2(vector[i][j].x + bor_temp / 2 + bor_temp, vector[i][j].y + long_temp / 2);
                                 if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v2, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v2, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_PlywoodOrPaint(roomDto, v2, long_temp, bor_temp, brightness, maxfloor, newWallGuis);
+                                    calculationCeilLight_PlywoodOrPaint(roomDto, v2, long_temp, bor_temp, brightness, maxfloor, outline);
                                 }
                                 else if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v3, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v3, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_PlywoodOrPaint(roomDto, v3, long_temp, bor_temp, brightness, maxfloor, newWallGuis);
+                                    calculationCeilLight_PlywoodOrPaint(roomDto, v3, long_temp, bor_temp, brightness, maxfloor, outline);
                                 }
                             }
                             else
@@ -4306,11 +4305,11 @@ public class RenderLight : MonoBehaviour
                                 Vector2 v3 = new Vector2(vector[i][j].x + bor_temp / 2 + bor_temp, vector[i][j].y + long_temp / 2 + long_temp);
                                 if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v1, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v1, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_PlywoodOrPaint(roomDto, v1, long_temp, bor_temp, brightness, maxfloor, newWallGuis);
+                                    calculationCeilLight_PlywoodOrPaint(roomDto, v1, long_temp, bor_temp, brightness, maxfloor, outline);
                                 }
                                 else if (ShareMethods.GuidelinesRay_X(roomDto.WallGUIDList, v3, allPointDic, allWallDic) || ShareMethods.GuidelinesRay_Y(roomDto.WallGUIDList, v3, allPointDic, allWallDic))
                                 {
-                                    calculationCeilLight_PlywoodOrPaint(roomDto, v3, long_temp, bor_temp, brightness, maxfloor, newWallGuis);
+                                    calculationCeilLight_PlywoodOrPaint(roomDto, v3, long_temp, bor_temp, brightness, maxfloor, outline);
                                 }
                             }
                             isAdd = false;
@@ -4320,29 +4319,29 @@ public class RenderLight : MonoBehaviour
                     else
                     {
                         List<Vector2> isSees = new List<Vector2>();
-                        foreach (Vector2[] sone in tempLines)
+                        foreach (Vector2[] edge in tempLines)
                         {
-                            if (sone.Contains(vector2Linesones[num][0]) || sone.Contains(vector2Linesones[num][1]))
+                            if (edge.Contains(wallLines[lineIndex][0]) || edge.Contains(wallLines[lineIndex][1]))
                                 continue;
-                            Vector2 vector2intmp = new Vector2();
+                            Vector2 crossing = new Vector2();
                             int inter = DrawRoomScript.drawRoomScript.
                                     shareMathD.GetIntersections(
-                                     sone[0],
-                                     sone[1],
-                                     vector2Linesones[num][0],
-                                      vector2Linesones[num][1], out vector2intmp);
-                            if (inter == 1 && !isSees.Contains(vector2intmp))
+                                     edge[0],
+                                     edge[1],
+                                     wallLines[lineIndex][0],
+                                      wallLines[lineIndex][1], out crossing);
+                            if (inter == 1 && !isSees.Contains(crossing))
                             {
                                 bool isAddCen = true;
                                 foreach (Vector2 s in temp)
                                 {
-                                    if (s.normalized == vector2intmp.normalized)
+                                    if (s.normalized == crossing.normalized)
                                     {
                                         isAddCen = false;
                                     }
                                 }
                                 if (isAddCen)
-                                    isSees.Add(vector2intmp);
+                                    isSees.Add(crossing);
                             }
                         }
                         if (isSees.Count > 0)
@@ -4360,7 +4359,7 @@ public class RenderLight : MonoBehaviour
                     float long_temp = Vector2.Distance(vector[i][j], vector[i][j + 1]);
                     float bor_temp = Vector2.Distance(vector[i][j], vector[i + 1][j]);
                     Vector2 v1 = new Vector2(vector[i][j].x + bor_temp / 2, vector[i][j].y + long_temp / 2);
-                    region.lights = calculationCeilLight_PlywoodOrPaint(roomDto, v1, long_temp, bor_temp, SetBrightness(baseBrightness, long_temp * bor_temp / 10000, areaNum, lightPackage), maxfloor, newWallGuis);
+                    region.lights = calculationCeilLight_PlywoodOrPaint(roomDto, v1, long_temp, bor_temp, SetBrightness(baseBrightness, long_temp * bor_temp / 10000, areaNum, lightPackage), maxfloor, outline);
                     if (region.lights.Count > 0)
                     {
                         region.Dots = temp;
@@ -4427,7 +4426,7 @@ public class RenderLight : MonoBehaviour
                     float long_temp = Vector2.Distance(new Vector2(0, v12.y), new Vector2(0, v22.y));
                     float bor_temp = Vector2.Distance(new Vector2(v12.x, 0), new Vector2(v22.x, 0));
                     Vector2 v3 = new Vector2(v12.x + bor_temp / 2, v12.y + long_temp / 2);
-                    region1.lights = calculationCeilLight_PlywoodOrPaint(roomDto, v3, long_temp, bor_temp, SetBrightness(baseBrightness, long_temp * bor_temp / 10000, areaNum, lightPackage), maxfloor, newWallGuis);
+                    region1.lights = calculationCeilLight_PlywoodOrPaint(roomDto, v3, long_temp, bor_temp, SetBrightness(baseBrightness, long_temp * bor_temp / 10000, areaNum, lightPackage), maxfloor, outline);
                     regions.RemoveAt(j);
                     regions.RemoveAt(i);
                     regions.Add(region1);

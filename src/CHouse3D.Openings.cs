@@ -424,7 +424,7 @@ public partial class CHouse3D : MonoBehaviour
             string[] tempSplitSize = _doorWinInWall._myDoor.realSize.Split('_');
             length = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempSplitSize[0]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
             height = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempSplitSize[2]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
-            marginFloor = _doorWinInWall._myDoor.marginFloor / ShareMethods.exceptNum; ;
+            marginFloor = _doorWinInWall._myDoor.marginFloor / ShareMethods.exceptNum;
             guid = _doorWinInWall._myDoor.gUID;
         }
         else if (_doorWinInWall._myWin != null)
@@ -432,7 +432,7 @@ public partial class CHouse3D : MonoBehaviour
             string[] tempSplitSize = _doorWinInWall._myWin.realSize.Split('_');
             length = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempSplitSize[0]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
             height = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempSplitSize[2]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
-            marginFloor = _doorWinInWall._myWin.marginFloor / ShareMethods.exceptNum; ;
+            marginFloor = _doorWinInWall._myWin.marginFloor / ShareMethods.exceptNum;
             guid = _doorWinInWall._myWin.gUID;
         }
         else if (_doorWinInWall._myHole != null)
@@ -440,7 +440,7 @@ public partial class CHouse3D : MonoBehaviour
             string[] tempSplitSize = _doorWinInWall._myHole.realSize.Split('_');
             length = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempSplitSize[0]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
             height = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempSplitSize[2]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
-            marginFloor = _doorWinInWall._myHole.marginFloor / ShareMethods.exceptNum; ;
+            marginFloor = _doorWinInWall._myHole.marginFloor / ShareMethods.exceptNum;
             guid = _doorWinInWall._myHole.gUID;
         }
         else if (_doorWinInWall.doubleFaceAttachment != null)
@@ -509,21 +509,21 @@ public partial class CHouse3D : MonoBehaviour
                         {
                             if (tempDoor.wallGUID == _wall.gUID)
                             {
-                                Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempDoor.distanceFromStart);
-                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1);
+                                Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempDoor.distanceFromStart);
+                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint);
                             }
                             else if (tempDoor.backWallGUID == _wall.gUID)
                             {
-                                Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempDoor.backWallDistanceFromStart);
-                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1);
+                                Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempDoor.backWallDistanceFromStart);
+                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint);
                             }
                         }
                         else
                         {
-                            Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempDoor.distanceFromStart);
+                            Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempDoor.distanceFromStart);
                             // Outside ProviderVersion 2 the front distance is always used, reduced
                             // by lineWidth.
-                            myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1) - ShareMethods.lineWidth;
+                            myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint) - ShareMethods.lineWidth;
                         }
                         doorWinInWall.Add(myDoorWinInWall);
                     }
@@ -543,19 +543,19 @@ public partial class CHouse3D : MonoBehaviour
                         {
                             if (tempWin.wallGUID == _wall.gUID)
                             {
-                                Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempWin.distanceFromStart);
-                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1);
+                                Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempWin.distanceFromStart);
+                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint);
                             }
                             else if (tempWin.backWallGUID == _wall.gUID)
                             {
-                                Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempWin.backWallDistanceFromStart);
-                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1);
+                                Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempWin.backWallDistanceFromStart);
+                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint);
                             }
                         }
                         else
                         {
-                            Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempWin.distanceFromStart);
-                            myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1) - ShareMethods.lineWidth;
+                            Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, tempWin.distanceFromStart);
+                            myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint) - ShareMethods.lineWidth;
                         }
                         doorWinInWall.Add(myDoorWinInWall);
                     }
@@ -577,19 +577,19 @@ public partial class CHouse3D : MonoBehaviour
                         {
                             if (roomwallhole.wallGUID == _wall.gUID)
                             {
-                                Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, roomwallhole.distanceFromStart);
-                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1);
+                                Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, roomwallhole.distanceFromStart);
+                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint);
                             }
                             else if (roomwallhole.backWallGUID == _wall.gUID)
                             {
-                                Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, roomwallhole.backWallDistanceFromStart);
-                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1);
+                                Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, roomwallhole.backWallDistanceFromStart);
+                                myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint);
                             }
                         }
                         else
                         {
-                            Vector2 endPoint1 = ShareMethods.GetDisStartPointLocation(_wall.gUID, roomwallhole.distanceFromStart);
-                            myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, endPoint1) - ShareMethods.lineWidth;
+                            Vector2 openingPoint = ShareMethods.GetDisStartPointLocation(_wall.gUID, roomwallhole.distanceFromStart);
+                            myDoorWinInWall.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(firstPoint, openingPoint) - ShareMethods.lineWidth;
                         }
                         doorWinInWall.Add(myDoorWinInWall);
                     }
