@@ -6,7 +6,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>CAD export (J27) and favourites (J36) through MobileController and the server stand-in.</summary>
+/// <summary>CAD export and favourites through MobileController and the server stand-in.</summary>
 public class ServerTests
 {
     const string Export = "CreateCADdata Create {\"WallAllethicMap\":true,\"FurnitureDimensionMap\":true,\"Format\":\"dwg\",\"Email\":\"a@b.c\"}";
