@@ -169,14 +169,14 @@ public class CreateCADdata : MonoBehaviour {
 				}
 				string[] _size = door.realSize.Split('_');
 				double length = System.Convert.ToDouble(_size[0]);
-				List<Vector2> __doorWinHoleDots = new List<Vector2>();
-				line __doorWinHoleLine = new line();
+				List<Vector2> openingDots = new List<Vector2>();
+				line openingLine = new line();
 				// Each opening cuts the outline pieces under it, so later openings on the same
 				// wall cut the already split list. The returned cut points are removed again from
 				// the outer dimension chains later.
-				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, LineList_FS, out __doorWinHoleDots, out __doorWinHoleLine);
-				doorWinHoleDots.AddRange(__doorWinHoleDots);
-				doorWinHoleLine.Add(__doorWinHoleLine);
+				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, LineList_FS, out openingDots, out openingLine);
+				doorWinHoleDots.AddRange(openingDots);
+				doorWinHoleLine.Add(openingLine);
 			}
 			//墙上的窗不予参照
 			for(int j = 0; j < wall.WallWindowList.Count; j++) {
@@ -186,11 +186,11 @@ public class CreateCADdata : MonoBehaviour {
 				}
 				string[] _size = door.realSize.Split('_');
 				double length = System.Convert.ToDouble(_size[0]);
-				List<Vector2> __doorWinHoleDots = new List<Vector2>();
-				line __doorWinHoleLine = new line();
-				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, LineList_FS, out __doorWinHoleDots, out __doorWinHoleLine);
-				doorWinHoleDots.AddRange(__doorWinHoleDots);
-				doorWinHoleLine.Add(__doorWinHoleLine);
+				List<Vector2> openingDots = new List<Vector2>();
+				line openingLine = new line();
+				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, LineList_FS, out openingDots, out openingLine);
+				doorWinHoleDots.AddRange(openingDots);
+				doorWinHoleLine.Add(openingLine);
 			}
 			//墙上的洞不予参照
 			for(int j = 0; j < wall.WallHoleList.Count; j++) {
@@ -200,11 +200,11 @@ public class CreateCADdata : MonoBehaviour {
 				}
 				string[] _size = door.realSize.Split('_');
 				double length = System.Convert.ToDouble(_size[0]);
-				List<Vector2> __doorWinHoleDots = new List<Vector2>();
-				line __doorWinHoleLine = new line();
-				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, LineList_FS, out __doorWinHoleDots, out __doorWinHoleLine);
-				doorWinHoleDots.AddRange(__doorWinHoleDots);
-				doorWinHoleLine.Add(__doorWinHoleLine);
+				List<Vector2> openingDots = new List<Vector2>();
+				line openingLine = new line();
+				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, LineList_FS, out openingDots, out openingLine);
+				doorWinHoleDots.AddRange(openingDots);
+				doorWinHoleLine.Add(openingLine);
 			}
 
 			foreach(var item in LineList_FS) {
