@@ -495,10 +495,10 @@ public class CreateCADdata : MonoBehaviour {
 	/// </summary>
 	public static int CheckWallInRoom(RoomPointDto bP, RoomPointDto eP) {
 		int result = 0;
-		foreach(var item in ShareMethods.currentProgramData.RoomList) {
+		foreach(var room in ShareMethods.currentProgramData.RoomList) {
 			List<Vector2> pList = new List<Vector2>();
-			foreach(var item2 in item.PointGUIDList) {
-				RoomPointDto point = ShareMethods.GetPointDataByGUID(item2);
+			foreach(var pointGUID in room.PointGUIDList) {
+				RoomPointDto point = ShareMethods.GetPointDataByGUID(pointGUID);
 				if(point == null || point.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
 					continue;
 				}
@@ -511,9 +511,9 @@ public class CreateCADdata : MonoBehaviour {
 				polygon[i] = pList[i];
 			}
 			polygon.UpdateEdges();
-			if(ShareMethods.contPoint2Polygon2(pList, bP.MyV2(), polygon) && item.PointGUIDList.Contains(eP.gUID) || ShareMethods.contPoint2Polygon2(pList, eP.MyV2(), polygon) && item.PointGUIDList.Contains(bP.gUID)
+			if(ShareMethods.contPoint2Polygon2(pList, bP.MyV2(), polygon) && room.PointGUIDList.Contains(eP.gUID) || ShareMethods.contPoint2Polygon2(pList, eP.MyV2(), polygon) && room.PointGUIDList.Contains(bP.gUID)
 				|| ShareMethods.contPoint2Polygon2(pList, bP.MyV2(), polygon) && ShareMethods.contPoint2Polygon2(pList, eP.MyV2(), polygon)
-				|| item.PointGUIDList.Contains(bP.gUID) && item.PointGUIDList.Contains(eP.gUID)) {
+				|| room.PointGUIDList.Contains(bP.gUID) && room.PointGUIDList.Contains(eP.gUID)) {
 				result++;
 			}
 		}
@@ -522,10 +522,10 @@ public class CreateCADdata : MonoBehaviour {
 
 	public static List<string> checkwallInRoom() {
 		List<string> result = new List<string>();
-		foreach(var item in ShareMethods.currentProgramData.RoomList) {
+		foreach(var room in ShareMethods.currentProgramData.RoomList) {
 			List<string> inRoomPoints = new List<string>();
 			List<string> inRoomWalls = new List<string>();
-			ShareMethods.shareMethods.clearInRoomPointAndWall(item, out inRoomPoints, out inRoomWalls);
+			ShareMethods.shareMethods.clearInRoomPointAndWall(room, out inRoomPoints, out inRoomWalls);
 			result.AddRange(inRoomWalls);
 		}
 		return result;
