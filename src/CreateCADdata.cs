@@ -180,29 +180,29 @@ public class CreateCADdata : MonoBehaviour {
 			}
 			//墙上的窗不予参照
 			for(int j = 0; j < wall.WallWindowList.Count; j++) {
-				RoomWallWindowDto door = wall.WallWindowList[j];
-				if(door == null || door.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
+				RoomWallWindowDto window = wall.WallWindowList[j];
+				if(window == null || window.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
 					continue;
 				}
-				string[] _size = door.realSize.Split('_');
+				string[] _size = window.realSize.Split('_');
 				double length = System.Convert.ToDouble(_size[0]);
 				List<Vector2> openingDots = new List<Vector2>();
 				line openingLine = new line();
-				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, LineList_FS, out openingDots, out openingLine);
+				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), window.distanceFromStart, length, LineList_FS, out openingDots, out openingLine);
 				doorWinHoleDots.AddRange(openingDots);
 				doorWinHoleLine.Add(openingLine);
 			}
 			//墙上的洞不予参照
 			for(int j = 0; j < wall.WallHoleList.Count; j++) {
-				RoomWallHoleDto door = wall.WallHoleList[j];
-				if(door == null || door.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
+				RoomWallHoleDto hole = wall.WallHoleList[j];
+				if(hole == null || hole.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
 					continue;
 				}
-				string[] _size = door.realSize.Split('_');
+				string[] _size = hole.realSize.Split('_');
 				double length = System.Convert.ToDouble(_size[0]);
 				List<Vector2> openingDots = new List<Vector2>();
 				line openingLine = new line();
-				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, LineList_FS, out openingDots, out openingLine);
+				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), hole.distanceFromStart, length, LineList_FS, out openingDots, out openingLine);
 				doorWinHoleDots.AddRange(openingDots);
 				doorWinHoleLine.Add(openingLine);
 			}
@@ -604,8 +604,8 @@ public class CreateCADdata : MonoBehaviour {
 				}
 				resultList.Add(result);
 			}
-			foreach(var door in item.WallWindowList) {
-				if(door == null || door.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
+			foreach(var window in item.WallWindowList) {
+				if(window == null || window.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
 					continue;
 				}
 				CAD_DoorWinHole result = new CAD_DoorWinHole();
@@ -618,19 +618,19 @@ public class CreateCADdata : MonoBehaviour {
 				if(BP == null || EP == null) {
 					continue;
 				}
-				Vector2 _cetnerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)door.distanceFromStart);
+				Vector2 _cetnerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)window.distanceFromStart);
 				result.PointX = _cetnerPoint.x;
 				result.PointY = _cetnerPoint.y;
 				float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(BP.MyV2(), EP.MyV2());
 				// Windows are turned 180 degrees relative to doors and holes along the same wall
 				// direction.
 				result.Angle = angle + 180;
-				if(string.IsNullOrEmpty(door.FlipStatus) || door.FlipStatus.Length < 2) {
-					door.FlipStatus = "00";
+				if(string.IsNullOrEmpty(window.FlipStatus) || window.FlipStatus.Length < 2) {
+					window.FlipStatus = "00";
 				}
-				result.MirrorX = double.Parse(door.FlipStatus.Substring(0, 1)); //0:false,1,true
-				result.MirrorZ = double.Parse(door.FlipStatus.Substring(1, 1));
-				string[] _size = door.realSize.Split('_');
+				result.MirrorX = double.Parse(window.FlipStatus.Substring(0, 1)); //0:false,1,true
+				result.MirrorZ = double.Parse(window.FlipStatus.Substring(1, 1));
+				string[] _size = window.realSize.Split('_');
 				if(_size.Length < 3) {
 					continue;
 				}
@@ -642,17 +642,17 @@ public class CreateCADdata : MonoBehaviour {
 				result.Height = height;
 				// marginFloor is scaled by 10 and houseHeight by 1000 so that the floor gap, the
 				// window height and the ceiling gap add up to the house height.
-				result.FloorHeight = door.marginFloor * 10;
+				result.FloorHeight = window.marginFloor * 10;
 				result.CeilHeight = ShareMethods.currentProgramData.houseHeight * 1000 - result.FloorHeight - height;
 
 
 				Vector2 leftPoint = new Vector2(), rightPoint = new Vector2();
-				GetDoorWinHoleDot(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, out leftPoint, out rightPoint);
+				GetDoorWinHoleDot(BP.MyV2(), EP.MyV2(), window.distanceFromStart, length, out leftPoint, out rightPoint);
 				result.StartPointX = leftPoint.x;
 				result.StartPointY = leftPoint.y;
 				result.EndPointX = rightPoint.x;
 				result.EndPointY = rightPoint.y;
-				Products pro = CSencesController.Instance.fnGetProducts(door.doorProductID);
+				Products pro = CSencesController.Instance.fnGetProducts(window.doorProductID);
 				if(pro != null && pro.proSort == ProduceSortList.defultYangTai) { //阳台推拉门另判断
 					result.Type = CAD_DoorWinHoleType.outwin;
 				} else {
@@ -660,8 +660,8 @@ public class CreateCADdata : MonoBehaviour {
 				}
 				resultList.Add(result);
 			}
-			foreach(var door in item.WallHoleList) {
-				if(door == null || door.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
+			foreach(var hole in item.WallHoleList) {
+				if(hole == null || hole.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
 					continue;
 				}
 				CAD_DoorWinHole result = new CAD_DoorWinHole();
@@ -674,17 +674,17 @@ public class CreateCADdata : MonoBehaviour {
 				if(BP == null || EP == null) {
 					continue;
 				}
-				Vector2 _cetnerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)door.distanceFromStart);
+				Vector2 _cetnerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)hole.distanceFromStart);
 				result.PointX = _cetnerPoint.x;
 				result.PointY = _cetnerPoint.y;
 				float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(BP.MyV2(), EP.MyV2());
 				result.Angle = angle;
-				if(string.IsNullOrEmpty(door.FlipStatus) || door.FlipStatus.Length < 2) {
-					door.FlipStatus = "00";
+				if(string.IsNullOrEmpty(hole.FlipStatus) || hole.FlipStatus.Length < 2) {
+					hole.FlipStatus = "00";
 				}
-				result.MirrorX = double.Parse(door.FlipStatus.Substring(0, 1)); //0:false,1,true
-				result.MirrorZ = double.Parse(door.FlipStatus.Substring(1, 1));
-				string[] _size = door.realSize.Split('_');
+				result.MirrorX = double.Parse(hole.FlipStatus.Substring(0, 1)); //0:false,1,true
+				result.MirrorZ = double.Parse(hole.FlipStatus.Substring(1, 1));
+				string[] _size = hole.realSize.Split('_');
 				if(_size.Length < 3) {
 					continue;
 				}
@@ -697,7 +697,7 @@ public class CreateCADdata : MonoBehaviour {
 
 
 				Vector2 leftPoint = new Vector2(), rightPoint = new Vector2();
-				GetDoorWinHoleDot(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, out leftPoint, out rightPoint);
+				GetDoorWinHoleDot(BP.MyV2(), EP.MyV2(), hole.distanceFromStart, length, out leftPoint, out rightPoint);
 				result.StartPointX = leftPoint.x;
 				result.StartPointY = leftPoint.y;
 				result.EndPointX = rightPoint.x;
