@@ -752,21 +752,21 @@ public class CreateCADdata : MonoBehaviour {
 			}
 			string[] realSize = item.realSize.Split('_');
 			string[] normalSize = item.originalSize.Split('_');
-			double length = 0, height = 0;
+			double length = 0, width = 0;
 			if(realSize.Length >= 3) {
 				double.TryParse(realSize[0], out length);
-				double.TryParse(realSize[1], out height);
+				double.TryParse(realSize[1], out width);
 			}
-			double length1 = 0, height1 = 0;
+			double defLength = 0, defWidth = 0;
 			if(normalSize.Length >= 3) {
-				double.TryParse(normalSize[0], out length1);
-				double.TryParse(normalSize[1], out height1);
+				double.TryParse(normalSize[0], out defLength);
+				double.TryParse(normalSize[1], out defWidth);
 			}
 			pro.ProductID = item.productID;
 			pro.Length = length;
-			pro.Width = height;
-			pro.defLength = length1;
-			pro.defWidth = height1;
+			pro.Width = width;
+			pro.defLength = defLength;
+			pro.defWidth = defWidth;
 
 			GameObject furnitureGO = ShareMethods.GetProductGObj(item.gUID);
 			double pointX = 0, pointY = 0, Angle = item.angle;
@@ -808,7 +808,7 @@ public class CreateCADdata : MonoBehaviour {
 			// The outline uses item.angle in radians, clockwise, and not the live transform angle.
 			// Edges 2-3 and 3-0 carry the two dimension lines, with labels pushed 10 units outward
 			// from the centre.
-			List<Vector2> productRect = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex((float)length / ShareMethods.furnitureScale, (float)height / ShareMethods.furnitureScale, v2, 0.0174532925f * (360 - (float)item.angle));
+			List<Vector2> productRect = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex((float)length / ShareMethods.furnitureScale, (float)width / ShareMethods.furnitureScale, v2, 0.0174532925f * (360 - (float)item.angle));
 			if(productRect.Count == 4) {
 				pro.Line1BeginX = productRect[2].x;
 				pro.Line1BeginY = productRect[2].y;
