@@ -229,24 +229,24 @@ public class CreateCADdata : MonoBehaviour {
 					addLine.EndPointX = item.point2.x;
 					addLine.EndPointY = item.point2.y;
 
-					Vector2 v2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(item.point1, item.point2);
-					addLine.CenterPointX = v2.x;
-					addLine.CenterPointY = v2.y;
+					Vector2 center = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(item.point1, item.point2);
+					addLine.CenterPointX = center.x;
+					addLine.CenterPointY = center.y;
 
-					foreach(var linexian in LineList_FS) {
+					foreach(var otherLine in LineList_FS) {
 						// Only pieces on the opposite face are searched for a foot, so the label
 						// is pushed away from the wall's other side.
-						if(linexian.IsOutside != !item.IsOutside) { //线不一致
+						if(otherLine.IsOutside != !item.IsOutside) { //线不一致
 							continue;
 						}
 						bool isfoot;
-						Vector2 foot = GetVerticalIntersectionPoint(linexian.point1.x, linexian.point1.y, linexian.point2.x, linexian.point2.y, v2.x, v2.y, out isfoot);
+						Vector2 foot = GetVerticalIntersectionPoint(otherLine.point1.x, otherLine.point1.y, otherLine.point2.x, otherLine.point2.y, center.x, center.y, out isfoot);
 						if(isfoot) {
 							// A negative distance moves the label centre 10 units away from the
 							// opposite face, putting the text on this face's side.
-							Vector2 mv2 = Vector2.MoveTowards(v2, foot, -10);
-							addLine.CenterPointX = mv2.x;
-							addLine.CenterPointY = mv2.y;
+							Vector2 labelCenter = Vector2.MoveTowards(center, foot, -10);
+							addLine.CenterPointX = labelCenter.x;
+							addLine.CenterPointY = labelCenter.y;
 							break;
 						}
 					}
@@ -804,29 +804,29 @@ public class CreateCADdata : MonoBehaviour {
 			pro.isMiniPro = item.isMiniVersion;
 			pro.ProductID = item.productID;
 			pro.textureID = item.MakeupID;
-			Vector2 v2 = new Vector2((float)pointX, (float)pointY);
+			Vector2 position = new Vector2((float)pointX, (float)pointY);
 			// The outline uses item.angle in radians, clockwise, and not the live transform angle.
 			// Edges 2-3 and 3-0 carry the two dimension lines, with labels pushed 10 units outward
 			// from the centre.
-			List<Vector2> productRect = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex((float)length / ShareMethods.furnitureScale, (float)width / ShareMethods.furnitureScale, v2, 0.0174532925f * (360 - (float)item.angle));
+			List<Vector2> productRect = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex((float)length / ShareMethods.furnitureScale, (float)width / ShareMethods.furnitureScale, position, 0.0174532925f * (360 - (float)item.angle));
 			if(productRect.Count == 4) {
 				pro.Line1BeginX = productRect[2].x;
 				pro.Line1BeginY = productRect[2].y;
 				pro.Line1EndX = productRect[3].x;
 				pro.Line1EndY = productRect[3].y;
-				Vector2 v = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(productRect[3], productRect[2]);
-				v = Vector2.MoveTowards(v, v2, -10);
-				pro.Line1CenterX = v.x;
-				pro.Line1CenterY = v.y;
+				Vector2 line1Center = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(productRect[3], productRect[2]);
+				line1Center = Vector2.MoveTowards(line1Center, position, -10);
+				pro.Line1CenterX = line1Center.x;
+				pro.Line1CenterY = line1Center.y;
 
 				pro.Line2BeginX = productRect[3].x;
 				pro.Line2BeginY = productRect[3].y;
 				pro.Line2EndX = productRect[0].x;
 				pro.Line2EndY = productRect[0].y;
-				Vector2 v1 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(productRect[0], productRect[3]);
-				v1 = Vector2.MoveTowards(v1, v2, -10);
-				pro.Line2CenterX = v1.x;
-				pro.Line2CenterY = v1.y;
+				Vector2 line2Center = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(productRect[0], productRect[3]);
+				line2Center = Vector2.MoveTowards(line2Center, position, -10);
+				pro.Line2CenterX = line2Center.x;
+				pro.Line2CenterY = line2Center.y;
 			}
 			result.Add(pro);
 		}
