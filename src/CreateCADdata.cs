@@ -808,7 +808,7 @@ public class CreateCADdata : MonoBehaviour {
 			// The outline uses item.angle in radians, clockwise, and not the live transform angle.
 			// Edges 2-3 and 3-0 carry the two dimension lines, with labels pushed 10 units outward
 			// from the centre.
-			List<Vector2> productRect = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex((float)length / ShareMethods.furnitureScale, (float)width / ShareMethods.furnitureScale, position, 0.0174532925f * (360 - (float)item.angle));
+			List<Vector2> productRect = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex((float)length / ShareMethods.furnitureScale, (float)width / ShareMethods.furnitureScale, position, Mathf.Deg2Rad * (360 - (float)item.angle));
 			if(productRect.Count == 4) {
 				pro.Line1BeginX = productRect[2].x;
 				pro.Line1BeginY = productRect[2].y;

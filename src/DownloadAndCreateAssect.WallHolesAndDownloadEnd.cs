@@ -99,8 +99,8 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 				// Each ray adds at most one outline point.
 				for (int j = 0; j < 360; j++)
 				{
-					float offsetX = (radius + 1f) * UnityEngine.Mathf.Cos(((float)j * 3.14159274f) / 180f);
-					float offsetY = (radius + 1f) * UnityEngine.Mathf.Sin(((float)j * 3.14159274f) / 180f);
+					float offsetX = (radius + 1f) * UnityEngine.Mathf.Cos(((float)j * UnityEngine.Mathf.PI) / 180f);
+					float offsetY = (radius + 1f) * UnityEngine.Mathf.Sin(((float)j * UnityEngine.Mathf.PI) / 180f);
 					rotationObj.transform.localPosition = new UnityEngine.Vector3(offsetX, offsetY + XNTGObj.GetComponent<UnityEngine.BoxCollider>().size.z / 2f, 0f);
 					UnityEngine.Vector3 direction = centerPos - rotationObj.transform.position;
 					direction = direction.normalized;
