@@ -418,8 +418,8 @@ public class CreateCADdata : MonoBehaviour {
 	}
 
 	public static void GetDoorWinHoleDot(Vector2 bp, Vector2 ep, double distanceFromStart, double _length, out Vector2 leftPoint, out Vector2 rightPoint) {
-		Vector2 _cetnerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(bp, ep, (float)distanceFromStart);
-		float _distance = Vector2.Distance(bp, _cetnerPoint);
+		Vector2 centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(bp, ep, (float)distanceFromStart);
+		float _distance = Vector2.Distance(bp, centerPoint);
 		// The span is centred on distanceFromStart. Half the real length is converted by
 		// furnitureScale into plan units. Example: length 900 at scale 10 puts the edges 45 units
 		// either side of the centre.
@@ -442,7 +442,7 @@ public class CreateCADdata : MonoBehaviour {
 		doorwinholeline = _line; 
 
 		List<Vector2> _doorWinHoleDots = new List<Vector2>();
-		List<line> addLine = new List<line>();
+		List<line> newLines = new List<line>();
 		for(int i = 0; i < lines.Count; i++) {
 			if(Mathf.Abs(Vector2.Dot((lines[i].point2 - lines[i].point1).normalized, (ep - bp).normalized)) < 0.5f) { //an end edge across the wall lies under no opening
 				continue;
@@ -464,11 +464,11 @@ public class CreateCADdata : MonoBehaviour {
 				new_line_2.point2 = lines[i].point2;
 				new_line_2.IsOutside = lines[i].IsOutside;
 				// Removing at i and stepping back keeps the index on the next piece. The new
-				// halves wait in addLine so they are not cut again in this pass.
+				// halves wait in newLines so they are not cut again in this pass.
 				lines.Remove(lines[i]);
 				i--;
-				addLine.Add(new_line_1);
-				addLine.Add(new_line_2);
+				newLines.Add(new_line_1);
+				newLines.Add(new_line_2);
 				_doorWinHoleDots.Add(tempfoot_1);
 				_doorWinHoleDots.Add(tempfoot_2);
 
@@ -482,7 +482,7 @@ public class CreateCADdata : MonoBehaviour {
 			
 		}
 
-		lines.AddRange(addLine);
+		lines.AddRange(newLines);
 
 		doorwinholeDots = _doorWinHoleDots;
 		return lines;
@@ -561,9 +561,9 @@ public class CreateCADdata : MonoBehaviour {
 				if(BP == null || EP == null) {
 					continue;
 				}
-				Vector2 _cetnerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)door.distanceFromStart);
-				result.PointX = _cetnerPoint.x;
-				result.PointY = _cetnerPoint.y;
+				Vector2 centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)door.distanceFromStart);
+				result.PointX = centerPoint.x;
+				result.PointY = centerPoint.y;
 				float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(BP.MyV2(), EP.MyV2());
 				result.Angle = angle;
 				// A missing or short flip code is written back as "00" on the door record itself.
@@ -618,9 +618,9 @@ public class CreateCADdata : MonoBehaviour {
 				if(BP == null || EP == null) {
 					continue;
 				}
-				Vector2 _cetnerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)window.distanceFromStart);
-				result.PointX = _cetnerPoint.x;
-				result.PointY = _cetnerPoint.y;
+				Vector2 centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)window.distanceFromStart);
+				result.PointX = centerPoint.x;
+				result.PointY = centerPoint.y;
 				float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(BP.MyV2(), EP.MyV2());
 				// Windows are turned 180 degrees relative to doors and holes along the same wall
 				// direction.
@@ -674,9 +674,9 @@ public class CreateCADdata : MonoBehaviour {
 				if(BP == null || EP == null) {
 					continue;
 				}
-				Vector2 _cetnerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)hole.distanceFromStart);
-				result.PointX = _cetnerPoint.x;
-				result.PointY = _cetnerPoint.y;
+				Vector2 centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)hole.distanceFromStart);
+				result.PointX = centerPoint.x;
+				result.PointY = centerPoint.y;
 				float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(BP.MyV2(), EP.MyV2());
 				result.Angle = angle;
 				if(string.IsNullOrEmpty(hole.FlipStatus) || hole.FlipStatus.Length < 2) {
@@ -777,7 +777,7 @@ public class CreateCADdata : MonoBehaviour {
 			if(furnitureGO != null) {
 				// Reparenting to houseAnchor for a moment reads position, rotation and mirroring
 				// in house space. The original parent is restored afterwards.
-				Transform _prant = furnitureGO.transform.parent;
+				Transform parent = furnitureGO.transform.parent;
 				furnitureGO.transform.parent = GlobalObject.houseAnchor.transform;
 				pointX = furnitureGO.transform.localPosition.x;
 				pointY = furnitureGO.transform.localPosition.y;
@@ -788,7 +788,7 @@ public class CreateCADdata : MonoBehaviour {
 				if(furnitureGO.transform.localScale.y < 0) {
 					MirrorZ = 1;
 				}
-				furnitureGO.transform.parent = _prant;
+				furnitureGO.transform.parent = parent;
 			} else {
 				string[] _position = item.coordinate.Split('_');
 				if(_position.Length >= 3) {
@@ -920,10 +920,10 @@ public class CreateCADdata : MonoBehaviour {
 			isFoot = true;
 			return resultPoint;
 		} else {
-			float areturnSumFloat = Mathf.Sqrt((float)((sPointX - verticalPointX) * (sPointX - verticalPointX) + (sPointY - verticalPointY) * (sPointY - verticalPointY)));
-			float breturnSumFloat = Mathf.Sqrt((float)((ePointX - verticalPointX) * (ePointX - verticalPointX) + (ePointY - verticalPointY) * (ePointY - verticalPointY)));
+			float startDistance = Mathf.Sqrt((float)((sPointX - verticalPointX) * (sPointX - verticalPointX) + (sPointY - verticalPointY) * (sPointY - verticalPointY)));
+			float endDistance = Mathf.Sqrt((float)((ePointX - verticalPointX) * (ePointX - verticalPointX) + (ePointY - verticalPointY) * (ePointY - verticalPointY)));
 			isFoot = false;
-			if(areturnSumFloat < breturnSumFloat) {
+			if(startDistance < endDistance) {
 				return new Vector2((float)sPointX, (float)sPointY);
 			} else {
 				return new Vector2((float)ePointX, (float)ePointY);
