@@ -740,8 +740,7 @@ public class CreateCADdata : MonoBehaviour {
 			CAD_Product pro = new CAD_Product();
 			pro.isShiPin = false;
 			if(!string.IsNullOrEmpty(item.productID) && productsDic.ContainsKey(item.productID)) {
-				Products pro2 = productsDic[item.productID];
-				if(pro2.proSort == ProduceSortList.defaultShiPinID) {
+				if(productsDic[item.productID].proSort == ProduceSortList.defaultShiPinID) {
 					pro.isShiPin = true;
 				}
 			}
