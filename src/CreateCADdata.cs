@@ -345,18 +345,18 @@ public class CreateCADdata : MonoBehaviour {
 		mainPoints_down = mainPoints_down.OrderByDescending(p => p.x).ToList();
 
 		// The lists are sorted descending, so [0] holds the largest value and the last entry the
-		// smallest. min_x and max_x are named the other way round from their contents.
-		float min_x = mainPoints_up[0].x;
-		float max_x = mainPoints_up[mainPoints_up.Count - 1].x;
-		float min_y = mainPoints_left[0].y;
-		float max_y = mainPoints_left[mainPoints_left.Count - 1].y;
+		// smallest.
+		float max_x = mainPoints_up[0].x;
+		float min_x = mainPoints_up[mainPoints_up.Count - 1].x;
+		float max_y = mainPoints_left[0].y;
+		float min_y = mainPoints_left[mainPoints_left.Count - 1].y;
 
 		// Three rows per side, at offsets 120, 140 and 160: all corners including opening edges,
 		// then corners without opening edges, then the overall length.
-		AddCommentsLine(mainPoints_left, CommentsLine_left, max_x - 120, true);
-		AddCommentsLine(mainPoints_right, CommentsLine_right, min_x + 120, true);
-		AddCommentsLine(mainPoints_up, CommentsLine_up, min_y + 120, false);
-		AddCommentsLine(mainPoints_down, CommentsLine_down, max_y - 120, false);
+		AddCommentsLine(mainPoints_left, CommentsLine_left, min_x - 120, true);
+		AddCommentsLine(mainPoints_right, CommentsLine_right, max_x + 120, true);
+		AddCommentsLine(mainPoints_up, CommentsLine_up, max_y + 120, false);
+		AddCommentsLine(mainPoints_down, CommentsLine_down, min_y - 120, false);
 		//删除门窗位置多余的
 		foreach(var item in doorWinHoleDots) {
 			if(mainPoints_left.Contains(item)) {
@@ -373,14 +373,14 @@ public class CreateCADdata : MonoBehaviour {
 			}
 		}
 
-		AddCommentsLine(mainPoints_left, CommentsLine_left, max_x - 140, true);
-		AddCommentsLine(mainPoints_right, CommentsLine_right, min_x + 140, true);
-		AddCommentsLine(mainPoints_up, CommentsLine_up, min_y + 140, false);
-		AddCommentsLine(mainPoints_down, CommentsLine_down, max_y - 140, false);
-		AddCommentsLine(new List<Vector2>() { mainPoints_left[0], mainPoints_left[mainPoints_left.Count - 1] }, CommentsLine_left, max_x - 160, true);
-		AddCommentsLine(new List<Vector2>() { mainPoints_right[0], mainPoints_right[mainPoints_right.Count - 1] }, CommentsLine_right, min_x + 160, true);
-		AddCommentsLine(new List<Vector2>() { mainPoints_up[0], mainPoints_up[mainPoints_up.Count - 1] }, CommentsLine_up, min_y + 160, false);
-		AddCommentsLine(new List<Vector2>() { mainPoints_down[0], mainPoints_down[mainPoints_down.Count - 1] }, CommentsLine_down, max_y - 160, false);
+		AddCommentsLine(mainPoints_left, CommentsLine_left, min_x - 140, true);
+		AddCommentsLine(mainPoints_right, CommentsLine_right, max_x + 140, true);
+		AddCommentsLine(mainPoints_up, CommentsLine_up, max_y + 140, false);
+		AddCommentsLine(mainPoints_down, CommentsLine_down, min_y - 140, false);
+		AddCommentsLine(new List<Vector2>() { mainPoints_left[0], mainPoints_left[mainPoints_left.Count - 1] }, CommentsLine_left, min_x - 160, true);
+		AddCommentsLine(new List<Vector2>() { mainPoints_right[0], mainPoints_right[mainPoints_right.Count - 1] }, CommentsLine_right, max_x + 160, true);
+		AddCommentsLine(new List<Vector2>() { mainPoints_up[0], mainPoints_up[mainPoints_up.Count - 1] }, CommentsLine_up, max_y + 160, false);
+		AddCommentsLine(new List<Vector2>() { mainPoints_down[0], mainPoints_down[mainPoints_down.Count - 1] }, CommentsLine_down, min_y - 160, false);
 	}
 
 	public static void AddCommentsLine(List<Vector2> levelist, List<CAD_LineData> CAD_LineList, float value, bool isleftright = false) {
