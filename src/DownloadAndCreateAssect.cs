@@ -43,20 +43,20 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
         if (Parent != null && XNTGObj != null)
         {
-            BoxCollider _box = XNTGObj.GetComponent<BoxCollider>();
+            BoxCollider boxCollider = XNTGObj.GetComponent<BoxCollider>();
             // Only default models get a BoxCollider added when none exists; for other models a
             // missing collider fails on the next line.
-            if (isDefModel && _box == null)//为了怕某些模型没有设置碰撞体所以加了一下
+            if (isDefModel && boxCollider == null)//为了怕某些模型没有设置碰撞体所以加了一下
             {
-                _box = XNTGObj.AddComponent<BoxCollider>();
+                boxCollider = XNTGObj.AddComponent<BoxCollider>();
             }
             // The box size drives everything below: z/2 lifts the ray centre, the larger of x and
             // z places the rotator, and x/2 with z/2 gives the ray circle radius.
-            Vector3 BoundsSize = _box.size;
+            Vector3 BoundsSize = boxCollider.size;
 
             if (Parent.Find("GetMeshPar") == null)//GetMeshPar存储了套户型家具模型副本和射线击中点生成的Mesh
             {
-                List<MeshCollider> BJMeshs = new List<MeshCollider>();
+                List<MeshCollider> rayColliders = new List<MeshCollider>();
                 for (int i = 0; i < Parent.childCount; i++)
                 {
                     if (Parent.GetChild(i) != null && Parent.GetChild(i).name == "Furniture_XNT")
@@ -71,10 +71,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     }
                     // Convex colliders are added so the rays have something to hit; they are
                     // removed again after the ray loop.
-                    MeshCollider BJMesh = Parent.GetChild(i).gameObject.AddComponent<MeshCollider>();//这行不去判断是否为空，不管有没有碰撞强行加碰撞
-                    BJMesh.inflateMesh = true;
-                    BJMesh.convex = true;
-                    BJMeshs.Add(BJMesh);
+                    MeshCollider rayCollider = Parent.GetChild(i).gameObject.AddComponent<MeshCollider>();//这行不去判断是否为空，不管有没有碰撞强行加碰撞
+                    rayCollider.inflateMesh = true;
+                    rayCollider.convex = true;
+                    rayColliders.Add(rayCollider);
                 }
                 // One frame is waited so the new colliders take part in the raycasts that follow.
                 yield return new WaitForEndOfFrame();//等待一帧，让加上的碰撞体生效
@@ -98,14 +98,14 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 GameObject RotationToRay = new GameObject("RotationToRay");//移动射线转圈
                 RotationToRay.transform.position = SetFurnture.transform.position;
                 RotationToRay.transform.parent = Parent;
-                float fixNum = BoundsSize.z;
-                if (BoundsSize.x > fixNum)
+                float maxExtent = BoundsSize.z;
+                if (BoundsSize.x > maxExtent)
                 {
-                    fixNum = BoundsSize.x;
+                    maxExtent = BoundsSize.x;
                 }
                 // This position is only a start value; the loop below sets the local position
                 // again on every step.
-                RotationToRay.transform.localPosition = new Vector3(RotationToRay.transform.localPosition.x, RotationToRay.transform.localPosition.y + fixNum, RotationToRay.transform.localPosition.z);
+                RotationToRay.transform.localPosition = new Vector3(RotationToRay.transform.localPosition.x, RotationToRay.transform.localPosition.y + maxExtent, RotationToRay.transform.localPosition.z);
                 ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 33 bb ");
                 List<Vector3> RecordVertices = new List<Vector3>();
                 // Index 0 must stay the fan centre, because every triangle below starts from
@@ -120,29 +120,29 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 }
 
                 //衣柜宽除以2的平方加高除以2 的平方 开平方
-                float R = Mathf.Sqrt(Mathf.Pow(XNTGObj.GetComponent<BoxCollider>().size.x / 2, 2) + Mathf.Pow(XNTGObj.GetComponent<BoxCollider>().size.z / 2, 2));
+                float radius = Mathf.Sqrt(Mathf.Pow(XNTGObj.GetComponent<BoxCollider>().size.x / 2, 2) + Mathf.Pow(XNTGObj.GetComponent<BoxCollider>().size.z / 2, 2));
                 ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 33 cc ");
                 // One ray is cast per degree, giving at most 360 outline points, one per ray that
                 // hits.
                 for (int i = 0; i < 360; i++)
                 {
                     //根据夹角求出圆上的点：x=r*cosa  y=r*sina  (a为偏转的角度)                
-                    float RotNumX = (R + 1) * Mathf.Cos(i * Mathf.PI / 180);
-                    float RotNumY = (R + 1) * Mathf.Sin(i * Mathf.PI / 180);
+                    float offsetX = (radius + 1) * Mathf.Cos(i * Mathf.PI / 180);
+                    float offsetY = (radius + 1) * Mathf.Sin(i * Mathf.PI / 180);
                     // The circle is centred at the same z/2 height as the fan centre, in the XY
                     // plane of Parent.
-                    RotationToRay.transform.localPosition = new Vector3(RotNumX, RotNumY + XNTGObj.GetComponent<BoxCollider>().size.z / 2, 0);
+                    RotationToRay.transform.localPosition = new Vector3(offsetX, offsetY + XNTGObj.GetComponent<BoxCollider>().size.z / 2, 0);
                     Vector3 RayDir = CenterToRayPos - RotationToRay.transform.position;//计算方向
                     RayDir = RayDir.normalized;
-                    Ray rayOrigin = new Ray(RotationToRay.transform.position, RayDir);
-                    RaycastHit[] hits = Physics.RaycastAll(rayOrigin, 10000);
-                    // MinDis, the distance from the ray's start to the fan centre, caps the hits.
-                    float MinDis = Vector3.Distance(RotationToRay.transform.position, CenterToRay.transform.position);
-                    float nowMaxDis = Vector3.Distance(RotationToRay.transform.position, CenterToRay.transform.position);
-                    Vector3 HitCameraPoint = Vector3.zero;
+                    Ray ray = new Ray(RotationToRay.transform.position, RayDir);
+                    RaycastHit[] hits = Physics.RaycastAll(ray, 10000);
+                    // maxDistance, the distance from the ray's start to the fan centre, caps the hits.
+                    float maxDistance = Vector3.Distance(RotationToRay.transform.position, CenterToRay.transform.position);
+                    float nearestDistance = Vector3.Distance(RotationToRay.transform.position, CenterToRay.transform.position);
+                    Vector3 hitPoint = Vector3.zero;
                     if (hits.Length > 0)
                     {
-                        bool isSet = true;
+                        bool searching = true;
                         RaycastHit hitMessage;
                         string ssss = null;
                         // First pass: the nearest hit on a Parent child other than Furniture_XNT
@@ -151,20 +151,20 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         {
                             if (item.transform.parent == Parent && item.transform.name != "Furniture_XNT")
                             {
-                                if (Vector2.Distance(RotationToRay.transform.position, item.point) <= MinDis)
+                                if (Vector2.Distance(RotationToRay.transform.position, item.point) <= maxDistance)
                                 {
-                                    if (isSet)
+                                    if (searching)
                                     {
-                                        nowMaxDis = Vector2.Distance(RotationToRay.transform.position, item.point);
-                                        HitCameraPoint = item.point;
+                                        nearestDistance = Vector2.Distance(RotationToRay.transform.position, item.point);
+                                        hitPoint = item.point;
                                         hitMessage = item;
-                                        isSet = false;
+                                        searching = false;
                                         ssss = hitMessage.transform.name;
                                     }
-                                    else if (Vector2.Distance(RotationToRay.transform.position, item.point) < nowMaxDis)
+                                    else if (Vector2.Distance(RotationToRay.transform.position, item.point) < nearestDistance)
                                     {
-                                        nowMaxDis = Vector2.Distance(RotationToRay.transform.position, item.point);
-                                        HitCameraPoint = item.point;
+                                        nearestDistance = Vector2.Distance(RotationToRay.transform.position, item.point);
+                                        hitPoint = item.point;
                                         hitMessage = item;
                                         ssss = hitMessage.transform.name;
                                     }
@@ -173,27 +173,27 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         }
                         // The Furniture_XNT box is used only when this ray hit no other furniture,
                         // so the furniture outline wins over its bounding box.
-                        if (isSet)//判断击中点是否有任何挨着窗户的嵌入式衣柜家
+                        if (searching)//判断击中点是否有任何挨着窗户的嵌入式衣柜家
                         {
                             foreach (var item in hits)
                             {
 
                                 if (((item.transform.parent == null || item.transform.parent == Parent) && item.transform.name == "Furniture_XNT"))
                                 {
-                                    if (Vector2.Distance(RotationToRay.transform.position, item.point) <= MinDis)
+                                    if (Vector2.Distance(RotationToRay.transform.position, item.point) <= maxDistance)
                                     {
-                                        if (isSet)
+                                        if (searching)
                                         {
-                                            nowMaxDis = Vector2.Distance(RotationToRay.transform.position, item.point);
-                                            HitCameraPoint = item.point;
+                                            nearestDistance = Vector2.Distance(RotationToRay.transform.position, item.point);
+                                            hitPoint = item.point;
                                             hitMessage = item;
-                                            isSet = false;
+                                            searching = false;
                                             ssss = hitMessage.transform.name;
                                         }
-                                        else if (Vector2.Distance(RotationToRay.transform.position, item.point) < nowMaxDis)
+                                        else if (Vector2.Distance(RotationToRay.transform.position, item.point) < nearestDistance)
                                         {
-                                            nowMaxDis = Vector2.Distance(RotationToRay.transform.position, item.point);
-                                            HitCameraPoint = item.point;
+                                            nearestDistance = Vector2.Distance(RotationToRay.transform.position, item.point);
+                                            hitPoint = item.point;
                                             hitMessage = item;
                                             ssss = hitMessage.transform.name;
                                         }
@@ -203,9 +203,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         }
                         // A ray with no usable hit adds no vertex, so the fan can have fewer than
                         // 360 points and gaps between angles.
-                        if (!isSet)//将遍历到的击中点添加到顶点列表里
+                        if (!searching)//将遍历到的击中点添加到顶点列表里
                         {
-                            RecordVertices.Add(HitCameraPoint);
+                            RecordVertices.Add(hitPoint);
                         }
                     }
                 }
@@ -221,10 +221,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     {
                         continue;
                     }
-                    MeshCollider BJMesh = BJMeshs.Find(c => c.gameObject == Parent.GetChild(i).gameObject);
-                    if (BJMesh != null)
+                    MeshCollider rayCollider = rayColliders.Find(c => c.gameObject == Parent.GetChild(i).gameObject);
+                    if (rayCollider != null)
                     {
-                        DestroyImmediate(BJMesh);
+                        DestroyImmediate(rayCollider);
                     }
                 }
                 List<int> tri = new List<int>();
@@ -378,31 +378,31 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         ChuDingXian.GetComponent<Renderer>().material.renderQueue = RenderQueen;
                     }
 
-                    RoomWallDto UseData = null;
+                    RoomWallDto roomWallDto = null;
                     if (isDefModel)
                     {
-                        UseData = ShareMethods.GetWallDataByGUID(Parent.parent.name);
+                        roomWallDto = ShareMethods.GetWallDataByGUID(Parent.parent.name);
                     }
                     else
                     {
-                        UseData = ShareMethods.GetWallDataByGUID(Parent.parent.parent.name);
+                        roomWallDto = ShareMethods.GetWallDataByGUID(Parent.parent.parent.name);
                     }
 
-                    if (UseData != null)
+                    if (roomWallDto != null)
                     {
                         ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 66 aa 22");
                         // Every waist line on this wall, and its texture object, gets the same
                         // stencil and queue as the wall, so they show the hole too.
-                        foreach (var YX_Wall in UseData.YaoXianList)
+                        foreach (var yaoXian in roomWallDto.YaoXianList)
                         {
-                            GameObject SetYaoXian = ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, YX_Wall.GUID);
+                            GameObject SetYaoXian = ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, yaoXian.GUID);
                             if (SetYaoXian != null && SetYaoXian.GetComponent<Renderer>() != null)
                             {
                                 SetYaoXian.GetComponent<Renderer>().material.SetInt("_Stencil", Stencil);
                                 SetYaoXian.GetComponent<Renderer>().material.renderQueue = RenderQueen;
                             }
 
-                            GameObject SetYaoXianTex = ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, YX_Wall.WallTex.GUID);
+                            GameObject SetYaoXianTex = ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, yaoXian.WallTex.GUID);
                             if (SetYaoXianTex != null && SetYaoXianTex.GetComponent<Renderer>() != null)
                             {
                                 SetYaoXianTex.GetComponent<Renderer>().material.SetInt("_Stencil", Stencil);
