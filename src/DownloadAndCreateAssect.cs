@@ -144,7 +144,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     {
                         bool searching = true;
                         RaycastHit hitMessage;
-                        string ssss = null;
+                        string hitName = null;
                         // First pass: the nearest hit on a Parent child other than Furniture_XNT
                         // is kept. The later Vector2.Distance calls drop the z difference.
                         foreach (var item in hits)//判断击中点是否有任何挨着窗户的家具
@@ -159,14 +159,14 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                                         hitPoint = item.point;
                                         hitMessage = item;
                                         searching = false;
-                                        ssss = hitMessage.transform.name;
+                                        hitName = hitMessage.transform.name;
                                     }
                                     else if (Vector2.Distance(RotationToRay.transform.position, item.point) < nearestDistance)
                                     {
                                         nearestDistance = Vector2.Distance(RotationToRay.transform.position, item.point);
                                         hitPoint = item.point;
                                         hitMessage = item;
-                                        ssss = hitMessage.transform.name;
+                                        hitName = hitMessage.transform.name;
                                     }
                                 }
                             }
@@ -188,14 +188,14 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                                             hitPoint = item.point;
                                             hitMessage = item;
                                             searching = false;
-                                            ssss = hitMessage.transform.name;
+                                            hitName = hitMessage.transform.name;
                                         }
                                         else if (Vector2.Distance(RotationToRay.transform.position, item.point) < nearestDistance)
                                         {
                                             nearestDistance = Vector2.Distance(RotationToRay.transform.position, item.point);
                                             hitPoint = item.point;
                                             hitMessage = item;
-                                            ssss = hitMessage.transform.name;
+                                            hitName = hitMessage.transform.name;
                                         }
                                     }
                                 }
