@@ -88,8 +88,8 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 				}
 				rotationObj.transform.localPosition = new UnityEngine.Vector3(rotationObj.transform.localPosition.x, rotationObj.transform.localPosition.y + maxExtent, rotationObj.transform.localPosition.z);
 				ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 33 bb ");
-				System.Collections.Generic.List<UnityEngine.Vector3> actuallyReceivedContent = new System.Collections.Generic.List<UnityEngine.Vector3>();
-				actuallyReceivedContent.Add(centerPos);
+				System.Collections.Generic.List<UnityEngine.Vector3> recordVertices = new System.Collections.Generic.List<UnityEngine.Vector3>();
+				recordVertices.Add(centerPos);
 				// The radius is half the diagonal of the XNT box in X and Z. For example, size.x
 				// 0.9 and size.z 1.2 give sqrt(0.2025 + 0.36) = 0.75, so rays start 1.75 from the
 				// centre.
@@ -168,7 +168,7 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 					// to 360 outline points.
 					if (!searching)
 					{
-						actuallyReceivedContent.Add(hitPoint);
+						recordVertices.Add(hitPoint);
 					}
 				}
 				parentTransform.transform.localScale = new UnityEngine.Vector3(parentTransform.transform.localScale.x, parentTransform.transform.localScale.y, defaultScaleZ);
@@ -200,7 +200,7 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 				// The points form a triangle fan around vertex 0, the centre. Each triangle is
 				// added in both windings so the mask shows from either side. For example, centre
 				// plus 4 points (Count 5) gives (0,1,2), (0,2,3) and (0,3,4), each twice.
-				for (int k = 0; k < actuallyReceivedContent.Count - 2; k++)
+				for (int k = 0; k < recordVertices.Count - 2; k++)
 				{
 					triangleList.Add(0);
 					triangleList.Add(k + 1);
@@ -211,19 +211,19 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 				}
 				// The closing pair of triangles joins the last point, index Count-1, back to point 1.
 				triangleList.Add(0);
-				triangleList.Add(actuallyReceivedContent.Count - 1);
+				triangleList.Add(recordVertices.Count - 1);
 				triangleList.Add(1);
 				triangleList.Add(0);
 				triangleList.Add(1);
-				triangleList.Add(actuallyReceivedContent.Count - 1);
+				triangleList.Add(recordVertices.Count - 1);
 				int[] triangles = triangleList.ToArray();
 				ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 55 ");
 				UnityEngine.Mesh maskMesh = new UnityEngine.Mesh();
 				// When no outline point was found, only the centre is in the list, so the mesh is
 				// left empty.
-				if (actuallyReceivedContent.Count > 1)
+				if (recordVertices.Count > 1)
 				{
-					maskMesh.SetVertices(actuallyReceivedContent);
+					maskMesh.SetVertices(recordVertices);
 					maskMesh.triangles = triangles;
 					maskMesh.RecalculateNormals();
 					maskMesh.RecalculateBounds();
