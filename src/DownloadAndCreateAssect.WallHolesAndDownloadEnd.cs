@@ -193,8 +193,8 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 						}
 						continue;
 					}
-					UnityEngine.BoxCollider xntCollider2 = parentTransform.GetChild(l).gameObject.GetComponent<UnityEngine.BoxCollider>();
-					xntCollider2.enabled = false;
+					UnityEngine.BoxCollider xntCollider = parentTransform.GetChild(l).gameObject.GetComponent<UnityEngine.BoxCollider>();
+					xntCollider.enabled = false;
 				}
 				System.Collections.Generic.List<int> triangleList = new System.Collections.Generic.List<int>();
 				// The points form a triangle fan around vertex 0, the centre. Each triangle is
@@ -377,16 +377,16 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 					// If the wall already has a stencil, the mask reuses that value and sits one
 					// queue below the wall.
 					UnityEngine.MeshRenderer[] renderers = meshParent.GetComponentsInChildren<UnityEngine.MeshRenderer>();
-					foreach (UnityEngine.MeshRenderer meshRenderer2 in renderers)
+					foreach (UnityEngine.MeshRenderer meshRenderer in renderers)
 					{
-						meshRenderer2.enabled = true;
-						foreach (UnityEngine.Material material2 in meshRenderer2.materials)
+						meshRenderer.enabled = true;
+						foreach (UnityEngine.Material material in meshRenderer.materials)
 						{
-							material2.shader = UnityEngine.Shader.Find("Custom/Glass");
-							material2.SetInt("_Stencil", currentStencil);
+							material.shader = UnityEngine.Shader.Find("Custom/Glass");
+							material.SetInt("_Stencil", currentStencil);
 							if (wallMeshA != null)
 							{
-								material2.renderQueue = wallMeshA.GetComponent<UnityEngine.Renderer>().material.renderQueue - 1;
+								material.renderQueue = wallMeshA.GetComponent<UnityEngine.Renderer>().material.renderQueue - 1;
 							}
 						}
 					}
