@@ -39,17 +39,17 @@ public class UnityDownloadTexture : MonoBehaviour
         {
             try
             {
-                Dictionary<string, object> ditD = waitingLoadList[0];
-                if (ditD != null)
+                Dictionary<string, object> request = waitingLoadList[0];
+                if (request != null)
                 {
-                    loadingList.Add(ditD);
+                    loadingList.Add(request);
                 }
                 // The head is removed even when it is null, so a null entry cannot stall the
                 // queue.
                 waitingLoadList.RemoveAt(0);
-                if (ditD != null)
+                if (request != null)
                 {
-                    StartCoroutine(downloadByURL(ditD));
+                    StartCoroutine(downloadByURL(request));
                 }
 
             }
@@ -131,10 +131,10 @@ public class UnityDownloadTexture : MonoBehaviour
                 //倒序遍历
                 for (int i = waitingLoadList.Count - 1; i >= 0; i--)
                 {
-                    Dictionary<string, object> ditD = waitingLoadList[i];
-                    string wurl = ditD["URLStr"] as string;
-                    downloadTextureByURLCallback wurlCallBack = ditD["MyCallBack"] as downloadTextureByURLCallback;
-                    GameObject wtextureGObj = ditD["TextureGObj"] as GameObject;
+                    Dictionary<string, object> request = waitingLoadList[i];
+                    string wurl = request["URLStr"] as string;
+                    downloadTextureByURLCallback wurlCallBack = request["MyCallBack"] as downloadTextureByURLCallback;
+                    GameObject wtextureGObj = request["TextureGObj"] as GameObject;
 
                     if (wurl == url)
                     {
@@ -183,10 +183,10 @@ public class UnityDownloadTexture : MonoBehaviour
     /// </summary>
     public void DownloadTextureByURL(string downloadUrl, GameObject textureGObj, downloadTextureByURLCallback mCallBack)
     {
-        Dictionary<string, object> ditD = new Dictionary<string, object>();
-        ditD.Add("URLStr", downloadUrl);
-        ditD.Add("MyCallBack", mCallBack);
-        ditD.Add("TextureGObj", textureGObj);
+        Dictionary<string, object> request = new Dictionary<string, object>();
+        request.Add("URLStr", downloadUrl);
+        request.Add("MyCallBack", mCallBack);
+        request.Add("TextureGObj", textureGObj);
 
         // A cached URL is answered synchronously inside this call, before it returns. Only
         // uncached URLs are queued, and duplicates may be queued.
@@ -196,7 +196,7 @@ public class UnityDownloadTexture : MonoBehaviour
         }
         else
         {
-            waitingLoadList.Add(ditD);
+            waitingLoadList.Add(request);
         }
     }
 
