@@ -18,10 +18,10 @@ public class LoadingImageFixedUpdate : MonoBehaviour {
             time += Time.deltaTime;
             // Frame index wraps, e.g. 0.6 s at 20 fps gives frame 12; with 8 sprites that shows
             // sprite 4.
-            var n = ((int)(time * fps)) % sprite.Length;
+            var frame = ((int)(time * fps)) % sprite.Length;
             if (tipImage != null)
             {
-                tipImage.sprite = sprite[n];
+                tipImage.sprite = sprite[frame];
             }
         }
     }
