@@ -169,42 +169,42 @@ public class CreateCADdata : MonoBehaviour {
 				}
 				string[] _size = door.realSize.Split('_');
 				double length = System.Convert.ToDouble(_size[0]);
-				List<Vector2> __doorWinHoleDots = new List<Vector2>();
-				line __doorWinHoleLine = new line();
+				List<Vector2> openingDots = new List<Vector2>();
+				line openingLine = new line();
 				// Each opening cuts the outline pieces under it, so later openings on the same
 				// wall cut the already split list. The returned cut points are removed again from
 				// the outer dimension chains later.
-				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, LineList_FS, out __doorWinHoleDots, out __doorWinHoleLine);
-				doorWinHoleDots.AddRange(__doorWinHoleDots);
-				doorWinHoleLine.Add(__doorWinHoleLine);
+				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, LineList_FS, out openingDots, out openingLine);
+				doorWinHoleDots.AddRange(openingDots);
+				doorWinHoleLine.Add(openingLine);
 			}
 			//墙上的窗不予参照
 			for(int j = 0; j < wall.WallWindowList.Count; j++) {
-				RoomWallWindowDto door = wall.WallWindowList[j];
-				if(door == null || door.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
+				RoomWallWindowDto window = wall.WallWindowList[j];
+				if(window == null || window.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
 					continue;
 				}
-				string[] _size = door.realSize.Split('_');
+				string[] _size = window.realSize.Split('_');
 				double length = System.Convert.ToDouble(_size[0]);
-				List<Vector2> __doorWinHoleDots = new List<Vector2>();
-				line __doorWinHoleLine = new line();
-				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, LineList_FS, out __doorWinHoleDots, out __doorWinHoleLine);
-				doorWinHoleDots.AddRange(__doorWinHoleDots);
-				doorWinHoleLine.Add(__doorWinHoleLine);
+				List<Vector2> openingDots = new List<Vector2>();
+				line openingLine = new line();
+				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), window.distanceFromStart, length, LineList_FS, out openingDots, out openingLine);
+				doorWinHoleDots.AddRange(openingDots);
+				doorWinHoleLine.Add(openingLine);
 			}
 			//墙上的洞不予参照
 			for(int j = 0; j < wall.WallHoleList.Count; j++) {
-				RoomWallHoleDto door = wall.WallHoleList[j];
-				if(door == null || door.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
+				RoomWallHoleDto hole = wall.WallHoleList[j];
+				if(hole == null || hole.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
 					continue;
 				}
-				string[] _size = door.realSize.Split('_');
+				string[] _size = hole.realSize.Split('_');
 				double length = System.Convert.ToDouble(_size[0]);
-				List<Vector2> __doorWinHoleDots = new List<Vector2>();
-				line __doorWinHoleLine = new line();
-				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, LineList_FS, out __doorWinHoleDots, out __doorWinHoleLine);
-				doorWinHoleDots.AddRange(__doorWinHoleDots);
-				doorWinHoleLine.Add(__doorWinHoleLine);
+				List<Vector2> openingDots = new List<Vector2>();
+				line openingLine = new line();
+				LineList_FS = Calculate_spliteWall(BP.MyV2(), EP.MyV2(), hole.distanceFromStart, length, LineList_FS, out openingDots, out openingLine);
+				doorWinHoleDots.AddRange(openingDots);
+				doorWinHoleLine.Add(openingLine);
 			}
 
 			foreach(var item in LineList_FS) {
@@ -229,24 +229,24 @@ public class CreateCADdata : MonoBehaviour {
 					addLine.EndPointX = item.point2.x;
 					addLine.EndPointY = item.point2.y;
 
-					Vector2 v2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(item.point1, item.point2);
-					addLine.CenterPointX = v2.x;
-					addLine.CenterPointY = v2.y;
+					Vector2 center = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(item.point1, item.point2);
+					addLine.CenterPointX = center.x;
+					addLine.CenterPointY = center.y;
 
-					foreach(var linexian in LineList_FS) {
+					foreach(var otherLine in LineList_FS) {
 						// Only pieces on the opposite face are searched for a foot, so the label
 						// is pushed away from the wall's other side.
-						if(linexian.IsOutside != !item.IsOutside) { //线不一致
+						if(otherLine.IsOutside != !item.IsOutside) { //线不一致
 							continue;
 						}
 						bool isfoot;
-						Vector2 foot = GetVerticalIntersectionPoint(linexian.point1.x, linexian.point1.y, linexian.point2.x, linexian.point2.y, v2.x, v2.y, out isfoot);
+						Vector2 foot = GetVerticalIntersectionPoint(otherLine.point1.x, otherLine.point1.y, otherLine.point2.x, otherLine.point2.y, center.x, center.y, out isfoot);
 						if(isfoot) {
 							// A negative distance moves the label centre 10 units away from the
 							// opposite face, putting the text on this face's side.
-							Vector2 mv2 = Vector2.MoveTowards(v2, foot, -10);
-							addLine.CenterPointX = mv2.x;
-							addLine.CenterPointY = mv2.y;
+							Vector2 labelCenter = Vector2.MoveTowards(center, foot, -10);
+							addLine.CenterPointX = labelCenter.x;
+							addLine.CenterPointY = labelCenter.y;
 							break;
 						}
 					}
@@ -345,18 +345,18 @@ public class CreateCADdata : MonoBehaviour {
 		mainPoints_down = mainPoints_down.OrderByDescending(p => p.x).ToList();
 
 		// The lists are sorted descending, so [0] holds the largest value and the last entry the
-		// smallest. min_x and max_x are named the other way round from their contents.
-		float min_x = mainPoints_up[0].x;
-		float max_x = mainPoints_up[mainPoints_up.Count - 1].x;
-		float min_y = mainPoints_left[0].y;
-		float max_y = mainPoints_left[mainPoints_left.Count - 1].y;
+		// smallest.
+		float max_x = mainPoints_up[0].x;
+		float min_x = mainPoints_up[mainPoints_up.Count - 1].x;
+		float max_y = mainPoints_left[0].y;
+		float min_y = mainPoints_left[mainPoints_left.Count - 1].y;
 
 		// Three rows per side, at offsets 120, 140 and 160: all corners including opening edges,
 		// then corners without opening edges, then the overall length.
-		AddCommentsLine(mainPoints_left, CommentsLine_left, max_x - 120, true);
-		AddCommentsLine(mainPoints_right, CommentsLine_right, min_x + 120, true);
-		AddCommentsLine(mainPoints_up, CommentsLine_up, min_y + 120, false);
-		AddCommentsLine(mainPoints_down, CommentsLine_down, max_y - 120, false);
+		AddCommentsLine(mainPoints_left, CommentsLine_left, min_x - 120, true);
+		AddCommentsLine(mainPoints_right, CommentsLine_right, max_x + 120, true);
+		AddCommentsLine(mainPoints_up, CommentsLine_up, max_y + 120, false);
+		AddCommentsLine(mainPoints_down, CommentsLine_down, min_y - 120, false);
 		//删除门窗位置多余的
 		foreach(var item in doorWinHoleDots) {
 			if(mainPoints_left.Contains(item)) {
@@ -373,14 +373,14 @@ public class CreateCADdata : MonoBehaviour {
 			}
 		}
 
-		AddCommentsLine(mainPoints_left, CommentsLine_left, max_x - 140, true);
-		AddCommentsLine(mainPoints_right, CommentsLine_right, min_x + 140, true);
-		AddCommentsLine(mainPoints_up, CommentsLine_up, min_y + 140, false);
-		AddCommentsLine(mainPoints_down, CommentsLine_down, max_y - 140, false);
-		AddCommentsLine(new List<Vector2>() { mainPoints_left[0], mainPoints_left[mainPoints_left.Count - 1] }, CommentsLine_left, max_x - 160, true);
-		AddCommentsLine(new List<Vector2>() { mainPoints_right[0], mainPoints_right[mainPoints_right.Count - 1] }, CommentsLine_right, min_x + 160, true);
-		AddCommentsLine(new List<Vector2>() { mainPoints_up[0], mainPoints_up[mainPoints_up.Count - 1] }, CommentsLine_up, min_y + 160, false);
-		AddCommentsLine(new List<Vector2>() { mainPoints_down[0], mainPoints_down[mainPoints_down.Count - 1] }, CommentsLine_down, max_y - 160, false);
+		AddCommentsLine(mainPoints_left, CommentsLine_left, min_x - 140, true);
+		AddCommentsLine(mainPoints_right, CommentsLine_right, max_x + 140, true);
+		AddCommentsLine(mainPoints_up, CommentsLine_up, max_y + 140, false);
+		AddCommentsLine(mainPoints_down, CommentsLine_down, min_y - 140, false);
+		AddCommentsLine(new List<Vector2>() { mainPoints_left[0], mainPoints_left[mainPoints_left.Count - 1] }, CommentsLine_left, min_x - 160, true);
+		AddCommentsLine(new List<Vector2>() { mainPoints_right[0], mainPoints_right[mainPoints_right.Count - 1] }, CommentsLine_right, max_x + 160, true);
+		AddCommentsLine(new List<Vector2>() { mainPoints_up[0], mainPoints_up[mainPoints_up.Count - 1] }, CommentsLine_up, max_y + 160, false);
+		AddCommentsLine(new List<Vector2>() { mainPoints_down[0], mainPoints_down[mainPoints_down.Count - 1] }, CommentsLine_down, min_y - 160, false);
 	}
 
 	public static void AddCommentsLine(List<Vector2> levelist, List<CAD_LineData> CAD_LineList, float value, bool isleftright = false) {
@@ -418,8 +418,8 @@ public class CreateCADdata : MonoBehaviour {
 	}
 
 	public static void GetDoorWinHoleDot(Vector2 bp, Vector2 ep, double distanceFromStart, double _length, out Vector2 leftPoint, out Vector2 rightPoint) {
-		Vector2 _cetnerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(bp, ep, (float)distanceFromStart);
-		float _distance = Vector2.Distance(bp, _cetnerPoint);
+		Vector2 centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(bp, ep, (float)distanceFromStart);
+		float _distance = Vector2.Distance(bp, centerPoint);
 		// The span is centred on distanceFromStart. Half the real length is converted by
 		// furnitureScale into plan units. Example: length 900 at scale 10 puts the edges 45 units
 		// either side of the centre.
@@ -442,7 +442,7 @@ public class CreateCADdata : MonoBehaviour {
 		doorwinholeline = _line; 
 
 		List<Vector2> _doorWinHoleDots = new List<Vector2>();
-		List<line> addLine = new List<line>();
+		List<line> newLines = new List<line>();
 		for(int i = 0; i < lines.Count; i++) {
 			if(Mathf.Abs(Vector2.Dot((lines[i].point2 - lines[i].point1).normalized, (ep - bp).normalized)) < 0.5f) { //an end edge across the wall lies under no opening
 				continue;
@@ -464,11 +464,11 @@ public class CreateCADdata : MonoBehaviour {
 				new_line_2.point2 = lines[i].point2;
 				new_line_2.IsOutside = lines[i].IsOutside;
 				// Removing at i and stepping back keeps the index on the next piece. The new
-				// halves wait in addLine so they are not cut again in this pass.
+				// halves wait in newLines so they are not cut again in this pass.
 				lines.Remove(lines[i]);
 				i--;
-				addLine.Add(new_line_1);
-				addLine.Add(new_line_2);
+				newLines.Add(new_line_1);
+				newLines.Add(new_line_2);
 				_doorWinHoleDots.Add(tempfoot_1);
 				_doorWinHoleDots.Add(tempfoot_2);
 
@@ -482,7 +482,7 @@ public class CreateCADdata : MonoBehaviour {
 			
 		}
 
-		lines.AddRange(addLine);
+		lines.AddRange(newLines);
 
 		doorwinholeDots = _doorWinHoleDots;
 		return lines;
@@ -495,10 +495,10 @@ public class CreateCADdata : MonoBehaviour {
 	/// </summary>
 	public static int CheckWallInRoom(RoomPointDto bP, RoomPointDto eP) {
 		int result = 0;
-		foreach(var item in ShareMethods.currentProgramData.RoomList) {
+		foreach(var room in ShareMethods.currentProgramData.RoomList) {
 			List<Vector2> pList = new List<Vector2>();
-			foreach(var item2 in item.PointGUIDList) {
-				RoomPointDto point = ShareMethods.GetPointDataByGUID(item2);
+			foreach(var pointGUID in room.PointGUIDList) {
+				RoomPointDto point = ShareMethods.GetPointDataByGUID(pointGUID);
 				if(point == null || point.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
 					continue;
 				}
@@ -511,9 +511,9 @@ public class CreateCADdata : MonoBehaviour {
 				polygon[i] = pList[i];
 			}
 			polygon.UpdateEdges();
-			if(ShareMethods.contPoint2Polygon2(pList, bP.MyV2(), polygon) && item.PointGUIDList.Contains(eP.gUID) || ShareMethods.contPoint2Polygon2(pList, eP.MyV2(), polygon) && item.PointGUIDList.Contains(bP.gUID)
+			if(ShareMethods.contPoint2Polygon2(pList, bP.MyV2(), polygon) && room.PointGUIDList.Contains(eP.gUID) || ShareMethods.contPoint2Polygon2(pList, eP.MyV2(), polygon) && room.PointGUIDList.Contains(bP.gUID)
 				|| ShareMethods.contPoint2Polygon2(pList, bP.MyV2(), polygon) && ShareMethods.contPoint2Polygon2(pList, eP.MyV2(), polygon)
-				|| item.PointGUIDList.Contains(bP.gUID) && item.PointGUIDList.Contains(eP.gUID)) {
+				|| room.PointGUIDList.Contains(bP.gUID) && room.PointGUIDList.Contains(eP.gUID)) {
 				result++;
 			}
 		}
@@ -522,10 +522,10 @@ public class CreateCADdata : MonoBehaviour {
 
 	public static List<string> checkwallInRoom() {
 		List<string> result = new List<string>();
-		foreach(var item in ShareMethods.currentProgramData.RoomList) {
+		foreach(var room in ShareMethods.currentProgramData.RoomList) {
 			List<string> inRoomPoints = new List<string>();
 			List<string> inRoomWalls = new List<string>();
-			ShareMethods.shareMethods.clearInRoomPointAndWall(item, out inRoomPoints, out inRoomWalls);
+			ShareMethods.shareMethods.clearInRoomPointAndWall(room, out inRoomPoints, out inRoomWalls);
 			result.AddRange(inRoomWalls);
 		}
 		return result;
@@ -561,9 +561,9 @@ public class CreateCADdata : MonoBehaviour {
 				if(BP == null || EP == null) {
 					continue;
 				}
-				Vector2 _cetnerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)door.distanceFromStart);
-				result.PointX = _cetnerPoint.x;
-				result.PointY = _cetnerPoint.y;
+				Vector2 centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)door.distanceFromStart);
+				result.PointX = centerPoint.x;
+				result.PointY = centerPoint.y;
 				float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(BP.MyV2(), EP.MyV2());
 				result.Angle = angle;
 				// A missing or short flip code is written back as "00" on the door record itself.
@@ -604,8 +604,8 @@ public class CreateCADdata : MonoBehaviour {
 				}
 				resultList.Add(result);
 			}
-			foreach(var door in item.WallWindowList) {
-				if(door == null || door.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
+			foreach(var window in item.WallWindowList) {
+				if(window == null || window.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
 					continue;
 				}
 				CAD_DoorWinHole result = new CAD_DoorWinHole();
@@ -618,19 +618,19 @@ public class CreateCADdata : MonoBehaviour {
 				if(BP == null || EP == null) {
 					continue;
 				}
-				Vector2 _cetnerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)door.distanceFromStart);
-				result.PointX = _cetnerPoint.x;
-				result.PointY = _cetnerPoint.y;
+				Vector2 centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)window.distanceFromStart);
+				result.PointX = centerPoint.x;
+				result.PointY = centerPoint.y;
 				float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(BP.MyV2(), EP.MyV2());
 				// Windows are turned 180 degrees relative to doors and holes along the same wall
 				// direction.
 				result.Angle = angle + 180;
-				if(string.IsNullOrEmpty(door.FlipStatus) || door.FlipStatus.Length < 2) {
-					door.FlipStatus = "00";
+				if(string.IsNullOrEmpty(window.FlipStatus) || window.FlipStatus.Length < 2) {
+					window.FlipStatus = "00";
 				}
-				result.MirrorX = double.Parse(door.FlipStatus.Substring(0, 1)); //0:false,1,true
-				result.MirrorZ = double.Parse(door.FlipStatus.Substring(1, 1));
-				string[] _size = door.realSize.Split('_');
+				result.MirrorX = double.Parse(window.FlipStatus.Substring(0, 1)); //0:false,1,true
+				result.MirrorZ = double.Parse(window.FlipStatus.Substring(1, 1));
+				string[] _size = window.realSize.Split('_');
 				if(_size.Length < 3) {
 					continue;
 				}
@@ -642,17 +642,17 @@ public class CreateCADdata : MonoBehaviour {
 				result.Height = height;
 				// marginFloor is scaled by 10 and houseHeight by 1000 so that the floor gap, the
 				// window height and the ceiling gap add up to the house height.
-				result.FloorHeight = door.marginFloor * 10;
+				result.FloorHeight = window.marginFloor * 10;
 				result.CeilHeight = ShareMethods.currentProgramData.houseHeight * 1000 - result.FloorHeight - height;
 
 
 				Vector2 leftPoint = new Vector2(), rightPoint = new Vector2();
-				GetDoorWinHoleDot(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, out leftPoint, out rightPoint);
+				GetDoorWinHoleDot(BP.MyV2(), EP.MyV2(), window.distanceFromStart, length, out leftPoint, out rightPoint);
 				result.StartPointX = leftPoint.x;
 				result.StartPointY = leftPoint.y;
 				result.EndPointX = rightPoint.x;
 				result.EndPointY = rightPoint.y;
-				Products pro = CSencesController.Instance.fnGetProducts(door.doorProductID);
+				Products pro = CSencesController.Instance.fnGetProducts(window.doorProductID);
 				if(pro != null && pro.proSort == ProduceSortList.defultYangTai) { //阳台推拉门另判断
 					result.Type = CAD_DoorWinHoleType.outwin;
 				} else {
@@ -660,8 +660,8 @@ public class CreateCADdata : MonoBehaviour {
 				}
 				resultList.Add(result);
 			}
-			foreach(var door in item.WallHoleList) {
-				if(door == null || door.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
+			foreach(var hole in item.WallHoleList) {
+				if(hole == null || hole.DeleteStatus == (int)Enum_DeleteStatus.delete_personSign) {
 					continue;
 				}
 				CAD_DoorWinHole result = new CAD_DoorWinHole();
@@ -674,17 +674,17 @@ public class CreateCADdata : MonoBehaviour {
 				if(BP == null || EP == null) {
 					continue;
 				}
-				Vector2 _cetnerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)door.distanceFromStart);
-				result.PointX = _cetnerPoint.x;
-				result.PointY = _cetnerPoint.y;
+				Vector2 centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(BP.MyV2(), EP.MyV2(), (float)hole.distanceFromStart);
+				result.PointX = centerPoint.x;
+				result.PointY = centerPoint.y;
 				float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(BP.MyV2(), EP.MyV2());
 				result.Angle = angle;
-				if(string.IsNullOrEmpty(door.FlipStatus) || door.FlipStatus.Length < 2) {
-					door.FlipStatus = "00";
+				if(string.IsNullOrEmpty(hole.FlipStatus) || hole.FlipStatus.Length < 2) {
+					hole.FlipStatus = "00";
 				}
-				result.MirrorX = double.Parse(door.FlipStatus.Substring(0, 1)); //0:false,1,true
-				result.MirrorZ = double.Parse(door.FlipStatus.Substring(1, 1));
-				string[] _size = door.realSize.Split('_');
+				result.MirrorX = double.Parse(hole.FlipStatus.Substring(0, 1)); //0:false,1,true
+				result.MirrorZ = double.Parse(hole.FlipStatus.Substring(1, 1));
+				string[] _size = hole.realSize.Split('_');
 				if(_size.Length < 3) {
 					continue;
 				}
@@ -697,7 +697,7 @@ public class CreateCADdata : MonoBehaviour {
 
 
 				Vector2 leftPoint = new Vector2(), rightPoint = new Vector2();
-				GetDoorWinHoleDot(BP.MyV2(), EP.MyV2(), door.distanceFromStart, length, out leftPoint, out rightPoint);
+				GetDoorWinHoleDot(BP.MyV2(), EP.MyV2(), hole.distanceFromStart, length, out leftPoint, out rightPoint);
 				result.StartPointX = leftPoint.x;
 				result.StartPointY = leftPoint.y;
 				result.EndPointX = rightPoint.x;
@@ -740,8 +740,7 @@ public class CreateCADdata : MonoBehaviour {
 			CAD_Product pro = new CAD_Product();
 			pro.isShiPin = false;
 			if(!string.IsNullOrEmpty(item.productID) && productsDic.ContainsKey(item.productID)) {
-				Products pro2 = productsDic[item.productID];
-				if(pro2.proSort == ProduceSortList.defaultShiPinID) {
+				if(productsDic[item.productID].proSort == ProduceSortList.defaultShiPinID) {
 					pro.isShiPin = true;
 				}
 			}
@@ -752,21 +751,21 @@ public class CreateCADdata : MonoBehaviour {
 			}
 			string[] realSize = item.realSize.Split('_');
 			string[] normalSize = item.originalSize.Split('_');
-			double length = 0, height = 0;
+			double length = 0, width = 0;
 			if(realSize.Length >= 3) {
 				double.TryParse(realSize[0], out length);
-				double.TryParse(realSize[1], out height);
+				double.TryParse(realSize[1], out width);
 			}
-			double length1 = 0, height1 = 0;
+			double defLength = 0, defWidth = 0;
 			if(normalSize.Length >= 3) {
-				double.TryParse(normalSize[0], out length1);
-				double.TryParse(normalSize[1], out height1);
+				double.TryParse(normalSize[0], out defLength);
+				double.TryParse(normalSize[1], out defWidth);
 			}
 			pro.ProductID = item.productID;
 			pro.Length = length;
-			pro.Width = height;
-			pro.defLength = length1;
-			pro.defWidth = height1;
+			pro.Width = width;
+			pro.defLength = defLength;
+			pro.defWidth = defWidth;
 
 			GameObject furnitureGO = ShareMethods.GetProductGObj(item.gUID);
 			double pointX = 0, pointY = 0, Angle = item.angle;
@@ -777,7 +776,7 @@ public class CreateCADdata : MonoBehaviour {
 			if(furnitureGO != null) {
 				// Reparenting to houseAnchor for a moment reads position, rotation and mirroring
 				// in house space. The original parent is restored afterwards.
-				Transform _prant = furnitureGO.transform.parent;
+				Transform parent = furnitureGO.transform.parent;
 				furnitureGO.transform.parent = GlobalObject.houseAnchor.transform;
 				pointX = furnitureGO.transform.localPosition.x;
 				pointY = furnitureGO.transform.localPosition.y;
@@ -788,7 +787,7 @@ public class CreateCADdata : MonoBehaviour {
 				if(furnitureGO.transform.localScale.y < 0) {
 					MirrorZ = 1;
 				}
-				furnitureGO.transform.parent = _prant;
+				furnitureGO.transform.parent = parent;
 			} else {
 				string[] _position = item.coordinate.Split('_');
 				if(_position.Length >= 3) {
@@ -804,29 +803,29 @@ public class CreateCADdata : MonoBehaviour {
 			pro.isMiniPro = item.isMiniVersion;
 			pro.ProductID = item.productID;
 			pro.textureID = item.MakeupID;
-			Vector2 v2 = new Vector2((float)pointX, (float)pointY);
+			Vector2 position = new Vector2((float)pointX, (float)pointY);
 			// The outline uses item.angle in radians, clockwise, and not the live transform angle.
 			// Edges 2-3 and 3-0 carry the two dimension lines, with labels pushed 10 units outward
 			// from the centre.
-			List<Vector2> productRect = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex((float)length / ShareMethods.furnitureScale, (float)height / ShareMethods.furnitureScale, v2, 0.0174532925f * (360 - (float)item.angle));
+			List<Vector2> productRect = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex((float)length / ShareMethods.furnitureScale, (float)width / ShareMethods.furnitureScale, position, Mathf.Deg2Rad * (360 - (float)item.angle));
 			if(productRect.Count == 4) {
 				pro.Line1BeginX = productRect[2].x;
 				pro.Line1BeginY = productRect[2].y;
 				pro.Line1EndX = productRect[3].x;
 				pro.Line1EndY = productRect[3].y;
-				Vector2 v = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(productRect[3], productRect[2]);
-				v = Vector2.MoveTowards(v, v2, -10);
-				pro.Line1CenterX = v.x;
-				pro.Line1CenterY = v.y;
+				Vector2 line1Center = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(productRect[3], productRect[2]);
+				line1Center = Vector2.MoveTowards(line1Center, position, -10);
+				pro.Line1CenterX = line1Center.x;
+				pro.Line1CenterY = line1Center.y;
 
 				pro.Line2BeginX = productRect[3].x;
 				pro.Line2BeginY = productRect[3].y;
 				pro.Line2EndX = productRect[0].x;
 				pro.Line2EndY = productRect[0].y;
-				Vector2 v1 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(productRect[0], productRect[3]);
-				v1 = Vector2.MoveTowards(v1, v2, -10);
-				pro.Line2CenterX = v1.x;
-				pro.Line2CenterY = v1.y;
+				Vector2 line2Center = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(productRect[0], productRect[3]);
+				line2Center = Vector2.MoveTowards(line2Center, position, -10);
+				pro.Line2CenterX = line2Center.x;
+				pro.Line2CenterY = line2Center.y;
 			}
 			result.Add(pro);
 		}
@@ -920,10 +919,10 @@ public class CreateCADdata : MonoBehaviour {
 			isFoot = true;
 			return resultPoint;
 		} else {
-			float areturnSumFloat = Mathf.Sqrt((float)((sPointX - verticalPointX) * (sPointX - verticalPointX) + (sPointY - verticalPointY) * (sPointY - verticalPointY)));
-			float breturnSumFloat = Mathf.Sqrt((float)((ePointX - verticalPointX) * (ePointX - verticalPointX) + (ePointY - verticalPointY) * (ePointY - verticalPointY)));
+			float startDistance = Mathf.Sqrt((float)((sPointX - verticalPointX) * (sPointX - verticalPointX) + (sPointY - verticalPointY) * (sPointY - verticalPointY)));
+			float endDistance = Mathf.Sqrt((float)((ePointX - verticalPointX) * (ePointX - verticalPointX) + (ePointY - verticalPointY) * (ePointY - verticalPointY)));
 			isFoot = false;
-			if(areturnSumFloat < breturnSumFloat) {
+			if(startDistance < endDistance) {
 				return new Vector2((float)sPointX, (float)sPointY);
 			} else {
 				return new Vector2((float)ePointX, (float)ePointY);

@@ -88,8 +88,8 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 				}
 				rotationObj.transform.localPosition = new UnityEngine.Vector3(rotationObj.transform.localPosition.x, rotationObj.transform.localPosition.y + maxExtent, rotationObj.transform.localPosition.z);
 				ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 33 bb ");
-				System.Collections.Generic.List<UnityEngine.Vector3> actuallyReceivedContent = new System.Collections.Generic.List<UnityEngine.Vector3>();
-				actuallyReceivedContent.Add(centerPos);
+				System.Collections.Generic.List<UnityEngine.Vector3> recordVertices = new System.Collections.Generic.List<UnityEngine.Vector3>();
+				recordVertices.Add(centerPos);
 				// The radius is half the diagonal of the XNT box in X and Z. For example, size.x
 				// 0.9 and size.z 1.2 give sqrt(0.2025 + 0.36) = 0.75, so rays start 1.75 from the
 				// centre.
@@ -99,8 +99,8 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 				// Each ray adds at most one outline point.
 				for (int j = 0; j < 360; j++)
 				{
-					float offsetX = (radius + 1f) * UnityEngine.Mathf.Cos(((float)j * 3.14159274f) / 180f);
-					float offsetY = (radius + 1f) * UnityEngine.Mathf.Sin(((float)j * 3.14159274f) / 180f);
+					float offsetX = (radius + 1f) * UnityEngine.Mathf.Cos(((float)j * UnityEngine.Mathf.PI) / 180f);
+					float offsetY = (radius + 1f) * UnityEngine.Mathf.Sin(((float)j * UnityEngine.Mathf.PI) / 180f);
 					rotationObj.transform.localPosition = new UnityEngine.Vector3(offsetX, offsetY + XNTGObj.GetComponent<UnityEngine.BoxCollider>().size.z / 2f, 0f);
 					UnityEngine.Vector3 direction = centerPos - rotationObj.transform.position;
 					direction = direction.normalized;
@@ -168,7 +168,7 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 					// to 360 outline points.
 					if (!searching)
 					{
-						actuallyReceivedContent.Add(hitPoint);
+						recordVertices.Add(hitPoint);
 					}
 				}
 				parentTransform.transform.localScale = new UnityEngine.Vector3(parentTransform.transform.localScale.x, parentTransform.transform.localScale.y, defaultScaleZ);
@@ -193,14 +193,14 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 						}
 						continue;
 					}
-					UnityEngine.BoxCollider xntCollider2 = parentTransform.GetChild(l).gameObject.GetComponent<UnityEngine.BoxCollider>();
-					xntCollider2.enabled = false;
+					UnityEngine.BoxCollider xntCollider = parentTransform.GetChild(l).gameObject.GetComponent<UnityEngine.BoxCollider>();
+					xntCollider.enabled = false;
 				}
 				System.Collections.Generic.List<int> triangleList = new System.Collections.Generic.List<int>();
 				// The points form a triangle fan around vertex 0, the centre. Each triangle is
 				// added in both windings so the mask shows from either side. For example, centre
 				// plus 4 points (Count 5) gives (0,1,2), (0,2,3) and (0,3,4), each twice.
-				for (int k = 0; k < actuallyReceivedContent.Count - 2; k++)
+				for (int k = 0; k < recordVertices.Count - 2; k++)
 				{
 					triangleList.Add(0);
 					triangleList.Add(k + 1);
@@ -211,19 +211,19 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 				}
 				// The closing pair of triangles joins the last point, index Count-1, back to point 1.
 				triangleList.Add(0);
-				triangleList.Add(actuallyReceivedContent.Count - 1);
+				triangleList.Add(recordVertices.Count - 1);
 				triangleList.Add(1);
 				triangleList.Add(0);
 				triangleList.Add(1);
-				triangleList.Add(actuallyReceivedContent.Count - 1);
+				triangleList.Add(recordVertices.Count - 1);
 				int[] triangles = triangleList.ToArray();
 				ShareMethods.shareMethods.AddLogStrMessage("MakeWallHoleMeshCreateGObj 55 ");
 				UnityEngine.Mesh maskMesh = new UnityEngine.Mesh();
 				// When no outline point was found, only the centre is in the list, so the mesh is
 				// left empty.
-				if (actuallyReceivedContent.Count > 1)
+				if (recordVertices.Count > 1)
 				{
-					maskMesh.SetVertices(actuallyReceivedContent);
+					maskMesh.SetVertices(recordVertices);
 					maskMesh.triangles = triangles;
 					maskMesh.RecalculateNormals();
 					maskMesh.RecalculateBounds();
@@ -377,16 +377,16 @@ public partial class DownloadAndCreateAssect : UnityEngine.MonoBehaviour
 					// If the wall already has a stencil, the mask reuses that value and sits one
 					// queue below the wall.
 					UnityEngine.MeshRenderer[] renderers = meshParent.GetComponentsInChildren<UnityEngine.MeshRenderer>();
-					foreach (UnityEngine.MeshRenderer meshRenderer2 in renderers)
+					foreach (UnityEngine.MeshRenderer meshRenderer in renderers)
 					{
-						meshRenderer2.enabled = true;
-						foreach (UnityEngine.Material material2 in meshRenderer2.materials)
+						meshRenderer.enabled = true;
+						foreach (UnityEngine.Material material in meshRenderer.materials)
 						{
-							material2.shader = UnityEngine.Shader.Find("Custom/Glass");
-							material2.SetInt("_Stencil", currentStencil);
+							material.shader = UnityEngine.Shader.Find("Custom/Glass");
+							material.SetInt("_Stencil", currentStencil);
 							if (wallMeshA != null)
 							{
-								material2.renderQueue = wallMeshA.GetComponent<UnityEngine.Renderer>().material.renderQueue - 1;
+								material.renderQueue = wallMeshA.GetComponent<UnityEngine.Renderer>().material.renderQueue - 1;
 							}
 						}
 					}
