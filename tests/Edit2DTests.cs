@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The 2D edit commands (J1) and the room tools (J2), sent as the native app sends them.</summary>
+/// <summary>The 2D edit commands and the room tools, sent as the native app sends them.</summary>
 public class Edit2DTests
 {
     static GameObject Find(string guid) { return ShareMethods.GetSubGameObjectBySubName(GlobalObject.houseAnchor, guid); }

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Groups (J1, J4, J5, J10): the multi-selection made a group by the native app's group
+/// <summary>Groups: the multi-selection made a group by the native app's group
 /// button, then selected, moved, resized and measured as one. On the example plan the bed F1
 /// (2000 x 1800, turned 90) stands at plan (-225, 0), screen (735, 540), and the built-in wardrobe
 /// F4 (1200 x 600, turned 270) at (-346, -166), screen (614, 370): turned, they span x -376 to -135

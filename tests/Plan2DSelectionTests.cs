@@ -3,8 +3,8 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>2D taps and drags on the example plan: selection with distance lines (J3), group
-/// multi-select (J4), rulers (J5) and typed distances (J6). The 2D camera shows plan (x, y) at
+/// <summary>2D taps and drags on the example plan: selection with distance lines, group
+/// multi-select, rulers and typed distances. The 2D camera shows plan (x, y) at
 /// screen (960 + x, 540 + y): the bed is at plan (-225, 0), the sofa (175, -150), the cabinet
 /// (353.5, 150), the door (-50, 0). The walls' lines are their outer faces; W7, shared by the
 /// two rooms, has its body on R2's side (x -50..-26).</summary>

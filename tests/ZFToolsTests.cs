@@ -7,10 +7,10 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>ZFTools, the toolbox the program calls (J32-J35, J37-J39), on the Player's engine.</summary>
+/// <summary>ZFTools, the toolbox the program calls, on the Player's engine.</summary>
 public class ZFToolsTests
 {
-    // J32 Stored settings and tip flags
+    // Stored settings and tip flags
 
     [Fact]
     public void SettingsAreKeptAcrossARestartOfThePlayer()
@@ -100,7 +100,7 @@ public class ZFToolsTests
         Assert.Equal(9, (int)data["CompanyID"]);
     }
 
-    // J33 Membership state
+    // Membership state
 
     [Fact]
     public void MembershipStaysUnpaidUntilATestSetsIt()
@@ -122,7 +122,7 @@ public class ZFToolsTests
         Assert.False(ZFTools.IsVip);
     }
 
-    // J34 Input checks
+    // Input checks
 
     [Fact]
     public void PhoneAndEmailAreChecked()
@@ -180,7 +180,7 @@ public class ZFToolsTests
         Assert.Equal(chinese, value);
     }
 
-    // J35 Plan helpers
+    // Plan helpers
 
     [Fact]
     public void RoomHeightOfTheSelectedRoomAndTheFallback()
@@ -242,7 +242,7 @@ public class ZFToolsTests
         Assert.Equal(Vector2.zero, ZFTools.ConventStringToVector2(""));
     }
 
-    // J37 Network
+    // Network
 
     [Fact]
     public void ExternalIpIsReadThroughTheStandIn()
@@ -277,7 +277,7 @@ public class ZFToolsTests
         finally { WebRequest.DefaultWebProxy = before; }
     }
 
-    // J38 Files and textures
+    // Files and textures
 
     [Fact]
     public void LogoIsSavedReadBackAsATextureAndCleaned()
@@ -324,7 +324,7 @@ public class ZFToolsTests
         Assert.Null(ZFTools.GetWindowsSaveFilePath());
     }
 
-    // J39 UI helpers
+    // UI helpers
 
     [Fact]
     public void GetAddressFromJsonFillsThreeDropdowns()
