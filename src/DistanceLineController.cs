@@ -947,26 +947,26 @@ public class DistanceLineController : MonoBehaviour {
 					        {
 					    	    GameObject BiaoChiGUID1Obj = ShareMethods.GetSubGameObjectBySubName(DrawRoomScript.drawRoomScript.biaoChi, current.name);
 					            UILabel lableobj1 = BiaoChiGUID1Obj.GetComponentInChildren<UILabel>();
-					            float num = 0;
+					            float distance = 0;
 					            if (lableobj1 != null)
 					        	{
 						        	// The label text is read back as the distance, so it is
 						        	// already scaled by 10 from createBiaoChiObj.
-						        	num = float.Parse(lableobj1.text);
+						        	distance = float.Parse(lableobj1.text);
 					        	}	
 					    	    FurnitureMarginLine.Instance.SetRangingValue(curSelectProductObj,curRpObj);
 					            // Mobile hosts get the distance through ZFTools; other hosts get
 					            // JSON.
 					            if (ShareMethods.curDeviceType == MyDeviceType.iOS || ShareMethods.curDeviceType == MyDeviceType.Android) 
 					            {
-					    	     	ZFTools._UserSetMargineLineDistance(num.ToString(),null);
+					    	     	ZFTools._UserSetMargineLineDistance(distance.ToString(),null);
 					            } 
 					            else 
 					            {
 						            string jsonStr = JsonMapper.ToJson (new DistanceLineData () 
 						            {
 							          	Direction = isVertical?1:2,
-							          	Distance =  num,
+							          	Distance =  distance,
 							          	wallGUID =  curSelectProductObj.name,
 							            SelectGUID = curRpObj.name
 						            });
@@ -985,22 +985,22 @@ public class DistanceLineController : MonoBehaviour {
 						        {
 						    	    GameObject BiaoChiGUID1Obj = ShareMethods.GetSubGameObjectBySubName(DrawRoomScript.drawRoomScript.biaoChi, current.name);
 						            UILabel lableobj1 = BiaoChiGUID1Obj.GetComponentInChildren<UILabel>();
-						            float num = 0;
+						            float distance = 0;
 						            if (lableobj1 != null)
 						        	{
-							        	num = float.Parse(lableobj1.text);
+							        	distance = float.Parse(lableobj1.text);
 						        	}	
 						    	    FurnitureMarginLine.Instance.SetRangingValue(curSelectProductObj,curGroupObj);
 						            if (ShareMethods.curDeviceType == MyDeviceType.iOS || ShareMethods.curDeviceType == MyDeviceType.Android) 
 						            {
-						    	     	ZFTools._UserSetMargineLineDistance(num.ToString(),null);
+						    	     	ZFTools._UserSetMargineLineDistance(distance.ToString(),null);
 						            } 
 						            else 
 						            {
 							            string jsonStr = JsonMapper.ToJson (new DistanceLineData () 
 							            {
 								          	Direction = isVertical?1:2,
-								          	Distance =  num,
+								          	Distance =  distance,
 								          	wallGUID = curSelectProductObj.name,
 								            SelectGUID = curGroupObj.name
 							            });
@@ -1043,14 +1043,14 @@ public class DistanceLineController : MonoBehaviour {
 				GameObject BiaoChiGUID1Obj = ShareMethods.GetSubGameObjectBySubName(DrawRoomScript.drawRoomScript.biaoChi, current.name);
 
 				UILabel lableobj1 = BiaoChiGUID1Obj.GetComponentInChildren<UILabel>();
-				float num = 0;
+				float distance = 0;
 				if (lableobj1 != null) 
 				{
-					num = float.Parse (lableobj1.text);
+					distance = float.Parse (lableobj1.text);
 				}
 
 				distanceLine.Direction =  isVertical?1:2;
-				distanceLine.Distance = num;
+				distanceLine.Distance = distance;
 
 				if (fRpDto != null) 
 				{
