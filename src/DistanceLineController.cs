@@ -247,9 +247,9 @@ public class DistanceLineController : MonoBehaviour {
 			float BPX = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat (orderPoint [0]);
 			float BPY = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat (orderPoint [1]);
 			Vector2 bp = new Vector2 (BPX, BPY);
-			float EP1X = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat (orderPoint [2]);
-			float EP1Y = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat (orderPoint [3]);
-			Vector2 ep2 = new Vector2 (EP1X, EP1Y);
+			float EP2X = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat (orderPoint [2]);
+			float EP2Y = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat (orderPoint [3]);
+			Vector2 ep2 = new Vector2 (EP2X, EP2Y);
 			// The elbow point takes x from the first corner and y from the second, so the ruler is
 			// drawn as two axis-aligned legs: bp to ep1 is vertical, ep1 to ep2 is horizontal.
 			// Example: bp (10,40) and ep2 (70,0) give ep1 (10,0), legs of 40 and 60.
