@@ -175,10 +175,10 @@ public class DistanceLineController : MonoBehaviour {
 	/// Returns silently if either object is null. A new BiaoChi is only added to the program list
 	/// by createBiaoChiObj, and only when a distance was found.
 	/// </summary>
-	public void createBiaoChi(GameObject flrstGobj,GameObject lastGobj,BiaoChi curBiaoChiDto)
+	public void createBiaoChi(GameObject firstGobj,GameObject lastGobj,BiaoChi curBiaoChiDto)
 	{  
 		ShareMethods.shareMethods.AddLogStrMessage("createBiaoChi 11", false);
-		if(flrstGobj == null || lastGobj == null)
+		if(firstGobj == null || lastGobj == null)
 		{
 			return ;
 		}
@@ -192,7 +192,7 @@ public class DistanceLineController : MonoBehaviour {
 			BiaoChiDto = new BiaoChi ();
 			// For a wall hit, the tagged object is a child sprite, so the stored id is its
 			// parent's name; furniture and groups are stored under their own object names.
-			BiaoChiDto.OBJ1GUID = flrstGobj.CompareTag ("Wall") ? flrstGobj.transform.parent.name : flrstGobj.name;
+			BiaoChiDto.OBJ1GUID = firstGobj.CompareTag ("Wall") ? firstGobj.transform.parent.name : firstGobj.name;
 			BiaoChiDto.OBJ2GUID = lastGobj.CompareTag ("Wall") ? lastGobj.transform.parent.name : lastGobj.name;
 		}
 
@@ -200,9 +200,9 @@ public class DistanceLineController : MonoBehaviour {
 
 		List<Vector2> lastCorner = new List<Vector2>();
 		List<Vector2> currentCorner = new List<Vector2>();
-		if (flrstGobj != null) 
+		if (firstGobj != null) 
 		{
-			lastCorner = ShareMethods.get2DGObjBoxColliderFourCorners (flrstGobj);
+			lastCorner = ShareMethods.get2DGObjBoxColliderFourCorners (firstGobj);
 		}
 		ShareMethods.shareMethods.AddLogStrMessage("createBiaoChi 33", false);
 		if (lastGobj != null) 
