@@ -130,8 +130,8 @@ public class DrawLineTo2D : MonoBehaviour
             {
                 //让对应的显示距离的线显示出来
                
-                bool b = (wallSizeLines[i].showLabel && wallSizeLines[i].isShow);
-                FurnitureMarginLine.Instance.Hide(i,b,isF);
+                bool showLine = (wallSizeLines[i].showLabel && wallSizeLines[i].isShow);
+                FurnitureMarginLine.Instance.Hide(i,showLine,isF);
               
                 if (wallSizeLines[i].isShow&& wallSizeLines[i].showLabel&& DrawRoomScript.drawRoomScript.ontapGObj != null)
                 {
@@ -603,8 +603,8 @@ public class DrawLineTo2D : MonoBehaviour
     {
         //点击添加3D家具添加到队列中
         GameObject target = null;
-        Vector3 worldPos3D3 = Vector3.zero;
-        OnTap3DSelectGameObject.Get3DHitGameObject(Input.mousePosition, out target, out worldPos3D3);
+        Vector3 hitPoint = Vector3.zero;
+        OnTap3DSelectGameObject.Get3DHitGameObject(Input.mousePosition, out target, out hitPoint);
 
         // Layer 15 hits are ignored. The product root is taken as the grandparent of the hit mesh,
         // so a hit without two ancestor levels is ignored.
@@ -1393,10 +1393,10 @@ public class DrawLineTo2D : MonoBehaviour
             showWallSize = true;
         }
 
-        GameObject h = ShareMethods.OverlapProductSuperstratum(fingerPos);//重叠多次后看后面找到的家具
-        if (h == null)
+        GameObject tappedObj = ShareMethods.OverlapProductSuperstratum(fingerPos);//重叠多次后看后面找到的家具
+        if (tappedObj == null)
         {
-            h = hit.collider.gameObject;
+            tappedObj = hit.collider.gameObject;
         }
 
         FurnitureInfo3D fInfo = hit.transform.GetComponent<FurnitureInfo3D>();
@@ -1410,11 +1410,11 @@ public class DrawLineTo2D : MonoBehaviour
         #region 查看是否在deleteList中存在成功的家具信息（如果为0则说明有')
         // Walls pass even without product data; a deleted or unknown product falls to the clearing
         // branch below.
-        if ((fromProData != null&& fromProData.DeleteStatus == 0) || h.CompareTag("Wall"))
+        if ((fromProData != null&& fromProData.DeleteStatus == 0) || tappedObj.CompareTag("Wall"))
         {
 			if (fingerGestureType != My2DFingerGestureType.My2DFingerDown)
             {
-                bool hasTap = false;
+                bool isFirstTap = false;
 
                 // Counts as a repeat tap when it lands within tapPointDistanceNum of the last one
                 // and objects were saved; the index moves forward and wraps to 0, so taps go
@@ -1438,7 +1438,7 @@ public class DrawLineTo2D : MonoBehaviour
                     }
                     if (allTapGObjs.Count > curTapNum)
                     {
-                        h = allTapGObjs[curTapNum];
+                        tappedObj = allTapGObjs[curTapNum];
                     }
                 }
                 else
@@ -1448,24 +1448,24 @@ public class DrawLineTo2D : MonoBehaviour
                     {
                         clearAllTapGObj();
                     }
-                    hasTap = true;
+                    isFirstTap = true;
                 }
-                if (h.CompareTag("Furniture") || h.CompareTag("Wall"))
+                if (tappedObj.CompareTag("Furniture") || tappedObj.CompareTag("Wall"))
                 {
-                    if (h.CompareTag("Furniture"))
+                    if (tappedObj.CompareTag("Furniture"))
                     {
-                        setCurDrawLine2DObj(h, fingerPos);//设置为当前点击的家具
+                        setCurDrawLine2DObj(tappedObj, fingerPos);//设置为当前点击的家具
 
                     }
 
                     RaycastHit[] hitWs = Physics.RaycastAll(ray);
 
                     //如果第一次点击的话
-                    if (hasTap)
+                    if (isFirstTap)
                     {
                         // The tapped object goes in first, then the other furniture and the first
                         // floor under the ray, so cycling reaches the room at the end.
-                        allTapGObjs.Add(h);
+                        allTapGObjs.Add(tappedObj);
                         for (int i = 0; i < hitWs.Length; i++)
                         {
                             if (hitWs[i].transform.CompareTag("Furniture"))
@@ -1481,7 +1481,7 @@ public class DrawLineTo2D : MonoBehaviour
                     {
                         if (hitWs[i].transform.CompareTag("Floor"))
                         {
-                            if (hasTap)
+                            if (isFirstTap)
                             {
                                 if (!allTapGObjs.Contains(hitWs[i].transform.gameObject) )
                                 {
@@ -1494,11 +1494,11 @@ public class DrawLineTo2D : MonoBehaviour
 
                     if (ShareMethods.shareMethods.isMeasuringDistance)
                     {
-                        DrawRoomScript.drawRoomScript.ontapGObj = h;
+                        DrawRoomScript.drawRoomScript.ontapGObj = tappedObj;
                         measuringDistance();
                     }
                 }
-                else if (h.CompareTag("Floor"))
+                else if (tappedObj.CompareTag("Floor"))
                 {
                     //此处也可能为选中的房间id，房间提交选中信息
 
@@ -1518,7 +1518,7 @@ public class DrawLineTo2D : MonoBehaviour
                     {
                         clearAllTapGObj();
                     }
-                    RoomDto cRoom = ShareMethods.GetRoomDtoDataByGUID(h.name);
+                    RoomDto cRoom = ShareMethods.GetRoomDtoDataByGUID(tappedObj.name);
 
                     DrawRoomScript.drawRoomScript.TapSelectRoom(cRoom);
                 }
@@ -1758,18 +1758,18 @@ public class DrawLineTo2D : MonoBehaviour
 
                 if (chuizhiIdx > -1)
                 {
-                    RoomProductDto pTmpDto = null;
+                    RoomProductDto proDto = null;
                     if (fInfo != null && fInfo.GetMyProductDto() != null)
                     {
-                        pTmpDto = fInfo.GetMyProductDto();
+                        proDto = fInfo.GetMyProductDto();
                     }
                     HouseGroupProduct proGDtoInGroup = null;
                     HouseGroupProduct proLevel1Group = null;
                     GameObject allProductGroupGobj = null;
                     GameObject curFurniture = currentDrawLine2DProductObj;
-                    if (pTmpDto != null)
+                    if (proDto != null)
                     {
-                        GroupController.Instance.GetProductInGroupAndLevel1Group(pTmpDto.gUID, out proGDtoInGroup, out proLevel1Group);
+                        GroupController.Instance.GetProductInGroupAndLevel1Group(proDto.gUID, out proGDtoInGroup, out proLevel1Group);
                         if (proLevel1Group != null)
                         {
                             allProductGroupGobj = GroupController.Instance.getGroupNodeObjIn2D(proLevel1Group.GUID);
@@ -1790,8 +1790,8 @@ public class DrawLineTo2D : MonoBehaviour
                     {
                         //只有地板是计算这个，天花板，地都计算这个
                         wallLineJoint.onWall = false;
-                        Vector3 tmpSize = currentDrawLine2DProductObj.GetComponent<BoxCollider>().size;
-                        RoomDto pTmpHouse = ShareMethods.GetRoomDtoDataByGUID(targWall.name);
+                        Vector3 itemSize = currentDrawLine2DProductObj.GetComponent<BoxCollider>().size;
+                        RoomDto proRoom = ShareMethods.GetRoomDtoDataByGUID(targWall.name);
                         //这里获取家具组合的大小
                         if (allProductGroupGobj != null&& proLevel1Group!=null)
                         {
@@ -1799,7 +1799,7 @@ public class DrawLineTo2D : MonoBehaviour
 
                             // A group size comes from realSize "x_y_z"; a single item's size is
                             // measured from its collider bounds in house-anchor space.
-                            tmpSize = new Vector3(float.Parse(curSizes[0]), float.Parse(curSizes[1]), float.Parse(curSizes[2]));
+                            itemSize = new Vector3(float.Parse(curSizes[0]), float.Parse(curSizes[1]), float.Parse(curSizes[2]));
                             
                         }
                         else
@@ -1808,9 +1808,9 @@ public class DrawLineTo2D : MonoBehaviour
                             Vector3 proMaxPoint = currentDrawLine2DProductObj.GetComponent<BoxCollider>().bounds.max;
                             Vector3 minPoint = GlobalObject.houseAnchor.transform.InverseTransformPoint(proMinPoint);
                             Vector3 maxPoint = GlobalObject.houseAnchor.transform.InverseTransformPoint(proMaxPoint);
-                            float hTMPfloatW = Mathf.Abs(minPoint.x - maxPoint.x);
-                            float hTMPfloatH = Mathf.Abs(minPoint.y - maxPoint.y);
-                            tmpSize = new Vector3(hTMPfloatW, hTMPfloatH, 1);
+                            float sizeX = Mathf.Abs(minPoint.x - maxPoint.x);
+                            float sizeY = Mathf.Abs(minPoint.y - maxPoint.y);
+                            itemSize = new Vector3(sizeX, sizeY, 1);
                         }
                         //针对两条加两边的情况所有判断的时候都是一样，要分情况讨论，还必须的先转坐标，要不然会出现同时有两条线的情况的。
 
@@ -1821,10 +1821,10 @@ public class DrawLineTo2D : MonoBehaviour
                         Vector3 proFour = curFurniture.transform.localPosition + new Vector3(10000, 5, 0);//下
 
                         //计算距离墙距离
-                        Vector3 proOneWTV3 = GlobalObject.houseAnchor.transform.TransformPoint(curFurniture.transform.localPosition + new Vector3(-5, tmpSize.y / 2, 0));
-                        Vector3 proTwoWTV3 = GlobalObject.houseAnchor.transform.TransformPoint(curFurniture.transform.localPosition + new Vector3(5, -tmpSize.y / 2, 0));
-                        Vector3 proThreeWTV3 = GlobalObject.houseAnchor.transform.TransformPoint(curFurniture.transform.localPosition + new Vector3(-tmpSize.x / 2, -5, 0));
-                        Vector3 proFourWTV3 = GlobalObject.houseAnchor.transform.TransformPoint(curFurniture.transform.localPosition + new Vector3(tmpSize.x / 2, 5, 0));
+                        Vector3 proOneWTV3 = GlobalObject.houseAnchor.transform.TransformPoint(curFurniture.transform.localPosition + new Vector3(-5, itemSize.y / 2, 0));
+                        Vector3 proTwoWTV3 = GlobalObject.houseAnchor.transform.TransformPoint(curFurniture.transform.localPosition + new Vector3(5, -itemSize.y / 2, 0));
+                        Vector3 proThreeWTV3 = GlobalObject.houseAnchor.transform.TransformPoint(curFurniture.transform.localPosition + new Vector3(-itemSize.x / 2, -5, 0));
+                        Vector3 proFourWTV3 = GlobalObject.houseAnchor.transform.TransformPoint(curFurniture.transform.localPosition + new Vector3(itemSize.x / 2, 5, 0));
 
                         bool hasConFromLeft = false;
                         bool hasConFromRight = false;
@@ -1835,10 +1835,10 @@ public class DrawLineTo2D : MonoBehaviour
                         Vector3 proPointV3 = new Vector3(curFurniture.transform.localPosition.x, curFurniture.transform.localPosition.y, 0);
                         // The four results go into the four out flags in order, so "up" fills
                         // hasConFromLeft, "down" fills hasConFromRight, and so on.
-                        proOne = CalculateIntersectionPoint(pTmpHouse, proPointV3 + new Vector3(-5, 0, 0), proOne, "up",curFurniture, out hasConFromLeft);
-                        proTwo = CalculateIntersectionPoint(pTmpHouse, proPointV3 + new Vector3(5, 0, 0), proTwo, "down", curFurniture, out hasConFromRight);
-                        proThree = CalculateIntersectionPoint(pTmpHouse, proPointV3 + new Vector3(0, -5, 0), proThree, "left", curFurniture, out hasConFromUp);
-                        proFour = CalculateIntersectionPoint(pTmpHouse, proPointV3 + new Vector3(0, 5, 0), proFour, "right", curFurniture, out hasConFromDown);
+                        proOne = CalculateIntersectionPoint(proRoom, proPointV3 + new Vector3(-5, 0, 0), proOne, "up",curFurniture, out hasConFromLeft);
+                        proTwo = CalculateIntersectionPoint(proRoom, proPointV3 + new Vector3(5, 0, 0), proTwo, "down", curFurniture, out hasConFromRight);
+                        proThree = CalculateIntersectionPoint(proRoom, proPointV3 + new Vector3(0, -5, 0), proThree, "left", curFurniture, out hasConFromUp);
+                        proFour = CalculateIntersectionPoint(proRoom, proPointV3 + new Vector3(0, 5, 0), proFour, "right", curFurniture, out hasConFromDown);
 
 
                         upTargLineJoint = new LineJoint(proOneWTV3, GlobalObject.houseAnchor.transform.TransformPoint(proOne),true);
@@ -1926,16 +1926,16 @@ public class DrawLineTo2D : MonoBehaviour
                     continue;
                 }
             }
-            float wTMPfloor = 0;
-            float hTMPfloor = 0;
+            float thicknessOffsetX = 0;
+            float thicknessOffsetY = 0;
             if (fangxiang == "left" || fangxiang == "right")
             {
                 // Thickness divided by sin or cos of the wall angle turns it into an axis offset;
                 // a thickness of 24 at 90 degrees gives 24, and at 60 degrees about 27.7.
-                wTMPfloor = (float)cWall.thickness / Mathf.Sin(Mathf.Deg2Rad * angle);//其实也可以窗台横向的值也可以这样弄。
+                thicknessOffsetX = (float)cWall.thickness / Mathf.Sin(Mathf.Deg2Rad * angle);//其实也可以窗台横向的值也可以这样弄。
             }
             else {
-                hTMPfloor = (float)cWall.thickness / Mathf.Cos(Mathf.Deg2Rad * angle);
+                thicknessOffsetY = (float)cWall.thickness / Mathf.Cos(Mathf.Deg2Rad * angle);
             }
             if (ifInter == 1)
             {
@@ -1945,7 +1945,7 @@ public class DrawLineTo2D : MonoBehaviour
 
                 //计算偏移点
 
-                lastEndPos = new Vector3(iPoint.x - wTMPfloor, iPoint.y + hTMPfloor, ShareMethods.default2DZNum);
+                lastEndPos = new Vector3(iPoint.x - thicknessOffsetX, iPoint.y + thicknessOffsetY, ShareMethods.default2DZNum);
                 break;
             }
 
@@ -1976,11 +1976,11 @@ public class DrawLineTo2D : MonoBehaviour
             Vector3 otherPointEndV3 = otherFurnitureObj.GetComponent<BoxCollider>().bounds.max;//最下部分
             otherPointEndV3 = GlobalObject.houseAnchor.transform.InverseTransformPoint(otherPointEndV3);
             //获取加宽高
-            float other_hTempFur = otherPointEndV3.x - otherPointV3.x;
-            float other_wTempFur = otherPointEndV3.y - otherPointV3.y;
+            float otherSizeX = otherPointEndV3.x - otherPointV3.x;
+            float otherSizeY = otherPointEndV3.y - otherPointV3.y;
 
             //获取绝对位置
-            Vector3 _firuturePoint = GlobalObject.houseAnchor.transform.InverseTransformPoint(otherFurnitureObj.transform.position);
+            Vector3 otherCenter = GlobalObject.houseAnchor.transform.InverseTransformPoint(otherFurnitureObj.transform.position);
 
             if (fangxiang == "up" || fangxiang == "down")
             {
@@ -1992,13 +1992,13 @@ public class DrawLineTo2D : MonoBehaviour
                     {
 
                     }
-                    else if (proStartV3.y > _firuturePoint.y && fangxiang == "down" && lastEndPos.y < (_firuturePoint.y + other_wTempFur / 2))
+                    else if (proStartV3.y > otherCenter.y && fangxiang == "down" && lastEndPos.y < (otherCenter.y + otherSizeY / 2))
                     {
-                        lastEndPos = new Vector2(lastEndPos.x, _firuturePoint.y + other_wTempFur / 2);
+                        lastEndPos = new Vector2(lastEndPos.x, otherCenter.y + otherSizeY / 2);
                     }
-                    else if (proStartV3.y < _firuturePoint.y && fangxiang == "up" && lastEndPos.y > (_firuturePoint.y - other_wTempFur / 2))
+                    else if (proStartV3.y < otherCenter.y && fangxiang == "up" && lastEndPos.y > (otherCenter.y - otherSizeY / 2))
                     {
-                        lastEndPos = new Vector2(lastEndPos.x, _firuturePoint.y - other_wTempFur / 2);
+                        lastEndPos = new Vector2(lastEndPos.x, otherCenter.y - otherSizeY / 2);
                     }
                 }
             }
@@ -2010,13 +2010,13 @@ public class DrawLineTo2D : MonoBehaviour
                     if (proStartV3.x > otherPointV3.x && proStartV3.x < otherPointEndV3.x)
                     {
                     }
-                    else if (proStartV3.x > _firuturePoint.x && fangxiang == "left" && lastEndPos.x < (_firuturePoint.x + other_hTempFur / 2))
+                    else if (proStartV3.x > otherCenter.x && fangxiang == "left" && lastEndPos.x < (otherCenter.x + otherSizeX / 2))
                     {
-                        lastEndPos = new Vector2(_firuturePoint.x + other_hTempFur / 2, lastEndPos.y);
+                        lastEndPos = new Vector2(otherCenter.x + otherSizeX / 2, lastEndPos.y);
                     }
-                    else if (proStartV3.x < _firuturePoint.x && fangxiang == "right" && lastEndPos.x > (_firuturePoint.x - other_hTempFur / 2))
+                    else if (proStartV3.x < otherCenter.x && fangxiang == "right" && lastEndPos.x > (otherCenter.x - otherSizeX / 2))
                     {
-                        lastEndPos = new Vector2(_firuturePoint.x - other_hTempFur / 2, lastEndPos.y);
+                        lastEndPos = new Vector2(otherCenter.x - otherSizeX / 2, lastEndPos.y);
                     }
                 }
             }
@@ -2155,13 +2155,13 @@ public class DrawLineTo2D : MonoBehaviour
             measuringDistanceName = currentDrawLine2DProductObj.name; 
             if (currentDrawLine2DProductObj != null && lastGobj != null)
             {
-                RoomProductDto ppDto = ShareMethods.GetProductDataByGUID(currentDrawLine2DProductObj.name);
-                RoomProductDto prelppDto = ShareMethods.GetProductDataByGUID(lastGobj.name);
-                if (prelppDto != null && ppDto != null)
+                RoomProductDto currentDto = ShareMethods.GetProductDataByGUID(currentDrawLine2DProductObj.name);
+                RoomProductDto lastDto = ShareMethods.GetProductDataByGUID(lastGobj.name);
+                if (lastDto != null && currentDto != null)
                 {
                     measuringDistanceName = null;
 
-                    ShareMethods.shareMethods.distanceLineController.dragBeginCreateDistanceLine(lastGobj, currentDrawLine2DProductObj, prelppDto, ppDto);
+                    ShareMethods.shareMethods.distanceLineController.dragBeginCreateDistanceLine(lastGobj, currentDrawLine2DProductObj, lastDto, currentDto);
                 }
             }
         }
@@ -2195,8 +2195,8 @@ public class DrawLineTo2D : MonoBehaviour
 
         GameObject selectGObj = ShareMethods.GetProductGObj(dld.SelectGUID);
         // Single throws unless exactly one line entry has a GUID other than the selected one.
-        string _GUID = dld.LineData.Single(t => !t.GUID.Equals(dld.SelectGUID)).GUID;
-         GameObject anotherGObj = ShareMethods.GetProductGObj(_GUID );
+        string anotherGUID = dld.LineData.Single(t => !t.GUID.Equals(dld.SelectGUID)).GUID;
+         GameObject anotherGObj = ShareMethods.GetProductGObj(anotherGUID );
 
         if (selectGObj == null || anotherGObj == null)
         {
