@@ -480,10 +480,7 @@ public class DrawLineTo2D : MonoBehaviour
                         setGroupObjsColor(lastDrawLine2DProductObj, Color.white);
                         lastDrawLine2DProductObj = null;
                     }
-                    Vector3 box, cam;
-                    box = LoadingBox2D.GetComponent<BoxCollider>().bounds.min;
-                    cam = LoadingBox2D.GetComponent<BoxCollider>().bounds.max;
-                    drawLine(box, cam);
+                    drawLine(LoadingBox2D.GetComponent<BoxCollider>().bounds.min, LoadingBox2D.GetComponent<BoxCollider>().bounds.max);
                     if (lastDrawLine2DProductObj == null)
                     {
                         lastDrawLine2DProductObj = LoadingBox2D;
