@@ -594,7 +594,7 @@ public class DistanceLineController : MonoBehaviour {
 		if(length1 > 5)
 		{
 			float line1Angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(bp, ep1);
-			string resultLenth1 = (length1 * 10).ToString("0");
+			string resultLenth1 = (length1 * ShareMethods.furnitureScale).ToString("0");
 			
 			if (BiaoChiDto.BiaoChiGUID1 != null) 
 			{
@@ -648,7 +648,7 @@ public class DistanceLineController : MonoBehaviour {
 		{
 			float line2Angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(ep1, ep);
 			//标尺创建另一半
-			string resultLenth2 = (length2 * 10).ToString("0");
+			string resultLenth2 = (length2 * ShareMethods.furnitureScale).ToString("0");
 			if (BiaoChiDto.BiaoChiGUID2 != null) 
 			{
 				BiaoChiGUID2Obj = ShareMethods.GetSubGameObjectBySubName(DrawRoomScript.drawRoomScript.biaoChi, BiaoChiDto.BiaoChiGUID2);

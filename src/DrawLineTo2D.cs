@@ -1607,15 +1607,15 @@ public class DrawLineTo2D : MonoBehaviour
                 {
                     // realSize is "width_..." and the first part is divided by 10 into plan units;
                     // a width of 900 gives 90, so each side lies 45 from the center.
-                    curProWidth = float.Parse(ShareMethods.GetDoorDataByGUID(fInfo.myProGUID).realSize.Split('_')[0]) / 10;
+                    curProWidth = float.Parse(ShareMethods.GetDoorDataByGUID(fInfo.myProGUID).realSize.Split('_')[0]) / ShareMethods.furnitureScale;
                 }
                 else if (fInfo.myType == 2 && ShareMethods.GetWindowDataByGUID(fInfo.myProGUID) != null)
                 {
-                    curProWidth = float.Parse(ShareMethods.GetWindowDataByGUID(fInfo.myProGUID).realSize.Split('_')[0]) / 10;
+                    curProWidth = float.Parse(ShareMethods.GetWindowDataByGUID(fInfo.myProGUID).realSize.Split('_')[0]) / ShareMethods.furnitureScale;
                 }
                 else if (fInfo.myType == 3 && ShareMethods.GetHoleDataByGUID(fInfo.myProGUID) != null)
                 {
-                    curProWidth = float.Parse(ShareMethods.GetHoleDataByGUID(fInfo.myProGUID).realSize.Split('_')[0]) / 10;
+                    curProWidth = float.Parse(ShareMethods.GetHoleDataByGUID(fInfo.myProGUID).realSize.Split('_')[0]) / ShareMethods.furnitureScale;
                 }
                 else {
                     return;
