@@ -1017,7 +1017,7 @@ public class ZFTools {
         FileStream fileStream = new FileStream(url, FileMode.Open, FileAccess.Read);
         fileStream.Seek(0, SeekOrigin.Begin);
         byte[] bytes = new byte[fileStream.Length];
-        fileStream.Read(bytes, 0, (int)bytes.Length);
+        fileStream.Read(bytes, 0, bytes.Length);
         fileStream.Close();
         fileStream.Dispose();
         fileStream = null;
@@ -1265,7 +1265,7 @@ public class ZFTools {
         float incX = (1.0f / (float)source.width) * ((float)source.width / (float)targetWidth);
         float incY = (1.0f / (float)source.height) * ((float)source.height / (float)targetHeight);
         for (int px = 0; px < rpixels.Length; px++)
-            rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth), incY * ((float)Mathf.Floor((float)px / (float)targetWidth)));
+            rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth), incY * Mathf.Floor((float)px / (float)targetWidth));
         result.SetPixels(rpixels, 0);
         result.Apply();
         return result;
