@@ -840,10 +840,10 @@ public class ZFTools {
         }
         else
         {
-            int tempVar;
-            if (Int32.TryParse(value, out tempVar))
+            int number;
+            if (Int32.TryParse(value, out number))
             {
-                if (tempVar > 0)
+                if (number > 0)
                 {
                     isOut = false;
                 }
@@ -896,7 +896,7 @@ public class ZFTools {
     {
         string[] arab = new string[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
         string[] chine = new string[] { "零", "一", "二", "三", "四", "五", "六", "七", "八", "九" };
-        string[] sArray2 = new string[] { "", "十", "百", "千", "万", "十", "百", "千", "亿" };
+        string[] units = new string[] { "", "十", "百", "千", "万", "十", "百", "千", "亿" };
         char[] strArr = inputNum.ToString().ToCharArray();
         string chine_num = string.Empty;
         // Each digit is followed by its place unit counted from the right, so "12" gives "一十二".
@@ -904,18 +904,18 @@ public class ZFTools {
         // "一百零五") and not at the end ("10" gives "一十"). 万 is written only when the 万 group
         // (the four places above the units) holds a non-zero digit ("100200" gives "一十万零二百");
         // a zero group is read as the other zeros ("300005000" gives "三亿零五千").
-        // More than 9 digits runs past sArray2, and a non-digit character indexes outside chine;
+        // More than 9 digits runs past units, and a non-digit character indexes outside chine;
         // both throw.
         for (int i = 0; i < strArr.Length; i++)
         {
             if (strArr[i] == '0' && strArr.Length > 1)
             {
-                if (strArr.Length - 1 - i == 4 && long.Parse(inputNum) / 10000 % 10000 != 0) chine_num += sArray2[4];
+                if (strArr.Length - 1 - i == 4 && long.Parse(inputNum) / 10000 % 10000 != 0) chine_num += units[4];
                 else if (i + 1 < strArr.Length && strArr[i + 1] != '0') chine_num += chine[0];
                 continue;
             }
             chine_num += chine[strArr[i] - '0'];
-            chine_num += sArray2[strArr.Length - 1 - i];
+            chine_num += units[strArr.Length - 1 - i];
         }
         value = chine_num;
     }
@@ -1009,10 +1009,10 @@ public class ZFTools {
 
     public static Texture2D ReadTexture(string url)
     {
-        Texture2D t1 = null;
+        Texture2D texture = null;
         if (!System.IO.File.Exists(url))
         {
-            return t1;
+            return texture;
         }
         FileStream fileStream = new FileStream(url, FileMode.Open, FileAccess.Read);
         fileStream.Seek(0, SeekOrigin.Begin);
@@ -1024,10 +1024,10 @@ public class ZFTools {
 
         // The 2x2 size is a placeholder. LoadImage resizes the texture to the decoded image, and
         // on failure the texture is still returned.
-        t1 = new Texture2D(2, 2);
-        bool isLoadImg = t1.LoadImage(bytes);
-        t1.Apply();
-        return t1;
+        texture = new Texture2D(2, 2);
+        bool isLoadImg = texture.LoadImage(bytes);
+        texture.Apply();
+        return texture;
     }
     /// <summary>
     /// 将纹理转换为sprite
@@ -1036,17 +1036,17 @@ public class ZFTools {
     /// <returns></returns>
     public static Sprite DisplaySprite(string url)
     {
-        Sprite t1 = null;
-        Texture2D t2 = ReadTexture(url);
-        if (t2 != null)
+        Sprite sprite = null;
+        Texture2D texture = ReadTexture(url);
+        if (texture != null)
         {
-            t1 = Sprite.Create(t2, new Rect(0, 0, t2.width, t2.height), new Vector2(0.5f, 0.5f));
+            sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         }
         else
         {
             return null;
         }
-        return t1;
+        return sprite;
     }
 
 
