@@ -728,9 +728,7 @@ public class ZFTools {
     {
         get
         {
-            string logo = null;
-            logo = Application.persistentDataPath + "/APP/Person";
-            return logo;
+            return Application.persistentDataPath + "/APP/Person";
         }
     }
 
