@@ -68,10 +68,10 @@ public class ProvicialSelector : MonoBehaviour, IPointerDownHandler, IPointerUpH
     /// <summary>
     /// 初始化并生成所有设置的文本
     /// </summary>
-    /// <param name="temp"></param>
-    public void Init(List<string> temp)
+    /// <param name="texts"></param>
+    public void Init(List<string> texts)
     {
-        // Init can be called again: existing clones are reused, and only the first temp.Count of
+        // Init can be called again: existing clones are reused, and only the first texts.Count of
         // them are shown.
         currentRect = transform.GetComponent<RectTransform>();
         //克隆物体的克隆源
@@ -81,12 +81,12 @@ public class ProvicialSelector : MonoBehaviour, IPointerDownHandler, IPointerUpH
 
         Value = 0;
 
-        if (Create(temp.Count))
+        if (Create(texts.Count))
         {
-            for (int i = 0; i < temp.Count; i++)
+            for (int i = 0; i < texts.Count; i++)
             {
                 node[i].item.SetActive(true);
-                node[i].text.text = temp[i];
+                node[i].text.text = texts[i];
             }
         }
 
@@ -148,13 +148,13 @@ public class ProvicialSelector : MonoBehaviour, IPointerDownHandler, IPointerUpH
             //克隆体的名字是自身顺序
             itemGo.name = i.ToString();
             //实列化一个ItemNode类
-            var temp = new ItemNode();
+            var itemNode = new ItemNode();
             //给类中的item赋值为该克隆体自身
-            temp.item = itemGo;
+            itemNode.item = itemGo;
             //同样给类中的text赋值为克隆体上的Text组件
-            temp.text = itemGo.GetComponent<Text>();
+            itemNode.text = itemGo.GetComponent<Text>();
             //改克隆体上面的Text组件即可改变每个克隆体上要显示的文本
-            node.Add(temp);
+            node.Add(itemNode);
         }
         //循环将克隆体全部设为不显示
         for (int i = 0; i < node.Count; i++)
