@@ -182,9 +182,8 @@ public class ProvicialSelector : MonoBehaviour, IPointerDownHandler, IPointerUpH
     public void OnPointerUp(PointerEventData eventData)
     {
         clickDown = false;
-        var temp = currentRect.transform.localPosition;
         // Snaps to the nearest item. For example, y = -40 with MinPos 75 gives round(35 / 30) = 1.
-        Value = (int)Mathf.Round((temp.y + MinPos) / itemHeight);
+        Value = (int)Mathf.Round((currentRect.transform.localPosition.y + MinPos) / itemHeight);
         CurrentRectLoacalPos = new Vector3(0, Value * itemHeight - MinPos, 0);
 
         //调用回调函数，为了修改该对象下面的Text文本
