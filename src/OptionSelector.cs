@@ -124,9 +124,7 @@ public class OptionSelector : MonoBehaviour
 
     private List<string> RefreshCountry(string provice, string city)
     {
-        List<string> reStr;
-        reStr = dic[provice][city];
-        return reStr;
+        return dic[provice][city];
     }
 
     void OnDestroy()

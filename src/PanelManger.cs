@@ -117,12 +117,10 @@ public class PanelManger
         get
         {
             PointerEventData eventData = new PointerEventData(EventSystem.current);
-            Vector2 vec = Vector2.zero;
             // With no touch the ray is cast at the screen origin.
             float x = Input.touchCount > 0 ? Input.GetTouch(0).position.x : 0;
             float y = Input.touchCount > 0 ? Input.GetTouch(0).position.y : 0;
-            vec = new Vector2(x, y);
-            eventData.position = vec;
+            eventData.position = new Vector2(x, y);
             List<RaycastResult> list = new List<RaycastResult>();
             EventSystem.current.RaycastAll(eventData, list);
             if (list.Count > 0)
