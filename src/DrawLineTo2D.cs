@@ -151,22 +151,22 @@ public class DrawLineTo2D : MonoBehaviour
         GUIUtility.RotateAroundPivot(-currentDrawLine2DProductObj.transform.localRotation.eulerAngles.z, new Vector2(xy.x, Screen.height - xy.y));
         //把结果写成描边的样式
         skin.label.normal.textColor = Color.white;
-        GUI.Label(new Rect(xy.x + 1 - labelWidth / 2, Screen.height - xy.y + 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", (int)length));
-        GUI.Label(new Rect(xy.x + 1 - labelWidth / 2, Screen.height - xy.y - 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", (int)length));
-        GUI.Label(new Rect(xy.x - 1 - labelWidth / 2, Screen.height - xy.y + 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", (int)length));
+        GUI.Label(new Rect(xy.x + 1 - labelWidth / 2, Screen.height - xy.y + 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", length));
+        GUI.Label(new Rect(xy.x + 1 - labelWidth / 2, Screen.height - xy.y - 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", length));
+        GUI.Label(new Rect(xy.x - 1 - labelWidth / 2, Screen.height - xy.y + 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", length));
         skin.label.normal.textColor = black;
-        GUI.Label(new Rect(xy.x - labelWidth / 2, Screen.height - xy.y - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", (int)length));
+        GUI.Label(new Rect(xy.x - labelWidth / 2, Screen.height - xy.y - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", length));
         GUIUtility.RotateAroundPivot(currentDrawLine2DProductObj.transform.localRotation.eulerAngles.z, new Vector2(xy.x, Screen.height - xy.y));
 
         var xy2 = GlobalObject.camera2D.WorldToScreenPoint(proWidthCenter);
         GUIUtility.RotateAroundPivot(-currentDrawLine2DProductObj.transform.localRotation.eulerAngles.z - 90, new Vector2(xy2.x, Screen.height - xy2.y));
         skin.label.normal.textColor = Color.white;
-        GUI.Label(new Rect(xy2.x - 1 - labelWidth / 2, Screen.height - xy2.y - 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", (int)width));
-        GUI.Label(new Rect(xy2.x + 1 - labelWidth / 2, Screen.height - xy2.y + 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", (int)width));
-        GUI.Label(new Rect(xy2.x + 1 - labelWidth / 2, Screen.height - xy2.y - 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", (int)width));
-        GUI.Label(new Rect(xy2.x - 1 - labelWidth / 2, Screen.height - xy2.y + 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", (int)width));
+        GUI.Label(new Rect(xy2.x - 1 - labelWidth / 2, Screen.height - xy2.y - 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", width));
+        GUI.Label(new Rect(xy2.x + 1 - labelWidth / 2, Screen.height - xy2.y + 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", width));
+        GUI.Label(new Rect(xy2.x + 1 - labelWidth / 2, Screen.height - xy2.y - 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", width));
+        GUI.Label(new Rect(xy2.x - 1 - labelWidth / 2, Screen.height - xy2.y + 1 - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", width));
         skin.label.normal.textColor = black;
-        GUI.Label(new Rect(xy2.x - labelWidth / 2, Screen.height - xy2.y - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", (int)width));
+        GUI.Label(new Rect(xy2.x - labelWidth / 2, Screen.height - xy2.y - labelHeight / 2, labelWidth, labelHeight), string.Format("{0:0.##} mm", width));
 
     }
     /// <summary>
