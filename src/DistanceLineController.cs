@@ -175,10 +175,10 @@ public class DistanceLineController : MonoBehaviour {
 	/// Returns silently if either object is null. A new BiaoChi is only added to the program list
 	/// by createBiaoChiObj, and only when a distance was found.
 	/// </summary>
-	public void createBiaoChi(GameObject flrstGobj,GameObject lastGobj,BiaoChi curBiaoChiDto)
+	public void createBiaoChi(GameObject firstGobj,GameObject lastGobj,BiaoChi curBiaoChiDto)
 	{  
 		ShareMethods.shareMethods.AddLogStrMessage("createBiaoChi 11", false);
-		if(flrstGobj == null || lastGobj == null)
+		if(firstGobj == null || lastGobj == null)
 		{
 			return ;
 		}
@@ -192,7 +192,7 @@ public class DistanceLineController : MonoBehaviour {
 			BiaoChiDto = new BiaoChi ();
 			// For a wall hit, the tagged object is a child sprite, so the stored id is its
 			// parent's name; furniture and groups are stored under their own object names.
-			BiaoChiDto.OBJ1GUID = flrstGobj.CompareTag ("Wall") ? flrstGobj.transform.parent.name : flrstGobj.name;
+			BiaoChiDto.OBJ1GUID = firstGobj.CompareTag ("Wall") ? firstGobj.transform.parent.name : firstGobj.name;
 			BiaoChiDto.OBJ2GUID = lastGobj.CompareTag ("Wall") ? lastGobj.transform.parent.name : lastGobj.name;
 		}
 
@@ -200,9 +200,9 @@ public class DistanceLineController : MonoBehaviour {
 
 		List<Vector2> lastCorner = new List<Vector2>();
 		List<Vector2> currentCorner = new List<Vector2>();
-		if (flrstGobj != null) 
+		if (firstGobj != null) 
 		{
-			lastCorner = ShareMethods.get2DGObjBoxColliderFourCorners (flrstGobj);
+			lastCorner = ShareMethods.get2DGObjBoxColliderFourCorners (firstGobj);
 		}
 		ShareMethods.shareMethods.AddLogStrMessage("createBiaoChi 33", false);
 		if (lastGobj != null) 
@@ -247,9 +247,9 @@ public class DistanceLineController : MonoBehaviour {
 			float BPX = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat (orderPoint [0]);
 			float BPY = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat (orderPoint [1]);
 			Vector2 bp = new Vector2 (BPX, BPY);
-			float EP1X = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat (orderPoint [2]);
-			float EP1Y = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat (orderPoint [3]);
-			Vector2 ep2 = new Vector2 (EP1X, EP1Y);
+			float EP2X = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat (orderPoint [2]);
+			float EP2Y = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat (orderPoint [3]);
+			Vector2 ep2 = new Vector2 (EP2X, EP2Y);
 			// The elbow point takes x from the first corner and y from the second, so the ruler is
 			// drawn as two axis-aligned legs: bp to ep1 is vertical, ep1 to ep2 is horizontal.
 			// Example: bp (10,40) and ep2 (70,0) give ep1 (10,0), legs of 40 and 60.
@@ -594,7 +594,7 @@ public class DistanceLineController : MonoBehaviour {
 		if(length1 > 5)
 		{
 			float line1Angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(bp, ep1);
-			string resultLenth1 = System.Convert.ToDouble(length1 * 10).ToString("0");
+			string resultLenth1 = (length1 * ShareMethods.furnitureScale).ToString("0");
 			
 			if (BiaoChiDto.BiaoChiGUID1 != null) 
 			{
@@ -648,7 +648,7 @@ public class DistanceLineController : MonoBehaviour {
 		{
 			float line2Angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(ep1, ep);
 			//标尺创建另一半
-			string resultLenth2 = System.Convert.ToDouble(length2 * 10).ToString("0");
+			string resultLenth2 = (length2 * ShareMethods.furnitureScale).ToString("0");
 			if (BiaoChiDto.BiaoChiGUID2 != null) 
 			{
 				BiaoChiGUID2Obj = ShareMethods.GetSubGameObjectBySubName(DrawRoomScript.drawRoomScript.biaoChi, BiaoChiDto.BiaoChiGUID2);
@@ -947,26 +947,26 @@ public class DistanceLineController : MonoBehaviour {
 					        {
 					    	    GameObject BiaoChiGUID1Obj = ShareMethods.GetSubGameObjectBySubName(DrawRoomScript.drawRoomScript.biaoChi, current.name);
 					            UILabel lableobj1 = BiaoChiGUID1Obj.GetComponentInChildren<UILabel>();
-					            float num = 0;
+					            float distance = 0;
 					            if (lableobj1 != null)
 					        	{
 						        	// The label text is read back as the distance, so it is
 						        	// already scaled by 10 from createBiaoChiObj.
-						        	num = float.Parse(lableobj1.text);
+						        	distance = float.Parse(lableobj1.text);
 					        	}	
 					    	    FurnitureMarginLine.Instance.SetRangingValue(curSelectProductObj,curRpObj);
 					            // Mobile hosts get the distance through ZFTools; other hosts get
 					            // JSON.
 					            if (ShareMethods.curDeviceType == MyDeviceType.iOS || ShareMethods.curDeviceType == MyDeviceType.Android) 
 					            {
-					    	     	ZFTools._UserSetMargineLineDistance(num.ToString(),null);
+					    	     	ZFTools._UserSetMargineLineDistance(distance.ToString(),null);
 					            } 
 					            else 
 					            {
 						            string jsonStr = JsonMapper.ToJson (new DistanceLineData () 
 						            {
 							          	Direction = isVertical?1:2,
-							          	Distance =  num,
+							          	Distance =  distance,
 							          	wallGUID =  curSelectProductObj.name,
 							            SelectGUID = curRpObj.name
 						            });
@@ -985,22 +985,22 @@ public class DistanceLineController : MonoBehaviour {
 						        {
 						    	    GameObject BiaoChiGUID1Obj = ShareMethods.GetSubGameObjectBySubName(DrawRoomScript.drawRoomScript.biaoChi, current.name);
 						            UILabel lableobj1 = BiaoChiGUID1Obj.GetComponentInChildren<UILabel>();
-						            float num = 0;
+						            float distance = 0;
 						            if (lableobj1 != null)
 						        	{
-							        	num = float.Parse(lableobj1.text);
+							        	distance = float.Parse(lableobj1.text);
 						        	}	
 						    	    FurnitureMarginLine.Instance.SetRangingValue(curSelectProductObj,curGroupObj);
 						            if (ShareMethods.curDeviceType == MyDeviceType.iOS || ShareMethods.curDeviceType == MyDeviceType.Android) 
 						            {
-						    	     	ZFTools._UserSetMargineLineDistance(num.ToString(),null);
+						    	     	ZFTools._UserSetMargineLineDistance(distance.ToString(),null);
 						            } 
 						            else 
 						            {
 							            string jsonStr = JsonMapper.ToJson (new DistanceLineData () 
 							            {
 								          	Direction = isVertical?1:2,
-								          	Distance =  num,
+								          	Distance =  distance,
 								          	wallGUID = curSelectProductObj.name,
 								            SelectGUID = curGroupObj.name
 							            });
@@ -1043,14 +1043,14 @@ public class DistanceLineController : MonoBehaviour {
 				GameObject BiaoChiGUID1Obj = ShareMethods.GetSubGameObjectBySubName(DrawRoomScript.drawRoomScript.biaoChi, current.name);
 
 				UILabel lableobj1 = BiaoChiGUID1Obj.GetComponentInChildren<UILabel>();
-				float num = 0;
+				float distance = 0;
 				if (lableobj1 != null) 
 				{
-					num = float.Parse (lableobj1.text);
+					distance = float.Parse (lableobj1.text);
 				}
 
 				distanceLine.Direction =  isVertical?1:2;
-				distanceLine.Distance = num;
+				distanceLine.Distance = distance;
 
 				if (fRpDto != null) 
 				{
