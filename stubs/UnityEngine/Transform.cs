@@ -48,7 +48,8 @@ namespace UnityEngine
             {
                 position = wp;
                 rotation = wr;
-                localScl = new Vector3(Div(ws.x, ParentScale(Vector3.right)), Div(ws.y, ParentScale(Vector3.up)), Div(ws.z, ParentScale(Vector3.forward)));
+                Vector3 s = ParentScales();
+                localScl = new Vector3(Div(ws.x, s.x), Div(ws.y, s.y), Div(ws.z, s.z));
             }
             EngineHost.HierarchyChanged(gameObject, wasActive);
         }
@@ -121,17 +122,23 @@ namespace UnityEngine
 
         public Vector3 lossyScale
         {
-            get { return new Vector3(localScl.x * ParentScale(Vector3.right), localScl.y * ParentScale(Vector3.up), localScl.z * ParentScale(Vector3.forward)); }
+            get { return Vector3.Scale(localScl, ParentScales()); }
         }
 
-        /// <summary>The scale the parents give along one local axis, as Unity reads it from the
+        /// <summary>The scale the parents give along each local axis, as Unity reads it from the
         /// world matrix: the parents' map of the axis, seen along the axis in world space (a parent
-        /// turned against its child and scaled unevenly scales another of the child's axes).</summary>
-        float ParentScale(Vector3 axis)
+        /// turned against its child and scaled unevenly scales another of the child's axes). The
+        /// parents' own scale is read once.</summary>
+        Vector3 ParentScales()
         {
-            if (parentT == null) return 1f;
+            if (parentT == null) return Vector3.one;
             Vector3 ps = parentT.lossyScale;
-            if (localRot.Equals(Quaternion.identity) || (ps.x == ps.y && ps.y == ps.z)) return Vector3.Dot(ps, axis);
+            if (localRot.Equals(Quaternion.identity) || (ps.x == ps.y && ps.y == ps.z)) return ps;
+            return new Vector3(MappedScale(Vector3.right), MappedScale(Vector3.up), MappedScale(Vector3.forward));
+        }
+
+        float MappedScale(Vector3 axis)
+        {
             Vector3 mapped = parentT.TransformPoint(localRot * axis) - parentT.TransformPoint(Vector3.zero);
             return Vector3.Dot(Quaternion.Inverse(rotation) * mapped, axis);
         }
