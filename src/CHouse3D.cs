@@ -1520,17 +1520,28 @@ public partial class CHouse3D : MonoBehaviour
         {
             return;
         }
-        const float depth = 0.02f;
         float h = height / exceptNum;
         Vector3 start, end, outward;
         WallFaceBottom(face, out start, out end, out outward);
+        FaceStrip(parent, name, start, end, outward, top > 0 ? top - h / 2f : h / 2f, h);
+    }
+
+    /// <summary>
+    /// A strip along a face's bottom edge (start to end, outward its front), its middle centreY
+    /// above the floor and h high: a unit box as long as the edge, sitting on the face, with its
+    /// collider.
+    /// </summary>
+    static GameObject FaceStrip(GameObject parent, string name, Vector3 start, Vector3 end, Vector3 outward, float centreY, float h)
+    {
+        const float depth = 0.02f;
         GameObject strip = new GameObject(name);
         strip.transform.SetParent(parent.transform, false);
-        strip.transform.position = (start + end) / 2f + outward * (depth / 2f) + Vector3.up * (top > 0 ? top - h / 2f : h / 2f);
+        strip.transform.position = (start + end) / 2f + outward * (depth / 2f) + Vector3.up * centreY;
         strip.transform.rotation = Quaternion.Euler(0, -Mathf.Atan2(end.z - start.z, end.x - start.x) * Mathf.Rad2Deg, 0);
         strip.transform.localScale = new Vector3(Vector3.Distance(start, end), h, depth);
         AddUnitMesh(strip, new[] { -0.5f, 0.5f });
         strip.AddComponent<BoxCollider>();
+        return strip;
     }
 
     /// <summary>
@@ -1555,26 +1566,18 @@ public partial class CHouse3D : MonoBehaviour
             }
             foreach (YaoXianDto yaoXian in wall.YaoXianList)
             {
-                const float depth = 0.02f;
                 Vector3 start, end, outward;
                 WallFaceBottom(wallObj.transform.Find(yaoXian.wallSide == "b" ? "WallMesh_B" : "WallMesh_A").gameObject, out start, out end, out outward);
                 float h = (float)yaoXian.height / ShareMethods.furnitureScale / exceptNum;
-                Vector3 center = (start + end) / 2f + Vector3.up * ((float)yaoXian.marginFloor / exceptNum + h / 2f);
-                Quaternion along = Quaternion.Euler(0, -Mathf.Atan2(end.z - start.z, end.x - start.x) * Mathf.Rad2Deg, 0);
-                GameObject line = new GameObject(yaoXian.GUID);
+                float centreY = (float)yaoXian.marginFloor / exceptNum + h / 2f;
+                GameObject line = FaceStrip(GlobalObject.yaoXianParent, yaoXian.GUID, start, end, outward, centreY, h);
                 line.tag = "yaoxianfenqu";
-                line.transform.SetParent(GlobalObject.yaoXianParent.transform, false);
-                line.transform.position = center + outward * (depth / 2f);
-                line.transform.rotation = along;
-                line.transform.localScale = new Vector3(Vector3.Distance(start, end), h, depth);
-                AddUnitMesh(line, new[] { -0.5f, 0.5f });
-                line.AddComponent<BoxCollider>();
                 if (yaoXian.WallTex != null)
                 {
                     GameObject texture = new GameObject(yaoXian.WallTex.GUID);
                     texture.transform.SetParent(GlobalObject.yaoXianParent.transform, false);
-                    texture.transform.position = center + outward * 0.005f;
-                    texture.transform.rotation = along;
+                    texture.transform.position = (start + end) / 2f + Vector3.up * centreY + outward * 0.005f;
+                    texture.transform.rotation = line.transform.rotation;
                     texture.transform.localScale = new Vector3(Vector3.Distance(start, end), h, 1f);
                     AddUnitMesh(texture, new[] { 0f });
                 }
