@@ -927,12 +927,13 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         }
         GameObject wall3D = string.IsNullOrEmpty(dto.wallGUID) ? null : Wall3D(dto.wallGUID);
         GameObject xnt;
-        GameObject obj = CreateModelPlaceholder(guid, pro, dto.realSize, 0, dto.checkCustomCabinet(), out xnt);
+        bool isCabinet = dto.checkCustomCabinet();
+        GameObject obj = CreateModelPlaceholder(guid, pro, dto.realSize, 0, isCabinet, out xnt);
         obj.transform.position = PlanTo3D(ParseV2(dto.coordinate), dto.marginFloor);
         obj.transform.rotation = Quaternion.Euler(0, -(float)dto.angle, 0);
         Flip(obj, dto.FlipStatus);
         obj.transform.SetParent(wall3D != null ? wall3D.transform : CHouse3D.cHouse3D.transform, true);
-        if (wall3D != null && dto.checkCustomCabinet())
+        if (wall3D != null && isCabinet)
         {
             StartCoroutine(MakeWallHoleMeshCreateGObj(obj, xnt, false));
         }
@@ -956,12 +957,13 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         {
             Transform t = wall3D.transform.Find(face);
             RoomDto faceRoom = t == null ? null : ShareMethods.GetWallMeshInRoom(wall, t.gameObject);
-            if (faceRoom != null && faceRoom.gUID == roomPro.RoomDtoGuid && t.GetComponent<Renderer>() != null)
+            Renderer renderer = t == null ? null : t.GetComponent<Renderer>();
+            if (faceRoom != null && faceRoom.gUID == roomPro.RoomDtoGuid && renderer != null)
             {
                 // The covering's own material takes the face's: a wall material without a hole.
-                t.GetComponent<Renderer>().material = new Material(t.GetComponent<Renderer>().material.shader);
-                t.GetComponent<Renderer>().material.SetInt("_Stencil", 1);
-                SetProductTexture(t.GetComponent<Renderer>(), pro);
+                renderer.material = new Material(renderer.material.shader);
+                renderer.material.SetInt("_Stencil", 1);
+                SetProductTexture(renderer, pro);
             }
         }
         // Each product that has cut a hole in the wall cuts it in the new material too.
