@@ -2132,9 +2132,10 @@ public class DrawWallSizeInfo : MonoBehaviour
                         y1 = (float)tmpWall.thickness / Mathf.Cos(Mathf.Deg2Rad * wallAngle);
                     }
                     // When several walls cross the ray, the nearest one is used.
-                    if (findIntersection == 1 && Vector2.Distance(centerV2, StartPos) < nearest)
+                    float distance = Vector2.Distance(centerV2, StartPos);
+                    if (findIntersection == 1 && distance < nearest)
                     {
-                        nearest = Vector2.Distance(centerV2, StartPos);
+                        nearest = distance;
                         // Plan (x, y) becomes world (x, 0, z).
                         retV3 = new Vector3(centerV2.x - x1, retV3.y, centerV2.y + y1) / ShareMethods.exceptNum;
                     }
