@@ -696,7 +696,7 @@ public class ChangeProduct
     /// </summary>
     public void DeleteSGXFenQuTexture(GameObject obj)
     {
-        ClearTexture(obj, dto => dto.RoomDtoGuid == obj.name.Split('_')[0], ProduceSortList.defaultDiBanID, ProduceSortList.defaultDiZhuanID);
+        DeleteFloorTexture(obj);
     }
 
     /// <summary>

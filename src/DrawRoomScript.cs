@@ -693,7 +693,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 			GameObject area = new GameObject(dto.GUID);
 			area.tag = "boDaXianFenQu";
 			area.transform.SetParent(roomParent.transform, false);
-			System.Collections.Generic.List<Vector3> vertices = new System.Collections.Generic.List<Vector3>();
+			List<Vector3> vertices = new List<Vector3>();
 			System.Collections.Generic.List<int> triangles = new System.Collections.Generic.List<int>();
 			foreach (BoDaXianPointDto p in dto.BoDaXianPoints)
 			{
@@ -729,7 +729,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 				strip.transform.localRotation = Quaternion.Euler(0, -Mathf.Atan2(e.z - b.z, e.x - b.x) * Mathf.Rad2Deg, 0);
 				float half = Vector3.Distance(b, e) / 2;
 				Mesh stripMesh = strip.AddComponent<MeshFilter>().mesh;
-				stripMesh.SetVertices(new System.Collections.Generic.List<Vector3> { new Vector3(-half, 0, -0.025f), new Vector3(half, 0, -0.025f), new Vector3(half, 0, 0.025f), new Vector3(-half, 0, 0.025f) });
+				stripMesh.SetVertices(new List<Vector3> { new Vector3(-half, 0, -0.025f), new Vector3(half, 0, -0.025f), new Vector3(half, 0, 0.025f), new Vector3(-half, 0, 0.025f) });
 				stripMesh.triangles = new int[] { 0, 2, 1, 0, 3, 2 };
 				strip.AddComponent<MeshRenderer>();
 				strip.AddComponent<FurnitureInfo3D>().boDaXianDto = dto;
